@@ -1,0 +1,10 @@
+using UnityEngine;
+using HighLogic;
+
+public class AIAC_OnlyAtk : AIActionRoot {
+    /// <summary>
+    /// Has no behaviour of its own; every call uses the empty AIActionRoot defaults.
+    /// </summary>
+    public AIAC_OnlyAtk() {
+    }
+}

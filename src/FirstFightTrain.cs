@@ -1,0 +1,101 @@
+using UnityEngine;
+
+/// <summary>
+/// Plain tutorial: each tap closes the hint and shows the next until StepS runs out.
+/// </summary>
+public class FirstFightTrain : TrainRoot {
+
+    public int[] StepS;
+    public string TrainName = "FirstFight";
+    public string OneTrainPath = "UI/Training/Button/FirstFight";
+
+    lgTrainingTipPrefabMag lgTrainingTipPrefabMagCS;
+    int NowStep = -1;
+
+    public override void IniTrain()
+    {
+        NowStep = 0;
+        TipThisStep(NowStep);
+    }
+
+    //外部信息接收
+    public override void DoMessage(TrainMessage_ msg)
+    {
+        
+    }
+
+    public override void Exit()
+    {
+        if (MagMe != null)
+        {
+            MagMe.CB_EndTrain();
+        }
+    }
+
+    /// <summary>
+    /// When CheckBgBtCollider is true the tap position is also passed to the manager.
+    /// </summary>
+    public override void TipBoxOnClick(Vector3 bosPos, bool CheckBgBtCollider)
+    {
+        if (CheckBgBtCollider)
+        {
+            MagMe.TipBoxOnClick(bosPos);
+        }
+        CloseNowStep();
+        NowStep++;
+        if (NowStep < StepS.Length)
+        {
+            TipThisStep(NowStep);
+        }
+        else
+        {
+            Exit();
+        }
+    }
+
+    /// <summary>
+    /// Exits when the index is out of range or the prefab is missing.
+    /// </summary>
+    void TipThisStep(int id)
+    {
+        if (StepS == null || id < 0 || id >= StepS.Length)
+        {
+            Exit();
+            return;
+        }
+        // With StepS[0]=1 this loads FirstFight1.
+        string NowTrainName = TrainName + StepS[NowStep].ToString();
+        GameObject go = Resources.Load(OneTrainPath + "/" + NowTrainName, typeof(GameObject)) as GameObject;
+        if (go != null)
+        {
+            GameObject go2 = Instantiate(go) as GameObject;
+            lgTrainingTipPrefabMagCS = go2.GetComponent<lgTrainingTipPrefabMag>();
+            int SetPos = (int)lgTrainingTipPrefabMagCS.FatherSideType;
+
+            GameObject TargetFather = MagMe.lgTrainingUIRootCS.AddAnchorS[SetPos];
+            lgTrainingTipPrefabMagCS.IniTipPrefab(TargetFather, this);
+
+        }
+        else
+        {
+            Exit();
+        }
+    }
+
+    void CloseNowStep()
+    {
+        if (lgTrainingTipPrefabMagCS != null)
+        {
+            lgTrainingTipPrefabMagCS.DestroySelf();
+        }
+    }
+
+    //清除自己
+    public override void DestroySelf()
+    {
+        CloseNowStep();
+        lgTrainingTipPrefabMagCS = null;
+        MagMe = null;
+        GameObject.Destroy(this.gameObject);
+    }
+}

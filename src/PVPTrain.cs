@@ -1,0 +1,107 @@
+using UnityEngine;
+
+/// <summary>
+/// Its defaults load prefabs from the Explorer folder.
+/// </summary>
+public class PVPTrain : TrainRoot {
+
+    public int[] StepS;
+    public string TrainName = "Explorer";
+    public string OneTrainPath = "UI/Training/Button/Explorer";
+    public int ChangeToDungeonStep = -1;
+
+    lgTrainingTipPrefabMag lgTrainingTipPrefabMagCS;
+    int NowStep = -1;
+
+    public override void IniTrain()
+    {
+        NowStep = 0;
+        TipThisStep(NowStep);
+    }
+
+    //外部信息接收
+    public override void DoMessage(TrainMessage_ msg)
+    {
+       
+    }
+
+    public override void Exit()
+    {
+        if (MagMe != null)
+        {
+            MagMe.CB_EndTrain();
+        }
+    }
+
+    public override void TipBoxOnClick(Vector3 bosPos, bool CheckBgBtCollider)
+    {
+        if (CheckBgBtCollider)
+        {
+            MagMe.TipBoxOnClick(bosPos);
+        }
+        CloseNowStep();
+        NowStep++;
+        if (NowStep < StepS.Length)
+        {
+            // Sets From2Menu to 2 before opening menu 2 at this step.
+            if (NowStep == ChangeToDungeonStep)
+            {
+                dotaClient.Ins.From2Menu = 2;
+                UIIndexPanelLogic.Ins.IniOpenFun(2);
+            }
+
+
+            TipThisStep(NowStep);
+        }
+        else
+        {
+            Exit();
+        }
+    }
+
+    /// <summary>
+    /// Exits when the index is out of range or the prefab is missing.
+    /// </summary>
+    void TipThisStep(int id)
+    {
+        if (StepS == null || id < 0 || id >= StepS.Length)
+        {
+            Exit();
+            return;
+        }
+        // With StepS[1]=2 and the default names this loads Explorer2.
+        string NowTrainName = TrainName + StepS[NowStep].ToString();
+        GameObject go = Resources.Load(OneTrainPath + "/" + NowTrainName, typeof(GameObject)) as GameObject;
+        if (go != null)
+        {
+            GameObject go2 = Instantiate(go) as GameObject;
+            lgTrainingTipPrefabMagCS = go2.GetComponent<lgTrainingTipPrefabMag>();
+            int SetPos = (int)lgTrainingTipPrefabMagCS.FatherSideType;
+
+            GameObject TargetFather = MagMe.lgTrainingUIRootCS.AddAnchorS[SetPos];
+            lgTrainingTipPrefabMagCS.IniTipPrefab(TargetFather, this);
+
+        }
+        else
+        {
+            Exit();
+        }
+    }
+
+    void CloseNowStep()
+    {
+        if (lgTrainingTipPrefabMagCS != null)
+        {
+            lgTrainingTipPrefabMagCS.DestroySelf();
+        }
+    }
+
+    //清除自己
+    public override void DestroySelf()
+    {
+        CloseNowStep();
+        lgTrainingTipPrefabMagCS = null;
+        MagMe = null;
+        GameObject.Destroy(this.gameObject);
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Label i gets the key "Panel_Notice8" followed by i+1, so keys start at 1.
+/// </summary>
+public class Panel_Notice8_Init:Multiplex_Control {
+    public UILabel[] Panel_Notice8;
+    
+	public override void InitLanguage()
+    {
+        for (int i = 0; i < Panel_Notice8.Length; i++)
+        {
+            Panel_Notice8[i].text = Multiplex_Language_Control.Ins.GetLanguage_ByKey("Panel_Notice8" + (i+1).ToString());
+        }
+    }
+	 
+    void Awake()
+    {
+        Multiplex_Language_Control.Ins.InitScripts.Add(this);
+    }
+
+	void Update()
+	{
+	}
+}

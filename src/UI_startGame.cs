@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Its click handler does nothing.
+/// </summary>
+public class UI_startGame : MonoBehaviour {
+
+	void OnClick()
+	{
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class btOpenDoorEvent : MonoBehaviour
+{
+    /// <summary>
+    /// Empty Unity callback; the component only serves as a tag.
+    /// </summary>
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Holds no data yet.
+/// </summary>
+public class giftData 
+{
+	public giftData () 
+	{
+	}
+
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+
+using xdRemoteSprite;
+
+using xdRolePropSpc;
+using xdSkillResSpc;
+
+using bbstMath;
+
+/// <summary>
+/// Holds the fight mode and fight distance, with default values set.
+/// </summary>
+public class xdTransFightMode
+{
+	public float fightMode = 1f; //默认值
+	public float fightDist = 2f; //默认值
+}
