@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using HighLogic;
 
 /// <summary>
 /// Walks the unit toward movetopos, breaking off to fight hostile targets met on the way, and quits
@@ -45,7 +44,7 @@ public class AIAC_MoveNow : AIActionRoot {
         Vector3 thisPos = My_AiMag.MyLogic.transform.position;
         // A current target that is no longer hostile is dropped, except while a skill is playing,
         // so a cast in progress is not interrupted.
-        if ((My_AiMag.MyLogic.MyAction != xdBaseRoleAction.enuBaseRoleAction.braSkill) && (My_AiMag.MyLogic.attackTarget != null) && (My_AiMag.MyLogic.checkTargetRelative(My_AiMag.MyLogic.attackTarget) != xdRolePropSpc.enuXdCampState.against)) {
+        if ((My_AiMag.MyLogic.MyAction != enuBaseRoleAction.braSkill) && (My_AiMag.MyLogic.attackTarget != null) && (My_AiMag.MyLogic.checkTargetRelative(My_AiMag.MyLogic.attackTarget) != xdRolePropSpc.enuXdCampState.against)) {
             IsInFright = false;
             AttackTarget = null;
             My_AiMag.AttackTarget = AttackTarget;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HighLogic;
 
 public class AIAC_OnlyAtk : AIActionRoot {
     /// <summary>

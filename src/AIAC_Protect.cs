@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using HighLogic;
 
 /// <summary>
 /// Keeps a unit near its captain, fights enemies in alert range or whoever hits it, and returns
@@ -58,7 +57,7 @@ public class AIAC_Protect : AIActionRoot {
         if (b_Quit) {
             return;
         }
-        if ((My_AiMag.MyLogic.MyAction != xdBaseRoleAction.enuBaseRoleAction.braSkill) && (My_AiMag.MyLogic.attackTarget != null) && (My_AiMag.MyLogic.checkTargetRelative(My_AiMag.MyLogic.attackTarget) != xdRolePropSpc.enuXdCampState.against)) {
+        if ((My_AiMag.MyLogic.MyAction != enuBaseRoleAction.braSkill) && (My_AiMag.MyLogic.attackTarget != null) && (My_AiMag.MyLogic.checkTargetRelative(My_AiMag.MyLogic.attackTarget) != xdRolePropSpc.enuXdCampState.against)) {
             IsInFright = false;
             AttackTarget = null;
             My_AiMag.AttackTarget = AttackTarget;

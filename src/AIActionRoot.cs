@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using HighLogic;
 
 /// <summary>
 /// Base for AI actions: Enter once, Execute each tick, ThinkOnce for decisions, Exit to tear down;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using HighLogic;
 
 /// <summary>
 /// Career preference data; PriorityAttackCareer lists which careers this career prefers to attack.

@@ -34,7 +34,8 @@ public class CampInfoList
         kJJC,
         kYZ,
         kJJCDefence,
-        kUnion
+        kUnion,
+        kZhanYi = kZY
     }
 
     /// <summary>

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using sqsDB_;
-using lg;
 using System;
 using System.Data.Common;
 

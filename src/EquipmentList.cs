@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using AssemblyCSharp;
 
 /// <summary>
 /// 装备列表

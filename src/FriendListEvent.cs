@@ -68,7 +68,7 @@ public class FriendListEvent : MonoBehaviour
 		FriendPanel.transform.parent = FriendMag.transform;
 		FriendPanel.transform.localPosition = new Vector3(0.0f,0.0f,-5742.876f);
 		FriendPanel.transform.localScale = Vector3.one;
-		FriendPanel.GetComponent<HeroInfo>().SetHeroType(FriendInfo.player.prop.hero_type);
+		FriendPanel.GetComponent<HeroInfo>().SetHeroType(FriendInfo.player.prop.hero_career);
 		// quality is passed as quality-1, turning the 1-based hero quality into a 0-based index.
 		FriendPanel.GetComponent<HeroInfo>().SetHeroName(FriendInfo.player.nickName,FriendInfo.player.prop.quality-1,FriendInfo.player.qualityLvl);
 		FriendPanel.GetComponent<HeroInfo>().SetHeroLevel(FriendInfo.player.lvl);

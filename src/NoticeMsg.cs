@@ -609,7 +609,7 @@ public class NoticeMsg : MonoBehaviour
     //------------------------------------------------------------------------------
     // CallNoticeMsg()
     //------------------------------------------------------------------------------
-    public virtual void CallNoticeMsg(string MsgKey, int nPosIndex)
+    public virtual void CallNoticeMsg(string MsgKey, int nPosIndex = 0)
     {
         if (Multiplex_Language_Control.Ins.Cells.Count > 0)
         {
@@ -1136,7 +1136,7 @@ public class NoticeMsg : MonoBehaviour
     /// Spawns a separate toast object, so several can be on screen at once. Each is keyed by spawn
     /// time so its finish callback can find it.
     /// </summary>
-    public void CallNoticeMsg1Prefab(string MsgKey, int nPosIndex)
+    public void CallNoticeMsg1Prefab(string MsgKey, int nPosIndex = 0)
     {
         float fMsgKey = 0;
         if (Multiplex_Language_Control.Ins.Cells.Count > 0)
@@ -1173,7 +1173,7 @@ public class NoticeMsg : MonoBehaviour
     /// Like CallNoticeMsg1Prefab, with '@%@' inserts. A missing key is logged as an error, and the
     /// raw key is shown without inserts.
     /// </summary>
-    public void CallNoticeMsg2Prefab(string MsgKey, string[] InsertMsg, int nPosIndex)
+    public void CallNoticeMsg2Prefab(string MsgKey, string[] InsertMsg, int nPosIndex = 0)
     {
         float fMsgKey = 0;
         if (Multiplex_Language_Control.Ins.Cells.Count > 0)

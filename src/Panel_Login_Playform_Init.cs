@@ -1,5 +1,4 @@
 using UnityEngine;
-using Velnevia_Code;
 
 /// <summary>
 /// Label i gets the key "Panel_Login_Playform" followed by i+1, keeping that spelling.

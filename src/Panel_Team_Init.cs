@@ -1,5 +1,4 @@
 using UnityEngine;
-using Velnevia_Code;
 /// <summary>
 /// This screen does not register itself. It fills once from Update, once the player exists, then
 /// tints the clan label.

@@ -174,7 +174,7 @@ public class SoundMag : MonoBehaviour {
 		return bIsPlayEffect;
 	}
 
-	public void Play(string sClipName,bool bIsLoop,PlayType Pt)
+	public void Play(string sClipName,bool bIsLoop = false,PlayType Pt = PlayType.PT_Effect)
 	{
 		switch(Pt)
 		{

@@ -217,7 +217,7 @@ public class SummonHeroAnimation : MonoBehaviour
 		lgSunmonHeroSInfo component = base.gameObject.GetComponent<lgSunmonHeroSInfo>();
 		if (bIsFromSummonHero)
 		{
-			RoleObj = lgAtlasMag.inst.creatrole(thisShowHero, RolePoint, isKeyPress: false);
+			RoleObj = lgAtlasMag.inst.creatrole(thisShowHero, RolePoint, zeroPos: false);
 			if (component != null)
 			{
 				component.SetShowRole(thisShowHero);
@@ -225,7 +225,7 @@ public class SummonHeroAnimation : MonoBehaviour
 		}
 		else
 		{
-			RoleObj = lgAtlasMag.inst.creatrole(babyCallSys.Ins.list_thisBuy[0], RolePoint, isKeyPress: false);
+			RoleObj = lgAtlasMag.inst.creatrole(babyCallSys.Ins.list_thisBuy[0], RolePoint, zeroPos: false);
 			if (component != null)
 			{
 				component.SetShowRole(babyCallSys.Ins.list_thisBuy[0]);

@@ -285,7 +285,7 @@ public class UIInventoryMag: MonoBehaviour {
     /// Every property kind currently renders the same way: the colour prefix followed by the value
     /// rounded to a whole number. For example, 12.6 with an empty colour gives "13".
     /// </summary>
-    public string SetValue(int nType, float fValue, string sColor)
+    public string SetValue(int nType, float fValue, string sColor = "")
     {
         string outstring;
         switch (nType)

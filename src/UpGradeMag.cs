@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using helper;
 
 /// <summary>
 /// Screen for raising a hero's quality tier: left card is the current tier, right card the next,

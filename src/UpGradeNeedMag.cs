@@ -1,5 +1,4 @@
 using UnityEngine;
-using helper;
 
 /// <summary>
 /// One material cell in the needs grid: it shows the item frame, icon and count text, and on click

@@ -7,6 +7,13 @@ using System;
 /// </summary>
 public class configDB
 {
+    /// <summary>
+    /// Config table ids, as createCfgClass maps them.
+    /// </summary>
+    public enum type
+    {
+        type_saodan = 16,
+    }
     private Dictionary<int, baseConfig> dic_config = new Dictionary<int, baseConfig>();
     public string SuperCallDes = string.Empty;
     public configDB()

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using USpeedUI;
-using SimpleJSON;
 
 //------------检测创建角色------------
 public class createRoleMgr

@@ -1804,7 +1804,7 @@ public class footManLogic : MonoBehaviour
 
     bool mFootManSpcActStateFsPl = false;
     bool mFootManSpcActStateAse = false;
-    public AnimationState setFootManAct(string animName, bool forcePlay, bool attackSpeedEffect, float speed)
+    public AnimationState setFootManAct(string animName, bool forcePlay, bool attackSpeedEffect = false, float speed = 1f)
     {
         if (mFootManActState == enuFootManAct.death)
         {
@@ -2185,7 +2185,7 @@ public class footManLogic : MonoBehaviour
     }
     /// <summary> 停止行军 </summary>
     /// <param name="playRoot"> 是否播放待机动画 </param>
-    public void setStopWalk(bool playRoot, bool stopResearch)
+    public void setStopWalk(bool playRoot, bool stopResearch = true)
     {
         // mPlayerMoveDist.x acts as the moving flag: 1 means moving, 0 means stopped.
         mPlayerMoveDist.x = 0;

@@ -655,7 +655,7 @@ public class lgAISkillMag
 		{
 			if(thisRoleLogic.mSkillList[i].clickMode != xdSkillNpc.skillClickMode.scAura)
 			{
-				if(thisRoleLogic.mSkillList[i].state != xdSkillBase.enuSkillState.READY)
+				if(thisRoleLogic.mSkillList[i].state != xdSkillNpc.skillState.skillNull)
 				{
 					return true;
 				}

@@ -516,7 +516,7 @@ public class lgAtlasMag : MonoBehaviour {
 	/// <param name="role">Role.</param>
 	/// <param name="farentobj">Farentobj.</param>
 	/// <param name="zeroPos">If set to <c>true</c> zero position.</param>
-	public GameObject creatrole(normalRoleBase role , GameObject farentobj , bool zeroPos)
+	public GameObject creatrole(normalRoleBase role , GameObject farentobj , bool zeroPos = false)
 	{
 		return creatrole(role , farentobj , zeroPos , 1);
 	}

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using mapDefine;
+using static mapDefine;
 
 //this script should put on MainGameLogic
 
@@ -1158,7 +1158,7 @@ public class lgByUseBattleScene : MonoBehaviour
         {
             if (tiaozhaninfo.pkPlayerHpList[i].Realid == thisRealid)
             {
-                return tiaozhaninfo.pkPlayerHpList[i].Hp;
+                return (float)tiaozhaninfo.pkPlayerHpList[i].Hp;
             }
         }
         return 0;

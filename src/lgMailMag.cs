@@ -17,6 +17,7 @@ public class mailInfo
         mt_system = 0,
         mt_reward = 1,
         mt_player = 2,
+        mt_public = mt_system,
     }
 }
 

@@ -450,7 +450,7 @@ public class lgMainTeamMag : MonoBehaviour
 
         // Below the guild join level, the label is grayed with an NGUI color tag and the sprite
         // uses the gray atlas.
-        unionCfg cfg = configDB.Ins.getConfig((long)cfgMainType.CFG_UNION) as unionCfg;
+        unionCfg cfg = configDB.Ins.getConfig((int)cfgMainType.CFG_UNION) as unionCfg;
 
         if (dotaClient.Ins.theMe.lvl >= cfg.join_lvl)
         {

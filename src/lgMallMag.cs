@@ -247,13 +247,13 @@ public class lgMallMag : MonoBehaviour
         {
             if (this.bt_MallBt[i].ItemId[0] == (int)this.m_MallT)
             {
-                this.bt_MallBt[i].ChangeColor(on: true);
-                this.bt_MallBt[i].SetMaskPanelShow(on: true);
+                this.bt_MallBt[i].ChangeColor(true);
+                this.bt_MallBt[i].SetMaskPanelShow(true);
             }
             else
             {
-                this.bt_MallBt[i].ChangeColor(on: false);
-                this.bt_MallBt[i].SetMaskPanelShow(on: false);
+                this.bt_MallBt[i].ChangeColor(false);
+                this.bt_MallBt[i].SetMaskPanelShow(false);
             }
         }
     }
@@ -563,7 +563,7 @@ public class lgMallMag : MonoBehaviour
         // sold-out animation plays only on the good just bought in this shop.
         if (goods.CanBuyNum == 0 || goods.HasBuyNum >= goods.CanBuyNum)
         {
-            showitem.SetMaskPanel3Show(on: true);
+            showitem.SetMaskPanel3Show(true);
             if (this.buygoodMallid == (int)this.m_MallT && this.buygoodid == goods.id)
             {
                 showitem.PlaySomeAnim(true, "Soldout");
@@ -575,17 +575,17 @@ public class lgMallMag : MonoBehaviour
         }
         else
         {
-            showitem.SetMaskPanel3Show(on: false);
+            showitem.SetMaskPanel3Show(false);
         }
         // Level-locked goods get the second mask; CB_ShowRoleInfo shows the card's Data text
         // instead of opening the buy panel.
         if (dotaClient.Ins.theMe.lvl < goods.lvl_limit)
         {
-            showitem.SetMaskPanelShow(on: true);
+            showitem.SetMaskPanelShow(true);
         }
         else
         {
-            showitem.SetMaskPanelShow(on: false);
+            showitem.SetMaskPanelShow(false);
         }
     }
 
@@ -635,7 +635,7 @@ public class lgMallMag : MonoBehaviour
     /// </summary>
     public void CB_ChangeShowUI(int[] ids)
     {
-        this.bt_MallBt[ids[1]].setItemCanUse(itemCanuse: true);
+        this.bt_MallBt[ids[1]].setItemCanUse(true);
         if (this.IsInReflash)
         {
             NoticeMsg.Ins.CallNoticeMsg1Prefab("DT168", 0);
@@ -697,7 +697,7 @@ public class lgMallMag : MonoBehaviour
     public void CB_BuyThis(int[] ids)
     {
         int posid = ids[1];
-        this.showitemlist[posid].setItemCanUse(itemCanuse: true, 1);
+        this.showitemlist[posid].setItemCanUse(true, 1);
         if (this.IsInReflash)
         {
             NoticeMsg.Ins.CallNoticeMsg1Prefab("DT168", 0);
@@ -801,7 +801,7 @@ public class lgMallMag : MonoBehaviour
     public void CB_ShowRoleInfo(int[] ids)
     {
         int posid = ids[1];
-        this.showitemlist[posid].setItemCanUse(itemCanuse: true, 2);
+        this.showitemlist[posid].setItemCanUse(true, 2);
         if (this.IsInReflash)
         {
             NoticeMsg.Ins.CallNoticeMsg1Prefab("DT168", 0);

@@ -55,7 +55,7 @@ public class lgRelationshipItem : MonoBehaviour
     /// A hero that has not been obtained gets an empty status; obtained heroes show green in-team
     /// or red not-in-team text.
     /// </summary>
-    public void SetName(string name,bool is_Get,bool is_Combat)
+    public void SetName(string name,bool is_Get = false,bool is_Combat = false)
     {
         DiscripName.text = name;
         Active.gameObject.SetActive(true);

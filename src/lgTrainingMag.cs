@@ -917,7 +917,7 @@ public class lgTrainingMag : MonoBehaviour
 
         if (UIIndexPanelLogic.Ins.CheckNowOpenFunIs(ButtonFuncList_.Dungeon) 
             && !UIDungeonMag.Ins.b_ShowHarvestUI 
-            && UIDungeonMag.Ins.OpenSmallDuInfo == Dungeon2DType.None)
+            && UIDungeonMag.Ins.OpenSmallDuInfo == DungeonInfoType.DungeonNull)
         {
             //当前显示的是普通副本  或者包括精英副本时显示的是精英副本
             if (UIDungeonMag.Ins.GetNowShowType() == DungeonType.Normal)

@@ -1,6 +1,4 @@
 using UnityEngine;
-using OpenMuLight;
-using MyCsSharpType;
 
 public class lgUIButtonExpand : MonoBehaviour 
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyCsSharpType;
 
 public class lgUICheckboxExpand : MonoBehaviour 
 {

@@ -637,7 +637,7 @@ public class lgyuanzhenMag : MonoBehaviour
 		{
 			if(nowyz.pkPlayerHpList[i].Realid == thisRealid)
 			{
-				return nowyz.pkPlayerHpList[i].Hp;
+				return (float)nowyz.pkPlayerHpList[i].Hp;
 			}
 		}
 		return 0;

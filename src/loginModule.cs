@@ -60,8 +60,8 @@ public class loginModule
     public static void ask_email_signin()
     {
         WWWForm form = new WWWForm();
-        form.AddField("email", 0);
-        form.AddField("password", 0);
+        form.AddField("email", dotaClient.Ins.AccInfo.email);
+        form.AddField("password", dotaClient.Ins.AccInfo.password);
         form.AddField("key", "yijie");
         //SDK提供的参数不得做任何修改，请务必按照接口原有数据结构返回
         SFOnlineUser user = yj_sdk.user;

@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using BaseUI;
-using SocketIOClient;
+using MyTools;
 
 public class main : MonoBehaviour 
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Quaravan;
 
 /// <summary>
 /// 同步事件

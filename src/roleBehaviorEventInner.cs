@@ -147,7 +147,7 @@ public class roleBehaviorEventInner {
     /// rpDamageSort is read from base props: above 1 is true damage, above 0 up to 1 is magic,
     /// otherwise physical.
     /// </summary>
-    public xdRolePropSpc.xdDamageInfo getDamage(xdBaseRoleLogic hitLgObj ,xdRolePropSpc.xdRoleProp recvProp) {
+    public xdRolePropSpc.xdDamageInfo getDamage(xdBaseRoleLogic hitLgObj ,xdRolePropSpc.xdRoleProp recvProp = null) {
         float dmgSort = mProp.getBaseProp(xdRolePropSpc.enuXdRoleProp.rpDamageSort);
         if (dmgSort > 0)
         {
@@ -337,7 +337,7 @@ public class roleBehaviorEventInner {
     /// 技能 获取效果的伤害值
     /// 从技能中获取伤害
     /// </summary>
-    public xdRolePropSpc.xdDamageInfo getSkillEffectDamage(xdSkillEffect skillEffect, xdBaseRoleLogic hitLgObj, xdRolePropSpc.xdRoleProp recvProp)
+    public xdRolePropSpc.xdDamageInfo getSkillEffectDamage(xdSkillEffect skillEffect, xdBaseRoleLogic hitLgObj, xdRolePropSpc.xdRoleProp recvProp = null)
     {
         float dmgSort = mProp.getBaseProp(xdRolePropSpc.enuXdRoleProp.rpDamageSort);
         

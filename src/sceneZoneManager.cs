@@ -706,7 +706,7 @@ public class sceneZoneManager : MonoBehaviour {
 
 	// <summary>
 	//	设置一个区块物体
-	public void addZoneObject(xdMapZoneSpc.zoneObjectTyp _obj , bool mustUpdate)
+	public void addZoneObject(xdMapZoneSpc.zoneObjectTyp _obj , bool mustUpdate = false)
 	{
 		if(_obj == null)
 			return ;

@@ -1,12 +1,13 @@
 using UnityEngine;
 
-using I2.Loc;
 
 public enum ShowInfoRoleType_
 {
-	RolePlayer,
+	// roleInfoMgr keeps one panel per type in slot type - 1, so the player is 1 and the hero 2.
+	RolePlayer = 1,
 	subRole,
 	shareEquipTarRole,
+	RoleHero = 2,
 
 };
 

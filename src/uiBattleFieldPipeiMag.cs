@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using mellerix.data;
-using UnitySampleAssets.ImageEffects;
 
 public class uiBattleFieldPipeiMag : MonoBehaviour {
 

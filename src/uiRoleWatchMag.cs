@@ -196,7 +196,7 @@ public class uiRoleWatchMag : MonoBehaviour {
 
 
 	
-	public void openRoleWatch(pkPlayer playerBag, bool isShowModulePrview, bool isAddFriend, bool isFightFriend)
+	public void openRoleWatch(pkPlayer playerBag, bool isShowModulePrview = false, bool isAddFriend = false, bool isFightFriend = false)
     {
         InitLanguage();
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using NetMsg;
 using SimpleJson;
 
 #region ui十连抽英雄展示

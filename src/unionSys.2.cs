@@ -62,7 +62,7 @@ public class unionSys : gameModulebase
     public GameObject CB_EndObj;
     public string CB_EndFun;
     public UnionBoss Boss;
-    public int ask_union_init(int id)
+    public int ask_union_init(int id = 0)
     {
        
         // Return value: 0 means a request was sent and do_union_init will run Fun_strInit on

@@ -12,6 +12,7 @@ public class userInfo {
 		ct_first,
 		ct_guest,
         ct_email,
+		ct_unknow,
 	};
 	public accType userAccType;
 

@@ -239,7 +239,7 @@ public class xdAIGridPathFind : MonoBehaviour
     }
 
     //附近有待测动态障碍
-    public bool isRangeGridLiveOutOfSelf(xdGrid g, xdMapZoneSpc.zoneObjectTyp zoSelf, out xdMapZoneSpc.zoneObjectTyp anortherZo, bool isLiveLiveBlock, int listCount)
+    public bool isRangeGridLiveOutOfSelf(xdGrid g, xdMapZoneSpc.zoneObjectTyp zoSelf, out xdMapZoneSpc.zoneObjectTyp anortherZo, bool isLiveLiveBlock = true, int listCount = 1)
     {
         if (zoSelf.inGridX < 0 || zoSelf.inGridY < 0)
         {
@@ -1044,7 +1044,7 @@ public class xdAIGridPathFind : MonoBehaviour
     /// lup has the larger z, so v2l gives the max y and v2r the min y. When fewer than createCount
     /// cells are free of static blocks, myList is left untouched.
     /// </summary>
-    public void getNoStaticGrid(Vector3 centerPos, float r, List<xdGrid> myList, int createCount)
+    public void getNoStaticGrid(Vector3 centerPos, float r, List<xdGrid> myList, int createCount = 1)
     {
         Vector3 lup = new Vector3(-0.5f, 0, 0.5f);
         lup = lup * r + centerPos;

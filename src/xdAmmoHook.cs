@@ -34,7 +34,7 @@ public class xdAmmoHook
     public Vector3 lastPos = new Vector3(0.0f, 0.0f, 0.0f);
     public Vector3 vecNormal = Vector3.zero;
 
-    public xdRolePropSpc.xdDamageInfo    infoDi = null;
+    public xdRolePropSpc.xdDamageInfo    infoDi = default;
     public xdBaseRoleLogic applyManLg= null;
     public notifyAmmoHitMeHandle funcHandleCheckHit = null;
     public notifyAmmoMovingHandle funcHandleCheckMove = null;

@@ -137,7 +137,7 @@ public class xdAmmoMgr : MonoBehaviour
     }
     // 此飞弹不找目标,飞一个地点
     public xdAmmo giveMeAmmoHitEnemy(xdBaseRoleLogic meLg, Vector3 startPos, Vector3 endPos, string ammoGeroy, string fxHitName, float ammoSpeed,
-        xdRolePropSpc.xdDamageInfo di, xdAmmo.notifyAmmoHitMeHandle funcNAHitMe)
+        xdRolePropSpc.xdDamageInfo di, xdAmmo.notifyAmmoHitMeHandle funcNAHitMe = null)
     {
         if (AmmoDir == null)
         {

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using sdata;
 using UnityEngine;
-using LuaInterface;
-using simpleFSMx;
 using SimpleJson;
-using SocketIO;
 
 public class xdBaseRoleLogic : footManLogic
 {
@@ -881,7 +877,7 @@ public class xdBaseRoleLogic : footManLogic
 			mHealthLg.setHealthActive(true);
 	}
 
-	public void setRoleFlyUp(footManLogic.notifyRoleSpcl func, xdMapZoneSpc.zoneObjectTyp setZo, xdRolePropSpc.xdDamageInfo _di, int flySort)
+	public void setRoleFlyUp(footManLogic.notifyRoleSpcl func, xdMapZoneSpc.zoneObjectTyp setZo = null, xdRolePropSpc.xdDamageInfo _di = default, int flySort = 0)
 	{
 		if (isRoleDead() || mRecycleFlag || myAction == enuBaseRoleAction.braDead)
 		{
@@ -1061,7 +1057,7 @@ public class xdBaseRoleLogic : footManLogic
 		animAttack0 = null;
 	}
 
-	public void setRoleWalk(Vector3 screen, bool screenOrPt)
+	public void setRoleWalk(Vector3 screen, bool screenOrPt = false)
 	{
 		if (nXzCtrlRoleNoMove > 0 || nXzCtrlRoleNoMoveNoRot > 0)
 		{
@@ -2992,7 +2988,7 @@ public class xdBaseRoleLogic : footManLogic
 		}
 	}
 
-	public void doDeath(int animDeath)
+	public void doDeath(int animDeath = 0)
 	{
 		propIO.setAgeProp(xdRolePropSpc.enuXdRoleProp.rpHealth, 0d);
 		if (animDeath < 1)
@@ -3304,7 +3300,7 @@ public class xdBaseRoleLogic : footManLogic
 		return preCall;
 	}
 
-	public void cancleAttack(bool clearAutoSkillAttack)
+	public void cancleAttack(bool clearAutoSkillAttack = false)
 	{
 		if (mAttackMark && getFootManAct() != footManLogic.enuFootManAct.death)
 			setFootManActStop();
@@ -3534,7 +3530,7 @@ public class xdBaseRoleLogic : footManLogic
 		return 1;
 	}
 
-	public bool notifyHitMe(xdRolePropSpc.xdDamageInfo di, xdBaseRoleLogic whoHitMe, bool isPlayFx, int hurtSort, xdRolePropSpc.xdDamageInfoAndEx diex)
+	public bool notifyHitMe(xdRolePropSpc.xdDamageInfo di, xdBaseRoleLogic whoHitMe, bool isPlayFx, int hurtSort = 0, xdRolePropSpc.xdDamageInfoAndEx diex = null)
 	{
 		int validByHurt = confirmHurtValid(di, diex);
 		if (validByHurt == 11)
@@ -3744,7 +3740,7 @@ public class xdBaseRoleLogic : footManLogic
 		}
 	}
 
-	public void notifyByHurt(xdRolePropSpc.xdDamageInfo di, xdBaseRoleLogic whoHitMe, int hurtValid, int hurtSort)
+	public void notifyByHurt(xdRolePropSpc.xdDamageInfo di, xdBaseRoleLogic whoHitMe, int hurtValid, int hurtSort = 0)
 	{
 		if (hurtValid < 1)
 		{
@@ -4058,13 +4054,13 @@ public class xdBaseRoleLogic : footManLogic
 	}
 
 	#region 逻辑_外设
-	public xdMapZoneSpc.xdFx setHitFx(xdBaseRoleLogic targetLg, string fxName, int mountIdx)
+	public xdMapZoneSpc.xdFx setHitFx(xdBaseRoleLogic targetLg, string fxName, int mountIdx = 0)
 	{
 		xdMapZoneSpc.xdFx bdsFx = xdMapZoneSpc.xdFx.applyMountFx(fxName, targetLg.getFootManMount(mountIdx), true, 1);
 		return bdsFx;
 	}
 
-	public xdMapZoneSpc.xdFx setHitFxNoBind(xdBaseRoleLogic targetLg, string fxName, int mountIdx)
+	public xdMapZoneSpc.xdFx setHitFxNoBind(xdBaseRoleLogic targetLg, string fxName, int mountIdx = 0)
 	{
 		xdMapZoneSpc.xdFx bdsFx = null;
 		GameObject bobj = targetLg.getFootManMount(mountIdx);
@@ -4076,7 +4072,7 @@ public class xdBaseRoleLogic : footManLogic
 		return bdsFx;
 	}
 
-	public xdMapZoneSpc.xdFx setShootFx(xdBaseRoleLogic targetLg, string fxName, int mountIdx)
+	public xdMapZoneSpc.xdFx setShootFx(xdBaseRoleLogic targetLg, string fxName, int mountIdx = 0)
 	{
 		xdMapZoneSpc.xdFx bdsFx = xdMapZoneSpc.xdFx.applyMountFx(fxName, targetLg.getFootManShootPoint(mountIdx), true, 1);
 		return bdsFx;

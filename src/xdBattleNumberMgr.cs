@@ -7,6 +7,13 @@ public enum enuXdBattleNumberStyle{
 	Style_A,
 	Style_B,
 	Style_C,
+	/// <summary>
+	/// Colour names the battle scripts use for the four styles.
+	/// </summary>
+	white = Normal,
+	red = Style_A,
+	green = Style_B,
+	yellow = Style_C,
 }
 
 public enum enuXdBattleNumberSignStyle{

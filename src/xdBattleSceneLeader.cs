@@ -578,7 +578,7 @@ public class xdBattleSceneLeader : MonoBehaviour
 			// Only these roles use their equipped weapon model. Others get an empty weapon name.
 			if(mainHeroRole == 1 || mainHeroRole == 3 || mainHeroRole == 4)	// 本地玩家，助阵和PK玩家要换武器
 			{
-				equipBase theE= parsetData.list_equip[(int)EQUIP_TYPE.ET_WEAPON];
+				equipBase theE= parsetData.list_equip[(int)equipDefine.equip_pos.ep_weapons];
 				if(theE != null)
 				{
 					useWeaponFbx = theE.data.fbxName;

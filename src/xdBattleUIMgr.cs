@@ -9,6 +9,8 @@ public class xdBattleUIMgr : MonoBehaviour {
 		walkBoard,
 		clickRole,
 		skill,
+		uiopHitNPC = clickRole,
+		uiopHitMap = walkBoard,
 	}
 	public delegate void notifyUiOpIn(enuUiOpIn op, Vector3 downPos);
 	public notifyUiOpIn funcUiOp = null;
@@ -1261,7 +1263,7 @@ public class xdBattleUIMgr : MonoBehaviour {
 						xdBaseRoleLogic				nextLg	= null;
 						for( int i=0; i<rbList.Count; ++i )
 						{
-							nextLg						= rbList[ i ].ftLg;
+							nextLg						= rbList[ i ].ftLg as xdBaseRoleLogic;
 							if( nextLg != jqd.showRole
 							   && jqd.showRole.checkTargetRelative( nextLg ) == xdRolePropSpc.enuXdCampState.alliance
 							   && !nextLg.isRoleDead() && !nextLg.mRecycleFlag )
@@ -1637,7 +1639,7 @@ public class xdBattleUIMgr : MonoBehaviour {
 		
 		// A non-auto skill missing from the user list gets no button.
 		if( normalSkillCount == -1 )
-			if( skill.autoClickMode == xdSkillNpc.skillAutoClickMode.scNonAuto )
+			if( skill.autoClickMode == xdSkillNpc.skillAutoMode.saOrg )
 				return ;
 		
 		
@@ -1649,7 +1651,7 @@ public class xdBattleUIMgr : MonoBehaviour {
 		xd_ui_skillBtn		skBtn		= xd_ui_skillBtn.getLogic( jiNengList[ jiNengCount ] );
 		// Non-aura, non-auto skills are found by index. All others are bound directly, with index
 		// -1.
-		if( skill.clickMode != xdSkillNpc.skillClickMode.scAura && skill.autoClickMode == xdSkillNpc.skillAutoClickMode.scNonAuto )
+		if( skill.clickMode != xdSkillNpc.skillClickMode.scAura && skill.autoClickMode == xdSkillNpc.skillAutoMode.saOrg )
 		{
 			skBtn.skillIdx		= normalSkillCount;
 		}

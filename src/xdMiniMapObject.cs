@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using AssemblyCSharp;
 
 public class xdMiniMapObject : MonoBehaviour
 {
@@ -20,6 +19,7 @@ public class xdMiniMapObject : MonoBehaviour
 		mnSelf,		//玩家
 		mnBase,		//基地
 		mnTower,	//防御塔
+		mnVillain = mnEnemy,
 	}
 	
 	public static Texture2D markStyleBase = null;

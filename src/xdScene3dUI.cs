@@ -245,7 +245,7 @@ public class xdScene3dUI : MonoBehaviour
 			selectShowGreen.transform.localScale = new Vector3(size,1f,size);
 			Vector3 _pos;
 			// Roles in a special state are shown at spcParamV[0] instead of the given position.
-			if( Lg.roleSpclState != xdCreateRoleParam.enuRoleSpclState.Normal )
+			if( Lg.roleSpclState != enuRoleSpclMode.nl )
 			{
 				_pos = Lg.spcParamV[0];
 			}
@@ -274,7 +274,7 @@ public class xdScene3dUI : MonoBehaviour
 		{
 			selectShowRed.transform.localScale = new Vector3(size,1f,size);
 			Vector3 _pos;
-			if( Lg.roleSpclState != xdCreateRoleParam.enuRoleSpclState.Normal )
+			if( Lg.roleSpclState != enuRoleSpclMode.nl )
 			{
 				_pos = Lg.spcParamV[0];
 			}
@@ -336,7 +336,7 @@ public class xdScene3dUI : MonoBehaviour
 		if( applySelectUiGreenLg && selectShowGreen.activeSelf )
 		{
 			Vector3 _pos;
-			if( applySelectUiGreenLg.roleSpclState != xdCreateRoleParam.enuRoleSpclState.Normal )
+			if( applySelectUiGreenLg.roleSpclState != enuRoleSpclMode.nl )
 			{
 				_pos = applySelectUiGreenLg.spcParamV[0];
 			}
@@ -351,7 +351,7 @@ public class xdScene3dUI : MonoBehaviour
 		if( applySelectUiRedLg && selectShowRed.activeSelf )
 		{
 			Vector3 _pos;
-			if( applySelectUiRedLg.roleSpclState != xdCreateRoleParam.enuRoleSpclState.Normal )
+			if( applySelectUiRedLg.roleSpclState != enuRoleSpclMode.nl )
 			{
 				_pos = applySelectUiRedLg.spcParamV[0];
 			}

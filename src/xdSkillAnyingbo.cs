@@ -117,8 +117,8 @@ public class xdSkillAnyingbo : xdSkillBase
 
         goSkillEff(tgLg, beijizhongFx);
 
-        List<sceneZoneManager.zoneObjectTyp> liat = sceneZoneManager.inst.zoneRBObjList;
-        sceneZoneManager.zoneObjectTyp zn;
+        List<xdMapZoneSpc.zoneObjectTyp> liat = sceneZoneManager.inst.zoneRBObjList;
+        xdMapZoneSpc.zoneObjectTyp zn;
         float iffj = skillEffectRange[3];
 
         lgList.Clear();
@@ -224,8 +224,8 @@ public class xdSkillAnyingbo : xdSkillBase
                     applyFxLine.uvAgeSpeed = stripUVAgeSpeed;
 
 
-                    List<sceneZoneManager.zoneObjectTyp> liat2 = sceneZoneManager.inst.zoneRBObjList;
-                    sceneZoneManager.zoneObjectTyp zn2;
+                    List<xdMapZoneSpc.zoneObjectTyp> liat2 = sceneZoneManager.inst.zoneRBObjList;
+                    xdMapZoneSpc.zoneObjectTyp zn2;
                     float iffj2 = skillEffectRange[3];
 
                     lgList.Clear();

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
+namespace xdSkill;
 
 /// <summary>
 /// Base MonoBehaviour for one combat skill on a role. It holds the cooldown, the cast state machine
@@ -457,7 +458,7 @@ public class xdSkillBase : MonoBehaviour
             {
                 // Here the point passed in is the caster's own foot position, not a point on the
                 // ground. Any result below 1 rolls the state back through cancelSkillInner.
-                ret = setSkillTargetPoint(target.obj, mRole.footMan.transform.position, target.ftLg);
+                ret = setSkillTargetPoint(target.obj, mRole.footMan.transform.position, target.ftLg as xdBaseRoleLogic);
                 if (ret < 1)
                 {
                     cancelSkillInner();
@@ -690,7 +691,7 @@ public class xdSkillBase : MonoBehaviour
     /// 2 成功且已选择目标
     /// 
     /// 0 执行失败
-    public int setSkillTargetPoint(GameObject skillTarget, Vector3 point, xdBaseRoleLogic skillTargetLg)
+    public int setSkillTargetPoint(GameObject skillTarget, Vector3 point, xdBaseRoleLogic skillTargetLg = null)
     {
         mSkillTarget = skillTarget;
         mSkillPoint = point;
@@ -1321,7 +1322,7 @@ public class xdSkillBase : MonoBehaviour
         }
         return retLg;
     }
-    public xdBaseRoleLogic doPutSummRoleAround(xdGrid cg, GameObject fxObj, int fxIdx, bool isFxWorld, int idxSpellList)
+    public xdBaseRoleLogic doPutSummRoleAround(xdGrid cg, GameObject fxObj, int fxIdx = 0, bool isFxWorld = false, int idxSpellList = 0)
     {
         List<xdSkillEffect> useSpellList = idxSpellList > 0 ? spell2EffList : spell1EffList;
         xdSkillEffect eff;
@@ -1387,7 +1388,7 @@ public class xdSkillBase : MonoBehaviour
     /// Applies all begin effects to effLg, stops early if it dies part way, and then resolves
     /// summons. Hit effects play only if something took effect.
     /// </summary>
-    public bool goSkillEff(xdBaseRoleLogic effLg, GameObject fxObj, GameObject fxObj2)
+    public bool goSkillEff(xdBaseRoleLogic effLg, GameObject fxObj = null, GameObject fxObj2 = null)
     {
         // 各种检查通不过
         if (!effLg)
@@ -1483,7 +1484,7 @@ public class xdSkillBase : MonoBehaviour
     /// <summary>
     /// Applies only one begin effect, chosen by index. The index must be within spell1EffList.
     /// </summary>
-    public bool goSkillEff(xdBaseRoleLogic effLg, int effIdx, GameObject fxObj, GameObject fxObj2)
+    public bool goSkillEff(xdBaseRoleLogic effLg, int effIdx, GameObject fxObj, GameObject fxObj2 = null)
     {
         // 各种检查通不过
         if (!effLg)
@@ -1558,7 +1559,7 @@ public class xdSkillBase : MonoBehaviour
         }
         return refr;
     }
-    public bool goSkillEff2(xdBaseRoleLogic effLg, GameObject fxObj, GameObject fxObj2)
+    public bool goSkillEff2(xdBaseRoleLogic effLg, GameObject fxObj = null, GameObject fxObj2 = null)
     {
         // 各种检查通不过
         if (!effLg)
@@ -1641,7 +1642,7 @@ public class xdSkillBase : MonoBehaviour
         }
         return refr;
     }
-    public bool goSkillEff2(xdBaseRoleLogic effLg, int effIdx, GameObject fxObj, GameObject fxObj2)
+    public bool goSkillEff2(xdBaseRoleLogic effLg, int effIdx, GameObject fxObj, GameObject fxObj2 = null)
     {
         // 各种检查通不过
         if (!effLg)
@@ -1719,7 +1720,7 @@ public class xdSkillBase : MonoBehaviour
     /// Cone test around the caster: the angle to vtoR must be under rangeAngle, and the target must
     /// be within range by grid view. Summons are not resolved here.
     /// </summary>
-    public bool goSkillEffFan(xdBaseRoleLogic effLg, Vector3 vtoR, float range, float rangeAngle, GameObject fxObj, GameObject fxObj2)
+    public bool goSkillEffFan(xdBaseRoleLogic effLg, Vector3 vtoR, float range, float rangeAngle, GameObject fxObj, GameObject fxObj2 = null)
     {
         bool refr = false;
         Vector3 dir = effLg.transform.position - mRole.transform.position;

@@ -104,7 +104,7 @@ public class xdSkillChongsheng : xdSkillBase
 				animationState.time = 0f;
 			}
 			// The recycle and cooldown steps wait until the role's special state is back to root.
-			if (this.mRole.roleSpclState == footManLogic.enuFootManSpclState.root)
+			if (this.mRole.roleSpclState == enuRoleSpclMode.nl)
 			{
 				this.deadPos = this.mRole.transform.position;
 				this.mRole.setRoleRecycle(true);

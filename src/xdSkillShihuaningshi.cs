@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DashFire;
 using SCG = System.Collections.Generic;
 
 /// <summary>

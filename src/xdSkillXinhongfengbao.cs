@@ -1,5 +1,4 @@
 using UnityEngine;
-using DashFire;
 
 /// <summary>
 /// Burst skill scaled by stacks of buff 211 on the target, with a chance of an extra poison

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DashFire;
 using SCG = System.Collections.Generic;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DashFire;
 
 /// <summary>
 /// Cone strike in front of the caster that damages, pushes back and shakes the camera.

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using xdMapZoneSpc;
 using xdRolePropSpc;
+namespace xdSkill;
 
 /// <summary>
 /// Ground-area effect: after start it hits roles inside its area every dotTime seconds until

@@ -1,12 +1,9 @@
 using UnityEngine;
 
 
-using xdRemoteSprite;
 
 using xdRolePropSpc;
-using xdSkillResSpc;
 
-using bbstMath;
 
 /// <summary>
 /// Holds the fight mode and fight distance, with default values set.

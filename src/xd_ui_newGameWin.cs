@@ -131,7 +131,7 @@ public class xd_ui_newGameWin : MonoBehaviour
 	private int winPvp = 0;
 	private int state = 0;
 	private int subState = 0;
-	private js_map_gain gameResultDB = null;
+	private js_map_gain gameResultDB;
 	/// <summary>
 	/// Returns the results component on the given object, or null if it has none.
 	/// </summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace MyTools
 {
-    public class Tools
+    public partial class Tools
     {
         public static Transform FindChild(string name, GameObject obj)
         {

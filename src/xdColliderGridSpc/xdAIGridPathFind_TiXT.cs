@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using xdRolePropSpc;
-using xdAIJlh;
 namespace xdColliderGridSpc
 {
 	public class xdCGSC

@@ -343,11 +343,13 @@ namespace xdMapZoneSpc
 
             return retApplyInfo;
         }
+        public static xdFx applyFx(string fxModuleName, GameObject _bindObject, GameObject _bindTargetSubSelf, Vector3 position, Vector3 scale) { return applyFx(fxModuleName, _bindObject, _bindTargetSubSelf, position, scale, Quaternion.identity, true); }
+        public static xdFx applyFx(string fxModuleName, GameObject _bindObject, GameObject _bindTargetSubSelf, Vector3 position) { return applyFx(fxModuleName, _bindObject, _bindTargetSubSelf, position, Vector3.one); }
         /// <summary>
         /// times below zero loops, zero binds without playing, a positive count plays once per loop
         /// off. Returns null when the pool gives nothing.
         /// </summary>
-        public static xdFx applyFx(string fxModuleName, GameObject _bindObject, GameObject _bindTargetSubSelf,Vector3 position, Vector3 scale, Quaternion rot, bool isPlay, int times)
+        public static xdFx applyFx(string fxModuleName, GameObject _bindObject, GameObject _bindTargetSubSelf,Vector3 position, Vector3 scale, Quaternion rot, bool isPlay, int times = 1)
         {
             xdFx retApplyInfo = xdFxManager.inst.applyFx(fxModuleName);
             if (retApplyInfo != null)
@@ -388,7 +390,7 @@ namespace xdMapZoneSpc
         }
 
         // times==-1:loop play
-        public void setLoopPlay(int _times)
+        public void setLoopPlay(int _times = -1)
         {
             if (-1 == _times)
             {

@@ -153,6 +153,11 @@ namespace xdRolePropSpc
     /// </summary>
     public  class xdCampCls
     {
+        /// <summary>
+        /// No camp: a role keeps it until setRoleCamp, and checkTargetRelative reports
+        /// enuXdCampState.normal for it.
+        /// </summary>
+        public static xdCampCls normal = null;
         public int campId;
         public List<xdRoleCampTyp> relativeList = new List<xdRoleCampTyp>(0);
     }

@@ -35,7 +35,7 @@ namespace xdSkillNpc
 	;
 	public enum skillAutoMode
 	{
-		saHandle,		saAuto,	}
+		saHandle,		saAuto,		saOrg,		saStart,	}
 	;
 }
 
@@ -61,6 +61,13 @@ namespace xdRolePropSpc
 		recovery		,		/* 恢复 */
 		recoveryMagic		,		/* 恢复魔法 */
 		dodge		,		/* 躲避 */
+		physical		,		/* 物理伤害 */
+		none		,		/* 无类型 */
+		noDamage		,		/* 未闪避,命中前的占位 */
+		holy		,		/* 神圣伤害 */
+		getSkill_Damage		,		/* 伤害由技能效果给出 */
+		hurtMayBlock		,		/* 可被格挡的伤害 */
+		normalAmmo		,		/* 普通弹药 */
 	}
 	;
 	public enum xdDamageAttackTyp
@@ -71,7 +78,12 @@ namespace xdRolePropSpc
 	;
 	public enum enuXdCampState
 	{
-		normal,		alliance,		against,	}
+		normal,		alliance,		against,
+		/// <summary>
+		/// A camp with no relation to another is reported as normal; both names mean such a neutral
+		/// body.
+		/// </summary>
+		neutral = normal,		notRelevantLiveBody = normal,	}
 	;
 	public enum enuXdRoleState
 	{
@@ -90,6 +102,11 @@ namespace xdRolePropSpc
 		/// included. New properties go above it.
 		/// </summary>
 		rpHealthStealPre,		rpShield,		rpDamageSort,		rpLevel,		rpQuality,		rpAttackView,		rpAlertView,		rpAiView,		rpEyeView,		rpAlertAttackSort,		rpShootAttack,		epe_strength,		epe_agile,		epe_wit,		eps_Stamina,		rpHealthRecvPre,		rpRealDefensePre,		rpSkillCDReducePre,		rpMagicAttack,		rpMagicShield,		rpDamageReduce,		rpTenacity,		rpMaxValue,
+		/// <summary>
+		/// Other names for values above: bp_none is no property, rpCount the number of properties,
+		/// rpShanbi the dodge chance.
+		/// </summary>
+		bp_none = rpNull,		rpCount = rpMaxValue,		rpShanbi = rpDodgePre,
 	}
 	public struct exmodeInputTyp
 	{
@@ -157,6 +174,8 @@ public enum spellWay
 	sw_none,	sw_immed,	sw_lead,	sw_care,
 }
 
+// zy_type stands in shilianSys.cs too, where its callers' members are: this copy stays out of the build.
+#if ZY_TYPE_IN_DEFINES
 public enum zy_type
 {
 	/// <summary>
@@ -164,6 +183,7 @@ public enum zy_type
 	/// </summary>
 	zt_1 = 1,	zt_2,	zt_3,	zt_4,	zt_5,	zt_6,	zt_7,	zt_8,	zt_9,	zt_10,}
 ;
+#endif
 
 public enum union_job
 {

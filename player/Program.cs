@@ -1,0 +1,267 @@
+// Plays the Unity player's part: starts the engine stand-in, makes the scene object MainGameLogic with
+// the real clientTest, runs frames, and reads typed commands from standard input (EOF = quit):
+//   click <path> [Component]  sends OnClick to the object (adding the named script as its prefab would)
+//   type <path> <text>        types text into the input field there, as NGUI's UICamera passes keys on
+//   key <KeyCode>             presses a key for one frame
+//   frames <n>                runs n frames
+//   dump [path]               prints the active objects with their label texts and sprite names
+//   quit
+// A path with spaces goes in double quotes: click "UI Root (2D)/UI_Panle_Login/BT_Login" btLoginEvent.
+// The client's log lines are printed by the engine stand-in as they come. --frame-ms N sets the real
+// time a frame takes (33 by default, about Unity's 30 frames a second).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+namespace Player
+{
+    public static class Program
+    {
+        // Unity plays about 30 frames a second; the network answers in real time meanwhile.
+        static int frameMs = 33;
+
+        public static int Main(string[] args)
+        {
+            for (int i = 0; i < args.Length; i++)
+                if (args[i] == "--frame-ms" && i + 1 < args.Length) frameMs = int.Parse(args[++i]);
+
+            StartScene();
+            Frames(1);
+            string line;
+            while ((line = Console.ReadLine()) != null && !UnityHost.QuitRequested)
+            {
+                line = line.Trim();
+                if (line == "" || line.StartsWith("#")) continue;
+                Console.WriteLine("> " + line);
+                if (!Run(line)) break;
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Loads the scene as the Unity player does: its objects with their scripts (MainGameLogic with
+        /// clientTest first), references set before Awake; and the scripts on the prefabs the code
+        /// instantiates (see Scene).
+        /// </summary>
+        public static void StartScene()
+        {
+            foreach (KeyValuePair<string, string[]> e in Scene.Prefabs)
+            {
+                GameObject prefab = (GameObject)Resources.Load(e.Key, typeof(GameObject));
+                foreach (string script in e.Value) Wire(prefab.AddComponent(Script(script)));
+            }
+            foreach (Scene.Entry e in Scene.Objects)
+            {
+                string[] parts = e.Path.Split('/');
+                GameObject go = GameObject.Find(parts[0]);
+                if (parts.Length > 1) go = go.transform.Find(e.Path.Substring(parts[0].Length + 1)).gameObject;
+                go.SetActive(false);
+                foreach (string script in e.Scripts) Wire(go.AddComponent(Script(script)));
+                go.SetActive(e.Active);
+            }
+        }
+
+        /// <summary>A script of the game (Assembly-CSharp) by its class name, or null.</summary>
+        public static Type Script(string name)
+        {
+            Type t = typeof(clientTest).Assembly.GetType(name);
+            return t != null && typeof(Component).IsAssignableFrom(t) ? t : null;
+        }
+
+        /// <summary>Runs one typed command; false on quit.</summary>
+        public static bool Run(string line)
+        {
+            string[] w = line.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+            string cmd = w[0].ToLowerInvariant();
+            string rest = w.Length > 1 ? w[1].Trim() : "";
+            switch (cmd)
+            {
+                case "quit":
+                case "exit":
+                    return false;
+                case "frames":
+                    {
+                        int n;
+                        if (!int.TryParse(rest, out n)) { Console.WriteLine("frames <n>"); return true; }
+                        Frames(n);
+                        return true;
+                    }
+                case "key":
+                    {
+                        KeyCode k;
+                        if (!Enum.TryParse(rest, true, out k)) { Console.WriteLine("unknown key " + rest); return true; }
+                        UnityHost.PressKey(k);
+                        Frames(1);
+                        return true;
+                    }
+                case "click":
+                    {
+                        List<string> a = Words(rest);
+                        if (a.Count == 0) { Console.WriteLine("click <path> [Component]"); return true; }
+                        GameObject go = GameObject.Find(a[0]);
+                        if (go == null) { Console.WriteLine("no active object " + a[0]); return true; }
+                        if (a.Count > 1)
+                        {
+                            Type t = Script(a[1]);
+                            if (t == null) { Console.WriteLine("no script " + a[1]); return true; }
+                            // as the prefab holds it: added with its references set, then woken
+                            if (Array.Find(go.GetComponents<Component>(), x => t.IsInstanceOfType(x)) == null)
+                            {
+                                bool was = go.activeSelf;
+                                go.SetActive(false);
+                                Wire(go.AddComponent(t));
+                                go.SetActive(was);
+                            }
+                        }
+                        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                        Frames(1);
+                        return true;
+                    }
+                case "type":
+                    {
+                        List<string> a = Words(rest);
+                        if (a.Count == 0) { Console.WriteLine("type <path> <text>"); return true; }
+                        string path = a[0];
+                        string text = rest.TrimStart();
+                        text = text.Substring(text.StartsWith("\"") ? text.IndexOf('"', 1) + 1 : Math.Min(text.Length, path.Length)).TrimStart();
+                        GameObject go = GameObject.Find(path);
+                        if (go == null) { Console.WriteLine("no active object " + path); return true; }
+                        // the input field there, shown by its own label when the object has one
+                        UIInput input = Array.Find(go.GetComponents<UIInput>(), x => x != null);
+                        if (input == null) input = go.AddComponent<UIInput>();
+                        if (input.label == null)
+                        {
+                            UILabel own = Array.Find(go.GetComponents<UILabel>(), x => x != null);
+                            if (own != null) input.label = own;
+                            else Wire(input);
+                        }
+                        // the field is cleared, then the text typed in
+                        go.SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
+                        go.SendMessage("OnInput", new string('\b', input.text.Length) + text, SendMessageOptions.DontRequireReceiver);
+                        go.SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
+                        Frames(1);
+                        return true;
+                    }
+                case "dump":
+                    {
+                        List<string> a = Words(rest);
+                        Console.Write(Dump(a.Count > 0 ? a[0] : ""));
+                    }
+                    return true;
+            }
+            Console.WriteLine("commands: click <path> [Component] | type <path> <text> | key <KeyCode> | frames <n> | dump [path] | quit");
+            return true;
+        }
+
+        static void Frames(int n)
+        {
+            for (int i = 0; i < n && !UnityHost.QuitRequested; i++)
+            {
+                UnityHost.Tick();
+                if (frameMs > 0) Thread.Sleep(frameMs);
+            }
+        }
+
+        /// <summary>
+        /// What the scene or prefab holds for a script's serialized fields (public or [SerializeField]):
+        /// an object reference left empty is the child of that name (made on first use, its own
+        /// script's fields set likewise); strings, arrays and lists are never null once deserialized.
+        /// </summary>
+        public static void Wire(Component c) { Wire(c, 0); }
+
+        static void Wire(Component c, int depth)
+        {
+            if (c == null) return;
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+                    Type ft = f.FieldType;
+                    object v = f.GetValue(c);
+                    if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
+                    {
+                        if ((v as UnityEngine.Object) != null) continue;
+                        // a script the scene holds under this object (see Scene), else a child of the field's name
+                        if (Scene.Holds(ft))
+                        {
+                            Component[] held = c.gameObject.GetComponentsInChildren(ft, true);
+                            if (held.Length > 0 && held[0] != c) { f.SetValue(c, held[0]); continue; }
+                        }
+                        Transform child = c.transform.Find(f.Name);
+                        if (child == null) continue;
+                        if (ft == typeof(GameObject)) { f.SetValue(c, child.gameObject); continue; }
+                        // its references are set before its Awake, as a loaded scene has them
+                        bool was = child.gameObject.activeSelf;
+                        child.gameObject.SetActive(false);
+                        Component made = child.gameObject.GetComponent(ft);
+                        f.SetValue(c, made);
+                        if (depth < 3) Wire(made, depth + 1);
+                        child.gameObject.SetActive(was);
+                    }
+                    else if (v != null) continue;
+                    else if (ft == typeof(string)) f.SetValue(c, "");
+                    else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                }
+            }
+        }
+
+        // Words of a command; "double quotes" keep a path with spaces together.
+        static List<string> Words(string s)
+        {
+            List<string> w = new List<string>();
+            int i = 0;
+            while (i < s.Length)
+            {
+                if (s[i] == ' ') { i++; continue; }
+                int end;
+                if (s[i] == '"') { end = s.IndexOf('"', i + 1); if (end < 0) end = s.Length; w.Add(s.Substring(i + 1, end - i - 1)); i = end + 1; }
+                else { end = s.IndexOf(' ', i); if (end < 0) end = s.Length; w.Add(s.Substring(i, end - i)); i = end; }
+            }
+            return w;
+        }
+
+        /// <summary>The active objects under path (all roots when empty), with label texts and sprite names.</summary>
+        public static string Dump(string path)
+        {
+            StringBuilder sb = new StringBuilder();
+            if (path != "")
+            {
+                GameObject go = GameObject.Find(path);
+                if (go == null) sb.AppendLine("no active object " + path);
+                else DumpTree(go.transform, Parent(go.transform), sb);
+                return sb.ToString();
+            }
+            foreach (GameObject root in UnityHost.SceneRoots())
+                DumpTree(root.transform, "", sb);
+            return sb.ToString();
+        }
+
+        static string Parent(Transform t)
+        {
+            string p = "";
+            for (Transform x = t.parent; x != null; x = x.parent) p = x.name + "/" + p;
+            return p;
+        }
+
+        static void DumpTree(Transform t, string prefix, StringBuilder sb)
+        {
+            if (!t.gameObject.activeInHierarchy) return;
+            string path = prefix + t.name;
+            StringBuilder what = new StringBuilder();
+            foreach (UILabel l in t.GetComponents<UILabel>())
+                if (l.enabled) what.Append(" label \"").Append(l.text).Append('"');
+            foreach (UISprite s in t.GetComponents<UISprite>())
+                if (s.enabled) what.Append(" sprite ").Append(s.spriteName);
+            foreach (UIInput i in t.GetComponents<UIInput>())
+                what.Append(" input \"").Append(i.text).Append('"');
+            sb.Append(path).Append(what).AppendLine();
+            foreach (Transform c in t)
+                DumpTree(c, path + "/", sb);
+        }
+    }
+}

@@ -1,0 +1,1 @@
+public delegate void ButtonCallback();	//升星按钮回调

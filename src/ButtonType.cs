@@ -1,0 +1,9 @@
+/// <summary>
+/// Tab shown on the hero info panel.
+/// </summary>
+public enum ButtonType
+{
+	describe,
+	skill,
+	friend,
+}

@@ -1,0 +1,1 @@
+public delegate void CallHero();	//英雄卡片点击回调

@@ -1,0 +1,1 @@
+public delegate void CallInfoPanel(bool bIsConfirm);	//好友信息面板按钮回调

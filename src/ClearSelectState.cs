@@ -1,0 +1,1 @@
+public delegate void ClearSelectState();	//清除选中状态

@@ -1,0 +1,1 @@
+public delegate void CloseCallback();	//关闭进化界面

@@ -1,0 +1,1 @@
+public delegate void CloseSummonHero();	//关闭召唤动画

@@ -1,0 +1,1 @@
+public delegate void CloseUIDraggable();	//关闭拖动

@@ -1,0 +1,8 @@
+/// <summary>
+/// What the decompose prompt breaks up.
+/// </summary>
+public enum Decompose_Type
+{
+	BabyDecompose,
+	EquipDecompose,
+}

@@ -1,0 +1,1 @@
+public delegate void EndStarAnima();	//星级动画结束

@@ -1,0 +1,1 @@
+public delegate void Havest();	//购买后刷新

@@ -1,0 +1,5 @@
+public enum JJCMemberType
+{
+	kJJC,
+	kJJC_TZ,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Language of the text table.
+/// </summary>
+public enum Language_Type
+{
+}

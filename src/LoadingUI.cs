@@ -1,0 +1,1 @@
+public delegate void LoadingUI();	//加载召唤界面按钮

@@ -1,0 +1,5 @@
+public enum MegType
+{
+	PublicMessage,
+	UnionMessage,
+}

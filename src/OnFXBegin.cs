@@ -1,0 +1,1 @@
+public delegate void OnFXBegin();	//特效开始

@@ -1,0 +1,1 @@
+public delegate void OnFXEnding();	//特效结束

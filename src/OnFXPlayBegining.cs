@@ -1,0 +1,1 @@
+public delegate void OnFXPlayBegining();	//特效开始播放

@@ -1,0 +1,1 @@
+public delegate void OnFXPlayEnding();	//特效播放结束

@@ -1,0 +1,1 @@
+public delegate void OpenUIDraggable();	//打开拖动

@@ -1,0 +1,1 @@
+public delegate void PopHeroList();	//弹出英雄列表

@@ -1,0 +1,6 @@
+/// <summary>
+/// Message handed to a tutorial through GetMessage/DoMessage.
+/// </summary>
+public struct TrainMessage_
+{
+}

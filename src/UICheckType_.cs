@@ -1,0 +1,9 @@
+/// <summary>
+/// Which update list a lgCheckUpdate registers in.
+/// </summary>
+public enum UICheckType_
+{
+	Type_Null,
+	Player,
+	Hero,
+}

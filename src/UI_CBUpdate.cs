@@ -1,0 +1,1 @@
+public delegate void UI_CBUpdate();	//检查更新回调

@@ -1,0 +1,1 @@
+public delegate void UpdateBabyInfo();	//刷新宝宝信息

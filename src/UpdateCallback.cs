@@ -1,0 +1,1 @@
+public delegate void UpdateCallback();	//进化后刷新信息

@@ -1,0 +1,1 @@
+public delegate void UpdateRoleInfo();	//刷新主角信息

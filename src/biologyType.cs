@@ -1,0 +1,6 @@
+/// <summary>
+/// Creature type kept on roleBaseData.biology_type. No code names a member.
+/// </summary>
+public enum biologyType
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Config table ids of configDB.
+/// </summary>
+public enum cfgEnumType
+{
+	tUnion = 19,
+}

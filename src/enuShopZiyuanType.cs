@@ -1,0 +1,6 @@
+/// <summary>
+/// 资源类型
+/// </summary>
+public enum enuShopZiyuanType
+{
+}

@@ -1,0 +1,162 @@
+// Stands in for the game server's packed requests (packItem {id, M, A, P} posted to
+// index.php/Request/unpack/): each pack gets a code and the "d" its packItemCallback reads.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public partial class GameHost
+    {
+        // packMgr's form: token, player_id, data = JSON list of {id, M, A, P, E}; the reply is
+        // {"r": code, "d": [{id, r, d}]} with one entry for each pack, in the order sent.
+        JsonObject Unpack(int sid, Dictionary<string, string> form)
+        {
+            JsonArray packs;
+            try { packs = JsonNode.Parse(F(form, "data")) as JsonArray; }
+            catch (JsonException) { packs = null; }
+            if (packs == null) return R(1);
+
+            return State.Locked(() =>
+            {
+                Player p = State.PlayerById(F(form, "player_id"));
+                Account a = p == null ? null : State.AccountById(p.AccountId.ToString());
+                bool ok = a != null && p.ServerId == sid && a.Token != "" && a.Token == F(form, "token");
+                JsonArray results = new JsonArray();
+                foreach (JsonNode n in packs)
+                {
+                    JsonObject pk = n as JsonObject;
+                    if (pk == null) continue;
+                    int code = 9003;
+                    JsonObject d = ok ? Pack(p, Str(pk["M"]), Str(pk["A"]), Str(pk["P"]), out code) : null;
+                    results.Add(new JsonObject { ["id"] = pk["id"]?.DeepClone(), ["r"] = code, ["d"] = d ?? new JsonObject() });
+                }
+                return new JsonObject { ["r"] = ok ? 0 : 9003, ["d"] = results };
+            });
+        }
+
+        static string Str(JsonNode n) { return n == null ? "" : n.GetValueKind() == JsonValueKind.String ? n.GetValue<string>() : n.ToJsonString(); }
+
+        // One pack: returns d and sets the code its callback switches on (0 = done).
+        JsonObject Pack(Player p, string m, string a, string param, out int code)
+        {
+            string[] P = param.Split(',');
+            code = 0;
+            switch (m.ToLowerInvariant() + "/" + a)
+            {
+                case "player/create":   // gameModule.ask_CreateAvatar -> handleNatMsg_game.handle_create_avatar
+                    {
+                        if (p.Role != 0) { code = 4; return null; }
+                        string name = P[0].Trim();
+                        int job;
+                        if (name == "") { code = 1; return null; }
+                        if (name.Length > 6) { code = 5; return null; }
+                        if (P.Length < 2 || !int.TryParse(P[1], out job) || !State.StartSkills.ContainsKey(job)) { code = 3; return null; }
+                        if (State.NameTaken(p.ServerId, name)) { code = 2; return null; }
+                        long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                        p.Name = name;
+                        p.Role = job;
+                        p.Level = 1;
+                        p.Exp = 0;
+                        p.Coin = State.StartCoin;
+                        p.Diamond = State.StartDiamond;
+                        p.Sta = State.StartSta;
+                        p.Skills = State.StartSkills[job];
+                        p.CreateTime = now;
+                        p.StaUpdateTime = now;
+                        return Full(p);
+                    }
+                case "player/init":     // gameModule.ask_me_info -> handleNatMsg_game.handle_user_info
+                    if (p.Role == 0) { code = 1; return null; }
+                    return Full(p);
+                case "player/sync":     // netSyncMgr.handle_send_sync_info: nothing changed meanwhile
+                    return new JsonObject();
+                case "friend/init":     // friendMgr.handle_friendList
+                    return new JsonObject
+                    {
+                        ["my_info"] = new JsonObject { ["friend_max_add"] = "0" },
+                        ["friends"] = new JsonArray(),
+                        ["inviters"] = new JsonArray(),
+                    };
+                case "package/init":    // itemPackMgr.handle_package_init
+                    return new JsonObject { ["packageCount"] = p.PackageCount };
+                case "mail/mailBox":    // mailMgr.handle_mail_init: no mail newer than the ids sent
+                    return new JsonObject { ["system"] = new JsonArray(), ["reward"] = new JsonArray(), ["player"] = new JsonArray() };
+            }
+            // Not served by the stand-in: a code no callback treats as done.
+            code = 404;
+            return null;
+        }
+
+        // The player's "info" (heroBase.init_net_msg_info, helpFunction.initPlyerInfo).
+        static JsonObject Info(Player p)
+        {
+            return new JsonObject
+            {
+                ["name"] = p.Name,
+                ["num"] = p.WorldId.ToString(),
+                ["role"] = p.Role.ToString(),
+                ["level"] = p.Level.ToString(),
+                ["quality"] = p.Quality.ToString(),
+                ["qlevel"] = p.Quality.ToString(),
+                ["exp"] = p.Exp.ToString(),
+                ["coin"] = p.Coin.ToString(),
+                ["diamond"] = p.Diamond.ToString(),
+                ["sta"] = p.Sta.ToString(),
+                ["merit"] = p.Merit.ToString(),
+                ["repute"] = p.Repute.ToString(),
+                ["soul"] = p.Soul.ToString(),
+                ["vip_level"] = p.Vip.ToString(),
+                ["world_id"] = p.WorldId.ToString(),
+                ["sta_update_time"] = p.StaUpdateTime.ToString(),
+                ["create_time"] = p.CreateTime.ToString(),
+                ["world_time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString(),
+                ["status"] = "0",
+                ["guide"] = p.Guide,
+                ["hero_max_base"] = "10",
+                ["hero_max_add"] = "0",
+                ["expe_coin"] = "0",
+                ["union_score"] = "0",
+                ["sp"] = "0",
+                ["sp_update_time"] = p.StaUpdateTime.ToString(),
+                ["star"] = "0",
+            };
+        }
+
+        // The whole player as Player/init and Player/create return it (handleNatMsg_game).
+        static JsonObject Full(Player p)
+        {
+            JsonObject skill = new JsonObject();
+            for (int i = 0; i < 4; i++)
+                skill[(i + 1).ToString()] = new JsonObject { ["id"] = i < p.Skills.Length ? p.Skills[i] : 0, ["level"] = 1, ["qlt"] = 1 };
+            return new JsonObject
+            {
+                ["info"] = Info(p),
+                ["data"] = new JsonObject { ["skill"] = skill, ["item"] = new JsonArray(), ["soul"] = new JsonObject() },
+                ["map"] = new JsonObject
+                {
+                    ["last"] = new JsonObject { ["area_id"] = 1, ["map_pos"] = 0, ["area_id2"] = 1, ["map_pos2"] = 0 },
+                    ["star"] = new JsonArray(),
+                    ["epic"] = new JsonArray(),
+                },
+                ["hallow"] = new JsonObject { ["items"] = new JsonArray(), ["current"] = 0, ["table"] = new JsonArray() },
+                ["hero"] = new JsonArray(),
+                ["heroStatus"] = new JsonArray(),
+                ["captain"] = "",
+                ["config"] = new JsonObject
+                {
+                    ["SendPackTime"] = 300,
+                    ["tavern"] = new JsonArray(),
+                    ["XiaolabaTime"] = 60,
+                    ["ChatTime"] = 10,
+                    ["arenalifeModify"] = 1,
+                    ["SoBattlelifeModify"] = 1,
+                    ["beforeCDTIme"] = 0,
+                    ["summonEvent"] = false,
+                    ["battleBG"] = "",
+                },
+            };
+        }
+    }
+}

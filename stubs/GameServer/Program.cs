@@ -1,0 +1,31 @@
+// Stands in for the game's servers (HTTP game/login server, config file server, notice board and the
+// Pomelo chat gate/connector): a console program on 127.0.0.1.
+// Usage: GameServer [port] [chatPort]   (defaults 8090 and port+1)
+using System;
+using System.IO;
+using System.Threading;
+
+namespace GameServer
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            int port = args.Length > 0 ? int.Parse(args[0]) : 8090;
+            int chatPort = args.Length > 1 ? int.Parse(args[1]) : port + 1;
+            string sql = Path.Combine(AppContext.BaseDirectory, "dota_config.sql");
+
+            GameHost host = new GameHost("127.0.0.1", port, chatPort, sql);
+            host.Start();
+            Console.WriteLine("game server on http://127.0.0.1:" + port + "/  chat gate/connector on 127.0.0.1:" + chatPort);
+            Console.WriteLine("server list: " + host.ServerListUrl + "   config db version " + host.Db.Version + " md5 " + host.Db.ZipMd5);
+
+            ManualResetEvent quit = new ManualResetEvent(false);
+            Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => quit.Set();
+            quit.WaitOne();
+            host.Stop();
+            return 0;
+        }
+    }
+}

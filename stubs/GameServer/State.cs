@@ -1,0 +1,132 @@
+// Stands in for the game server's storage: the accounts and players it keeps in memory.
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text.RegularExpressions;
+
+namespace GameServer
+{
+    public class Account
+    {
+        public int Id;
+        public string Email = "";     // empty for a guest not yet bound
+        public string Password = "";
+        public string GuestKey = "";  // the key a guest signs in with
+        public string Token = "";
+        public int LastSrv;
+    }
+
+    public class Player
+    {
+        public int PlayerId;
+        public int AccountId;
+        public int ServerId;
+        public int WorldId;
+        public string Name = "";
+        public int Role;               // job_ID of the created role, 0 until one is created
+        public int Level = 1;
+        public int Exp;
+        public int Quality = 1;
+        public int Coin;
+        public int Diamond;
+        public int Sta;
+        public int Merit;
+        public int Repute;
+        public int Soul;
+        public int Vip;
+        public long CreateTime;
+        public long StaUpdateTime;
+        public string Guide = "0";
+        public int[] Skills = new int[0];
+        public int PackageCount = 50;  // cells of the bag
+    }
+
+    public class State
+    {
+        readonly object gate = new object();
+        readonly Dictionary<int, Account> accounts = new Dictionary<int, Account>();
+        readonly Dictionary<int, Player> players = new Dictionary<int, Player>();
+        int nextAccount = 100001;
+        int nextPlayer = 1;
+
+        // Same pattern as loginModule.regexEmail on the client.
+        static readonly Regex email = new Regex(@"^\s*([A-Za-z0-9_-]+(\.\w+)*@(\w+\.)+\w{2,5})\s*$");
+
+        // What a new role starts with, per job (1 fighter, 2 wizard, 3 shooter): the skill ids of
+        // the config DB's skill table.
+        public static readonly Dictionary<int, int[]> StartSkills = new Dictionary<int, int[]>
+        {
+            { 1, new[] { 1101, 1102, 1103, 1104 } },
+            { 2, new[] { 1201, 1202, 1203, 1204 } },
+            { 3, new[] { 1301, 1302, 1303, 1304 } },
+        };
+        public const int StartCoin = 1000, StartDiamond = 50, StartSta = 120;
+
+        public static string NewToken()
+        {
+            return Convert.ToHexString(RandomNumberGenerator.GetBytes(16)).ToLowerInvariant();
+        }
+
+        public static bool IsEmail(string s) { return s != null && email.IsMatch(s); }
+
+        public T Locked<T>(Func<T> f) { lock (gate) return f(); }
+
+        // ---- accounts (callers hold the lock through Locked) ----
+        public Account NewAccount()
+        {
+            Account a = new Account { Id = nextAccount++ };
+            accounts[a.Id] = a;
+            return a;
+        }
+
+        public Account AccountById(string id)
+        {
+            int n;
+            Account a;
+            if (!int.TryParse(id, out n) || !accounts.TryGetValue(n, out a)) return null;
+            return a;
+        }
+
+        public Account AccountByEmail(string mail)
+        {
+            string m = (mail ?? "").Trim().ToLowerInvariant();
+            foreach (Account a in accounts.Values)
+                if (a.Email != "" && a.Email == m) return a;
+            return null;
+        }
+
+        public Account AccountByToken(string token)
+        {
+            if (string.IsNullOrEmpty(token)) return null;
+            foreach (Account a in accounts.Values)
+                if (a.Token == token) return a;
+            return null;
+        }
+
+        // ---- players ----
+        public Player PlayerOf(Account a, int serverId)
+        {
+            foreach (Player p in players.Values)
+                if (p.AccountId == a.Id && p.ServerId == serverId) return p;
+            Player np = new Player { PlayerId = nextPlayer++, AccountId = a.Id, ServerId = serverId };
+            np.WorldId = (serverId % 10000) * 100000 + np.PlayerId;
+            players[np.PlayerId] = np;
+            return np;
+        }
+
+        public Player PlayerById(string id)
+        {
+            int n;
+            Player p;
+            if (!int.TryParse(id, out n) || !players.TryGetValue(n, out p)) return null;
+            return p;
+        }
+
+        public bool NameTaken(int serverId, string name)
+        {
+            foreach (Player p in players.Values)
+                if (p.ServerId == serverId && p.Role != 0 && p.Name == name) return true;
+            return false;
+        }
+    }
+}

@@ -1,0 +1,73 @@
+-- The config DB (dota_config.db) as the game server stand-in serves it. Tables and columns follow
+-- the queries and readers of src/ (columns are read by position): role_create_config
+-- (createRoleConfig.loadConfig), skill (skillsDB), effect (skillEffectDB), buff (skillBuffDB),
+-- item_resources (playerResources), role (roleDataDB._init_roledata; column 8 is not read).
+-- Jobs: 1 fighter, 2 wizard, 3 shooter (job_ID).
+
+CREATE TABLE role_create_config (role_job INTEGER PRIMARY KEY, fbx TEXT, wuqiFbx TEXT, name TEXT, detail1 TEXT, detail2 TEXT);
+INSERT INTO role_create_config VALUES
+ (1, 'Role_Fighter', 'Weapon_Sword', 'Fighter', 'Close combat, high health', 'Charges into the enemy line'),
+ (2, 'Role_Wizard', 'Weapon_Staff', 'Wizard', 'Spells over an area', 'Strikes many foes at once'),
+ (3, 'Role_Shooter', 'Weapon_Bow', 'Shooter', 'Attacks from afar', 'Fast and precise');
+
+-- skill: icon "atlas,sprite", coldTime and spellLength "base,modify", effect ids "0" for none,
+-- music "start,explode".
+CREATE TABLE skill (id INTEGER PRIMARY KEY, name TEXT, icon TEXT, type INTEGER, aniParam TEXT, spType INTEGER,
+ sttType INTEGER, coldTime TEXT, spellLength TEXT, sRange INTEGER, rangeParam TEXT, setType INTEGER, setParam TEXT,
+ effect_begin TEXT, effect_end TEXT, classname TEXT, autoSpell INTEGER, sst INTEGER, spWay INTEGER, maxLevel INTEGER,
+ buffClear TEXT, describe TEXT, ai_param TEXT, area_buff TEXT, music_cfg TEXT);
+INSERT INTO skill VALUES
+ (1101, 'Slash',       'Skill,skill_1101', 1, 'attack01', 0, 1, '6,0',  '0.5,0', 0, '2',   0, '1', '1',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'Hits the foe in front.', '0', '0', 'slash,hit'),
+ (1102, 'Charge',      'Skill,skill_1102', 1, 'skill01',  0, 1, '12,0', '0.8,0', 0, '6',   0, '1', '1',   '0', 'xdSkillCharge', 1, 0, 0, 60, '0', 'Rushes at the foe.', '0', '0', 'charge,hit'),
+ (1103, 'War Cry',     'Skill,skill_1103', 2, 'skill02',  0, 0, '20,0', '1,0',   1, '5',   0, '1', '2',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'Raises the attack of the team.', '0', '0', 'cry,0'),
+ (1104, 'Whirlwind',   'Skill,skill_1104', 1, 'skill03',  0, 1, '25,0', '1.5,0', 1, '3',   0, '1', '1',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'Hits all foes around.', '0', '0', 'whirl,hit'),
+ (1201, 'Fire Bolt',   'Skill,skill_1201', 1, 'attack01', 1, 1, '5,0',  '0.6,0', 0, '8',   0, '1', '1',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'A bolt of fire.', '0', '0', 'fire,hit'),
+ (1202, 'Frost Field', 'Skill,skill_1202', 1, 'skill01',  1, 1, '15,0', '1,0',   2, '8,4', 0, '1', '1',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'Cold slows the foes in an area.', '0', '0', 'frost,hit'),
+ (1203, 'Arcane Shield','Skill,skill_1203',2, 'skill02',  1, 0, '20,0', '1,0',   0, '0',   0, '1', '2',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'Shields the caster.', '0', '0', 'shield,0'),
+ (1204, 'Meteor',      'Skill,skill_1204', 1, 'skill03',  1, 1, '30,0', '2,0',   2, '8,5', 0, '1', '1',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'A rock falls from the sky.', '0', '0', 'meteor,hit'),
+ (1301, 'Quick Shot',  'Skill,skill_1301', 1, 'attack01', 0, 1, '4,0',  '0.4,0', 0, '10',  0, '1', '1',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'A fast arrow.', '0', '0', 'shot,hit'),
+ (1302, 'Volley',      'Skill,skill_1302', 1, 'skill01',  0, 1, '14,0', '1,0',   2, '10,4',0, '1', '1',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'Arrows rain on an area.', '0', '0', 'volley,hit'),
+ (1303, 'Eagle Eye',   'Skill,skill_1303', 2, 'skill02',  0, 0, '20,0', '1,0',   0, '0',   0, '1', '2',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'Raises the hit rate.', '0', '0', 'eye,0'),
+ (1304, 'Piercing Shot','Skill,skill_1304',1, 'skill03',  0, 1, '22,0', '1.2,0', 0, '12',  0, '1', '1',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'An arrow through a line of foes.', '0', '0', 'pierce,hit');
+
+-- effect: sustainTime and spellModify "base,modify", lvlModify "base,quality,level", buff_zk "0" for none.
+CREATE TABLE effect (id INTEGER PRIMARY KEY, name TEXT, effectTarget INTEGER, sf_Type INTEGER, effectType INTEGER,
+ speEffect INTEGER, sustainTime TEXT, spellModfiy TEXT, lvlModfiy TEXT, buffID INTEGER, buff_zk TEXT, impact_type INTEGER,
+ effId_Ex INTEGER);
+INSERT INTO effect VALUES
+ (1, 'Damage',     1, 0, 0, 0, '0,0', '100,10', '10,2,3', 0,   '0', 0, 0),
+ (2, 'Attack up',  0, 0, 0, 0, '8,1', '0,0',    '0,0,0',  101, '0', 1, 0);
+
+-- buff: three props of type (enuXdRoleProp, 0 none), paramType and value "base,quality,level";
+-- restraint and control params "0" for none.
+CREATE TABLE buff (id INTEGER PRIMARY KEY, name TEXT, effectNo TEXT, cType INTEGER, dotSpaceTime REAL,
+ prop1_type INTEGER, prop1_param INTEGER, prop1_value TEXT, prop2_type INTEGER, prop2_param INTEGER, prop2_value TEXT,
+ prop3_type INTEGER, prop3_param INTEGER, prop3_value TEXT, bType INTEGER, restraint TEXT, buff_zk INTEGER,
+ control_param_str TEXT, control_param_float TEXT);
+INSERT INTO buff VALUES
+ (101, 'Attack up', '0', 0, 0, 11, 0, '10,2,1', 0, 0, '0,0,0', 0, 0, '0,0,0', 0, '0', 0, '0', '0');
+
+-- item_resources: the type column holds the item category number as text.
+CREATE TABLE item_resources (id INTEGER PRIMARY KEY, type TEXT, name TEXT);
+INSERT INTO item_resources VALUES (5000, '1', 'Iron ore'), (5001, '1', 'Silver ore'), (5005, '2', 'Scroll');
+
+-- role: four-value stats "base,quality add,level add,level base", two-value stats "base,add",
+-- icon "atlas,sprite", music "attack,death"; real_id is the job, quality 1.
+CREATE TABLE role (id REAL PRIMARY KEY, name TEXT, normalAttack TEXT, magicAttack TEXT, phyDefense TEXT,
+ magicDefense TEXT, life TEXT, lifeRec TEXT, unused TEXT, strength REAL, strengthAdd REAL, agile REAL, agileAdd REAL,
+ wit REAL, witAdd REAL, stamina REAL, staminaAdd REAL, att_speed TEXT, move_speed TEXT, att_range TEXT,
+ guardRange REAL, seeRange REAL, critProb TEXT, critValue TEXT, dodgeProb TEXT, phyDefense_strike TEXT,
+ magicDefense_strike TEXT, shield REAL, CDReduce TEXT, quality INTEGER, exp REAL, attack_type INTEGER, rat INTEGER,
+ hero_type INTEGER, fbxName TEXT, real_id INTEGER, icon TEXT, ai_level INTEGER, role_type INTEGER, realDefense REAL,
+ upgrageCfg TEXT, hero_career INTEGER, music_cfg TEXT, health_recvpre TEXT, star INTEGER, race INTEGER,
+ MagicShield REAL, describe TEXT, hujiao TEXT, BGdescribe TEXT, damage_reduction REAL, teancity TEXT);
+INSERT INTO role VALUES
+ (1, 'Fighter', '60,6,4,60', '10,1,1,10', '30,3,2,30', '20,2,1,20', '900,60,40,900', '5,1', '', 18, 2.5, 10, 1.2, 8, 0.8, 16, 2.2,
+  '100,0', '300,0', '2,0', 8, 12, '5,0', '150,0', '3,0', '0,0', '0,0', 0, '0,0', 1, 0, 0, 0, 0, 'Role_Fighter', 1,
+  'Head,head_fighter', 1, 0, 0, '0', 1, 'fighter_attack,fighter_death', '0', 1, 1, 0, 'Close combat, high health', 'fighter', 'A soldier of the border.', 0, '0,0'),
+ (2, 'Wizard', '30,3,2,30', '70,7,5,70', '15,2,1,15', '35,3,2,35', '650,45,30,650', '4,1', '', 8, 0.8, 10, 1.0, 20, 2.6, 12, 1.6,
+  '90,0', '280,0', '8,0', 10, 14, '5,0', '150,0', '2,0', '0,0', '0,0', 0, '0,0', 1, 0, 1, 1, 0, 'Role_Wizard', 2,
+  'Head,head_wizard', 1, 0, 0, '0', 2, 'wizard_attack,wizard_death', '0', 1, 1, 0, 'Spells over an area', 'wizard', 'A scholar of the tower.', 0, '0,0'),
+ (3, 'Shooter', '55,5,4,55', '12,1,1,12', '20,2,1,20', '20,2,1,20', '700,50,32,700', '4,1', '', 10, 1.2, 20, 2.6, 8, 0.8, 12, 1.6,
+  '110,0', '320,0', '10,0', 12, 16, '8,0', '160,0', '5,0', '0,0', '0,0', 0, '0,0', 1, 0, 1, 1, 0, 'Role_Shooter', 3,
+  'Head,head_shooter', 1, 0, 0, '0', 3, 'shooter_attack,shooter_death', '0', 1, 1, 0, 'Attacks from afar', 'shooter', 'A hunter of the forest.', 0, '0,0');
