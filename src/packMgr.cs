@@ -187,7 +187,7 @@ public class packMgr
 
 	/// <summary>
 	/// A pack with sendTimes left is sent again (one fewer left); one with none (battle results
-	/// are queued with 0) is dropped, and the player is asked to log in again.
+	/// are queued with 0) is dropped and the waiting indicator stopped.
 	/// </summary>
 	void resend(int returnID, string error)
 	{
@@ -221,13 +221,10 @@ public class packMgr
 
 		if (dropped)
 		{
+			Debug.LogError("pack dropped after its sends ran out");
 			if (Loading.Ins != null)
 			{
 				Loading.Ins.StopLoading();
-			}
-			if (NoticeMsg.Ins != null)
-			{
-				NoticeMsg.Ins.CallNoticeMsg("网路错误,需要重新登录", dotaClient.Ins.re_login_game);
 			}
 		}
 	}

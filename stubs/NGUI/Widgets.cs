@@ -169,15 +169,14 @@ public class UIFont : MonoBehaviour
 	public BMFont bmFont = new BMFont();
 }
 
-/// <summary>A bitmap font's glyph table, keyed by character code. The placeholder font starts empty.</summary>
+/// <summary>A bitmap font's glyphs by character code. The font is a blank placeholder with no glyph
+/// table: every character has a blank glyph.</summary>
 public class BMFont
 {
-	Dictionary<int, BMGlyph> mDict = new Dictionary<int, BMGlyph>();
-
 	public BMGlyph GetGlyph(int index)
 	{
-		BMGlyph glyph;
-		mDict.TryGetValue(index, out glyph);
+		BMGlyph glyph = new BMGlyph();
+		glyph.index = index;
 		return glyph;
 	}
 }

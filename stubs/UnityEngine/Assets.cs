@@ -12,7 +12,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
 		static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
 
-		internal static void ClearKept() { s_Prefabs.Clear(); s_Assets.Clear(); }
+		internal static void ClearKept() { s_Prefabs.Clear(); s_Assets.Clear(); s_Placeholders.Clear(); }
 
 		static string ResourcesDir { get { return Path.Combine(Application.AssetsDir, "Resources"); } }
 
@@ -71,9 +71,24 @@ namespace UnityEngine
 		{
 			string file = FindFile(path);
 			if (file != null) return LoadFile(path, file);
-			// without a file: the textures live under the "tex" folder, the rest are prefabs
-			if (path.StartsWith("tex/")) return Load(path, typeof(Texture2D));
+			// without a file: the textures live under the "tex" folder, the maps' small pictures end in
+			// "_mini"; the rest are prefabs
+			if (path.StartsWith("tex/") || path.EndsWith("_mini")) return Load(path, typeof(Texture2D));
 			return Prefab(path);
+		}
+
+		static readonly Dictionary<Type, Component> s_Placeholders = new Dictionary<Type, Component>();
+
+		// A blank asset that is a component (an atlas, a font): kept on a prefab of its own.
+		internal static Component Placeholder(Type type)
+		{
+			Component c;
+			if (s_Placeholders.TryGetValue(type, out c) && Object.IsAlive(c)) return c;
+			GameObject go = new GameObject(type.Name, false);
+			go.m_StandIn = true;
+			c = go.GetOrAdd(type);
+			s_Placeholders[type] = c;
+			return c;
 		}
 
 		public static Object Load(string path, Type systemTypeInstance)

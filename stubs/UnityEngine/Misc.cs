@@ -381,6 +381,20 @@ namespace UnityEngine
 		public Vector3 GetPosition() { return transform.position; }
 	}
 
+	// The terrain's ground: its heights are all 0, so rays hit the flat rectangle the terrain spans.
+	public class TerrainCollider : Collider
+	{
+		public override Bounds bounds
+		{
+			get
+			{
+				Terrain t = GetComponent<Terrain>();
+				Vector3 size = (object)t == null ? Vector3.zero : t.terrainData.size;
+				return new Bounds(transform.position + new Vector3(size.x * 0.5f, 0f, size.z * 0.5f), new Vector3(size.x, 0f, size.z));
+			}
+		}
+	}
+
 	// ---- GUI ----
 	public class GUIText : Behaviour
 	{

@@ -192,6 +192,8 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_GameObject = this;
 			m_Components.Add(c);
+			// a prefab asset's scripts never wake: they hold what the editor set from the start
+			if (m_StandIn && !inScene && c is MonoBehaviour) Inspector.Wire((MonoBehaviour)c);
 			Behaviour b = c as Behaviour;
 			if ((object)b != null && inScene && activeInHierarchy) b.OnBecameActive();
 			return c;
@@ -218,12 +220,14 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return GetOrAdd(type); }
 
 		// The component of that type; on a scene/prefab object the editor would have attached
-		// the script the code expects, so a missing one is added.
+		// the script the code expects, so a missing one is added (a collider as a box, or as the
+		// terrain's collider where a terrain stands).
 		internal Component GetOrAdd(Type type)
 		{
 			Component c = Find(type);
-			if ((object)c == null && m_StandIn && !type.IsAbstract && !type.IsInterface) c = AddComponent(type);
-			return c;
+			if ((object)c != null || !m_StandIn || type.IsAbstract || type.IsInterface) return c;
+			if (type == typeof(Collider)) type = (object)Find(typeof(Terrain)) != null ? typeof(TerrainCollider) : typeof(BoxCollider);
+			return AddComponent(type);
 		}
 		internal Component Find(Type type)
 		{
@@ -442,19 +446,44 @@ namespace UnityEngine
 			return go;
 		}
 
-		// References inside the copied tree point at the copies.
+		// After the member-wise copy: references inside the copied tree point at the copies; the copy
+		// gets its own arrays, lists, dictionaries and sets; handlers bound to the original are not kept.
 		static void RemapFields(Component c, Dictionary<Object, Object> map)
 		{
 			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!typeof(Object).IsAssignableFrom(f.FieldType) || f.IsInitOnly) continue;
-					Object v = f.GetValue(c) as Object;
-					Object mapped;
-					if ((object)v != null && map.TryGetValue(v, out mapped)) f.SetValue(c, mapped);
+					if (f.IsInitOnly) continue;
+					object v = f.GetValue(c);
+					if (v == null) continue;
+					Type ft = f.FieldType;
+					if (v is Object) f.SetValue(c, Remap((Object)v, map));
+					else if (v is Delegate) f.SetValue(c, null);
+					else if (v is Array)
+					{
+						Array a = (Array)((Array)v).Clone();
+						if (typeof(Object).IsAssignableFrom(ft.GetElementType()) && a.Rank == 1)
+							for (int i = 0; i < a.Length; i++) a.SetValue(Remap((Object)a.GetValue(i), map), i);
+						f.SetValue(c, a);
+					}
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+					{
+						IList list = (IList)Activator.CreateInstance(ft, v);
+						if (typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0]))
+							for (int i = 0; i < list.Count; i++) list[i] = Remap((Object)list[i], map);
+						f.SetValue(c, list);
+					}
+					else if (ft.IsGenericType && (ft.GetGenericTypeDefinition() == typeof(Dictionary<,>) || ft.GetGenericTypeDefinition() == typeof(HashSet<>)))
+						f.SetValue(c, Activator.CreateInstance(ft, v));
 				}
 			}
+		}
+
+		static Object Remap(Object o, Dictionary<Object, Object> map)
+		{
+			Object mapped;
+			return (object)o != null && map.TryGetValue(o, out mapped) ? mapped : o;
 		}
 	}
 
@@ -535,7 +564,12 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while ((object)t.m_Parent != null) t = t.m_Parent; return t; } }
 		public int childCount { get { return m_Children.Count; } }
 		public int GetChildCount() { return m_Children.Count; }
-		public Transform GetChild(int index) { return m_Children[index]; }
+		// On a scene/prefab object the children the code counts on are made on first use.
+		public Transform GetChild(int index)
+		{
+			while (m_GameObject.m_StandIn && index >= m_Children.Count) MakeChild("GameObject");
+			return m_Children[index];
+		}
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
 		// Finds a child by path "a/b"; on a scene/prefab object a missing child is made on first use and kept.
@@ -548,19 +582,21 @@ namespace UnityEngine
 			{
 				Transform next = null;
 				foreach (Transform c in cur.m_Children) if (c.m_GameObject.name == part && !c.m_Destroyed) { next = c; break; }
-				if ((object)next == null)
-				{
-					GameObject go = new GameObject(part, false);
-					go.m_StandIn = true;
-					go.layer = cur.m_GameObject.layer;
-					next = go.m_Transform;
-					next.m_Parent = cur;
-					cur.m_Children.Add(next);
-					if (go.inScene && go.activeInHierarchy) go.ActivationChanged(true);
-				}
-				cur = next;
+				cur = (object)next != null ? next : cur.MakeChild(part);
 			}
 			return cur;
+		}
+
+		Transform MakeChild(string name)
+		{
+			GameObject go = new GameObject(name, false);
+			go.m_StandIn = true;
+			go.layer = m_GameObject.layer;
+			Transform child = go.m_Transform;
+			child.m_Parent = this;
+			m_Children.Add(child);
+			if (go.inScene && go.activeInHierarchy) go.ActivationChanged(true);
+			return child;
 		}
 		public Transform FindChild(string name) { return Find(name); }
 
@@ -661,6 +697,7 @@ namespace UnityEngine
 			if (!m_Awoken)
 			{
 				m_Awoken = true;
+				if (m_GameObject.m_StandIn && this is MonoBehaviour) Inspector.Wire((MonoBehaviour)this);
 				Messages.Call(this, "Awake");
 				if (!IsAlive(this)) return;
 			}
@@ -733,6 +770,24 @@ namespace UnityEngine
 			return found;
 		}
 
+		// For a message with a value: the one-parameter overload that takes the value's type, else as
+		// FindMethod picks for one argument.
+		internal static MethodInfo FindReceiver(Type type, string name, Type valueType)
+		{
+			string key = type.AssemblyQualifiedName + ":" + name + ":" + valueType.AssemblyQualifiedName;
+			MethodInfo found;
+			if (s_Cache.TryGetValue(key, out found)) return found;
+			for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
+				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					ParameterInfo[] ps = m.GetParameters();
+					if (m.Name == name && ps.Length == 1 && ps[0].ParameterType.IsAssignableFrom(valueType)) { found = m; break; }
+				}
+			if (found == null) found = FindMethod(type, name, 1);
+			s_Cache[key] = found;
+			return found;
+		}
+
 		internal static object Call(Component target, string name)
 		{
 			MethodInfo m = FindMethod(target.GetType(), name, 0);
@@ -766,7 +821,7 @@ namespace UnityEngine
 			foreach (Component c in go.m_Components.ToArray())
 			{
 				if (!(c is MonoBehaviour) || !Object.IsAlive(c)) continue;
-				MethodInfo m = FindMethod(c.GetType(), methodName, value == null ? 0 : 1);
+				MethodInfo m = value == null ? FindMethod(c.GetType(), methodName, 0) : FindReceiver(c.GetType(), methodName, value.GetType());
 				if (m == null && value == null) m = FindMethod(c.GetType(), methodName, 1);
 				if (m == null) continue;
 				ParameterInfo[] ps = m.GetParameters();

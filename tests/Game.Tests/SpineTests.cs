@@ -94,6 +94,10 @@ public class SpineTests
 			DateTime end = DateTime.Now.AddSeconds(5);
 			while (server.Count == 0 && DateTime.Now < end) Thread.Sleep(5);
 			Assert.Equal("/srvList/", server.paths[0]);
+
+			// The reply is handed over on the next frames, so that no request outlives this test.
+			Thread.Sleep(200);
+			UnityHost.RunFrames(2);
 		}
 	}
 

@@ -1,0 +1,127 @@
+// Stands in for Unity's editor-set references (the scene and prefab files that are not written): a script on
+// a scene/prefab stand-in object gets the references its code reads but never sets itself, before its Awake.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Reflection.Emit;
+
+namespace UnityEngine
+{
+	internal static class Inspector
+	{
+		// NGUI's atlases and fonts are components of prefab assets, not children of the scene object.
+		static readonly string[] s_AssetScripts = { "UIAtlas", "UIFont" };
+		const int MaxDepth = 3;
+		static int s_Depth;
+
+		/// <summary>
+		/// A serialized reference (public or [SerializeField], shown in the inspector) still null gets what the
+		/// editor would have set: a GameObject, Transform or script field the child named after the field
+		/// (its component added as GetComponent adds it); an atlas or font field a blank placeholder asset.
+		/// References the scripts' own code sets are run-time ones and stay null, as do arrays and lists.
+		/// </summary>
+		internal static void Wire(MonoBehaviour c)
+		{
+			if (s_Depth >= MaxDepth) return;
+			s_Depth++;
+			try
+			{
+				for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+				{
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						Type ft = f.FieldType;
+						if (ft != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract)) continue;
+						if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+						if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(HideInInspector), false)) continue;
+						if (f.GetValue(c) != null || SetByCode(f)) continue;
+						if (Array.IndexOf(s_AssetScripts, ft.Name) >= 0) { f.SetValue(c, Resources.Placeholder(ft)); continue; }
+						Transform child = c.transform.Find(f.Name);
+						if (ft == typeof(GameObject)) f.SetValue(c, child.gameObject);
+						else f.SetValue(c, child.gameObject.GetOrAdd(ft));
+					}
+				}
+			}
+			finally
+			{
+				s_Depth--;
+			}
+		}
+
+		// ---- the fields the code stores to ----
+		static readonly Dictionary<Module, HashSet<int>> s_Stored = new Dictionary<Module, HashSet<int>>();
+		static OpCode[] s_OneByte, s_TwoByte;
+
+		// True when a method of the field's module (other than a constructor) stores to it a value other
+		// than null, or takes its address.
+		static bool SetByCode(FieldInfo f)
+		{
+			HashSet<int> stored;
+			if (!s_Stored.TryGetValue(f.Module, out stored))
+			{
+				stored = ScanStores(f.Module);
+				s_Stored[f.Module] = stored;
+			}
+			return stored.Contains(f.MetadataToken);
+		}
+
+		static HashSet<int> ScanStores(Module module)
+		{
+			HashSet<int> stored = new HashSet<int>();
+			Type[] types;
+			try { types = module.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types; }
+			foreach (Type t in types)
+			{
+				if (t == null) continue;
+				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					MethodBody body = m.GetMethodBody();
+					if (body != null) ScanMethod(module, m, body.GetILAsByteArray(), stored);
+				}
+			}
+			return stored;
+		}
+
+		static void ScanMethod(Module module, MethodInfo m, byte[] il, HashSet<int> stored)
+		{
+			if (s_OneByte == null)
+			{
+				s_OneByte = new OpCode[256];
+				s_TwoByte = new OpCode[256];
+				foreach (FieldInfo fi in typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static))
+				{
+					OpCode o = (OpCode)fi.GetValue(null);
+					if (o.Size == 1) s_OneByte[(byte)o.Value] = o; else s_TwoByte[(byte)o.Value] = o;
+				}
+			}
+			OpCode prev = OpCodes.Nop;
+			int i = 0;
+			while (i < il.Length)
+			{
+				OpCode op = il[i] == 0xFE && i + 1 < il.Length ? s_TwoByte[il[++i]] : s_OneByte[il[i]];
+				i++;
+				if ((op == OpCodes.Stfld && prev != OpCodes.Ldnull) || op == OpCodes.Ldflda)
+				{
+					try
+					{
+						FieldInfo f = m.Module.ResolveField(BitConverter.ToInt32(il, i),
+							m.DeclaringType.IsGenericType ? m.DeclaringType.GetGenericArguments() : null,
+							m.IsGenericMethod ? m.GetGenericArguments() : null);
+						if (f.Module == module) stored.Add(f.MetadataToken);
+					}
+					catch (ArgumentException) { }
+				}
+				switch (op.OperandType)
+				{
+					case OperandType.InlineNone: break;
+					case OperandType.ShortInlineBrTarget: case OperandType.ShortInlineI: case OperandType.ShortInlineVar: i += 1; break;
+					case OperandType.InlineVar: i += 2; break;
+					case OperandType.InlineI8: case OperandType.InlineR: i += 8; break;
+					case OperandType.InlineSwitch: i += 4 + 4 * BitConverter.ToInt32(il, i); break;
+					default: i += 4; break;
+				}
+				prev = op;
+			}
+		}
+	}
+}
