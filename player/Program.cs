@@ -29,6 +29,7 @@ namespace Player
                 if (args[i] == "--frame-ms" && i + 1 < args.Length) frameMs = int.Parse(args[++i]);
 
             StartScene();
+            NativePlugins.Start();
             Frames(1);
             string line;
             while ((line = Console.ReadLine()) != null && !UnityHost.QuitRequested)
@@ -160,6 +161,7 @@ namespace Player
         {
             for (int i = 0; i < n && !UnityHost.QuitRequested; i++)
             {
+                NativePlugins.Deliver();
                 UnityHost.Tick();
                 if (frameMs > 0) Thread.Sleep(frameMs);
             }
@@ -182,6 +184,19 @@ namespace Player
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
                     Type ft = f.FieldType;
                     object v = f.GetValue(c);
+                    int size;
+                    if (ft.IsArray && Scene.Sizes.TryGetValue(t.Name + "." + f.Name, out size) && (v == null || ((Array)v).Length < size))
+                    {
+                        Type et = ft.GetElementType();
+                        Array a = Array.CreateInstance(et, size);
+                        for (int i = 0; i < size; i++)
+                        {
+                            if (et == typeof(GameObject)) a.SetValue(c.transform.Find(f.Name + i).gameObject, i);
+                            else if (typeof(Component).IsAssignableFrom(et) && !et.IsAbstract) a.SetValue(c.transform.Find(f.Name + i).gameObject.GetComponent(et), i);
+                        }
+                        f.SetValue(c, a);
+                        continue;
+                    }
                     if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
                         if ((v as UnityEngine.Object) != null) continue;

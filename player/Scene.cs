@@ -19,8 +19,12 @@ namespace Player
         public static readonly List<Entry> Objects = new List<Entry>
         {
             new Entry { Path = "MainGameLogic", Scripts = new[] { "clientTest" } },
-            new Entry { Path = "UI Root (2D)/UI_Panle_SelAvatar", Scripts = new[] { "selRolePack" } },
-            new Entry { Path = "UI Root (2D)/UI_Panle_Index", Scripts = new[] { "UIIndexPanelLogic", "accInfoMgr" } },
+            // the panels UIMgr shows, saved hidden (UIMgr.onSetupUI hides them all again)
+            new Entry { Path = "UI Root (2D)/UI_Panle_SelAvatar", Scripts = new[] { "selRolePack" }, Active = false },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index", Scripts = new[] { "UIIndexPanelLogic", "accInfoMgr" }, Active = false },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Login", Scripts = new string[0], Active = false },
+            new Entry { Path = "UI Root (2D)/UI_Panle_SvrNotice", Scripts = new string[0], Active = false },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Platform_Login", Scripts = new string[0], Active = false },
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
             new Entry { Path = "sdk_fs", Scripts = new[] { "yj_sdk" } },
         };
@@ -33,6 +37,25 @@ namespace Player
                     if (s == t.Name) return true;
             return false;
         }
+
+        // Sizes of the scene scripts' arrays as the scene holds them ("Script.field"), from how the code
+        // indexes them; an element that is an object is the child "<field><index>".
+        public static readonly Dictionary<string, int> Sizes = new Dictionary<string, int>
+        {
+            // indexed by ButtonFuncList_ (MyAvatar 0 .. Equipment 20)
+            { "UIIndexPanelLogic.ActiveButtonList", 21 },
+            { "UIIndexPanelLogic.ActiveButtonControlObjList", 21 },
+            { "UIIndexPanelLogic.LevelLimit", 21 },
+            { "UIIndexPanelLogic.ShowParticleObjRoots", 21 },
+            // the three reputation buttons
+            { "UIIndexPanelLogic.ShengwangBT", 3 },
+            // indexed by job_ID, as selRolePack.hero_type_spirite (JI_none 0 .. 6)
+            { "selRolePack.active_fighter", 7 },
+            // the toast prefab, and the from/to positions of the one place (index 0) messages use
+            { "NoticeMsg.MsgPrefab", 1 },
+            { "NoticeMsg.FromPosX", 1 }, { "NoticeMsg.FromPosY", 1 }, { "NoticeMsg.FromPosZ", 1 },
+            { "NoticeMsg.ToPosX", 1 }, { "NoticeMsg.ToPosY", 1 }, { "NoticeMsg.ToPosZ", 1 },
+        };
 
         // Prefabs the code loads with Resources.Load and instantiates, expecting these scripts' Awake
         // (Loading.Ins and NoticeMsg.Ins instantiate "UI/UI_Notice (2D)").

@@ -99,7 +99,7 @@ public class Multiplex_Language_Control {
 
     public void start()
     {
-
+        InitLanguage();
     }
     bool test=false;
     /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Mono.Data.Sqlite;
 
-public class roleDataDB
+public partial class roleDataDB
 {
     /// <summary>
     /// Keyed by float because the role ID is read as a float from the table; int lookups are

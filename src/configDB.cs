@@ -5,7 +5,7 @@ using System;
 /// <summary>
 /// 各项配置文件管理
 /// </summary>
-public class configDB
+public partial class configDB
 {
     /// <summary>
     /// Config table ids, as createCfgClass maps them.

@@ -77,6 +77,7 @@ public class dotaClient
 	/// </summary>
 	public void Start()
 	{
+		Multiplex_Language_Control.Ins.start();
 		loginModule.setup();
 
 		verifyConfigState verify = new verifyConfigState("verifyConfigState");
@@ -217,6 +218,16 @@ public class dotaClient
 		}
 
 		createRoleConfig.Ins.loadConfig(theDB);
+		// The battle's config: roles (heroes and monsters), areas and maps, and the config table
+		// (born points ...), read once.
+		if (mapBaseDB.Ins.dic_area_total.Count == 0)
+		{
+			roleDataDB.Ins.loadConfig(theDB);
+			mapBaseDB.Ins.loadConfig(theDB);
+			configDB.Ins.loadConfig(theDB);
+			// The bag's item definitions.
+			itemDataDB.Ins.loadConfig(theDB);
+		}
 
 		if (helpFunction.dic_sysc_handle.Count == 0)
 		{

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Registry of item definitions and item-resource definitions, each keyed by id; the two tables are
 /// separate, so the same id may appear in both.
 /// </summary>
-public class itemDataDB
+public partial class itemDataDB
 {
     private Dictionary<int, itemData> dic_items;
     private Dictionary<int, itemResourcesData> dic_itemResources;

@@ -69,7 +69,8 @@ public class itemUseHandle
 	}
 
 	/// <summary>
-	/// real_id 0 is the player; any other is the hero with that role id.
+	/// real_id 0 is the player, whose use goes to the server at once (itemPackMgr.do_me_useItem
+	/// shows it); any other is the hero with that role id, fed through EatExpProxy by the caller.
 	/// </summary>
 	public int useItem(int real_id, itemBase item, int count)
 	{
@@ -78,7 +79,12 @@ public class itemUseHandle
 		{
 			target = babyPackMgr.Ins.get_baby_by_realid_SB(real_id);
 		}
-		return judge(item, target);
+		int ret = judge(item, target);
+		if (ret == 0 && real_id == 0)
+		{
+			gameModule.ask_me_use_item("0", item.itemRef.id, count);
+		}
+		return ret;
 	}
 
 	public void show_use_item_info(int item_uuid, int count)

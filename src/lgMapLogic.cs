@@ -137,7 +137,7 @@ public class mapBaseInfo
     }
 }
 
-public class mapBaseDB
+public partial class mapBaseDB
 {
     private Dictionary<int, mapBaseInfo> dic_map_total; 
 

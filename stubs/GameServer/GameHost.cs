@@ -251,6 +251,13 @@ namespace GameServer
                                 if (a == null) return R(1);
                                 if (a.GuestKey == "" || a.GuestKey != F(form, "key")) return R(2);
                             }
+                            else if (F(form, "email") == "" && F(form, "channeluserid") != "" && F(form, "token") != "")
+                            {
+                                // the SDK's signed-in user (ask_email_signin from yj_sdk.onLogin): an account per channel user
+                                string channel = F(form, "channelid") + "/" + F(form, "channeluserid");
+                                a = State.AccountByChannel(channel);
+                                if (a == null) { a = State.NewAccount(); a.Channel = channel; }
+                            }
                             else
                             {
                                 string mail = F(form, "email"), pw = F(form, "password");

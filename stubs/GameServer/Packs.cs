@@ -32,7 +32,9 @@ namespace GameServer
                     JsonObject d = ok ? Pack(p, Str(pk["M"]), Str(pk["A"]), Str(pk["P"]), out code) : null;
                     results.Add(new JsonObject { ["id"] = pk["id"]?.DeepClone(), ["r"] = code, ["d"] = d ?? new JsonObject() });
                 }
-                return new JsonObject { ["r"] = ok ? 0 : 9003, ["d"] = results };
+                JsonObject reply = new JsonObject { ["r"] = ok ? 0 : 9003, ["d"] = results };
+                if (ok && p.Syncs.Count > 0) { reply["s"] = p.Syncs; p.Syncs = new JsonArray(); }  // sync entries kept for this player
+                return reply;
             });
         }
 
@@ -72,18 +74,18 @@ namespace GameServer
                     return Full(p);
                 case "player/sync":     // netSyncMgr.handle_send_sync_info: nothing changed meanwhile
                     return new JsonObject();
-                case "friend/init":     // friendMgr.handle_friendList
-                    return new JsonObject
-                    {
-                        ["my_info"] = new JsonObject { ["friend_max_add"] = "0" },
-                        ["friends"] = new JsonArray(),
-                        ["inviters"] = new JsonArray(),
-                    };
                 case "package/init":    // itemPackMgr.handle_package_init
                     return new JsonObject { ["packageCount"] = p.PackageCount };
                 case "mail/mailBox":    // mailMgr.handle_mail_init: no mail newer than the ids sent
                     return new JsonObject { ["system"] = new JsonArray(), ["reward"] = new JsonArray(), ["player"] = new JsonArray() };
             }
+            // The main screen's panels, one file each (Packs.<Panel>.cs).
+            string route = m.ToLowerInvariant() + "/" + a;
+            JsonObject panel;
+            if (ItemPack(p, route, P, out panel, out code) || ShopPack(p, route, P, out panel, out code)
+                || SocialPack(p, route, P, out panel, out code) || ArenaPack(p, route, P, out panel, out code)
+                || MapPack(p, route, P, out panel, out code))
+                return panel;
             // Not served by the stand-in: a code no callback treats as done.
             code = 404;
             return null;

@@ -1,6 +1,6 @@
 // Stands in for the game's servers (HTTP game/login server, config file server, notice board and the
 // Pomelo chat gate/connector): a console program on 127.0.0.1.
-// Usage: GameServer [port] [chatPort]   (defaults 8090 and port+1)
+// Usage: GameServer [port] [chatPort]   (defaults 8090 and 3014, the chat gate port the client asks: configVerifyMgr.pomeloPort)
 using System;
 using System.IO;
 using System.Threading;
@@ -12,7 +12,7 @@ namespace GameServer
         public static int Main(string[] args)
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 8090;
-            int chatPort = args.Length > 1 ? int.Parse(args[1]) : port + 1;
+            int chatPort = args.Length > 1 ? int.Parse(args[1]) : 3014;
             string sql = Path.Combine(AppContext.BaseDirectory, "dota_config.sql");
 
             GameHost host = new GameHost("127.0.0.1", port, chatPort, sql);

@@ -12,6 +12,7 @@ namespace GameServer
         public string Email = "";     // empty for a guest not yet bound
         public string Password = "";
         public string GuestKey = "";  // the key a guest signs in with
+        public string Channel = "";   // "channel id/channel user id" of an SDK user
         public string Token = "";
         public int LastSrv;
     }
@@ -39,6 +40,22 @@ namespace GameServer
         public string Guide = "0";
         public int[] Skills = new int[0];
         public int PackageCount = 50;  // cells of the bag
+        // friends and union (Packs.Social.cs): players by PlayerId
+        public List<int> Friends = new List<int>();
+        public List<int> Inviters = new List<int>();   // who asked this player to be friends
+        public int UnionId;                            // 0 when in no union
+        public int SpeakFree = 5;                      // free world chat messages left today
+        public System.Text.Json.Nodes.JsonArray Syncs = new System.Text.Json.Nodes.JsonArray();  // the "s" of the next reply
+        // arena (Packs.Arena.cs)
+        public int ArenaRank;                          // 0 until the player first opens the arena
+        public int ArenaFights;                        // challenges left today
+        public int ArenaBuys;                          // challenge refills bought today
+        public long ArenaDay = -1;                     // the UTC day the two counts above belong to
+        public int ArenaStreak;                        // wins in a row
+        public long ArenaOpenAt;                       // unix time the arena's cooldown ends
+        public List<int> ArenaOffered = new List<int>();   // world ids of the opponents last listed
+        public int ArenaFoe;                           // world id of the fight started, 0 when none
+        public List<System.Text.Json.Nodes.JsonObject> ArenaReports = new List<System.Text.Json.Nodes.JsonObject>();  // newest first
     }
 
     public class State
@@ -95,6 +112,13 @@ namespace GameServer
             return null;
         }
 
+        public Account AccountByChannel(string channel)
+        {
+            foreach (Account a in accounts.Values)
+                if (a.Channel == channel) return a;
+            return null;
+        }
+
         public Account AccountByToken(string token)
         {
             if (string.IsNullOrEmpty(token)) return null;
@@ -127,6 +151,19 @@ namespace GameServer
             foreach (Player p in players.Values)
                 if (p.ServerId == serverId && p.Role != 0 && p.Name == name) return true;
             return false;
+        }
+
+        // ---- friends and unions (Packs.Social.cs) ----
+        public readonly Dictionary<int, Union> Unions = new Dictionary<int, Union>();
+        public int NextUnion = 10001;
+
+        public IEnumerable<Player> Players { get { return players.Values; } }
+
+        public Player PlayerByWorld(int serverId, int worldId)
+        {
+            foreach (Player p in players.Values)
+                if (p.ServerId == serverId && p.Role != 0 && p.WorldId == worldId) return p;
+            return null;
         }
     }
 }

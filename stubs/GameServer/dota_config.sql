@@ -63,11 +63,45 @@ CREATE TABLE role (id REAL PRIMARY KEY, name TEXT, normalAttack TEXT, magicAttac
  MagicShield REAL, describe TEXT, hujiao TEXT, BGdescribe TEXT, damage_reduction REAL, teancity TEXT);
 INSERT INTO role VALUES
  (1, 'Fighter', '60,6,4,60', '10,1,1,10', '30,3,2,30', '20,2,1,20', '900,60,40,900', '5,1', '', 18, 2.5, 10, 1.2, 8, 0.8, 16, 2.2,
-  '100,0', '300,0', '2,0', 8, 12, '5,0', '150,0', '3,0', '0,0', '0,0', 0, '0,0', 1, 0, 0, 0, 0, 'Role_Fighter', 1,
+  '100,0', '300,0', '200,0', 800, 1200, '5,0', '150,0', '3,0', '0,0', '0,0', 0, '0,0', 1, 0, 0, 0, 0, 'Role_Fighter', 1,
   'Head,head_fighter', 1, 0, 0, '0', 1, 'fighter_attack,fighter_death', '0', 1, 1, 0, 'Close combat, high health', 'fighter', 'A soldier of the border.', 0, '0,0'),
  (2, 'Wizard', '30,3,2,30', '70,7,5,70', '15,2,1,15', '35,3,2,35', '650,45,30,650', '4,1', '', 8, 0.8, 10, 1.0, 20, 2.6, 12, 1.6,
-  '90,0', '280,0', '8,0', 10, 14, '5,0', '150,0', '2,0', '0,0', '0,0', 0, '0,0', 1, 0, 1, 1, 0, 'Role_Wizard', 2,
+  '90,0', '280,0', '800,0', 1000, 1400, '5,0', '150,0', '2,0', '0,0', '0,0', 0, '0,0', 1, 0, 1, 1, 0, 'Role_Wizard', 2,
   'Head,head_wizard', 1, 0, 0, '0', 2, 'wizard_attack,wizard_death', '0', 1, 1, 0, 'Spells over an area', 'wizard', 'A scholar of the tower.', 0, '0,0'),
  (3, 'Shooter', '55,5,4,55', '12,1,1,12', '20,2,1,20', '20,2,1,20', '700,50,32,700', '4,1', '', 10, 1.2, 20, 2.6, 8, 0.8, 12, 1.6,
-  '110,0', '320,0', '10,0', 12, 16, '8,0', '160,0', '5,0', '0,0', '0,0', 0, '0,0', 1, 0, 1, 1, 0, 'Role_Shooter', 3,
+  '110,0', '320,0', '1000,0', 1200, 1600, '8,0', '160,0', '5,0', '0,0', '0,0', 0, '0,0', 1, 0, 1, 1, 0, 'Role_Shooter', 3,
   'Head,head_shooter', 1, 0, 0, '0', 3, 'shooter_attack,shooter_death', '0', 1, 1, 0, 'Attacks from afar', 'shooter', 'A hunter of the forest.', 0, '0,0');
+
+-- ---- The battle (mapBaseDB.loadConfig, configDB.loadConfig) ----
+-- area: id, name, describe, type (mapDefine.areaType), areaNo, need_lvl.
+CREATE TABLE area (id INTEGER PRIMARY KEY, name TEXT, describe TEXT, type INTEGER, areaNo INTEGER, need_lvl INTEGER);
+INSERT INTO area VALUES (1, 'Border', 'The border villages.', 1, 1, 1);
+
+-- map: read by position (mapBaseDB._init_map). levelType 1 = kill the monsters in time, mapType 1 = normal;
+-- monsterInfo holds the waves (monsters are role ids, CreatePos a born point id); pictures "atlas,sprite".
+CREATE TABLE map (id INTEGER PRIMARY KEY, name TEXT, describe TEXT, stamina INTEGER, area_id INTEGER, levelType INTEGER,
+ mapType INTEGER, exp INTEGER, lvl_need INTEGER, dayTimes INTEGER, sceneName TEXT, meAction INTEGER, friendAction INTEGER,
+ areaPos INTEGER, KillThisId INTEGER, KillThisNum INTEGER, monsterInfo TEXT, time INTEGER, star_time INTEGER, reward TEXT,
+ small_pic TEXT, icon TEXT, music TEXT, sub_id TEXT, icon_before TEXT, icon_bg TEXT, diaoluoshuoming TEXT, MapIntensity REAL);
+INSERT INTO map VALUES
+ (1, 'Village gate', 'Drive the raiders from the gate.', 6, 1, 1, 1, 60, 1, 99, 'Map_01', 0, 0, 1, 0, 0,
+  '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":2,"Level":1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
+  300, 120, '0', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1);
+
+-- config: id (configDB.createCfgClass), describe, config JSON. 3 = born points (mapStartPosCfg): 0 the team,
+-- 2 and 3 the monsters.
+CREATE TABLE config (id INTEGER PRIMARY KEY, describe TEXT, config TEXT);
+INSERT INTO config VALUES
+ (3, 'Born points', '{"points":[{"id":0,"po":"12,0,20"},{"id":2,"po":"18,0,20"},{"id":3,"po":"30,0,20"}]}');
+
+-- ---- The bag (itemDataDB.loadConfig) ----
+-- item: icon "atlas,sprite"; using_type itemDefine.item_using_type (2 diamond card, 3 coin card, 4 stamina),
+-- using_param what one use gives; condition_type itemDefine.item_use_condition (1 the player's level),
+-- limit_param its bound; price the coin one sells for; is_can_use and can_sale 1 or 0.
+CREATE TABLE item (id INTEGER PRIMARY KEY, name TEXT, icon TEXT, quality INTEGER, using_type INTEGER, using_param REAL,
+ condition_type INTEGER, limit_param REAL, describe TEXT, price INTEGER, is_can_use INTEGER, can_sale INTEGER);
+INSERT INTO item VALUES
+ (1001, 'Coin pouch',     'Item,item_1001', 1, 3, 500, 1, 1,  'Gives 500 coin.',          10, 1, 1),
+ (1002, 'Stamina potion', 'Item,item_1002', 2, 4, 30,  1, 5,  'Gives 30 stamina.',        20, 1, 1),
+ (1003, 'Diamond shard',  'Item,item_1003', 3, 2, 10,  1, 10, 'Gives 10 diamonds.',       50, 1, 1),
+ (1004, 'Old map',        'Item,item_1004', 1, 14, 0,  0, 0,  'A keepsake; it cannot be sold.', 0, 0, 0);

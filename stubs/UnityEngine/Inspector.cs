@@ -11,41 +11,45 @@ namespace UnityEngine
 	{
 		// NGUI's atlases and fonts are components of prefab assets, not children of the scene object.
 		static readonly string[] s_AssetScripts = { "UIAtlas", "UIFont" };
-		const int MaxDepth = 3;
-		static int s_Depth;
 
 		/// <summary>
-		/// A serialized reference (public or [SerializeField], shown in the inspector) still null gets what the
-		/// editor would have set: a GameObject, Transform or script field the child named after the field
-		/// (its component added as GetComponent adds it); an atlas or font field a blank placeholder asset.
-		/// References the scripts' own code sets are run-time ones and stay null, as do arrays and lists.
+		/// A serialized field (public or [SerializeField], shown in the inspector) still null gets what the
+		/// loaded scene or prefab holds: a string is empty, an array or list has no elements; a GameObject,
+		/// Transform or script reference is the child named after the field (its component added as
+		/// GetComponent adds it), or for a script the object or a parent holds, that one; an atlas or font
+		/// is a blank placeholder asset. References the scripts' own code sets are run-time ones: they stay null.
 		/// </summary>
 		internal static void Wire(MonoBehaviour c)
 		{
-			if (s_Depth >= MaxDepth) return;
-			s_Depth++;
-			try
+			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
-				for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					{
-						Type ft = f.FieldType;
-						if (ft != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract)) continue;
-						if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
-						if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(HideInInspector), false)) continue;
-						if (f.GetValue(c) != null || SetByCode(f)) continue;
-						if (Array.IndexOf(s_AssetScripts, ft.Name) >= 0) { f.SetValue(c, Resources.Placeholder(ft)); continue; }
-						Transform child = c.transform.Find(f.Name);
-						if (ft == typeof(GameObject)) f.SetValue(c, child.gameObject);
-						else f.SetValue(c, child.gameObject.GetOrAdd(ft));
-					}
+					if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(HideInInspector), false)) continue;
+					if (f.GetValue(c) != null) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(c, "");
+					else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+					else if (ft != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract)) continue;
+					else if (SetByCode(f)) continue;
+					else if (Array.IndexOf(s_AssetScripts, ft.Name) >= 0) f.SetValue(c, Resources.Placeholder(ft));
+					else if (ft == typeof(GameObject)) f.SetValue(c, c.transform.Find(f.Name).gameObject);
+					else f.SetValue(c, Reference(c, f.Name, ft));
 				}
 			}
-			finally
-			{
-				s_Depth--;
-			}
+		}
+
+		static Component Reference(Component c, string name, Type type)
+		{
+			if ((object)c.transform.FindExisting(name) == null)
+				for (Transform t = c.transform; (object)t != null; t = t.m_Parent)
+				{
+					Component held = t.m_GameObject.Find(type);
+					if ((object)held != null) return held;
+				}
+			return c.transform.Find(name).gameObject.GetOrAdd(type);
 		}
 
 		// ---- the fields the code stores to ----

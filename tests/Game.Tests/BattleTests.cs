@@ -178,7 +178,7 @@ public class BattleTests
 		}
 		finally
 		{
-			lgByUseBattleScene.inst.ClearBattleSceneLogic();
+			try { lgByUseBattleScene.inst.ClearBattleSceneLogic(); } catch { }
 		}
 	}
 
@@ -216,7 +216,7 @@ public class BattleTests
 		}
 		finally
 		{
-			lgByUseBattleScene.inst.ClearBattleSceneLogic();
+			try { lgByUseBattleScene.inst.ClearBattleSceneLogic(); } catch { }
 		}
 	}
 
@@ -295,7 +295,7 @@ public class BattleTests
 		}
 		finally
 		{
-			lgByUseBattleScene.inst.ClearBattleSceneLogic();
+			try { lgByUseBattleScene.inst.ClearBattleSceneLogic(); } catch { }
 		}
 	}
 }

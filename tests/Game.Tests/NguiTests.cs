@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 
 // Goes through first-commit classes that use the NGUI stand-in: a chat row that fills its labels and
-// sizes its background from the wrapped text, and a panel whose close button plays its tween back and
-// hides the panel when the tween ends.
+// sizes its background from the wrapped text, a panel whose close button plays its tween back and
+// hides the panel when the tween ends, and the role name check against the game's font.
 public class NguiTests
 {
 	public NguiTests()
@@ -69,5 +69,17 @@ public class NguiTests
 		UnityHost.RunFrames(20);
 		Assert.False(panel.activeSelf);
 		Assert.Equal(0.2f, tween.transform.localScale.x, 3);
+	}
+
+	[Fact]
+	public void RoleNameTypedInTheSelectPanelPassesTheFontCheck()
+	{
+		// the scene's select panel and MainGameLogic: their scripts come with the references the editor set
+		selRolePack pack = GameObject.Find("UI Root (2D)/UI_Panle_SelAvatar").GetComponent<selRolePack>();
+		Assert.Same(pack, selRolePack.Ins);
+		pack.avatar_name.text = "Ann";
+
+		Assert.Equal(0, createRoleMgr.Ins.judgeName());
+		Assert.Equal("Ann", createRoleMgr.Ins.roleName);
 	}
 }

@@ -1,0 +1,19 @@
+// Stands in for the game server's packs of the shop and mail panels.
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public partial class GameHost
+    {
+        // Returns false for a route this file does not serve.
+        bool ShopPack(Player p, string route, string[] P, out JsonObject d, out int code)
+        {
+            d = null;
+            code = 0;
+            switch (route)
+            {
+            }
+            return false;
+        }
+    }
+}

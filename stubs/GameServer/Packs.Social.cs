@@ -1,0 +1,238 @@
+// Stands in for the game server's packs of the friends, chat and union panels.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    // A union as the server keeps it; Notice is the Base64 text the client sends and decodes.
+    public class Union
+    {
+        public int Id;
+        public int ServerId;
+        public string Name = "";
+        public int Icon;
+        public int Type;
+        public int MinLv;
+        public string Notice = "";
+        public int Level = 1;
+        public int Leader;                               // PlayerId
+        public List<int> Members = new List<int>();      // PlayerIds, the leader first
+    }
+
+    public partial class GameHost
+    {
+        const int FriendMax = 50;           // friendMgr.maxFrinedCount
+        const int UnionMaxMember = 30;
+        const int UnionCreateCost = 100;    // diamonds
+        const int SpeakCost = 5;            // diamonds for a world message once the free ones are spent (UIChatMag.SendMesg)
+
+        // Returns false for a route this file does not serve.
+        bool SocialPack(Player p, string route, string[] P, out JsonObject d, out int code)
+        {
+            d = null;
+            code = 0;
+            int n;
+            switch (route)
+            {
+                // ---- friends: friendMgr's handlers ----
+                case "friend/init":     // handle_friendList: my_info, friends, inviters
+                    {
+                        JsonArray friends = new JsonArray(), inviters = new JsonArray();
+                        foreach (int id in p.Friends) friends.Add(FriendEntry(State.PlayerById(id.ToString())));
+                        foreach (int id in p.Inviters) inviters.Add(FriendEntry(State.PlayerById(id.ToString())));
+                        d = new JsonObject { ["my_info"] = new JsonObject { ["friend_max_add"] = "0" }, ["friends"] = friends, ["inviters"] = inviters };
+                        return true;
+                    }
+                case "friend/invite":   // handle_inviteFriend: P = world id; the asked player sees it in inviters
+                    {
+                        Player o = int.TryParse(P[0], out n) ? State.PlayerByWorld(p.ServerId, n) : null;
+                        if (o == null) code = 1;
+                        else if (o == p) code = 6;
+                        else if (p.Friends.Contains(o.PlayerId)) code = 2;
+                        else if (o.Inviters.Contains(p.PlayerId)) code = 3;
+                        else if (p.Friends.Count >= FriendMax) code = 4;
+                        else if (o.Friends.Count >= FriendMax) code = 5;
+                        else
+                        {
+                            o.Inviters.Add(p.PlayerId);
+                            o.Syncs.Add(Sync("friendInvite", new JsonArray(FriendEntry(p))));
+                        }
+                        return true;
+                    }
+                case "friend/processInvitation":    // handle_receiveInvitation: P = world id, 1 accept / 2 ignore
+                    {
+                        Player o = P.Length == 2 && int.TryParse(P[0], out n) ? State.PlayerByWorld(p.ServerId, n) : null;
+                        if (o == null || !p.Inviters.Contains(o.PlayerId)) { code = 3; return true; }
+                        if (P[1] == "1")
+                        {
+                            if (p.Friends.Contains(o.PlayerId)) { code = 6; return true; }
+                            if (p.Friends.Count >= FriendMax) { code = 1; return true; }
+                            if (o.Friends.Count >= FriendMax) { code = 7; return true; }
+                            p.Friends.Add(o.PlayerId);
+                            o.Friends.Add(p.PlayerId);
+                            o.Inviters.Remove(p.PlayerId);
+                            o.Syncs.Add(Sync("friendAdd", new JsonArray(FriendEntry(p))));
+                        }
+                        else if (P[1] != "2") { code = 3; return true; }
+                        p.Inviters.Remove(o.PlayerId);
+                        return true;
+                    }
+                case "friend/delete":   // handle_deleteFirend: P = world id
+                    {
+                        Player o = int.TryParse(P[0], out n) ? State.PlayerByWorld(p.ServerId, n) : null;
+                        if (o == null || !p.Friends.Contains(o.PlayerId)) { code = 2; return true; }
+                        p.Friends.Remove(o.PlayerId);
+                        o.Friends.Remove(p.PlayerId);
+                        o.Syncs.Add(Sync("friendDelete", new JsonArray(p.WorldId)));
+                        return true;
+                    }
+
+                // ---- world chat: speakSys.report_speak_to_master_svr ----
+                case "mail/chat":
+                    if (p.SpeakFree > 0) p.SpeakFree--;
+                    else if (p.Diamond >= SpeakCost) p.Diamond -= SpeakCost;
+                    else code = 1;
+                    return true;
+
+                // ---- union: unionSys's handlers; its state reaches the client as the "union" and
+                // "worldUnion" syncs (unionSys.sync_union_data / sync_worldUnion_data) ----
+                case "union/init":      // do_union_init reads is_join
+                    {
+                        Union u = MyUnion(p);
+                        if (u != null) p.Syncs.Add(Sync("union", UnionSync(u)));
+                        p.Syncs.Add(Sync("worldUnion", new JsonObject { ["canJoin"] = CanJoin(p) }));
+                        d = new JsonObject { ["is_join"] = u != null ? 1 : 0 };
+                        return true;
+                    }
+                case "union/randUnions":    // do_find_union_can_join shows list_can_join as the sync left it
+                    p.Syncs.Add(Sync("worldUnion", new JsonObject { ["canJoin"] = CanJoin(p) }));
+                    return true;
+                case "union/find":      // do_find_union_by_id: unions, empty when there is none of that id
+                    {
+                        Union u;
+                        JsonArray found = new JsonArray();
+                        if (int.TryParse(P[0], out n) && State.Unions.TryGetValue(n, out u) && u.ServerId == p.ServerId) found.Add(UnionBrief(u));
+                        d = new JsonObject { ["unions"] = found };
+                        return true;
+                    }
+                case "union/create":    // do_create_union: P = name, icon, condition, level, notice (Base64)
+                    {
+                        int icon, type, minLv;
+                        string name = P[0].Trim();
+                        if (MyUnion(p) != null) { code = 1; return true; }
+                        if (P.Length != 5 || name == "" || !int.TryParse(P[1], out icon) || !int.TryParse(P[2], out type) || !int.TryParse(P[3], out minLv)) { code = 3; return true; }
+                        foreach (Union x in State.Unions.Values)
+                            if (x.ServerId == p.ServerId && x.Name == name) { code = 2; return true; }
+                        if (p.Diamond < UnionCreateCost) { code = 3; return true; }
+                        p.Diamond -= UnionCreateCost;
+                        Union u = new Union { Id = State.NextUnion++, ServerId = p.ServerId, Name = name, Icon = icon, Type = type, MinLv = minLv, Notice = P[4], Leader = p.PlayerId };
+                        u.Members.Add(p.PlayerId);
+                        State.Unions[u.Id] = u;
+                        p.UnionId = u.Id;
+                        p.Syncs.Add(Sync("union", UnionSync(u)));
+                        return true;
+                    }
+                case "union/join":      // do_join_union: P = union id
+                    {
+                        Union u;
+                        if (MyUnion(p) != null) { code = 1; return true; }
+                        if (!int.TryParse(P[0], out n) || !State.Unions.TryGetValue(n, out u) || u.ServerId != p.ServerId) { code = 2; return true; }
+                        if (u.Members.Count >= UnionMaxMember) { code = 3; return true; }
+                        if (p.Level < u.MinLv) { code = 4; return true; }
+                        u.Members.Add(p.PlayerId);
+                        p.UnionId = u.Id;
+                        foreach (int id in u.Members)
+                            State.PlayerById(id.ToString()).Syncs.Add(Sync("union", UnionSync(u)));
+                        return true;
+                    }
+                case "union/quit":      // do_quite_union; the leader hands the union to the next member, the last one closes it
+                    {
+                        Union u = MyUnion(p);
+                        if (u == null) { code = 1; return true; }
+                        u.Members.Remove(p.PlayerId);
+                        p.UnionId = 0;
+                        if (u.Members.Count == 0) { State.Unions.Remove(u.Id); return true; }
+                        if (u.Leader == p.PlayerId) u.Leader = u.Members[0];
+                        foreach (int id in u.Members)
+                            State.PlayerById(id.ToString()).Syncs.Add(Sync("union", UnionSync(u)));
+                        return true;
+                    }
+            }
+            return false;
+        }
+
+        static JsonObject Sync(string t, JsonNode i) { return new JsonObject { ["t"] = t, ["i"] = i }; }
+
+        // A player as friendMgr.createFriend / createFriendByInvite read it.
+        static JsonObject FriendEntry(Player f)
+        {
+            JsonObject skill = new JsonObject();
+            for (int i = 0; i < 4; i++)
+                skill[(i + 1).ToString()] = new JsonObject { ["id"] = i < f.Skills.Length ? f.Skills[i] : 0, ["level"] = 1, ["qlt"] = 1 };
+            return new JsonObject
+            {
+                ["world_id"] = f.WorldId,
+                ["role"] = f.Role,
+                ["level"] = f.Level,
+                ["quality"] = f.Quality,
+                ["qlevel"] = f.Quality,
+                ["equip"] = new JsonObject(),
+                ["skill"] = skill,
+                ["hallow"] = new JsonObject { ["current"] = 0, ["items"] = new JsonArray() },
+                ["name"] = f.Name,
+                ["combat_point"] = 0,
+                ["sta_r"] = 0,
+                ["supp"] = 0,
+                ["sta_p"] = 0,
+            };
+        }
+
+        Union MyUnion(Player p)
+        {
+            Union u;
+            return p.UnionId != 0 && State.Unions.TryGetValue(p.UnionId, out u) ? u : null;
+        }
+
+        // The unions of the player's server that still take members (unionSys._param_union).
+        JsonArray CanJoin(Player p)
+        {
+            JsonArray a = new JsonArray();
+            foreach (Union u in State.Unions.Values)
+                if (u.ServerId == p.ServerId && u.Id != p.UnionId && u.Members.Count < UnionMaxMember) a.Add(UnionBrief(u));
+            return a;
+        }
+
+        static JsonObject UnionBrief(Union u)
+        {
+            return new JsonObject
+            {
+                ["id"] = u.Id,
+                ["name"] = u.Name,
+                ["icon"] = u.Icon,
+                ["level"] = u.Level,
+                ["type"] = u.Type,
+                ["minLv"] = u.MinLv,
+                ["maxCount"] = UnionMaxMember,
+                ["currentCount"] = u.Members.Count,
+                ["notice"] = u.Notice,
+            };
+        }
+
+        // unionSys.sync_union_data: the brief plus the members "name,world_id,lvl,quality,job,member_job,points"
+        // (member_job 3 leader, 1 member).
+        JsonObject UnionSync(Union u)
+        {
+            JsonObject o = UnionBrief(u);
+            JsonArray members = new JsonArray();
+            foreach (int id in u.Members)
+            {
+                Player m = State.PlayerById(id.ToString());
+                members.Add(string.Join(",", m.Name, m.WorldId, m.Level, m.Quality, m.Role, id == u.Leader ? 3 : 1, 0));
+            }
+            o["members"] = members;
+            o["refreshPlayerName"] = "";
+            return o;
+        }
+    }
+}
