@@ -19,14 +19,20 @@ namespace Player
         public static readonly List<Entry> Objects = new List<Entry>
         {
             new Entry { Path = "MainGameLogic", Scripts = new[] { "clientTest" } },
-            // the panels UIMgr shows, saved hidden (UIMgr.onSetupUI hides them all again)
-            new Entry { Path = "UI Root (2D)/UI_Panle_SelAvatar", Scripts = new[] { "selRolePack" }, Active = false },
-            new Entry { Path = "UI Root (2D)/UI_Panle_Index", Scripts = new[] { "UIIndexPanelLogic", "accInfoMgr" }, Active = false },
-            new Entry { Path = "UI Root (2D)/UI_Panle_Login", Scripts = new string[0], Active = false },
-            new Entry { Path = "UI Root (2D)/UI_Panle_SvrNotice", Scripts = new string[0], Active = false },
-            new Entry { Path = "UI Root (2D)/UI_Panle_Platform_Login", Scripts = new string[0], Active = false },
+            new Entry { Path = "UI Root (2D)/UI_Panle_SelAvatar", Scripts = new[] { "selRolePack" } },
+            // the job buttons createRoleMgr.initSelUI clicks (selRolePack.bt_fighter, bt_wizard, bt_shooter)
+            new Entry { Path = "UI Root (2D)/UI_Panle_SelAvatar/bt_fighter", Scripts = new[] { "btFighterSelClick" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_SelAvatar/bt_wizard", Scripts = new[] { "btWizardSelClick" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_SelAvatar/bt_shooter", Scripts = new[] { "btShooterSelClick" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index", Scripts = new[] { "UIIndexPanelLogic", "accInfoMgr" } },
+            // the dungeon screen, the index panel's function 1 (ButtonFuncList_.Dungeon) that the main screen opens
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1", Scripts = new[] { "UIDungeonMag" }, Active = false },
+            // its arena panel (UIDungeonMag.obj_PVP), which its first opening hands itself to (UIPVPMag.Ins.thismag)
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP", Scripts = new[] { "UIPVPMag" } },
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
             new Entry { Path = "sdk_fs", Scripts = new[] { "yj_sdk" } },
+            // the "loading mail" line mailMgr shows and hides (loadInfo.setInfo / closeInfo)
+            new Entry { Path = "UI Root (2D)/loadInfo", Scripts = new[] { "loadInfo" } },
         };
 
         /// <summary>Whether a script of this type stands on one of the scene objects above.</summary>
@@ -49,6 +55,13 @@ namespace Player
             { "UIIndexPanelLogic.ShowParticleObjRoots", 21 },
             // the three reputation buttons
             { "UIIndexPanelLogic.ShengwangBT", 3 },
+            // the dungeon screen: by DungeonType (BattleField 1 .. SetCaptionUi 9), its two type buttons (normal,
+            // elite), and the rows of SmallDuNum 15 stage buttons, SmallDuRowNum 5 a row
+            { "UIDungeonMag.obj_DuType", 9 },
+            { "UIDungeonMag.ShowParticleObjRoots", 10 },
+            { "UIDungeonMag.DuTypeBt", 2 },
+            { "UIDungeonMag.obj_SmallDuRoot", 3 },
+            { "UIDungeonMag.SmallDuRootUIGrid", 3 },
             // indexed by job_ID, as selRolePack.hero_type_spirite (JI_none 0 .. 6)
             { "selRolePack.active_fighter", 7 },
             // the toast prefab, and the from/to positions of the one place (index 0) messages use

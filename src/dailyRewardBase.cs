@@ -465,7 +465,7 @@ public class rewardContent
 /// Lookup tables for task rows and shared reward contents, keyed by id; the single instance is
 /// created on first access.
 /// </summary>
-public class rewardDB
+public partial class rewardDB
 {
     Dictionary<int, dailyRewardData> dic_daility_reward = new Dictionary<int, dailyRewardData>();
 

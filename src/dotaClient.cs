@@ -225,8 +225,11 @@ public class dotaClient
 			roleDataDB.Ins.loadConfig(theDB);
 			mapBaseDB.Ins.loadConfig(theDB);
 			configDB.Ins.loadConfig(theDB);
-			// The bag's item definitions.
+			// The bag's item definitions and the experience of each role level.
 			itemDataDB.Ins.loadConfig(theDB);
+			roleDataDB.Ins.loadLvlExpConfig(theDB);
+			// The quality-up rules a role's stats and next stage are read from.
+			qualityUpRuleCfg.Ins.loadConfig(theDB);
 		}
 
 		if (helpFunction.dic_sysc_handle.Count == 0)

@@ -5,7 +5,7 @@ public partial class itemDataDB
     /// <summary>
     /// Reads the item table (id, name, icon "atlas,sprite", quality, using_type, using_param,
     /// condition_type, limit_param, describe, price, is_can_use, can_sale): each row becomes an
-    /// itemData, finished by its initTable and registered by addItem.
+    /// itemData, finished by its initTable and registered by addItem; then the resources.
     /// </summary>
     public void loadConfig(DbAccess db)
     {
@@ -27,6 +27,25 @@ public partial class itemDataDB
             item.can_sale = sqReader.GetInt32(11);
             item.initTable();
             addItem(item);
+        }
+        sqReader.Dispose();
+        sqReader.Close();
+
+        // The resources (ores, scrolls ...): item_resources (id, type as text, name, icon, quality,
+        // price, describe), finished by initTable and registered by addItemResource.
+        sqReader = db.ReadFullTable("item_resources");
+        while (sqReader.Read())
+        {
+            itemResourcesData res = new itemResourcesData();
+            res.id = sqReader.GetInt32(0);
+            res.type = int.Parse(sqReader.GetString(1));
+            res.name = sqReader.GetString(2);
+            res.icon = sqReader.GetString(3);
+            res.quality = sqReader.GetInt32(4);
+            res.price = sqReader.GetInt32(5);
+            res.describe = sqReader.GetString(6);
+            res.initTable();
+            addItemResource(res);
         }
         sqReader.Dispose();
         sqReader.Close();

@@ -24,7 +24,8 @@ public class itemUseHandle
 	int judge(itemBase item, normalRoleBase target)
 	{
 		itemData data = item.itemRef;
-		if (data == null || data.is_can_use != 1)
+		// is_can_use 0 is usable, as the inventory panel reads it (UIInventoryLeftMag.SetIsCanUse).
+		if (data == null || data.is_can_use != 0)
 		{
 			return 5;
 		}
@@ -70,7 +71,9 @@ public class itemUseHandle
 
 	/// <summary>
 	/// real_id 0 is the player, whose use goes to the server at once (itemPackMgr.do_me_useItem
-	/// shows it); any other is the hero with that role id, fed through EatExpProxy by the caller.
+	/// shows it); any other is the hero with that role id: an exp item's exp is given to it here,
+	/// and the caller queues the item in EatExpProxy, which asks the server and takes its result
+	/// (or rolls the exp back).
 	/// </summary>
 	public int useItem(int real_id, itemBase item, int count)
 	{
@@ -83,6 +86,10 @@ public class itemUseHandle
 		if (ret == 0 && real_id == 0)
 		{
 			gameModule.ask_me_use_item("0", item.itemRef.id, count);
+		}
+		else if (ret == 0 && (item.itemRef.using_type == itemDefine.item_using_type.iut_exp_card || item.itemRef.using_type == itemDefine.item_using_type.iut_exp_ball))
+		{
+			target.addExp((int)(item.itemRef.using_param * count));
 		}
 		return ret;
 	}

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// Quality-up rules of roles and emblems and star rules of normal equips, looked up by quality and
 /// stage.
 /// </summary>
-public class qualityUpRuleCfg
+public partial class qualityUpRuleCfg
 {
 	public List<qualityUpRule> list_role = new List<qualityUpRule>();
 	public List<qualityUpRule> list_heraldry = new List<qualityUpRule>();

@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// 军团图标配置
 /// </summary>
-public class unionCfgDB
+public partial class unionCfgDB
 {
     /// <summary>
     /// 图标列表

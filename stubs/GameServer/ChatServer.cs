@@ -159,6 +159,14 @@ namespace GameServer
                 case "connector.entryHandler.enterUnion":
                     {
                         if (s.User == "" || s.User != S(msg, "username")) return new JsonObject { ["code"] = 500 };
+                        // only a member of that union (Packs.Social.cs) joins its channel
+                        int sid, wid;
+                        bool member = int.TryParse(S(msg, "rid"), out sid) && int.TryParse(s.User, out wid) && host.State.Locked(() =>
+                        {
+                            Player p = host.State.PlayerByWorld(sid, wid);
+                            return p != null && p.UnionId != 0 && p.UnionId.ToString() == S(msg, "unionId");
+                        });
+                        if (!member) return new JsonObject { ["code"] = 500 };
                         string ch = S(msg, "rid") + "_" + S(msg, "unionId");
                         s.Channels.Add(ch);
                         return new JsonObject { ["code"] = 200, ["users"] = Members(ch) };

@@ -1,5 +1,7 @@
 // Stands in for the game server's packs of the items, heroes and equipment panels.
+using System.Collections.Generic;
 using System.Text.Json.Nodes;
+using Microsoft.Data.Sqlite;
 
 namespace GameServer
 {
@@ -12,8 +14,424 @@ namespace GameServer
             code = 0;
             switch (route)
             {
+                case "player/useItem":  // itemUseHandle.useItem -> itemPackMgr.handle_me_useItem; P = id,count,target
+                    {
+                        int id, count;
+                        ItemDef def;
+                        if (!int.TryParse(P[0], out id) || P.Length < 2 || !int.TryParse(P[1], out count) || count <= 0
+                            || ItemCount(p, id) < count || (def = Item(id)) == null || def.CanUse != 0)
+                        {
+                            code = 5;   // itemUseHandle: not usable
+                            return true;
+                        }
+                        code = UseCondition(p, def);
+                        if (code != 0) return true;
+                        int gain = (int)(def.UsingParam * count);
+                        switch (def.UsingType)
+                        {
+                            case 2: p.Diamond += gain; break;   // iut_diamand
+                            case 3: p.Coin += gain; break;      // iut_coin
+                            case 4: p.Sta += gain; break;       // iut_power
+                            case 8: p.Merit += gain; break;     // iut_merit
+                        }
+                        TakeItem(p, id, count);
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "package/sellItem":    // itemPackMgr.ask_sellItem -> handle_sellItem; P = id,count
+                    {
+                        int id, count;
+                        ItemDef def;
+                        if (!int.TryParse(P[0], out id) || P.Length < 2 || !int.TryParse(P[1], out count) || count <= 0
+                            || ItemCount(p, id) < count || (def = Item(id)) == null)
+                        {
+                            code = 1;   // no such item
+                            return true;
+                        }
+                        if (def.CanSale != 1)
+                        {
+                            code = 2;   // not for sale
+                            return true;
+                        }
+                        p.Coin += def.Price * count;
+                        TakeItem(p, id, count);
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "package/extend":  // itemPackMgr.ask_pack_ext -> handle_pack_ext; P = the new cell count
+                    {
+                        const int pageHave = 20, pages = 5;   // packageMaxCfg.page_have, page_count
+                        int want;
+                        if (!int.TryParse(P[0], out want) || want <= p.PackageCount || want > pageHave * pages)
+                        {
+                            code = 1;   // all cells are open
+                            return true;
+                        }
+                        // each cell at the price of its page (buyCfg packageMax, itemPackMgr.get_buy_pack_price)
+                        JsonArray buy = ArenaPrice("packageMax")["buy"].AsArray();
+                        int price = 0;
+                        for (int i = p.PackageCount; i < want; i++)
+                        {
+                            JsonNode row = null;
+                            foreach (JsonNode r in buy)
+                                if (r["page"].GetValue<int>() == i / pageHave + 1) row = r;
+                            if (row == null) { code = 1; return true; }
+                            price += row["price"].GetValue<int>();
+                        }
+                        if (p.Diamond < price)
+                        {
+                            code = 2;   // not enough diamonds
+                            return true;
+                        }
+                        p.Diamond -= price;
+                        p.PackageCount = want;
+                        p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "troop/qualityUp":     // babyPackMgr.ask_baby_quality_up_SB -> do_baby_quality_up_SB (UpGradeMag); P = realId
+                    {
+                        // 1 no such hero or at the top stage, 2 too little coin, 3 level too low, 4 materials missing
+                        int realId;
+                        Hero h = int.TryParse(P[0], out realId) ? p.Heroes.Find(x => x.RealId == realId) : null;
+                        int quality;
+                        string upgrade;
+                        if (h == null || !RoleUpgrade(h.RoleId, out quality, out upgrade)) { code = 1; return true; }
+                        // the rule of the hero's stage and the next one (qualityUpRuleCfg, normalRoleBase.is_top_quality)
+                        int[] rule = QualityRule(quality, h.QLevel);
+                        if (rule == null || QualityRule(quality, h.QLevel + 1) == null) { code = 1; return true; }
+                        if (h.Level < rule[0]) { code = 3; return true; }
+                        if (p.Coin < rule[1]) { code = 2; return true; }
+                        // the stage's materials, "id:count,..." (normalRoleBase.get_quality_up_need_SB)
+                        string[] stages = upgrade.Split(';');
+                        Dictionary<int, int> need = new Dictionary<int, int>();
+                        if (h.QLevel < stages.Length && stages[h.QLevel] != "0")
+                            foreach (string m in stages[h.QLevel].Split(','))
+                            {
+                                string[] ic = m.Split(':');
+                                need[int.Parse(ic[0])] = int.Parse(ic[1]);
+                            }
+                        foreach (KeyValuePair<int, int> n in need)
+                            if (Resource(p, n.Key) < n.Value) { code = 4; return true; }
+                        foreach (KeyValuePair<int, int> n in need) p.Resources[n.Key] = Resource(p, n.Key) - n.Value;
+                        p.Coin -= rule[1];
+                        h.QLevel++;
+                        // the ores as helpFunction.sysn_net_ore reads them, the hero and the coin
+                        JsonObject ore = new JsonObject();
+                        foreach (int id in new[] { 5000, 5001, 5002, 5003, 5004, 5085 }) ore[id.ToString()] = Resource(p, id);
+                        p.Syncs.Add(new JsonObject { ["t"] = "ore", ["i"] = ore });
+                        p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray { TroopEntry(h) } });
+                        p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "shop/summon":     // babyCallSys.ask_baby_call_SB -> do_baby_call_SB; P = call type (1 coin, 2 diamonds), 1 free / 0 paid
+                    {
+                        int type, free;
+                        if (!int.TryParse(P[0], out type) || (type != 1 && type != 2) || P.Length < 2 || !int.TryParse(P[1], out free))
+                        {
+                            code = 1;
+                            return true;
+                        }
+                        long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                        long back;
+                        bool isFree = free == 1 && (!p.FreeCallAt.TryGetValue(type, out back) || back <= now);
+                        if (isFree)
+                            p.FreeCallAt[type] = now + FreeCallCd[type];
+                        else
+                        {
+                            // the call's price, callCfg's "need" ("item id,count")
+                            string[] need = CallConfig()[type == 1 ? "normal" : "excellent"]["need"].GetValue<string>().Split(',');
+                            int cost = int.Parse(need[1]);
+                            if (need[0] == "1" && p.Coin >= cost) p.Coin -= cost;
+                            else if (need[0] == "4" && p.Diamond >= cost) p.Diamond -= cost;
+                            else { code = 2; return true; }   // cannot pay
+                        }
+                        // a hero drawn: new to the player, or souls of one it has
+                        List<int> roles = RoleIds();
+                        int roleId = roles[System.Random.Shared.Next(roles.Count)];
+                        Hero h = p.Heroes.Find(x => x.RoleId == roleId);
+                        int soul = 0;
+                        if (h == null)
+                        {
+                            h = new Hero { RealId = RoleRealId(roleId), RoleId = roleId };
+                            p.Heroes.Add(h);
+                        }
+                        else
+                        {
+                            soul = CallSoul;
+                            h.Soul += soul;
+                        }
+                        JsonArray tickets = new JsonArray();
+                        foreach (int t in new[] { 1, 2 })
+                        {
+                            long at;
+                            long cd = p.FreeCallAt.TryGetValue(t, out at) && at > now ? at - now : 0;
+                            tickets.Add(new JsonObject { ["type"] = t, ["qtt"] = 1, ["cd"] = cd });
+                        }
+                        p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray { TroopEntry(h) } });
+                        p.Syncs.Add(new JsonObject { ["t"] = "freeTicket", ["i"] = tickets });
+                        p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
+                        d = new JsonObject
+                        {
+                            ["bonus"] = new JsonObject(),
+                            ["result"] = new JsonObject { ["troop"] = new JsonArray { new JsonObject { ["id"] = roleId, ["star"] = h.Star, ["soul"] = soul, ["starUp"] = 0 } } },
+                            ["sresult"] = new JsonObject(),
+                        };
+                        return true;
+                    }
+                case "troop/useExpItem":    // EatExpProxy.ask_all_eat_exp -> handle_all_eat_exp; P = realId,id_count_id_count...
+                    {
+                        int realId;
+                        Hero h = null;
+                        if (int.TryParse(P[0], out realId))
+                            h = p.Heroes.Find(x => x.RealId == realId);
+                        if (h == null)
+                        {
+                            code = 1;   // no such hero
+                            return true;
+                        }
+                        string[] f = P.Length > 1 ? P[1].Split('_') : new string[0];
+                        Dictionary<int, int> eat = new Dictionary<int, int>();
+                        int gain = 0;
+                        for (int i = 0; i + 1 < f.Length; i += 2)
+                        {
+                            int id, count;
+                            ItemDef def;
+                            if (!int.TryParse(f[i], out id) || !int.TryParse(f[i + 1], out count) || count <= 0
+                                || ItemCount(p, id) < count + (eat.ContainsKey(id) ? eat[id] : 0) || (def = Item(id)) == null)
+                            {
+                                code = 2;   // not in the bag
+                                return true;
+                            }
+                            if (def.UsingType != 5 && def.UsingType != 6)
+                            {
+                                code = 3;   // not an exp item
+                                return true;
+                            }
+                            eat[id] = (eat.ContainsKey(id) ? eat[id] : 0) + count;
+                            gain += (int)(def.UsingParam * count);
+                        }
+                        if (eat.Count == 0) { code = 2; return true; }
+                        AddExp(h, gain);
+                        foreach (KeyValuePair<int, int> e in eat) TakeItem(p, e.Key, e.Value);
+                        p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray { TroopEntry(h) } });
+                        d = new JsonObject { ["lvl"] = h.Level, ["exp"] = h.Exp, ["items"] = P[1] };
+                        return true;
+                    }
             }
             return false;
         }
+
+        // normalRoleBase.addExp's rule: exp carries over level after level until a level needs 0.
+        void AddExp(Hero h, int add)
+        {
+            while (add > 0)
+            {
+                int need = LevelExp(h.Level);
+                if (need <= 0) break;
+                int dt = need - h.Exp;
+                if (dt > add) { h.Exp += add; break; }
+                add -= dt;
+                h.Level++;
+                h.Exp = 0;
+            }
+        }
+
+        // The seconds until a call type's next free call, and the souls a hero drawn again gives.
+        static readonly Dictionary<int, long> FreeCallCd = new Dictionary<int, long> { { 1, 600 }, { 2, 86400 } };
+        const int CallSoul = 10;
+
+        // The config DB's call config (id 1, callCfg).
+        JsonNode CallConfig()
+        {
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
+            {
+                c.Open();
+                using (SqliteCommand cmd = c.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT config FROM config WHERE id = $id";
+                    cmd.Parameters.AddWithValue("$id", 1);
+                    return JsonNode.Parse((string)cmd.ExecuteScalar());
+                }
+            }
+        }
+
+        // The heroes a call draws from (the role table's role_type 2, roleType.RT_BABY), and a role's real id.
+        List<int> RoleIds()
+        {
+            List<int> ids = new List<int>();
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
+            {
+                c.Open();
+                using (SqliteCommand cmd = c.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT id FROM role WHERE role_type = 2";
+                    using (SqliteDataReader r = cmd.ExecuteReader())
+                        while (r.Read()) ids.Add(r.GetInt32(0));
+                }
+            }
+            return ids;
+        }
+
+        int RoleRealId(int roleId)
+        {
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
+            {
+                c.Open();
+                using (SqliteCommand cmd = c.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT real_id FROM role WHERE id = $id";
+                    cmd.Parameters.AddWithValue("$id", roleId);
+                    return System.Convert.ToInt32(cmd.ExecuteScalar());
+                }
+            }
+        }
+
+        static int Resource(Player p, int id)
+        {
+            int n;
+            return p.Resources.TryGetValue(id, out n) ? n : 0;
+        }
+
+        // The role table's quality and upgrageCfg of a role id.
+        bool RoleUpgrade(int roleId, out int quality, out string upgrade)
+        {
+            quality = 0;
+            upgrade = null;
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
+            {
+                c.Open();
+                using (SqliteCommand cmd = c.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT quality, upgrageCfg FROM role WHERE id = $id";
+                    cmd.Parameters.AddWithValue("$id", roleId);
+                    using (SqliteDataReader r = cmd.ExecuteReader())
+                    {
+                        if (!r.Read()) return false;
+                        quality = r.GetInt32(0);
+                        upgrade = r.GetString(1);
+                        return true;
+                    }
+                }
+            }
+        }
+
+        // A role's quality-up rule (quality_up_rule kind 1) at a stage: {lvl_need, coin_need}, null if none.
+        int[] QualityRule(int quality, int stage)
+        {
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
+            {
+                c.Open();
+                using (SqliteCommand cmd = c.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT lvl_need, coin_need FROM quality_up_rule WHERE kind = 1 AND cur_quality = $q AND qua_lvl = $s";
+                    cmd.Parameters.AddWithValue("$q", quality);
+                    cmd.Parameters.AddWithValue("$s", stage);
+                    using (SqliteDataReader r = cmd.ExecuteReader())
+                        return r.Read() ? new[] { r.GetInt32(0), r.GetInt32(1) } : null;
+                }
+            }
+        }
+
+        // The config DB's role_exp: the exp a role needs to leave a level (0 at the top or unknown).
+        int LevelExp(int lvl)
+        {
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
+            {
+                c.Open();
+                using (SqliteCommand cmd = c.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT exp FROM role_exp WHERE lvl = $lvl";
+                    cmd.Parameters.AddWithValue("$lvl", lvl);
+                    object v = cmd.ExecuteScalar();
+                    return v == null ? 0 : System.Convert.ToInt32(v);
+                }
+            }
+        }
+
+        // One row of the config DB's item table, as the server reads it.
+        class ItemDef
+        {
+            public int UsingType, ConditionType, Price, CanUse, CanSale;
+            public double UsingParam, LimitParam;
+        }
+
+        ItemDef Item(int id)
+        {
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
+            {
+                c.Open();
+                using (SqliteCommand cmd = c.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT using_type, using_param, condition_type, limit_param, price, is_can_use, can_sale FROM item WHERE id = $id";
+                    cmd.Parameters.AddWithValue("$id", id);
+                    using (SqliteDataReader r = cmd.ExecuteReader())
+                    {
+                        if (!r.Read()) return null;
+                        return new ItemDef
+                        {
+                            UsingType = r.GetInt32(0), UsingParam = r.GetDouble(1), ConditionType = r.GetInt32(2),
+                            LimitParam = r.GetDouble(3), Price = r.GetInt32(4), CanUse = r.GetInt32(5), CanSale = r.GetInt32(6),
+                        };
+                    }
+                }
+            }
+        }
+
+        // The codes of itemPackMgr.do_me_useItem: 1 level, 2 repute, 3 merit, 4 diamonds too low.
+        static int UseCondition(Player p, ItemDef def)
+        {
+            switch (def.ConditionType)
+            {
+                case 1: return p.Level >= def.LimitParam ? 0 : 1;
+                case 5: return p.Repute >= def.LimitParam ? 0 : 2;
+                case 6: return p.Merit >= def.LimitParam ? 0 : 3;
+                case 7: return p.Diamond >= def.LimitParam ? 0 : 4;
+            }
+            return 0;
+        }
+
+        static int ItemCount(Player p, int id)
+        {
+            int n;
+            return p.Items.TryGetValue(id, out n) ? n : 0;
+        }
+
+        // Takes count of the item and tells the client its new count and balances (the "item" and
+        // "info" syncs of helpFunction, sent with the reply's "s").
+        static void TakeItem(Player p, int id, int count)
+        {
+            int left = ItemCount(p, id) - count;
+            if (left > 0) p.Items[id] = left;
+            else p.Items.Remove(id);
+            p.Syncs.Add(new JsonObject { ["t"] = "item", ["i"] = new JsonArray { new JsonObject { ["id"] = id, ["qtt"] = left > 0 ? left : 0 } } });
+            p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
+        }
+
+        // A hero as the "troop" sync carries it (helpFunction.create_baby_form_net_msg_SB).
+        public static JsonObject TroopEntry(Hero h)
+        {
+            return new JsonObject
+            {
+                ["realId"] = h.RealId, ["id"] = h.RoleId, ["level"] = h.Level, ["qlevel"] = h.QLevel, ["exp"] = h.Exp,
+                ["star"] = h.Star, ["soul"] = h.Soul, ["isActivated"] = true, ["skill"] = new JsonArray(),
+            };
+        }
+
+        // The bag as Player/init sends it (heroBase._init_itemList): [{id, quantity}].
+        static JsonArray ItemList(Player p)
+        {
+            JsonArray list = new JsonArray();
+            foreach (KeyValuePair<int, int> it in p.Items)
+                list.Add(new JsonObject { ["id"] = it.Key, ["quantity"] = it.Value });
+            return list;
+        }
+    }
+
+    // A hero of the player (a troop): its role id in the config DB's role table and its real id.
+    public class Hero
+    {
+        public int RealId, RoleId, Level = 1, QLevel, Exp, Star = 1, Soul;
     }
 }

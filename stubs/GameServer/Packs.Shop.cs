@@ -1,19 +1,309 @@
-// Stands in for the game server's packs of the shop and mail panels.
+// Stands in for the game server's packs of the shop and mail panels: coin and stamina bought with
+// diamonds and the mall's goods (ShopSys), and the mail box (mailMgr). Real-money goods never pass
+// here: they go to the payment SDK, which answers unpaid.
+using System;
+using System.Text;
 using System.Text.Json.Nodes;
+using Microsoft.Data.Sqlite;
 
 namespace GameServer
 {
     public partial class GameHost
     {
+        // The n-th buy of the day (0-based) costs base + delta x n diamonds, n held at increaseLimit, as
+        // the config DB's buy config (id 7, buyCfg: diamondToCoin, diamondToSta) says; coin comes in the
+        // same steps. The buys a day allows at each VIP level:
+        static int MaxBuys(Player p) { return 5 + 2 * p.Vip; }
+
+        static int Tier(JsonNode price, int n) { return Math.Min(n, price["increaseLimit"].GetValue<int>()); }
+        static int Step(JsonNode bd, int tier) { return bd["base"].GetValue<int>() + bd["delta"].GetValue<int>() * tier; }
+
+        // The mall's goods (goodsDB's localGoods): each shop of the config DB's store config (id 20,
+        // storeCfg) sells these, paid in a resource (need: 1 coin, 2 repute, 3 merit, 4 diamond), each so
+        // many times a day; a refresh, paid in the shop's flashneed_id, puts them all on sale again and
+        // costs RefreshBase more each time that day.
+        class StoreGoods
+        {
+            public int Shop, Id, NeedId, NeedQtt, Type, ContentId, Count, CanBuy;
+        }
+        static readonly StoreGoods[] Stock =
+        {
+            new StoreGoods { Shop = 1, Id = 101, NeedId = 1, NeedQtt = 200, Type = 2, ContentId = 1002, Count = 1, CanBuy = 5 },
+            new StoreGoods { Shop = 1, Id = 102, NeedId = 4, NeedQtt = 20, Type = 2, ContentId = 1003, Count = 2, CanBuy = 1 },
+            new StoreGoods { Shop = 2, Id = 201, NeedId = 2, NeedQtt = 50, Type = 2, ContentId = 1001, Count = 1, CanBuy = 3 },
+        };
+        const int RefreshBase = 10;
+        const int CoinCritPercent = 10;   // a buy of coin gives 3 times as much ("big")
+        const int MailLength = 300;       // mailMgr.send_mag_len
+
+        static readonly Random shopRandom = new Random();
+
         // Returns false for a route this file does not serve.
         bool ShopPack(Player p, string route, string[] P, out JsonObject d, out int code)
         {
             d = null;
             code = 0;
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             switch (route)
             {
+                case "player/addCoinWithDiamond":   // ShopSys.do_buy_coin: 1 too few diamonds, 2 no buys left
+                    {
+                        NewBuyDay(p, now);
+                        JsonNode buy = ArenaPrice("diamondToCoin");
+                        int tier = Tier(buy["price"], p.BuyCoinTimes);
+                        int price = Step(buy["price"], tier);
+                        if (p.BuyCoinTimes >= MaxBuys(p)) { code = 2; return true; }
+                        if (p.Diamond < price) { code = 1; return true; }
+                        bool big;
+                        lock (shopRandom) big = shopRandom.Next(100) < CoinCritPercent;
+                        p.Diamond -= price;
+                        p.Coin += Step(buy["amount"], tier) * (big ? 3 : 1);
+                        p.BuyCoinTimes++;
+                        p.Syncs.Add(ShopInfo(p));
+                        d = new JsonObject { ["big"] = big };
+                        return true;
+                    }
+                case "player/recoverStaWithDiamond":   // ShopSys.do_buy_sta: 1 too few diamonds, 2 no buys left
+                    {
+                        NewBuyDay(p, now);
+                        JsonNode buy = ArenaPrice("diamondToSta");
+                        int price = Step(buy["price"], Tier(buy["price"], p.BuyStaTimes));
+                        if (p.BuyStaTimes >= MaxBuys(p)) { code = 2; return true; }
+                        if (p.Diamond < price) { code = 1; return true; }
+                        p.Diamond -= price;
+                        p.Sta += buy["amount"].GetValue<int>();
+                        p.BuyStaTimes++;
+                        p.Syncs.Add(ShopInfo(p));
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "shop/buyStoreGoods":   // ShopSys.do_buy_goods_new -> lgMallMag.CB_BuyResult: P = shop, goods;
+                    {                         // 1 too little to pay, 3 sold out, 4 below the shop's level, 5 no such goods
+                        NewBuyDay(p, now);
+                        int shop, id;
+                        int.TryParse(P[0], out shop);
+                        if (P.Length < 2 || !int.TryParse(P[1], out id)) id = 0;
+                        StoreGoods g = Array.Find(Stock, x => x.Shop == shop && x.Id == id);
+                        JsonNode cfg = StoreShop(shop);
+                        if (g == null || cfg == null) { code = 5; return true; }
+                        int bought;
+                        p.StoreBought.TryGetValue(g.Id, out bought);
+                        if (bought >= g.CanBuy) { code = 3; return true; }
+                        if (p.Level < cfg["minLv"].GetValue<int>()) { code = 4; return true; }
+                        if (!Pay(p, g.NeedId, g.NeedQtt)) { code = 1; return true; }
+                        p.StoreBought[g.Id] = bought + 1;
+                        int have;
+                        p.Items.TryGetValue(g.ContentId, out have);
+                        p.Items[g.ContentId] = have + g.Count;
+                        p.Syncs.Add(new JsonObject { ["t"] = "item", ["i"] = new JsonArray { new JsonObject { ["id"] = g.ContentId, ["qtt"] = have + g.Count } } });
+                        p.Syncs.Add(ShopInfo(p));
+                        p.Syncs.Add(StoreSync(p));
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "shop/refreshStore":   // ShopSys.do_reflash_shop: P = shop; 1 too little to pay, 5 no such shop
+                    {
+                        NewBuyDay(p, now);
+                        int shop;
+                        int.TryParse(P[0], out shop);
+                        JsonNode cfg = StoreShop(shop);
+                        if (cfg == null) { code = 5; return true; }
+                        int times;
+                        p.StoreRefreshed.TryGetValue(shop, out times);
+                        if (!Pay(p, cfg["flashneed_id"].GetValue<int>(), RefreshBase * (times + 1))) { code = 1; return true; }
+                        p.StoreRefreshed[shop] = times + 1;
+                        foreach (StoreGoods g in Stock)
+                            if (g.Shop == shop) p.StoreBought.Remove(g.Id);
+                        p.Syncs.Add(ShopInfo(p));
+                        p.Syncs.Add(StoreSync(p));
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "shop/changeName":   // ShopSys.do_changeName: P = the new name; 1 taken, 2 too few diamonds, 3 not a name
+                    {
+                        string name = string.Join(",", P).Trim();
+                        if (name == "" || name.Length > 6) { code = 3; return true; }
+                        if (State.NameTaken(p.ServerId, name)) { code = 1; return true; }
+                        if (p.Renames > 0)
+                        {
+                            // UIAvatarInfo shows the price of a change from the buy config's battlefieldSuperAtk
+                            int price = Step(ArenaPrice("battlefieldSuperAtk"), p.Renames);
+                            if (p.Diamond < price) { code = 2; return true; }
+                            p.Diamond -= price;
+                        }
+                        p.Name = name;
+                        p.Renames++;
+                        p.Syncs.Add(ShopInfo(p));
+                        // ShopSys.handle_Updata_Yk: the month card's end (none: it is bought with money) and the changes made
+                        p.Syncs.Add(new JsonObject { ["t"] = "yk", ["i"] = new JsonObject { ["expire"] = 0, ["nameTime"] = p.Renames } });
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "mail/mailBox":   // mailMgr.do_mail_init: P = the newest system, reward and player mail ids the client has
+                    {
+                        int[] after = new int[3];
+                        for (int i = 0; i < 3 && i < P.Length; i++) int.TryParse(P[i], out after[i]);
+                        JsonArray[] lists = { new JsonArray(), new JsonArray(), new JsonArray() };
+                        foreach (Mail m in p.Mails)
+                            if (m.Id > after[m.Type] && !m.Taken && (m.ValidTime == 0 || m.BornTime + m.ValidTime > now))
+                                lists[m.Type].Add(MailEntry(m));
+                        d = new JsonObject { ["system"] = lists[0], ["reward"] = lists[1], ["player"] = lists[2] };
+                        return true;
+                    }
+                case "mail/receiveReward":   // mailMgr.do_mail_receiveReward: 1 no such mail, 2 taken, 3 expired
+                    {
+                        int id;
+                        int.TryParse(P[0], out id);
+                        Mail m = p.Mails.Find(x => x.Id == id && x.Type == 1);
+                        if (m == null) { code = 1; return true; }
+                        if (m.Taken) { code = 2; return true; }
+                        if (m.ValidTime != 0 && m.BornTime + m.ValidTime <= now) { code = 3; return true; }
+                        m.Taken = true;
+                        JsonObject r = m.Reward ?? new JsonObject();
+                        p.Coin += RewardOf(r, "coin");
+                        p.Diamond += RewardOf(r, "diamond");
+                        p.Sta += RewardOf(r, "sta");
+                        p.Merit += RewardOf(r, "merit");
+                        p.Repute += RewardOf(r, "repute");
+                        p.Soul += RewardOf(r, "soul");
+                        p.Syncs.Add(ShopInfo(p));
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "mail/sendMail":   // mailMgr.ask_mail_send_player_msg: P = world id, base64 text (may hold commas)
+                    {
+                        int world;
+                        string text = P.Length > 1 ? string.Join(",", P, 1, P.Length - 1) : "";
+                        Player to = int.TryParse(P[0], out world) ? State.PlayerByWorld(p.ServerId, world) : null;
+                        if (to == null) { code = 1; return true; }
+                        int len;
+                        try { len = Encoding.UTF8.GetString(Convert.FromBase64String(text)).Length; }
+                        catch (FormatException) { len = 0; }
+                        if (len == 0 || len > MailLength) { code = 2; return true; }
+                        State.SendMail(to, new Mail { Type = 2, Title = p.Name, SendHost = p.Name, Describe = text, FromWorldId = p.WorldId });
+                        d = new JsonObject();
+                        return true;
+                    }
             }
             return false;
+        }
+
+        // The buy counts start again each UTC day.
+        static void NewBuyDay(Player p, long now)
+        {
+            if (p.BuyDay == now / 86400) return;
+            p.BuyDay = now / 86400;
+            p.BuyCoinTimes = 0;
+            p.BuyStaTimes = 0;
+            p.StoreBought.Clear();
+            p.StoreRefreshed.Clear();
+        }
+
+        // Takes qtt of a resource (heroBase.ask_item_count_by_id's ids); false if the player has less.
+        static bool Pay(Player p, int need, int qtt)
+        {
+            switch (need)
+            {
+                case 1: if (p.Coin < qtt) return false; p.Coin -= qtt; return true;
+                case 2: if (p.Repute < qtt) return false; p.Repute -= qtt; return true;
+                case 3: if (p.Merit < qtt) return false; p.Merit -= qtt; return true;
+                case 4: if (p.Diamond < qtt) return false; p.Diamond -= qtt; return true;
+            }
+            return false;
+        }
+
+        // The shops of the store config (config DB id 20, storeCfg's categoryList).
+        JsonArray StoreShops()
+        {
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
+            {
+                c.Open();
+                using (SqliteCommand cmd = c.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT config FROM config WHERE id = $id";
+                    cmd.Parameters.AddWithValue("$id", 20);
+                    string json = cmd.ExecuteScalar() as string;
+                    return json == null ? new JsonArray() : JsonNode.Parse(json)["categoryList"].AsArray();
+                }
+            }
+        }
+
+        // A shop of the store config, null if there is none of that id.
+        JsonNode StoreShop(int shop)
+        {
+            foreach (JsonNode n in StoreShops())
+                if (n["id"].GetValue<int>() == shop) return n;
+            return null;
+        }
+
+        // The "store" sync (ShopSys.sysn_store_data): every shop with its goods and what the player
+        // bought of them today.
+        JsonObject StoreSync(Player p)
+        {
+            JsonArray malls = new JsonArray();
+            foreach (JsonNode n in StoreShops())
+            {
+                int shop = n["id"].GetValue<int>();
+                JsonArray goods = new JsonArray();
+                foreach (StoreGoods g in Stock)
+                {
+                    if (g.Shop != shop) continue;
+                    int bought;
+                    p.StoreBought.TryGetValue(g.Id, out bought);
+                    goods.Add(new JsonObject
+                    {
+                        ["id"] = g.Id, ["need_id"] = g.NeedId, ["need_qtt"] = g.NeedQtt, ["type"] = g.Type,
+                        ["content_id"] = g.ContentId, ["goods_count"] = g.Count, ["CanBuyNum"] = g.CanBuy, ["HasBuyNum"] = bought,
+                    });
+                }
+                int times;
+                p.StoreRefreshed.TryGetValue(shop, out times);
+                malls.Add(new JsonObject
+                {
+                    ["id"] = shop, ["isOpen"] = 1, ["expireTime"] = 0, ["flashTime"] = 0,
+                    ["flashneet_qtt"] = RefreshBase * (times + 1), ["refreshedTime"] = times, ["selGoods"] = goods,
+                });
+            }
+            return new JsonObject { ["t"] = "store", ["i"] = new JsonObject { ["event"] = 0, ["list"] = malls } };
+        }
+
+        // One resource of a reward mail's reward (rewardContent's keys), 0 if it gives none.
+        static int RewardOf(JsonObject r, string key)
+        {
+            JsonNode n = r[key];
+            return n == null ? 0 : n.GetValue<int>();
+        }
+
+        // The "info" sync with the day's buy counts (helpFunction.sysc_net_info).
+        static JsonObject ShopInfo(Player p)
+        {
+            JsonObject i = Info(p);
+            i["vip_buy_coin"] = p.BuyCoinTimes;
+            i["vip_buy_sta"] = p.BuyStaTimes;
+            return new JsonObject { ["t"] = "info", ["i"] = i };
+        }
+
+        // One mail as helpFunction.analyze_mail_system / _reward / _player read it.
+        internal static JsonObject MailEntry(Mail m)
+        {
+            JsonObject o = new JsonObject
+            {
+                ["id"] = m.Id,
+                ["title"] = m.Title,
+                ["bornTime"] = m.BornTime,
+                ["validTime"] = m.ValidTime,
+                ["describe"] = m.Describe,
+                ["sendHost"] = m.SendHost,
+                ["quality"] = m.Quality,
+            };
+            if (m.Type == 1)
+            {
+                o["is_open"] = m.Taken;
+                o["icon"] = m.Icon;
+                o["rewardContent"] = (m.Reward ?? new JsonObject()).ToJsonString();
+            }
+            if (m.Type == 2) o["world_id"] = m.FromWorldId;
+            return o;
         }
     }
 }

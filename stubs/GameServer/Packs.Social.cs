@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
+using Microsoft.Data.Sqlite;
 
 namespace GameServer
 {
@@ -22,9 +23,6 @@ namespace GameServer
 
     public partial class GameHost
     {
-        const int FriendMax = 50;           // friendMgr.maxFrinedCount
-        const int UnionMaxMember = 30;
-        const int UnionCreateCost = 100;    // diamonds
         const int SpeakCost = 5;            // diamonds for a world message once the free ones are spent (UIChatMag.SendMesg)
 
         // Returns false for a route this file does not serve.
@@ -41,18 +39,20 @@ namespace GameServer
                         JsonArray friends = new JsonArray(), inviters = new JsonArray();
                         foreach (int id in p.Friends) friends.Add(FriendEntry(State.PlayerById(id.ToString())));
                         foreach (int id in p.Inviters) inviters.Add(FriendEntry(State.PlayerById(id.ToString())));
-                        d = new JsonObject { ["my_info"] = new JsonObject { ["friend_max_add"] = "0" }, ["friends"] = friends, ["inviters"] = inviters };
+                        d = new JsonObject { ["my_info"] = new JsonObject { ["friend_max_add"] = p.FriendExtend.ToString() }, ["friends"] = friends, ["inviters"] = inviters };
                         return true;
                     }
-                case "friend/invite":   // handle_inviteFriend: P = world id; the asked player sees it in inviters
+                case "friend/invite":   // handle_inviteFriend: P = world id; the asked player sees it in inviters.
+                                        // Refused: 1 nobody of that id, 2 a friend already, 3 asked already,
+                                        // 4 / 5 my / their friend places full, 6 oneself
                     {
                         Player o = int.TryParse(P[0], out n) ? State.PlayerByWorld(p.ServerId, n) : null;
                         if (o == null) code = 1;
                         else if (o == p) code = 6;
                         else if (p.Friends.Contains(o.PlayerId)) code = 2;
                         else if (o.Inviters.Contains(p.PlayerId)) code = 3;
-                        else if (p.Friends.Count >= FriendMax) code = 4;
-                        else if (o.Friends.Count >= FriendMax) code = 5;
+                        else if (p.Friends.Count >= FriendMax(p)) code = 4;
+                        else if (o.Friends.Count >= FriendMax(o)) code = 5;
                         else
                         {
                             o.Inviters.Add(p.PlayerId);
@@ -60,15 +60,16 @@ namespace GameServer
                         }
                         return true;
                     }
-                case "friend/processInvitation":    // handle_receiveInvitation: P = world id, 1 accept / 2 ignore
+                case "friend/processInvitation":    // handle_receiveInvitation: P = world id, 1 accept / 2 ignore.
+                                                    // Refused: 3 no such invitation, 6 a friend already, 1 / 7 my / their places full
                     {
                         Player o = P.Length == 2 && int.TryParse(P[0], out n) ? State.PlayerByWorld(p.ServerId, n) : null;
                         if (o == null || !p.Inviters.Contains(o.PlayerId)) { code = 3; return true; }
                         if (P[1] == "1")
                         {
                             if (p.Friends.Contains(o.PlayerId)) { code = 6; return true; }
-                            if (p.Friends.Count >= FriendMax) { code = 1; return true; }
-                            if (o.Friends.Count >= FriendMax) { code = 7; return true; }
+                            if (p.Friends.Count >= FriendMax(p)) { code = 1; return true; }
+                            if (o.Friends.Count >= FriendMax(o)) { code = 7; return true; }
                             p.Friends.Add(o.PlayerId);
                             o.Friends.Add(p.PlayerId);
                             o.Inviters.Remove(p.PlayerId);
@@ -78,7 +79,7 @@ namespace GameServer
                         p.Inviters.Remove(o.PlayerId);
                         return true;
                     }
-                case "friend/delete":   // handle_deleteFirend: P = world id
+                case "friend/delete":   // handle_deleteFirend: P = world id; 2 not a friend
                     {
                         Player o = int.TryParse(P[0], out n) ? State.PlayerByWorld(p.ServerId, n) : null;
                         if (o == null || !p.Friends.Contains(o.PlayerId)) { code = 2; return true; }
@@ -88,11 +89,27 @@ namespace GameServer
                         return true;
                     }
 
+                case "friend/extendMaxCount":   // handle_extendFriendCount: one more place for base + delta x (places bought + 1)
+                                                // diamonds (friendMgr.getExtendFriendCost); 1 all bought, 2 too few diamonds
+                    {
+                        JsonNode buy = Config(7)["friendMax"]["buy"];
+                        int price = (int)buy["price"]["base"] + (int)buy["price"]["delta"] * (p.FriendExtend + 1);
+                        if (p.FriendExtend >= (int)buy["max"]) code = 1;
+                        else if (p.Diamond < price) code = 2;
+                        else
+                        {
+                            p.Diamond -= price;
+                            p.FriendExtend++;
+                        }
+                        return true;
+                    }
+
                 // ---- world chat: speakSys.report_speak_to_master_svr ----
-                case "mail/chat":
+                case "mail/chat":       // the free ones left and the balance go back in the "info" sync
                     if (p.SpeakFree > 0) p.SpeakFree--;
                     else if (p.Diamond >= SpeakCost) p.Diamond -= SpeakCost;
-                    else code = 1;
+                    else { code = 1; return true; }
+                    p.Syncs.Add(ArenaInfo(p));
                     return true;
 
                 // ---- union: unionSys's handlers; its state reaches the client as the "union" and
@@ -116,7 +133,9 @@ namespace GameServer
                         d = new JsonObject { ["unions"] = found };
                         return true;
                     }
-                case "union/create":    // do_create_union: P = name, icon, condition, level, notice (Base64)
+                case "union/create":    // do_create_union: P = name, icon, condition, level, notice (Base64).
+                                        // Refused: 1 in a union already, 2 the name taken, 3 below create_lvl, too few
+                                        // diamonds or a malformed request
                     {
                         int icon, type, minLv;
                         string name = P[0].Trim();
@@ -124,8 +143,9 @@ namespace GameServer
                         if (P.Length != 5 || name == "" || !int.TryParse(P[1], out icon) || !int.TryParse(P[2], out type) || !int.TryParse(P[3], out minLv)) { code = 3; return true; }
                         foreach (Union x in State.Unions.Values)
                             if (x.ServerId == p.ServerId && x.Name == name) { code = 2; return true; }
-                        if (p.Diamond < UnionCreateCost) { code = 3; return true; }
-                        p.Diamond -= UnionCreateCost;
+                        int cost = UnionRule("create_need");
+                        if (p.Level < UnionRule("create_lvl") || p.Diamond < cost) { code = 3; return true; }
+                        p.Diamond -= cost;
                         Union u = new Union { Id = State.NextUnion++, ServerId = p.ServerId, Name = name, Icon = icon, Type = type, MinLv = minLv, Notice = P[4], Leader = p.PlayerId };
                         u.Members.Add(p.PlayerId);
                         State.Unions[u.Id] = u;
@@ -133,12 +153,13 @@ namespace GameServer
                         p.Syncs.Add(Sync("union", UnionSync(u)));
                         return true;
                     }
-                case "union/join":      // do_join_union: P = union id
+                case "union/join":      // do_join_union: P = union id. Refused: 1 in a union already, 2 no such union,
+                                        // 3 full, 4 below the union's level
                     {
                         Union u;
                         if (MyUnion(p) != null) { code = 1; return true; }
                         if (!int.TryParse(P[0], out n) || !State.Unions.TryGetValue(n, out u) || u.ServerId != p.ServerId) { code = 2; return true; }
-                        if (u.Members.Count >= UnionMaxMember) { code = 3; return true; }
+                        if (u.Members.Count >= UnionRule("maxMember")) { code = 3; return true; }
                         if (p.Level < u.MinLv) { code = 4; return true; }
                         u.Members.Add(p.PlayerId);
                         p.UnionId = u.Id;
@@ -161,6 +182,26 @@ namespace GameServer
             }
             return false;
         }
+
+        // A config of the config DB the client reads too (configDB: 7 buyCfg, 19 unionCfg).
+        JsonNode Config(int id)
+        {
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
+            {
+                c.Open();
+                using (SqliteCommand cmd = c.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT config FROM config WHERE id = $id";
+                    cmd.Parameters.AddWithValue("$id", id);
+                    return JsonNode.Parse((string)cmd.ExecuteScalar());
+                }
+            }
+        }
+
+        int UnionRule(string key) { return (int)Config(19)[key]; }
+
+        // Friend places: the buyCfg's first ones and those bought.
+        int FriendMax(Player p) { return (int)Config(7)["friendMax"]["general"]["init"] + p.FriendExtend; }
 
         static JsonObject Sync(string t, JsonNode i) { return new JsonObject { ["t"] = t, ["i"] = i }; }
 
@@ -199,11 +240,11 @@ namespace GameServer
         {
             JsonArray a = new JsonArray();
             foreach (Union u in State.Unions.Values)
-                if (u.ServerId == p.ServerId && u.Id != p.UnionId && u.Members.Count < UnionMaxMember) a.Add(UnionBrief(u));
+                if (u.ServerId == p.ServerId && u.Id != p.UnionId && u.Members.Count < UnionRule("maxMember")) a.Add(UnionBrief(u));
             return a;
         }
 
-        static JsonObject UnionBrief(Union u)
+        JsonObject UnionBrief(Union u)
         {
             return new JsonObject
             {
@@ -213,7 +254,7 @@ namespace GameServer
                 ["level"] = u.Level,
                 ["type"] = u.Type,
                 ["minLv"] = u.MinLv,
-                ["maxCount"] = UnionMaxMember,
+                ["maxCount"] = UnionRule("maxMember"),
                 ["currentCount"] = u.Members.Count,
                 ["notice"] = u.Notice,
             };

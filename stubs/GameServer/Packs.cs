@@ -34,6 +34,7 @@ namespace GameServer
                 }
                 JsonObject reply = new JsonObject { ["r"] = ok ? 0 : 9003, ["d"] = results };
                 if (ok && p.Syncs.Count > 0) { reply["s"] = p.Syncs; p.Syncs = new JsonArray(); }  // sync entries kept for this player
+                if (ok && p.SyncsEnd.Count > 0) { reply["e"] = p.SyncsEnd; p.SyncsEnd = new JsonArray(); }  // those applied after the callbacks
                 return reply;
             });
         }
@@ -71,13 +72,13 @@ namespace GameServer
                     }
                 case "player/init":     // gameModule.ask_me_info -> handleNatMsg_game.handle_user_info
                     if (p.Role == 0) { code = 1; return null; }
+                    p.SyncsEnd.Add(DailyState(p));      // the day's tasks and the achievements (Packs.Arena.cs)
+                    p.SyncsEnd.Add(MainlineState(p));
                     return Full(p);
                 case "player/sync":     // netSyncMgr.handle_send_sync_info: nothing changed meanwhile
                     return new JsonObject();
                 case "package/init":    // itemPackMgr.handle_package_init
                     return new JsonObject { ["packageCount"] = p.PackageCount };
-                case "mail/mailBox":    // mailMgr.handle_mail_init: no mail newer than the ids sent
-                    return new JsonObject { ["system"] = new JsonArray(), ["reward"] = new JsonArray(), ["player"] = new JsonArray() };
             }
             // The main screen's panels, one file each (Packs.<Panel>.cs).
             string route = m.ToLowerInvariant() + "/" + a;
@@ -114,7 +115,7 @@ namespace GameServer
                 ["sta_update_time"] = p.StaUpdateTime.ToString(),
                 ["create_time"] = p.CreateTime.ToString(),
                 ["world_time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString(),
-                ["status"] = "0",
+                ["status"] = "1",                     // 0 would be chat-banned (UIChatMag.SendMesg)
                 ["guide"] = p.Guide,
                 ["hero_max_base"] = "10",
                 ["hero_max_add"] = "0",
@@ -123,6 +124,7 @@ namespace GameServer
                 ["sp"] = "0",
                 ["sp_update_time"] = p.StaUpdateTime.ToString(),
                 ["star"] = "0",
+                ["chat"] = p.SpeakFree.ToString(),   // free world chat messages left today (Packs.Social.cs)
             };
         }
 
@@ -135,7 +137,7 @@ namespace GameServer
             return new JsonObject
             {
                 ["info"] = Info(p),
-                ["data"] = new JsonObject { ["skill"] = skill, ["item"] = new JsonArray(), ["soul"] = new JsonObject() },
+                ["data"] = new JsonObject { ["skill"] = skill, ["item"] = ItemList(p), ["soul"] = new JsonObject() },
                 ["map"] = new JsonObject
                 {
                     ["last"] = new JsonObject { ["area_id"] = 1, ["map_pos"] = 0, ["area_id2"] = 1, ["map_pos2"] = 0 },

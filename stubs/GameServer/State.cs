@@ -43,9 +43,14 @@ namespace GameServer
         // friends and union (Packs.Social.cs): players by PlayerId
         public List<int> Friends = new List<int>();
         public List<int> Inviters = new List<int>();   // who asked this player to be friends
+        public int FriendExtend;                       // friend places bought
         public int UnionId;                            // 0 when in no union
         public int SpeakFree = 5;                      // free world chat messages left today
         public System.Text.Json.Nodes.JsonArray Syncs = new System.Text.Json.Nodes.JsonArray();  // the "s" of the next reply
+        public Dictionary<int, int> Items = new Dictionary<int, int>();   // the bag (Packs.Item.cs): item id -> count
+        public List<Hero> Heroes = new List<Hero>();                      // the heroes (troops) the player has (Packs.Item.cs)
+        public Dictionary<int, int> Resources = new Dictionary<int, int>();   // ores and other materials: id -> count (Packs.Item.cs)
+        public Dictionary<int, long> FreeCallAt = new Dictionary<int, long>(); // summons (Packs.Item.cs): call type -> when its free call is back
         // arena (Packs.Arena.cs)
         public int ArenaRank;                          // 0 until the player first opens the arena
         public int ArenaFights;                        // challenges left today
@@ -55,7 +60,37 @@ namespace GameServer
         public long ArenaOpenAt;                       // unix time the arena's cooldown ends
         public List<int> ArenaOffered = new List<int>();   // world ids of the opponents last listed
         public int ArenaFoe;                           // world id of the fight started, 0 when none
-        public List<System.Text.Json.Nodes.JsonObject> ArenaReports = new List<System.Text.Json.Nodes.JsonObject>();  // newest first
+        public List<System.Text.Json.Nodes.JsonObject> ArenaReports = new List<System.Text.Json.Nodes.JsonObject>();  // newest last
+        // daily quests (Packs.Arena.cs)
+        public long DailyDay = -1;                     // the UTC day the two below belong to
+        public Dictionary<int, int> DailyCounts = new Dictionary<int, int>();   // what was done today, by task type
+        public List<int> DailyGot = new List<int>();   // ids of the tasks whose reward was taken today
+        public int DailyRefreshes;                     // the day's tasks bought again today
+        public int ArenaFightsTotal;                   // fights in the arena in all (achievements)
+        public List<int> MainlineGot = new List<int>();   // ids of the achievements whose reward was taken
+        public System.Text.Json.Nodes.JsonArray SyncsEnd = new System.Text.Json.Nodes.JsonArray();  // the "e" of the next reply (after the callbacks)
+        // shop and mail (Packs.Shop.cs)
+        public int BuyCoinTimes, BuyStaTimes;          // buys with diamonds today
+        public long BuyDay = -1;                       // the UTC day these counts and the store's below belong to
+        public List<Mail> Mails = new List<Mail>();
+        public Dictionary<int, int> StoreBought = new Dictionary<int, int>();     // mall goods id -> bought today
+        public Dictionary<int, int> StoreRefreshed = new Dictionary<int, int>();  // mall id -> refreshes today
+        public int Renames;                            // names changed (the first change is free)
+    }
+
+    // One mail of a player's box (mailMgr's mailSystem / mailReward / mailPlayer).
+    public class Mail
+    {
+        public int Id;
+        public int Type;               // mailInfo.mailType: 0 system, 1 reward, 2 player
+        public long BornTime;
+        public int ValidTime;          // seconds, 0 for ever
+        public string Title = "", SendHost = "", Describe = "";
+        public int Quality = 1;
+        public int Icon;
+        public int FromWorldId;        // the sender of a player mail
+        public System.Text.Json.Nodes.JsonObject Reward;  // what a reward mail gives: coin, diamond, sta, merit, repute, soul
+        public bool Taken;             // a reward mail's reward was received
     }
 
     public class State
@@ -164,6 +199,22 @@ namespace GameServer
             foreach (Player p in players.Values)
                 if (p.ServerId == serverId && p.Role != 0 && p.WorldId == worldId) return p;
             return null;
+        }
+
+        // ---- mail (Packs.Shop.cs) ----
+        int nextMail = 1;
+
+        // Puts a mail in the player's box and syncs it to the player's client with the next reply
+        // (mailMgr: "mail" for a player mail, "mailRwd" for a reward mail; system mails come with
+        // the box).
+        public Mail SendMail(Player to, Mail m)
+        {
+            m.Id = nextMail++;
+            if (m.BornTime == 0) m.BornTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            to.Mails.Add(m);
+            if (m.Type != 0)
+                to.Syncs.Add(new System.Text.Json.Nodes.JsonObject { ["t"] = m.Type == 1 ? "mailRwd" : "mail", ["i"] = new System.Text.Json.Nodes.JsonArray(GameHost.MailEntry(m)) });
+            return m;
         }
     }
 }

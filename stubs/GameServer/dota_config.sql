@@ -1,7 +1,8 @@
 -- The config DB (dota_config.db) as the game server stand-in serves it. Tables and columns follow
 -- the queries and readers of src/ (columns are read by position): role_create_config
 -- (createRoleConfig.loadConfig), skill (skillsDB), effect (skillEffectDB), buff (skillBuffDB),
--- item_resources (playerResources), role (roleDataDB._init_roledata; column 8 is not read).
+-- item_resources (playerResources), role (roleDataDB._init_roledata; column 8 is not read), quality_up_rule
+-- (qualityUpRuleCfg.loadConfig).
 -- Jobs: 1 fighter, 2 wizard, 3 shooter (job_ID).
 
 CREATE TABLE role_create_config (role_job INTEGER PRIMARY KEY, fbx TEXT, wuqiFbx TEXT, name TEXT, detail1 TEXT, detail2 TEXT);
@@ -47,9 +48,13 @@ CREATE TABLE buff (id INTEGER PRIMARY KEY, name TEXT, effectNo TEXT, cType INTEG
 INSERT INTO buff VALUES
  (101, 'Attack up', '0', 0, 0, 11, 0, '10,2,1', 0, 0, '0,0,0', 0, 0, '0,0,0', 0, '0', 0, '0', '0');
 
--- item_resources: the type column holds the item category number as text.
-CREATE TABLE item_resources (id INTEGER PRIMARY KEY, type TEXT, name TEXT);
-INSERT INTO item_resources VALUES (5000, '1', 'Iron ore'), (5001, '1', 'Silver ore'), (5005, '2', 'Scroll');
+-- item_resources: the type column holds the item category number as text; icon "atlas,sprite", quality,
+-- price and describe as the bag shows them (itemDataDB.loadConfig).
+CREATE TABLE item_resources (id INTEGER PRIMARY KEY, type TEXT, name TEXT, icon TEXT, quality INTEGER, price INTEGER,
+ describe TEXT);
+INSERT INTO item_resources VALUES (5000, '1', 'Iron ore', 'Item,res_5000', 1, 5, 'Ore for raising heroes.'),
+ (5001, '1', 'Silver ore', 'Item,res_5001', 2, 10, 'Ore for raising heroes.'),
+ (5005, '2', 'Scroll', 'Item,res_5005', 1, 5, 'A scroll of skills.');
 
 -- role: four-value stats "base,quality add,level add,level base", two-value stats "base,add",
 -- icon "atlas,sprite", music "attack,death"; real_id is the job, quality 1.
@@ -64,13 +69,21 @@ CREATE TABLE role (id REAL PRIMARY KEY, name TEXT, normalAttack TEXT, magicAttac
 INSERT INTO role VALUES
  (1, 'Fighter', '60,6,4,60', '10,1,1,10', '30,3,2,30', '20,2,1,20', '900,60,40,900', '5,1', '', 18, 2.5, 10, 1.2, 8, 0.8, 16, 2.2,
   '100,0', '300,0', '200,0', 800, 1200, '5,0', '150,0', '3,0', '0,0', '0,0', 0, '0,0', 1, 0, 0, 0, 0, 'Role_Fighter', 1,
-  'Head,head_fighter', 1, 0, 0, '0', 1, 'fighter_attack,fighter_death', '0', 1, 1, 0, 'Close combat, high health', 'fighter', 'A soldier of the border.', 0, '0,0'),
+  'Head,head_fighter', 1, 0, 0, '5000:1;5000:2;5000:3,5001:1', 1, 'fighter_attack,fighter_death', '0', 1, 1, 0, 'Close combat, high health', 'fighter', 'A soldier of the border.', 0, '0,0'),
  (2, 'Wizard', '30,3,2,30', '70,7,5,70', '15,2,1,15', '35,3,2,35', '650,45,30,650', '4,1', '', 8, 0.8, 10, 1.0, 20, 2.6, 12, 1.6,
   '90,0', '280,0', '800,0', 1000, 1400, '5,0', '150,0', '2,0', '0,0', '0,0', 0, '0,0', 1, 0, 1, 1, 0, 'Role_Wizard', 2,
-  'Head,head_wizard', 1, 0, 0, '0', 2, 'wizard_attack,wizard_death', '0', 1, 1, 0, 'Spells over an area', 'wizard', 'A scholar of the tower.', 0, '0,0'),
+  'Head,head_wizard', 1, 0, 0, '5000:1;5000:2;5000:3,5001:1', 2, 'wizard_attack,wizard_death', '0', 1, 1, 0, 'Spells over an area', 'wizard', 'A scholar of the tower.', 0, '0,0'),
  (3, 'Shooter', '55,5,4,55', '12,1,1,12', '20,2,1,20', '20,2,1,20', '700,50,32,700', '4,1', '', 10, 1.2, 20, 2.6, 8, 0.8, 12, 1.6,
   '110,0', '320,0', '1000,0', 1200, 1600, '8,0', '160,0', '5,0', '0,0', '0,0', 0, '0,0', 1, 0, 1, 1, 0, 'Role_Shooter', 3,
-  'Head,head_shooter', 1, 0, 0, '0', 3, 'shooter_attack,shooter_death', '0', 1, 1, 0, 'Attacks from afar', 'shooter', 'A hunter of the forest.', 0, '0,0');
+  'Head,head_shooter', 1, 0, 0, '5000:1;5000:2;5000:3,5001:1', 3, 'shooter_attack,shooter_death', '0', 1, 1, 0, 'Attacks from afar', 'shooter', 'A hunter of the forest.', 0, '0,0');
+
+-- quality_up_rule (qualityUpRuleCfg.loadConfig): kind 1 role, 2 emblem; a role of quality cur_quality at stage
+-- qua_lvl goes up to the next stage from level lvl_need for coin_need coin and the materials of its role row's
+-- upgrageCfg ("item:count,..." per stage, ";" between stages); prop_per scales its stats in ten-thousandths.
+CREATE TABLE quality_up_rule (kind INTEGER, cur_quality INTEGER, qua_lvl INTEGER, lvl_need INTEGER, coin_need INTEGER,
+ prop_per INTEGER, PRIMARY KEY (kind, cur_quality, qua_lvl));
+INSERT INTO quality_up_rule VALUES
+ (1, 1, 0, 1, 0, 10000), (1, 1, 1, 5, 1000, 10500), (1, 1, 2, 10, 2000, 11000), (1, 1, 3, 20, 5000, 12500);
 
 -- ---- The battle (mapBaseDB.loadConfig, configDB.loadConfig) ----
 -- area: id, name, describe, type (mapDefine.areaType), areaNo, need_lvl.
@@ -94,14 +107,87 @@ CREATE TABLE config (id INTEGER PRIMARY KEY, describe TEXT, config TEXT);
 INSERT INTO config VALUES
  (3, 'Born points', '{"points":[{"id":0,"po":"12,0,20"},{"id":2,"po":"18,0,20"},{"id":3,"po":"30,0,20"}]}');
 
+-- (the way in) 15 = star rules (starCfg): per star the soul to activate and to upgrade, and the growth
+-- "per" (percent of the level-scaled stats, babyConfig.list_star) a role of that star gets.
+INSERT INTO config VALUES
+ (15, 'Stars', '{"soul":[{"star":0,"activate":0,"upgrade":10},{"star":1,"activate":10,"upgrade":20},{"star":2,"activate":20,"upgrade":40},{"star":3,"activate":40,"upgrade":80},{"star":4,"activate":80,"upgrade":160},{"star":5,"activate":160,"upgrade":0}],"growth":[{"star":0,"per":0},{"star":1,"per":10},{"star":2,"per":20},{"star":3,"per":35},{"star":4,"per":50},{"star":5,"per":70}]}');
+
 -- ---- The bag (itemDataDB.loadConfig) ----
--- item: icon "atlas,sprite"; using_type itemDefine.item_using_type (2 diamond card, 3 coin card, 4 stamina),
--- using_param what one use gives; condition_type itemDefine.item_use_condition (1 the player's level),
--- limit_param its bound; price the coin one sells for; is_can_use and can_sale 1 or 0.
+-- item: icon "atlas,sprite"; using_type itemDefine.item_using_type (2 diamond card, 3 coin card, 4 stamina,
+-- 5 a hero's exp); using_param what one use gives; condition_type itemDefine.item_use_condition (1 the player's level, 2 the hero's),
+-- limit_param its bound; price the coin one sells for; is_can_use 0 usable, 1 not (as the inventory panel
+-- reads it: UIInventoryLeftMag.SetIsCanUse); can_sale 1 for sale, 0 not.
 CREATE TABLE item (id INTEGER PRIMARY KEY, name TEXT, icon TEXT, quality INTEGER, using_type INTEGER, using_param REAL,
  condition_type INTEGER, limit_param REAL, describe TEXT, price INTEGER, is_can_use INTEGER, can_sale INTEGER);
 INSERT INTO item VALUES
- (1001, 'Coin pouch',     'Item,item_1001', 1, 3, 500, 1, 1,  'Gives 500 coin.',          10, 1, 1),
- (1002, 'Stamina potion', 'Item,item_1002', 2, 4, 30,  1, 5,  'Gives 30 stamina.',        20, 1, 1),
- (1003, 'Diamond shard',  'Item,item_1003', 3, 2, 10,  1, 10, 'Gives 10 diamonds.',       50, 1, 1),
- (1004, 'Old map',        'Item,item_1004', 1, 14, 0,  0, 0,  'A keepsake; it cannot be sold.', 0, 0, 0);
+ (1001, 'Coin pouch',     'Item,item_1001', 1, 3, 500, 1, 1,  'Gives 500 coin.',          10, 0, 1),
+ (1002, 'Stamina potion', 'Item,item_1002', 2, 4, 30,  1, 5,  'Gives 30 stamina.',        20, 0, 1),
+ (1003, 'Diamond shard',  'Item,item_1003', 3, 2, 10,  1, 10, 'Gives 10 diamonds.',       50, 0, 1),
+ (1004, 'Old map',        'Item,item_1004', 1, 14, 0,  0, 0,  'A keepsake; it cannot be sold.', 0, 1, 0),
+ (1005, 'Exp scroll',     'Item,item_1005', 2, 5, 150, 2, 1,  'A hero gains 150 exp.',    15, 0, 1);
+
+-- role_exp (roleDataDB.loadLvlExpConfig): the exp a role needs to leave each level; 0 at the top level.
+CREATE TABLE role_exp (lvl INTEGER PRIMARY KEY, exp INTEGER);
+INSERT INTO role_exp VALUES (1, 100), (2, 200), (3, 300), (4, 400), (5, 500), (6, 600), (7, 700), (8, 800), (9, 900), (10, 0);
+
+-- (the arena) 7 = prices of what diamonds buy (buyCfg.init reads every section): the arena's challenge
+-- refill costs base + delta x (times bought, up to increaseLimit), ending its cooldown arenaRefreshTime's base;
+-- the shop's coin and stamina tiers as Packs.Shop.cs asks them.
+INSERT INTO config VALUES
+ (7, 'Buy', '{"diamondToSta":{"price":{"base":20,"delta":10,"increaseLimit":15},"amount":120},"diamondToCoin":{"price":{"base":10,"delta":5,"increaseLimit":15},"amount":{"base":1000,"delta":100}},"friendMax":{"general":{"init":20},"buy":{"max":10,"price":{"base":10,"delta":5}}},"packageMax":{"general":{"init":50,"giveaway":0},"buy":[{"page":3,"price":20},{"page":4,"price":40},{"page":5,"price":80}]},"heroMax":{"general":{"init":10,"incBeginLv":10,"incEndLv":60,"delta":1},"buy":{"max":20,"price":{"base":20,"delta":10}}},"revivePrice":{"base":20,"delta":10,"increaseLimit":5,"maxTime":3},"refreshDaily":{"base":100,"delta":0},"refreshEpic":{"base":20,"delta":10,"increaseLimit":5},"battlefieldSuperAtk":{"base":10,"delta":5},"sp":{"general":{"recover_max":10,"recover_cd":300},"buy":{"recover_num":10,"price":{"base":10,"delta":10,"increaseLimit":10}}},"arenaRefresh":{"base":10,"delta":5,"increaseLimit":3},"arenaRefreshTime":{"base":50,"delta":0}}');
+
+-- (the shop) 20 = the mall's shops (storeCfg): id (MallType_), name, the resource a refresh costs
+-- (flashneed_id: 1 coin, 2 repute, 3 merit, 4 diamond) and the level the shop opens at; Packs.Shop.cs
+-- stocks them.
+INSERT INTO config VALUES
+ (20, 'Store', '{"categoryList":[{"id":1,"Name":"Grocery","flashneed_id":4,"minLv":1},{"id":2,"Name":"Repute shop","flashneed_id":2,"minLv":5}]}');
+
+-- (the union) 19 = union rules (unionCfg.init reads every key): members at most, the diamonds a new union
+-- costs (Packs.Social.cs takes both from here), the levels to join and to create one, the notice length, (maxMember is the 50 rows of lgHaveUnionMsg.MemberLimit)
+-- the hours before joining again after leaving.
+INSERT INTO config VALUES
+ (19, 'Union', '{"maxMember":50,"create_need":100,"boss_default_times":3,"boss_can_refresh_times":1,"join_lvl":10,"create_lvl":15,"declaration_count":40,"boss_refresh_price":50,"zh_count_max":2,"leave_can_join_time":24,"leave_can_join_last_union_time":24}');
+
+-- (the daily quests and achievements, rewardDB.loadConfig) reward_content: a reward's text and what it gives, as
+-- rewardContent.init reads it; daily_reward: a task of the day: type 1 = fights in the arena (Packs.Arena.cs counts
+-- them), required how many, reward_id its content, finish_need what finishing it at once costs, quality its frame;
+-- mainline_reward: an achievement, taken once: type 1 = the player's level, 2 = fights in the arena in all.
+CREATE TABLE reward_content (id INTEGER PRIMARY KEY, describe TEXT, reward TEXT);
+INSERT INTO reward_content VALUES
+ (1, 'Coin for a fight in the arena.', '{"coin":500}'),
+ (2, 'Diamonds and repute for three fights in the arena.', '{"diamond":20,"repute":50}'),
+ (3, 'Reach level 20.', '{"coin":2000}'),
+ (4, 'Fight five times in the arena.', '{"diamond":30}');
+CREATE TABLE daily_reward (id INTEGER PRIMARY KEY, title TEXT, icon TEXT, type INTEGER, required INTEGER, target TEXT,
+ reward_id INTEGER, finish_need INTEGER, quality INTEGER);
+INSERT INTO daily_reward VALUES
+ (1, 'Arena challenger', 'Task,task_arena', 1, 1, '', 1, 10, 1),
+ (2, 'Arena regular', 'Task,task_arena', 1, 3, '', 2, 20, 2);
+CREATE TABLE mainline_reward (id INTEGER PRIMARY KEY, title TEXT, icon TEXT, type INTEGER, required INTEGER, target TEXT,
+ reward_id INTEGER, quality INTEGER);
+INSERT INTO mainline_reward VALUES
+ (1, 'Seasoned', 'Task,task_level', 1, 20, '', 3, 2),
+ (2, 'Arena veteran', 'Task,task_arena', 2, 5, '', 4, 3);
+
+-- (the union) union_icon: the emblems a union picks (unionCfgDB.loadConfig), icon "atlas,sprite".
+CREATE TABLE union_icon (icon_id INTEGER PRIMARY KEY, icon TEXT);
+INSERT INTO union_icon VALUES (1, 'UI_Icon_Clan,clan_01'), (2, 'UI_Icon_Clan,clan_02'), (3, 'UI_Icon_Clan,clan_03');
+
+-- (the summons) 1 = the calls (callCfg): "need" is "item id,count" paid per call (1 coin, 4 diamonds).
+INSERT INTO config VALUES
+ (1, 'Call', '{"normal":{"need":"1,1000","title":"Call","descr":"A hero for coin.","icon":"Call,call_normal"},"excellent":{"need":"4,100","title":"Grand call","descr":"A hero for diamonds.","icon":"Call,call_excellent"},"goddess":{"need":"4,300","title":"Sacred call","descr":"A rare hero.","icon":"Call,call_goddess"}}');
+
+-- (the summons) the heroes a call draws (role_type 2, roleType.RT_BABY): the wizard's and the shooter's rows
+-- under their own ids.
+INSERT INTO role SELECT 101, 'Frost mage', normalAttack, magicAttack, phyDefense, magicDefense, life, lifeRec,
+ unused, strength, strengthAdd, agile, agileAdd, wit, witAdd, stamina, staminaAdd, att_speed, move_speed, att_range,
+ guardRange, seeRange, critProb, critValue, dodgeProb, phyDefense_strike, magicDefense_strike, shield, CDReduce,
+ quality, exp, attack_type, rat, hero_type, fbxName, 101, icon, ai_level, 2, realDefense, upgrageCfg, hero_career,
+ music_cfg, health_recvpre, star, race, MagicShield, describe, hujiao, BGdescribe, damage_reduction, teancity FROM
+ role WHERE id = 2;
+INSERT INTO role SELECT 102, 'Ranger', normalAttack, magicAttack, phyDefense, magicDefense, life, lifeRec, unused,
+ strength, strengthAdd, agile, agileAdd, wit, witAdd, stamina, staminaAdd, att_speed, move_speed, att_range,
+ guardRange, seeRange, critProb, critValue, dodgeProb, phyDefense_strike, magicDefense_strike, shield, CDReduce,
+ quality, exp, attack_type, rat, hero_type, fbxName, 102, icon, ai_level, 2, realDefense, upgrageCfg, hero_career,
+ music_cfg, health_recvpre, star, race, MagicShield, describe, hujiao, BGdescribe, damage_reduction, teancity FROM
+ role WHERE id = 3;

@@ -5,6 +5,8 @@
  * (player/ registers it with UnitySetSendMessage). Built by player/Player.csproj with gcc. */
 #include <stdio.h>
 #include <time.h>
+#include <pthread.h>
+#include <unistd.h>
 
 /* stdlib.h is left out: this library exports its own exit, as the SDK's does. */
 char *getenv(const char *name);
@@ -14,11 +16,20 @@ typedef void (*send_message_fn)(const char *obj, const char *method, const char 
 static send_message_fn send_message;
 static char login_object[128], login_method[128];
 
-/* The player gives the plug-in UnitySendMessage; the SDK then reports its init to "sdk_fs". */
+/* The SDK's init runs beside the game, as the SDK's own does, and reports to "sdk_fs" when done. */
+static void *init_sdk(void *arg)
+{
+    sleep(1);
+    send_message("sdk_fs", "InitResponse", "{\"tag\":\"success\",\"value\":\"init\"}");
+    return NULL;
+}
+
+/* The player gives the plug-in UnitySendMessage when it loads it; the SDK's init starts then. */
 void UnitySetSendMessage(send_message_fn f)
 {
+    pthread_t t;
     send_message = f;
-    send_message("sdk_fs", "InitResponse", "{\"tag\":\"success\",\"value\":\"init\"}");
+    if (pthread_create(&t, NULL, init_sdk, NULL) == 0) pthread_detach(t);
 }
 
 void setLoginListener(void *context, const char *gameObject, const char *listener)

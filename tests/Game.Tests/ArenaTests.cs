@@ -1,5 +1,6 @@
 // The arena: the client's arenaSys requests (label.neo.cs) against the game server stand-in in-process,
-// their replies handled by arenaSys and shown by the arena panel (UIPVPMag); and the rules they rest on.
+// their replies handled by arenaSys and shown by the arena panel (UIPVPMag), and the daily quests its
+// fights count for; and the rules they rest on.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +16,9 @@ public class ArenaTests : IDisposable
 	const int Sid = 10001;
 	readonly GameServer.GameHost host;
 	readonly UIPVPMag panel;
+	readonly stateCenter states = dotaClient.Ins.mainState;
+	readonly int comeFrom = dotaClient.Ins.ComeFrom;
+	readonly DbAccess db = dotaClient.Ins.theDB;
 
 	public ArenaTests()
 	{
@@ -25,9 +29,26 @@ public class ArenaTests : IDisposable
 		gameModule.gameUrl = host.BaseUrl + "game/" + Sid + "/index.php/Request/unpack/";
 		packMgr.Ins.clear();
 		arenaSys.Ins.re_login_game();
+		rewardMgr.Ins.re_login_game();
 		OpenConfigDb();
-		// The arena panel of the scene, as the dungeon screen opens it.
+		// the client on its main screen
+		dotaClient.Ins.mainState = new stateCenter();
+		stateBase main = new stateBase("mainScene");
+		dotaClient.Ins.mainState.registerState(main);
+		dotaClient.Ins.mainState.initStateCenter(main);
+		// The arena panel of the scene, as the dungeon screen opens it, and the main screen's pop-ups
+		// (its fight log).
 		panel = GameObject.Find("UI Root (2D)/Panel_PVP").GetComponent<UIPVPMag>();
+		GameObject.Find("UI Root (2D)/PopInformationWindow").GetComponent<PopInformationWindow>();
+		// the countdown's six digits, and the rank row prefab's crowns of places 1 to 3
+		panel.LeftTimes = new UILabel[6];
+		for (int i = 0; i < 6; i++) panel.LeftTimes[i] = panel.LeftTimesGameObject.transform.Find("LeftTimes" + i).GetComponent<UILabel>();
+		PVPRankListItem row = panel.Rankprefb.GetComponent<PVPRankListItem>();
+		row.CrownSprite = new[] { "Crown_1", "Crown_2", "Crown_3" };
+		// and its head's five stars
+		lgHeroCardMag head = row.headpicPrefab.GetComponent<lgHeroCardMag>();
+		head.Starts = new GameObject[5];
+		for (int i = 0; i < 5; i++) head.Starts[i] = head.transform.Find("Starts" + i).gameObject;
 		UnityHost.Tick();
 	}
 
@@ -35,6 +56,15 @@ public class ArenaTests : IDisposable
 	{
 		packMgr.Ins.clear();
 		arenaSys.Ins.re_login_game();
+		rewardMgr.Ins.re_login_game();
+		rewardMgr.Ins.dailyTimes = 0;
+		dotaClient.Ins.theMe = null;
+		dotaClient.Ins.mainState = states;
+		dotaClient.Ins.ComeFrom = comeFrom;
+		dotaClient.Ins.theDB = db;
+		dotaClient.Ins.JJCReflashTime = 0;
+		arenaSys.Ins.NextOpenTime = 0;
+		dailyLog.Ins.WorldTime = 0;
 		host.Stop();
 	}
 
@@ -47,31 +77,27 @@ public class ArenaTests : IDisposable
 		return p;
 	}
 
-	// The config DB the server ships, opened as the client opens it; the roles read by roleDataDB's
-	// own reader (opponents are built from them).
-	static void OpenConfigDb()
+	// The config DB as the client loads it once fetched (the roles and skills opponents are built
+	// from, their quality-up rules, the prices), the sync handlers, and the prefab Loading.Ins and
+	// NoticeMsg.Ins instantiate.
+	void OpenConfigDb()
 	{
-		string path = Path.Combine(Path.GetTempPath(), "arena_cfg_" + Guid.NewGuid().ToString("N") + ".db");
-		using (var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + path))
+		dotaClient.Ins.theDB = new DbAccess("URI=file:" + host.Db.DbPath);
+		dotaClient.Ins.client_load_all_cfg();
+		if (helpFunction.dic_sysc_handle.Count == 0)
+			helpFunction.init_sysc_net_handle();
+		// the prefab Loading.Ins and NoticeMsg.Ins instantiate
+		GameObject notice = (GameObject)Resources.Load("UI/UI_Notice (2D)", typeof(GameObject));
+		if (notice.GetComponents<Loading>().Length == 0)
 		{
-			c.Open();
-			var cmd = c.CreateCommand();
-			cmd.CommandText = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "dota_config.sql"));
-			cmd.ExecuteNonQuery();
-		}
-		dotaClient.Ins.theDB = new DbAccess("URI=file:" + path);
-		MethodInfo init = typeof(roleDataDB).GetMethod("_init_roledata", BindingFlags.NonPublic | BindingFlags.Instance);
-		Mono.Data.Sqlite.SqliteDataReader r = dotaClient.Ins.theDB.ReadFullTable("role");
-		while (r.Read())
-		{
-			roleBaseData rd = (roleBaseData)init.Invoke(roleDataDB.Ins, new object[] { r });
-			if (rd != null && roleDataDB.Ins.getRoleByID((int)rd.ID) == null) roleDataDB.Ins.addRole(rd);
+			global::Player.Program.Wire(notice.AddComponent<Loading>());
+			global::Player.Program.Wire(notice.AddComponent<NoticeMsg>());
 		}
 	}
 
 	// A created role of the server at the arena's opening level; the first is the client's player,
 	// signed in as the client holds it after login.
-	GameServer.Player Player(string name, bool me)
+	GameServer.Player NewPlayer(string name, bool me)
 	{
 		GameServer.Player p = host.State.Locked(() =>
 		{
@@ -89,7 +115,7 @@ public class ArenaTests : IDisposable
 		if (me)
 		{
 			heroBase hero = new heroBase();
-			hero.prop = helpFunction.createRole(roleDataDB.Ins.net_id_to_role_id(1, 1), 0, 15).prop;
+			hero.prop = helpFunction.createRole(roleDataDB.Ins.net_id_to_role_id(1, 1), 1, 15).prop;
 			hero.nickName = name;
 			dotaClient.Ins.theMe = hero;
 		}
@@ -116,6 +142,14 @@ public class ArenaTests : IDisposable
 		RunUntil(() => !(bool)sending.GetValue(packMgr.Ins) && ((List<packItem>)wait.GetValue(packMgr.Ins)).Count == 0);
 	}
 
+	// The ladder's rows the panel shows.
+	List<PVPRankListItem> Rows()
+	{
+		List<PVPRankListItem> rows = new List<PVPRankListItem>();
+		foreach (Transform t in panel.RankList.transform) rows.Add(t.GetComponent<PVPRankListItem>());
+		return rows;
+	}
+
 	// The rank the panel shows in digit sprites, most significant first.
 	string ShownRank()
 	{
@@ -125,12 +159,13 @@ public class ArenaTests : IDisposable
 		return s;
 	}
 
-	// Both join the ladder: the foe first (rank 1), then the client's player (rank 2).
+	// Both join the ladder: the foe first (rank 1), then the client's player (rank 2) asking for
+	// the arena as the panel's OpenUI does.
 	GameServer.Player Ladder()
 	{
-		GameServer.Player foe = Player("Foe", false);
+		GameServer.Player foe = NewPlayer("Foe", false);
 		host.State.Locked(() => { foe.ArenaRank = 1; return 0; });
-		Player("Me", true);
+		NewPlayer("Me", true);
 		arenaSys.Ins.ask_arena_init();
 		RunUntil(() => arenaSys.Ins.is_init_net);
 		return foe;
@@ -146,6 +181,25 @@ public class ArenaTests : IDisposable
 		Assert.Equal("2", ShownRank());
 		Assert.Equal("0", panel.WinCount.text);
 		Assert.False(panel.PayMoneyButton.activeSelf);
+		Assert.Equal(new[] { "Foe", "Me" }, Rows().ConvertAll(r => r.Name.text));
+	}
+
+	[Fact]
+	public void A_ladder_rows_head_opens_that_players_arena_card()
+	{
+		GameServer.Player foe = Ladder();
+		host.State.Locked(() => { foe.ArenaStreak = 3; return 0; });
+		GameObject head = Rows()[0].headpicParent.transform.GetChild(0).gameObject;
+		UnityHost.Tick();
+
+		head.SendMessage("OnClick");
+		JJCMemberInfoPanel card = panel.panel_JJCMember.GetComponent<JJCMemberInfoPanel>();
+		RunUntil(() => card.lbl_playName.text != "");
+
+		Assert.True(panel.panel_JJCMember.activeSelf);
+		Assert.Equal("Foe", card.lbl_playName.text);
+		Assert.Equal("3", card.successCount.text);
+		Assert.Equal(0f, card.panelContent.transform.position.y);
 	}
 
 	[Fact]
@@ -158,7 +212,7 @@ public class ArenaTests : IDisposable
 		pkPlayer p = Assert.Single(arenaSys.Ins.list_pkPlayer);
 		Assert.Equal(foe.WorldId, p.world_uuid);
 		Assert.Equal(1, p.fightRank);
-		Assert.Equal("Foe", p.player.NickName);
+		Assert.Equal("Foe", p.player.nickName);
 	}
 
 	[Fact]
@@ -172,17 +226,160 @@ public class ArenaTests : IDisposable
 		Assert.Equal(4, arenaSys.Ins.curFightTimes);
 
 		arenaSys.Ins.ask_arena_over(foe.WorldId, 1, 40);
-		RunUntil(() => arenaSys.Ins.list_playerRank.Count > 0);
+		RunUntil(() => arenaSys.Ins.list_fight_describe.Count > 0);
 
 		Assert.Equal(1, arenaSys.Ins.curRank);
 		Assert.Equal("1", ShownRank());
-		Assert.Equal(new[] { "Me", "Foe" }, arenaSys.Ins.list_playerRank.ConvertAll(r => r.playerName));
+		// the ladder's rows, best first, the first crowned
+		List<PVPRankListItem> rows = Rows();
+		Assert.Equal(new[] { "Me", "Foe" }, rows.ConvertAll(r => r.Name.text));
+		Assert.Equal("Crown_1", rows[0].Crown.spriteName);
 		Assert.Equal("1", panel.WinCount.text);
 		arenaDescribe report = Assert.Single(arenaSys.Ins.list_fight_describe);
 		Assert.True(report.win);
 		Assert.Equal("Foe", report.playerName);
 		Assert.Equal(2, foe.ArenaRank);
 		Assert.Equal(20 * 15, host.State.PlayerById(dotaClient.Ins.AccInfo.player_id).Coin);
+		Assert.Equal(20 * 15, dotaClient.Ins.theMe.coin);
+	}
+
+	[Fact]
+	public void Revenge_from_the_fight_log_starts_a_fight_with_the_attacker()
+	{
+		GameServer.Player foe = NewPlayer("Foe", false);
+		GameServer.Player me = NewPlayer("Me", true);
+		// The foe took rank 1 from the player earlier, as its won fight left the player's log.
+		host.State.Locked(() => { foe.ArenaRank = 1; me.ArenaRank = 2; GameServer.GameHost.ArenaReport(me, foe, 2, false); return 0; });
+		arenaSys.Ins.ask_arena_init();
+		RunUntil(() => arenaSys.Ins.is_init_net);
+		Assert.Equal(foe.WorldId, Assert.Single(arenaSys.Ins.list_fight_describe).World_Id);
+
+		// the log row's revenge button
+		dotaClient.Ins.ComeFrom = 0;
+		PopInformationWindow.ins.PvpLog.gameObject.SendMessage("Fight_revenge", foe.WorldId);
+		RunUntil(() => dotaClient.Ins.ComeFrom == 2);
+
+		Assert.Equal(foe.WorldId, me.ArenaFoe);
+		Assert.Equal(4, me.ArenaFights);
+		Assert.Equal(4, arenaSys.Ins.curFightTimes);
+		Assert.Null(arenaSys.Ins.PKPlayer);     // taken by the fight (lgPvpLog.Enter_JJC)
+	}
+
+	// The daily tasks and achievements of the config DB as the client reads it, and the sounds of the
+	// UI root the reward panels play.
+	static void Rewards()
+	{
+		if (rewardDB.Ins.getDailityReward(1) == null)
+			rewardDB.Ins.loadConfig(dotaClient.Ins.theDB);
+		global::Player.Program.Wire(GameObject.Find("UI Root (2D)").AddComponent<SoundMag>());
+	}
+
+	// The player's fight in the arena with the foe above: the list, the start, the result.
+	static void Fight(GameServer.Player foe, int win)
+	{
+		arenaSys.Ins.ask_pk_man_list();
+		RunUntil(() => arenaSys.Ins.list_pkPlayer.Count > 0);
+		arenaSys.Ins.ask_pk_with_player(foe.WorldId);
+		RunUntil(() => arenaSys.Ins.curFightTimes == 4);
+		arenaSys.Ins.ask_arena_over(foe.WorldId, win, 40);
+	}
+
+	// The main screen's daily quest panel; its row prefab holds three buttons.
+	static UITaskMag DailyPanel()
+	{
+		Rewards();
+		UITaskMag tasks = GameObject.Find("UI Root (2D)/Panel_DailyQuest").GetComponent<UITaskMag>();
+		TaskEvent prefab = tasks.TaskButtonPreb.GetComponent<TaskEvent>();
+		prefab.Button = new GameObject[3];
+		for (int i = 0; i < 3; i++) prefab.Button[i] = prefab.transform.Find("Button" + i).gameObject;
+		return tasks;
+	}
+
+	[Fact]
+	public void A_fight_in_the_arena_completes_a_daily_quest_taken_from_the_quest_panel()
+	{
+		UITaskMag tasks = DailyPanel();
+		GameServer.Player foe = Ladder();
+		GameServer.Player me = host.State.PlayerById(dotaClient.Ins.AccInfo.player_id);
+		Fight(foe, 0);    // a lost fight counts too
+		RunUntil(() => rewardMgr.Ins.list_daily.Count == 2);
+
+		tasks.OpenUI();
+		UnityHost.Tick();
+		List<TaskEvent> rows = new List<TaskEvent>();
+		foreach (Transform t in tasks.TaskList.transform) rows.Add(t.GetComponent<TaskEvent>());
+		Assert.Equal(new[] { "Arena challenger", "Arena regular" }, rows.ConvertAll(r => r.LabelTitle.text));
+		Assert.Equal(new[] { "1 / 1", "1 / 3" }, rows.ConvertAll(r => r.ProcessbarTextCur.text));
+		Assert.True(rows[0].Button[0].activeSelf);
+
+		rows[0].Button[0].SendMessage("OnClick");
+		RunUntil(() => rewardMgr.Ins.list_daily[0].is_get);
+		UnityHost.Tick();
+
+		Assert.True(rewardMgr.Ins.list_daily[0].is_get);
+		Assert.True(rows[0].GetRewardButton.activeSelf);
+		Assert.Equal(10 * 15 + 500, me.Coin);
+		Assert.Equal(10 * 15 + 500, dotaClient.Ins.theMe.coin);
+	}
+
+	[Fact]
+	public void A_reached_achievement_is_taken_from_the_awards_panel_once()
+	{
+		Rewards();
+		GameServer.Player foe = Ladder();
+		GameServer.Player me = host.State.PlayerById(dotaClient.Ins.AccInfo.player_id);
+		host.State.Locked(() => { me.Level = 20; return 0; });
+		Fight(foe, 1);
+		RunUntil(() => rewardMgr.Ins.list_mainline.Count == 2);
+
+		// the main screen's awards panel: the level reached first, the fights to come after
+		UIAwardMag awards = GameObject.Find("UI Root (2D)/Panel_Award").GetComponent<UIAwardMag>();
+		awards.OpenUI();
+		UnityHost.Tick();
+		List<AwardEvent> rows = new List<AwardEvent>();
+		foreach (Transform t in awards.AwardList.transform) rows.Add(t.GetComponent<AwardEvent>());
+		Assert.Equal(new[] { "Reach level 20.", "Fight five times in the arena." }, rows.ConvertAll(r => r.LabelTitle.text));
+		Assert.True(rows[0].GetCompleteState());
+		Assert.False(rows[1].GetCompleteState());
+
+		rows[0].Button.SendMessage("OnClick");
+		RunUntil(() => rewardMgr.Ins.list_mainline.Count == 1);
+
+		Assert.Equal(20 * 20 + 2000, me.Coin);
+		Assert.Equal(20 * 20 + 2000, dotaClient.Ins.theMe.coin);
+		Assert.Equal(1, awards.AwardList.transform.childCount);
+		// taken once: asked again, it is refused
+		int got = me.Coin;
+		rewardMgr.Ins.get_mainline_prize(1, 1, awards.GetAwardCallBack);
+		Settle();
+		Assert.Equal(got, me.Coin);
+	}
+
+	[Fact]
+	public void Buying_the_days_quests_again_starts_them_over_for_coin()
+	{
+		UITaskMag tasks = DailyPanel();
+		GameServer.Player me = NewPlayer("Me", true);
+		long day = DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400;
+		// Three fights today, the first quest's reward taken: the coin and gems as login left them.
+		host.State.Locked(() => { me.Coin = 1000; me.DailyDay = day; me.DailyCounts[1] = 3; me.DailyGot.Add(1); return 0; });
+		dotaClient.Ins.theMe.coin = 1000;
+		dotaClient.Ins.theMe.diamond = 100;
+		UITaskRefresh refresh = GameObject.Find("UI Root (2D)/Panel_DailyQuest/Panel_Refresh").GetComponent<UITaskRefresh>();
+		refresh.Panel_Task = tasks.gameObject;
+		UnityHost.Tick();
+
+		refresh.RefreshButton.SendMessage("OnClick");
+		RunUntil(() => rewardMgr.Ins.list_daily.Count == 2);
+		UnityHost.Tick();
+
+		// the tasks of the day again, from nothing done
+		Assert.Equal(new[] { 0, 0 }, rewardMgr.Ins.list_daily.ConvertAll(t => t.curProgress));
+		Assert.False(rewardMgr.Ins.list_daily[0].is_get);
+		Assert.Equal(1, rewardMgr.Ins.dailyTimes);
+		Assert.Equal("1", refresh.MaxCount.text);
+		Assert.Equal(900, me.Coin);
+		Assert.Equal(900, dotaClient.Ins.theMe.coin);
 	}
 
 	[Fact]
@@ -198,6 +395,33 @@ public class ArenaTests : IDisposable
 
 		Assert.Equal(5, arenaSys.Ins.curFightTimes);
 		Assert.Equal(100 - 15, me.Diamond);
+		Assert.Equal(100 - 15, dotaClient.Ins.theMe.diamond);
+		Assert.Equal(1, arenaSys.Ins.curReflashTimes);
+	}
+
+	[Fact]
+	public void Ending_the_cooldown_for_gems_brings_back_the_challenge_button()
+	{
+		Ladder();
+		GameServer.Player me = host.State.PlayerById(dotaClient.Ins.AccInfo.player_id);
+		// Ten minutes after a fight, as the server's clock and the arena's sync left them.
+		long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		host.State.Locked(() => { me.ArenaOpenAt = now + 600; return 0; });
+		dailyLog.Ins.WorldTime = (int)now;
+		arenaSys.Ins.NextOpenTime = (int)now + 600;
+		dotaClient.Ins.SetJJCreflashtTime();
+		UnityHost.Tick();
+		Assert.False(panel.EnterButton.activeSelf);
+		Assert.Equal("10", panel.LeftTimes[2].text + panel.LeftTimes[3].text);
+
+		arenaSys.Ins.ask_reflashJJC();
+		RunUntil(() => panel.EnterButton.activeSelf);
+
+		Assert.True(panel.EnterButton.activeSelf);
+		Assert.False(panel.LeftTimesGameObject.activeSelf);
+		Assert.Equal(0, me.ArenaOpenAt);
+		Assert.Equal(100 - 50, me.Diamond);
+		Assert.Equal(100 - 50, dotaClient.Ins.theMe.diamond);
 	}
 
 	[Fact]

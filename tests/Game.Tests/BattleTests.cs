@@ -7,76 +7,70 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
 
 public class BattleTests
 {
-	sealed class Listener : IDisposable
+	// The game server stand-in on a free port, with a signed-in player of the given job and level; the
+	// client's requests go to it as the player's.
+	sealed class Server : IDisposable
 	{
-		readonly HttpListener http = new HttpListener();
-		public readonly List<string> packs = new List<string>();
-		public readonly string Url;
-		public Listener()
+		public readonly GameServer.GameHost Host;
+		public readonly GameServer.Player Me;
+		public Server(int job, int level)
+		{
+			Host = new GameServer.GameHost("127.0.0.1", FreePort(), FreePort(), Path.Combine(Path.GetDirectoryName(SourceFile()), "../../stubs/GameServer/dota_config.sql"));
+			Host.Start();
+			GameServer.Player me = null;
+			Host.State.Locked(() =>
+			{
+				GameServer.Account a = Host.State.NewAccount(); a.Token = GameServer.State.NewToken();
+				me = Host.State.PlayerOf(a, GameServer.GameHost.ServerIds[0]);
+				me.Name = "me"; me.Role = job; me.Level = level; me.Sta = GameServer.State.StartSta;
+				dotaClient.Ins.AccInfo.token = a.Token;
+				dotaClient.Ins.AccInfo.player_id = me.PlayerId.ToString();
+				return 0;
+			});
+			Me = me;
+			gameModule.gameUrl = Host.BaseUrl + "game/" + GameServer.GameHost.ServerIds[0] + "/index.php/Request/unpack/";
+		}
+		static int FreePort()
 		{
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0); probe.Start();
 			int port = ((IPEndPoint)probe.LocalEndpoint).Port; probe.Stop();
-			Url = "http://127.0.0.1:" + port + "/";
-			http.Prefixes.Add(Url); http.Start();
-			new Thread(Serve) { IsBackground = true }.Start();
+			return port;
 		}
-		void Serve()
-		{
-			while (http.IsListening)
-			{
-				HttpListenerContext ctx;
-				try { ctx = http.GetContext(); } catch { return; }
-				string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
-				string data = "";
-				foreach (string kv in body.Split('&')) { string[] p = kv.Split('='); if (p[0] == "data") data = WebUtility.UrlDecode(p[1]); }
-				List<object> d = new List<object>();
-				foreach (IDictionary p in (List<object>)MiniJSON.Json.Deserialize(data))
-				{
-					lock (packs) packs.Add(p["M"] + "/" + p["A"] + ":" + p["P"]);
-					d.Add(new Dictionary<string, object> { { "id", p["id"] }, { "r", 1 }, { "d", new Dictionary<string, object>() } });
-				}
-				byte[] bytes = System.Text.Encoding.UTF8.GetBytes(MiniJSON.Json.Serialize(new Dictionary<string, object> { { "r", 0 }, { "d", d } }));
-				ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				ctx.Response.Close();
-			}
-		}
-		public void Dispose() { http.Stop(); http.Close(); }
+		public void Dispose() { Host.Stop(); }
 	}
 
 	static string SourceFile([System.Runtime.CompilerServices.CallerFilePath] string path = "") { return path; }
 
-	// The config DB the game server stand-in ships (its SQL), opened as the client opens it, with the
-	// role table read row by row by roleDataDB's own reader (the client has no caller of it yet).
+	// The config DB the game server stand-in ships (its SQL), saved where the client keeps it and loaded
+	// as the client loads it on leaving the config check (dotaClient.client_load_all_cfg): roles,
+	// areas and maps, born points, quality-up rules.
+	static Dictionary<int, Vector4> bornPoints;
 	static void OpenConfigDb()
 	{
-		string sql = Path.Combine(Path.GetDirectoryName(SourceFile()), "../../stubs/GameServer/dota_config.sql");
-		string path = Path.Combine(Path.GetTempPath(), "battle_cfg_" + Guid.NewGuid().ToString("N") + ".db");
-		using (var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + path))
+		if (bornPoints == null)
 		{
-			c.Open();
-			var cmd = c.CreateCommand();
-			cmd.CommandText = File.ReadAllText(sql);
-			cmd.ExecuteNonQuery();
+			string sql = Path.Combine(Path.GetDirectoryName(SourceFile()), "../../stubs/GameServer/dota_config.sql");
+			string path = Application.temporaryCachePath + "/" + configVerifyMgr.Ins.getConfigFullName(configVerifyMgr.Ins.svr_ver);
+			File.Delete(path + ".zip");
+			File.Delete(path);
+			using (var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + path + ";Pooling=False"))
+			{
+				c.Open();
+				var cmd = c.CreateCommand();
+				cmd.CommandText = File.ReadAllText(sql);
+				cmd.ExecuteNonQuery();
+			}
+			dotaClient.Ins.theDB = null;
+			dotaClient.Ins.client_load_all_cfg();
+			bornPoints = new Dictionary<int, Vector4>(mapStartPosCfg.Ins.dic_pos);
 		}
-		dotaClient.Ins.theDB = new DbAccess("URI=file:" + path);
-		// The quality-up rule of the roles' first stage (quality 1, stage 0), as the client keeps it.
-		qualityUpRuleCfg.Ins.list_role.Clear();
-		qualityUpRule rule = new qualityUpRule(); rule.cur_quality = 1; rule.qua_lvl = 0; rule.lvl_need = 1; rule.coin_need = 100;
-		qualityUpRuleCfg.Ins.list_role.Add(rule);
-		MethodInfo init = typeof(roleDataDB).GetMethod("_init_roledata", BindingFlags.NonPublic | BindingFlags.Instance);
-		Mono.Data.Sqlite.SqliteDataReader r = dotaClient.Ins.theDB.ReadFullTable("role");
-		while (r.Read())
-		{
-			roleBaseData rd = (roleBaseData)init.Invoke(roleDataDB.Ins, new object[] { r });
-			if (rd != null && roleDataDB.Ins.getRoleByID((int)rd.ID) == null) roleDataDB.Ins.addRole(rd);
-		}
+		mapStartPosCfg.Ins.dic_pos = new Dictionary<int, Vector4>(bornPoints);
 	}
 
 	// The battle scene as xdBattleSceneLeader.initLoadedMap leaves it: the map with its terrain and
@@ -84,9 +78,9 @@ public class BattleTests
 	static void OpenBattleScene()
 	{
 		UnityHost.Reset();
-		UnityHost.Quiet = true;
+		UnityHost.Quiet = false;
 		OpenConfigDb();
-		GameObject mainLogic = new GameObject("MainGameLogic");
+		GameObject mainLogic = GameObject.Find("MainGameLogic");
 		for (int k = 0; k < 4; k++) mainLogic.AddComponent<AudioSource>();
 		GameObject map = new GameObject("mainMap");
 		map.AddComponent<Terrain>().terrainData.size = new Vector3(40f, 10f, 40f);
@@ -96,6 +90,11 @@ public class BattleTests
 		L.guiGroup = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/GUI")); L.guiGroup.name = "GUI";
 		L.roleDir = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/roleDir")); L.roleDir.name = "roleDir";
 		L.roleInfoGuiGroup = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/BattleGui")); L.roleInfoGuiGroup.name = "roleInfoGui";
+		// The battle GUI prefab's parts, which xdBattleUIMgr.Awake picks out by name.
+		foreach (string n in "Panel_Dialog IMG_Disable Panel_Block UI_Com_empty BT_Reborn 1BT_Heal 3BT_Focus Panel_Count Panel_GemFight Panel_GameOver Panel_GameResult Panel_Reborn_New Panel_System IMG_AvatarPic BG_Avatar 1Panel_Status HPLine_wanglaoshi Label_ATK Label_DEF Label_ADF Panel_CountTime Panel_LeftWave WaveRewards Label_Lv Label_AmountHP Panel_SkillATMT ShiftTarget ManualDisableTips Label_CurrentHP Label_Dungeon PHero0 PHero1 PHero2 PHero3 PHero4 ExamNpc BT_Skill0 BT_Skill1 BT_Skill2 BT_Skill3 Loading Training".Split(' '))
+			L.roleInfoGuiGroup.transform.Find(n);
+		// The notice prefab's scripts (Loading.Ins instantiates it).
+		((GameObject)Resources.Load("UI/UI_Notice (2D)", typeof(GameObject))).AddComponent<Loading>();
 		GameObject ct = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/chooseTargetInfo")); ct.AddComponent<xd_ui_chooseTargetInfo>();
 	}
 
@@ -115,12 +114,6 @@ public class BattleTests
 		}
 		teamMgr.Ins.list_team.Clear();
 		teamMgr.Ins.list_team.Add(team);
-	}
-
-	static mapBaseInfo KillMap(int monsterId, int amount, int level, double intensity, int time)
-	{
-		return KillMap("12,0,20", "{\"MonsterId\":" + monsterId + ",\"MonsterType\":1,\"Amount\":" + amount + ",\"Level\":" + level + ",\"Intensity\":" + intensity +
-			",\"Interval\":0,\"CreatePos\":\"2\",\"SkillId\":\"\",\"IsCaption\":0,\"AStr\":\"\"}", time, "18,0,20", "30,0,20");
 	}
 
 	// A map whose one wave holds the given monster entries; the team starts at born point 0, the
@@ -151,6 +144,7 @@ public class BattleTests
 			{
 				packMgr.Ins.Update();
 				WebRequestManager.GetInstance().Update();
+				Thread.Sleep(1);
 			}
 		}
 	}
@@ -162,18 +156,24 @@ public class BattleTests
 		try
 		{
 			SetTeam(3, 10, 2, 10);
-			using (Listener server = new Listener())
+			using (Server server = new Server(3, 10))
 			{
-				gameModule.gameUrl = server.Url + "game/index.php/Request/unpack/";
-				xdMapInfoBulider.inst.openSceneLogic(true, KillMap(1, 2, 1, 0.3, 300), DUType_.Normal);
+				// The config DB's map 1: two level-1 raiders (role 1) against a level-10 shooter and wizard.
+				mapBaseInfo map = mapBaseDB.Ins.getMapBaseInfo(1);
+				mapLogic.Ins.curAreaID = map.areaID;
+				mapLogic.Ins.dic_map_star.Remove(map.ID);
+				gameModule.ask_mission_start(map, "0", 0);
+				RunUntil(() => server.Me.Sta < GameServer.State.StartSta, 600, true);
+				Assert.Equal(GameServer.State.StartSta - map.stamina, server.Me.Sta);
 
-				RunUntil(() => { lock (server.packs) return server.packs.Exists(p => p.StartsWith("Map/over")); }, 20000, true);
+				xdMapInfoBulider.inst.openSceneLogic(true, map, DUType_.Normal);
+				RunUntil(() => mapLogic.Ins.dic_map_star.ContainsKey(map.ID), 20000, true);
 
 				Assert.True(lgByUseBattleScene.inst.PlayWin);
-				string over = server.packs.Find(p => p.StartsWith("Map/over"));
-				Assert.NotNull(over);
-				// The fourth field of the mission-over request is the victory flag.
-				Assert.Equal("1", over.Split(':')[1].Split(',')[3]);
+				Assert.True(BattleSceneNpcMag.inst.PlayerIsSurvival());
+				// The server took the victory: the map's exp and at least one star came back.
+				Assert.Equal(map.exp, server.Me.Exp);
+				Assert.True(mapLogic.Ins.dic_map_star[map.ID] >= 1);
 			}
 		}
 		finally

@@ -1,0 +1,304 @@
+// The shop and the mail box: the client's ShopSys and mailMgr requests (label.neo.cs) against the game
+// server stand-in in-process, their replies and the syncs that come with them handled by the client as
+// the main screen does; and the rules they rest on.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class ShopTests : IDisposable
+{
+	const int Sid = 10001;
+	readonly GameServer.GameHost host;
+	readonly stateCenter states = dotaClient.Ins.mainState;
+
+	public ShopTests()
+	{
+		UnityHost.Reset();
+		UnityHost.Quiet = true;
+		host = new GameServer.GameHost("127.0.0.1", FreePort(), FreePort(), Path.Combine(AppContext.BaseDirectory, "dota_config.sql"));
+		host.Start();
+		gameModule.gameUrl = host.BaseUrl + "game/" + Sid + "/index.php/Request/unpack/";
+		packMgr.Ins.clear();
+		ShopSys.Ins.re_login_game();
+		ShopSys.Ins.buyStaTimes = 0;
+		ShopSys.Ins.butCoinTImes = 0;
+		mailMgr.Ins.re_login_game();
+		PlayerPrefs.DeleteAll();   // a fresh install: no mail read yet
+		if (helpFunction.dic_sysc_handle.Count == 0) helpFunction.init_sysc_net_handle();
+		// the client on its main screen
+		dotaClient.Ins.mainState = new stateCenter();
+		stateBase main = new stateBase("mainScene");
+		dotaClient.Ins.mainState.registerState(main);
+		dotaClient.Ins.mainState.initStateCenter(main);
+		// the prefab Loading.Ins and NoticeMsg.Ins instantiate
+		GameObject notice = (GameObject)Resources.Load("UI/UI_Notice (2D)", typeof(GameObject));
+		Player.Program.Wire(notice.AddComponent<Loading>());
+		Player.Program.Wire(notice.AddComponent<NoticeMsg>());
+	}
+
+	public void Dispose()
+	{
+		packMgr.Ins.clear();
+		ShopSys.Ins.re_login_game();
+		mailMgr.Ins.re_login_game();
+		dotaClient.Ins.theMe = null;
+		dotaClient.Ins.mainState = states;
+		VIP_pcfg.ins.Vip_Messages.Clear();
+		VIP_pcfg.ins.Vip_Prices.Clear();
+		host.Stop();
+		UnityHost.Reset();
+	}
+
+	static int FreePort()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int p = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return p;
+	}
+
+	// A created role of the server, signed in as the client holds it after login (its coin, diamonds
+	// and stamina as the login reply gave them).
+	GameServer.Player Me(int diamond)
+	{
+		GameServer.Player p = host.State.Locked(() =>
+		{
+			GameServer.Account a = host.State.NewAccount();
+			a.Token = GameServer.State.NewToken();
+			GameServer.Player n = host.State.PlayerOf(a, Sid);
+			n.Name = "Me"; n.Role = 1; n.Level = 10; n.Coin = 1000; n.Diamond = diamond; n.Sta = 30;
+			dotaClient.Ins.AccInfo.token = a.Token;
+			dotaClient.Ins.AccInfo.player_id = n.PlayerId.ToString();
+			return n;
+		});
+		heroBase hero = new heroBase();
+		hero.nickName = p.Name; hero.lvl = p.Level; hero.coin = p.Coin; hero.diamond = p.Diamond; hero.sta = p.Sta;
+		dotaClient.Ins.theMe = hero;
+		return p;
+	}
+
+	// Runs frames as the player does, the client's requests going out each frame, until done.
+	static void RunUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 3000 && !done(); i++)
+		{
+			UnityHost.Tick();
+			packMgr.Ins.Update();
+			WebRequestManager.GetInstance().Update();
+			Thread.Sleep(1);
+		}
+	}
+
+	// Runs frames until the client has no request waiting or on its way.
+	static void Settle()
+	{
+		FieldInfo sending = typeof(packMgr).GetField("is_sending", BindingFlags.NonPublic | BindingFlags.Instance);
+		FieldInfo wait = typeof(packMgr).GetField("list_wait", BindingFlags.NonPublic | BindingFlags.Instance);
+		UnityHost.Tick();
+		RunUntil(() => !(bool)sending.GetValue(packMgr.Ins) && ((List<packItem>)wait.GetValue(packMgr.Ins)).Count == 0);
+	}
+
+	T Server<T>(Func<T> f) { return host.State.Locked(f); }
+
+	// The VIP table as the client holds it for a VIP 0 player: the day's buys and the prices of each
+	// buy of the day (the config DB's buy config: coin 10 + 5n diamonds for 1000 + 100n, stamina 20 + 10n).
+	static void VipTable()
+	{
+		VipMessage vip = new VipMessage(); vip.sta_times = 5; vip.coin_times = 5;
+		VIP_pcfg.ins.AddMeesage(vip);
+		for (int n = 0; n <= 15; n++)
+		{
+			VipPrice price = new VipPrice(); price.coin_price = 10 + 5 * n; price.coin_amount = 1000 + 100 * n; price.sta_price = 20 + 10 * n;
+			VIP_pcfg.ins.AddPrice(price);
+		}
+		Vip_Msg.ins.VipLevel = 0;
+	}
+
+	// A script of the main screen, its references set as the scene holds them.
+	static T OnScreen<T>(string name) where T : Component
+	{
+		T c = GameObject.Find("UI Root (2D)/" + name).GetComponent<T>();
+		Player.Program.Wire(c);
+		return c;
+	}
+
+	// The main screen: its sounds, its panel (Start and Update left out) showing the team, and its
+	// mail loading line and mail window, as the mail box and the coin buy use them.
+	static UIIndexPanelLogic MainScreen()
+	{
+		Player.Program.Wire(GameObject.Find("UI Root (2D)").GetComponent<SoundMag>());
+		UIIndexPanelLogic index = OnScreen<UIIndexPanelLogic>("UI_Panle_Index");
+		index.enabled = false;
+		index.OpenFunList.Add(ButtonFuncList_.MainTeam);
+		OnScreen<loadInfo>("loadInfo");
+		// the mail window's close button and its system, reward and player tabs
+		lgMailUiMag window = index.MyMailMag.MyMailUiMag;
+		window.MailSysBt = new lgInfoItem[4];
+		for (int i = 0; i < 4; i++) window.MailSysBt[i] = window.transform.Find("MailSysBt" + i).GetComponent<lgInfoItem>();
+		return index;
+	}
+
+	[Fact]
+	public void Buying_stamina_on_the_top_bar_spends_diamonds_and_fills_stamina()
+	{
+		GameServer.Player p = Me(100);
+		VipTable();
+		MainScreen();
+		OnScreen<accInfoMgr>("accInfo").BuyStaConfirm(true);
+		Settle();
+		Assert.Equal(80, Server(() => p.Diamond));
+		Assert.Equal(80, dotaClient.Ins.theMe.diamond);
+		Assert.Equal(150, dotaClient.Ins.theMe.sta);
+		Assert.Equal(1, ShopSys.Ins.buyStaTimes);
+	}
+
+	[Fact]
+	public void Buying_coin_on_the_top_bar_spends_diamonds_and_shows_the_coin_gained()
+	{
+		GameServer.Player p = Me(100);
+		VipTable();
+		MainScreen();
+		PopInformationWindow pop = OnScreen<PopInformationWindow>("PopInformationWindow");
+		accInfoMgr bar = OnScreen<accInfoMgr>("accInfo");
+		UnityHost.Tick();
+		bar.BuyCoinConfirm(true);
+		Settle();
+		Assert.Equal(90, Server(() => p.Diamond));
+		Assert.Equal(90, dotaClient.Ins.theMe.diamond);
+		int gained = dotaClient.Ins.theMe.coin - 1000;
+		Assert.True(gained == 1000 || gained == 3000);
+		Assert.Equal("+" + gained, (gained == 1000 ? pop.NormalNumLabel : pop.CriticalNumLabel).text);
+		Assert.Equal(1, ShopSys.Ins.butCoinTImes);
+	}
+
+	[Fact]
+	public void The_mail_box_lists_a_reward_mail_and_taking_it_adds_the_reward()
+	{
+		GameServer.Player p = Me(100);
+		GameServer.Mail gift = Server(() => host.State.SendMail(p, new GameServer.Mail
+		{
+			Type = 1, Title = "Gift", SendHost = "Keeper", Describe = "For you",
+			Reward = new System.Text.Json.Nodes.JsonObject { ["diamond"] = 30, ["coin"] = 500 },
+		}));
+		UIIndexPanelLogic index = MainScreen();
+		mailMgr.Ins.ask_first_enter();
+		Settle();
+		Assert.True(mailMgr.Ins.is_init);
+		mailReward listed = (mailReward)Assert.Single(mailMgr.Ins.list_reward);
+		Assert.Equal(gift.Id, listed.id);
+		Assert.Equal(30, listed.exReward.diamand);
+		// the mail window opens on the unread reward mails, the gift's sender on its first line
+		lgMailUiMag window = index.MyMailMag.MyMailUiMag;
+		GameObject line = (GameObject)Resources.Load(window.MailPrefab_Path + window.OneMailPrefab_Name, typeof(GameObject));
+		Player.Program.Wire(line.AddComponent<lgInfoItem>());
+		window.OpenUI();
+		Assert.Equal(ShowMailType_.t_award, window.NowShowType);
+		Assert.Equal("Keeper", window.MailList[0].UpData.text);
+
+		mailMgr.Ins.ask_mail_receiveReward(listed.id);
+		Settle();
+		Assert.Equal(130, dotaClient.Ins.theMe.diamond);
+		Assert.Equal(1500, dotaClient.Ins.theMe.coin);
+		Assert.True(Server(() => gift.Taken));
+	}
+
+	[Fact]
+	public void A_mail_sent_to_a_player_reaches_their_box_and_reads_as_written()
+	{
+		GameServer.Player p = Me(100);
+		UIIndexPanelLogic index = MainScreen();
+		mailMgr.Ins.ask_mail_send_player_msg(p.WorldId, "Hello, me");
+		Settle();
+		mailMgr.Ins.ask_first_enter();
+		Settle();
+		mailPlayer got = (mailPlayer)Assert.Single(mailMgr.Ins.list_player);
+		Assert.Equal(p.WorldId, got.world_id);
+		// the mail window opens on the unread player mail; its line opens the mail
+		lgMailUiMag window = index.MyMailMag.MyMailUiMag;
+		GameObject line = (GameObject)Resources.Load(window.MailPrefab_Path + window.OneMailPrefab_Name, typeof(GameObject));
+		Player.Program.Wire(line.AddComponent<lgInfoItem>());
+		GameObject talk = (GameObject)Resources.Load(window.MailPrefab_Path + window.OneMailInfoPrefab_Name, typeof(GameObject));
+		lgOneMailInfoMag panel = talk.AddComponent<lgOneMailInfoMag>();
+		Player.Program.Wire(panel);
+		// its close, reply, delete and action buttons
+		panel.UseBTS = new lgInfoItem[4];
+		for (int i = 0; i < 4; i++) panel.UseBTS[i] = talk.transform.Find("UseBTS" + i).GetComponent<lgInfoItem>();
+		window.OpenUI();
+		Assert.Equal(ShowMailType_.t_LeaveMsg, window.NowShowType);
+		window.CB_ShowOneMail(new[] { got.id, 0, 3 });
+		Assert.Equal("Me", window.MyOneMailInfo.SenderName.text);
+		Assert.Equal("Hello, me", window.MyOneMailInfo.InfoRoot.transform.GetChild(0).GetComponent<lgInfoItem>().Name.text);
+	}
+
+	[Fact]
+	public void Buys_need_diamonds_and_buys_left_and_a_reward_is_taken_once()
+	{
+		GameServer.Player p = Me(15);
+		ShopSys.Ins.ask_buy_sta();      // 20 diamonds: refused
+		Settle();
+		Server(() => { p.BuyDay = DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; p.BuyCoinTimes = 5; return 0; });
+		ShopSys.Ins.ask_buy_coin();     // the day's five buys are used: refused
+		Settle();
+		Assert.Equal(15, Server(() => p.Diamond));
+		Assert.Equal(30, Server(() => p.Sta));
+		Assert.Equal(15, dotaClient.Ins.theMe.diamond);
+		Assert.Equal(0, ShopSys.Ins.buyStaTimes);
+
+		GameServer.Mail gift = Server(() => host.State.SendMail(p, new GameServer.Mail
+		{
+			Type = 1, Reward = new System.Text.Json.Nodes.JsonObject { ["diamond"] = 30 },
+		}));
+		mailMgr.Ins.ask_mail_receiveReward(gift.Id);
+		Settle();
+		mailMgr.Ins.ask_mail_receiveReward(gift.Id);
+		Settle();
+		Assert.Equal(45, Server(() => p.Diamond));
+		Assert.Equal(45, dotaClient.Ins.theMe.diamond);
+	}
+
+	[Fact]
+	public void Buying_in_the_mall_pays_in_its_resource_and_puts_the_goods_in_the_bag()
+	{
+		GameServer.Player p = Me(100);
+		if (itemDataDB.Ins.getItem(1002) == null) itemDataDB.Ins.loadConfig(new DbAccess("URI=file:" + host.Db.DbPath));
+		ShopSys.Ins.ask_reflash_shop((int)MallType_.SmallMall);   // the grocery's refresh: 10 diamonds
+		Settle();
+		SGoodsMallInfo_ grocery;
+		goodsDB.Ins.GetGoodsMall((int)MallType_.SmallMall, out grocery);
+		localGoods potion = grocery.selGoods.Find(g => g.content_id == 1002);
+		Assert.Equal(0, potion.HasBuyNum);
+		Assert.Equal(90, dotaClient.Ins.theMe.diamond);
+
+		int had = itemPackMgr.Ins.get_item_count_by_id(1002);
+		ShopSys.Ins.ask_buy_goods_new((int)MallType_.SmallMall, potion.id);
+		Settle();
+		Assert.Equal(1000 - potion.neet_qtt, dotaClient.Ins.theMe.coin);
+		Assert.Equal(1000 - potion.neet_qtt, Server(() => p.Coin));
+		Assert.Equal(had + 1, itemPackMgr.Ins.get_item_count_by_id(1002));
+		goodsDB.Ins.GetGoodsMall((int)MallType_.SmallMall, out grocery);
+		Assert.Equal(1, grocery.selGoods.Find(g => g.id == potion.id).HasBuyNum);
+	}
+
+	[Fact]
+	public void A_name_change_is_free_once_then_paid_in_diamonds()
+	{
+		GameServer.Player p = Me(100);
+		ShopSys.Ins.ask_changeName("Neo");
+		Settle();
+		Assert.Equal("Neo", dotaClient.Ins.theMe.nickName);
+		Assert.Equal(1, ShopSys.Ins.gmz_times);
+		Assert.Equal(100, dotaClient.Ins.theMe.diamond);
+		ShopSys.Ins.ask_changeName("Trin");
+		Settle();
+		Assert.Equal("Trin", Server(() => p.Name));
+		Assert.Equal(85, dotaClient.Ins.theMe.diamond);   // battlefieldSuperAtk: 10 + 5 x 1
+		Assert.Equal(2, ShopSys.Ins.gmz_times);
+	}
+}
