@@ -49,6 +49,7 @@ namespace Player
         /// </summary>
         public static void StartScene()
         {
+            SceneData();
             foreach (KeyValuePair<string, string[]> e in Scene.Prefabs)
             {
                 GameObject prefab = (GameObject)Resources.Load(e.Key, typeof(GameObject));
@@ -63,6 +64,16 @@ namespace Player
                 foreach (string script in e.Scripts) Wire(go.AddComponent(Script(script)));
                 go.SetActive(e.Active);
             }
+        }
+
+        /// <summary>
+        /// Tells the engine's inspector stand-in what the scene and prefab files hold for the scripts the
+        /// engine wires itself: the sizes of their arrays and the tweens of their UITweener fields (see Scene).
+        /// </summary>
+        public static void SceneData()
+        {
+            foreach (KeyValuePair<string, int> e in Scene.Sizes) Inspector.Sizes[e.Key] = e.Value;
+            foreach (KeyValuePair<string, string> e in Scene.Tweens) Inspector.Kinds[e.Key] = e.Value;
         }
 
         /// <summary>A script of the game (Assembly-CSharp) by its class name, or null.</summary>
@@ -200,11 +211,16 @@ namespace Player
                     if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
                         if ((v as UnityEngine.Object) != null) continue;
-                        // a script the scene holds under this object (see Scene), else a child of the field's name
+                        // a script the scene holds (see Scene): the one under this object, else the one of
+                        // its scene object; any other script a child of the field's name
                         if (Scene.Holds(ft))
                         {
                             Component[] held = c.gameObject.GetComponentsInChildren(ft, true);
                             if (held.Length > 0 && held[0] != c) { f.SetValue(c, held[0]); continue; }
+                            Component placed = Held(ft);
+                            if (placed != c) f.SetValue(c, placed);
+                            // not added yet: the engine's wiring finds it before this script's Awake
+                            continue;
                         }
                         Transform child = c.transform.Find(f.Name);
                         if (child == null) continue;
@@ -223,6 +239,20 @@ namespace Player
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
                 }
             }
+        }
+
+        // The script of this type on its scene object (see Scene), once added there.
+        static Component Held(Type t)
+        {
+            foreach (Scene.Entry e in Scene.Objects)
+            {
+                if (Array.IndexOf(e.Scripts, t.Name) < 0) continue;
+                string[] parts = e.Path.Split('/');
+                GameObject go = GameObject.Find(parts[0]);
+                if (parts.Length > 1) go = go.transform.Find(e.Path.Substring(parts[0].Length + 1)).gameObject;
+                return Array.Find(go.GetComponents<Component>(), x => t.IsInstanceOfType(x));
+            }
+            return null;
         }
 
         // Words of a command; "double quotes" keep a path with spaces together.

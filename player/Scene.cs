@@ -24,7 +24,15 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_SelAvatar/bt_fighter", Scripts = new[] { "btFighterSelClick" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_SelAvatar/bt_wizard", Scripts = new[] { "btWizardSelClick" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_SelAvatar/bt_shooter", Scripts = new[] { "btShooterSelClick" } },
-            new Entry { Path = "UI Root (2D)/UI_Panle_Index", Scripts = new[] { "UIIndexPanelLogic", "accInfoMgr" } },
+            // the main screen's panels its buttons open (UIIndexPanelLogic.ActiveButtonControlObjList, by
+            // ButtonFuncList_): the bag 4, the summons 13, the mail window 14, the mall 15, the daily quests 18;
+            // before the main screen, whose mail module (lgMailMag) and mall (MyMallMag) are these
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList4", Scripts = new[] { "UIInventoryMag" }, Active = false },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList13", Scripts = new[] { "SummonHero" }, Active = false },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList14", Scripts = new[] { "lgMailUiMag" }, Active = false },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList15", Scripts = new[] { "lgMallMag" }, Active = false },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList18", Scripts = new[] { "UITaskMag" }, Active = false },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index", Scripts = new[] { "UIIndexPanelLogic", "accInfoMgr", "lgMailMag" } },
             // the dungeon screen, the index panel's function 1 (ButtonFuncList_.Dungeon) that the main screen opens
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1", Scripts = new[] { "UIDungeonMag" }, Active = false },
             // its arena panel (UIDungeonMag.obj_PVP), which its first opening hands itself to (UIPVPMag.Ins.thismag)
@@ -33,6 +41,9 @@ namespace Player
             new Entry { Path = "sdk_fs", Scripts = new[] { "yj_sdk" } },
             // the "loading mail" line mailMgr shows and hides (loadInfo.setInfo / closeInfo)
             new Entry { Path = "UI Root (2D)/loadInfo", Scripts = new[] { "loadInfo" } },
+            // the pop-up windows of the main screen (coin bought, unions, the arena's fight log) and its notices
+            new Entry { Path = "UI Root (2D)/PopInformationWindow", Scripts = new[] { "PopInformationWindow" } },
+            new Entry { Path = "UI Root (2D)/NewNotice", Scripts = new[] { "NewNoticeMsg" } },
         };
 
         /// <summary>Whether a script of this type stands on one of the scene objects above.</summary>
@@ -68,6 +79,24 @@ namespace Player
             { "NoticeMsg.MsgPrefab", 1 },
             { "NoticeMsg.FromPosX", 1 }, { "NoticeMsg.FromPosY", 1 }, { "NoticeMsg.FromPosZ", 1 },
             { "NoticeMsg.ToPosX", 1 }, { "NoticeMsg.ToPosY", 1 }, { "NoticeMsg.ToPosZ", 1 },
+            // the arena: the countdown's six digits, a ladder row's crowns of places 1 to 3, a head's five stars
+            { "UIPVPMag.LeftTimes", 6 },
+            { "PVPRankListItem.CrownSprite", 3 },
+            { "lgHeroCardMag.Starts", 5 },
+            // a daily quest row's three buttons
+            { "TaskEvent.Button", 3 },
+            // the mail window's tabs (by ShowMailType_, 1 .. 3) and a mail's close, reply, delete and action buttons
+            { "lgMailUiMag.MailSysBt", 4 },
+            { "lgOneMailInfoMag.UseBTS", 4 },
+            // the bag's five tabs (all, property, material, equip, equipment) and their highlights
+            { "UIInventoryMag.Pages", 5 }, { "UIInventoryMag.PagesActive", 5 }, { "UIInventoryMag.ClassfyActive", 5 },
+        };
+
+        // The tween a script's UITweener field holds ("Script.field"), as the code plays it.
+        public static readonly Dictionary<string, string> Tweens = new Dictionary<string, string>
+        {
+            { "UIChatMag.Tween", "TweenPosition" },
+            { "UpGradeMag.TweenPosition", "TweenPosition" }, { "UpGradeMag.LeftTweenPosition", "TweenPosition" },
         };
 
         // Prefabs the code loads with Resources.Load and instantiates, expecting these scripts' Awake
@@ -75,6 +104,10 @@ namespace Player
         public static readonly Dictionary<string, string[]> Prefabs = new Dictionary<string, string[]>
         {
             { "UI/UI_Notice (2D)", new[] { "Loading", "NoticeMsg" } },
+            // the mail window's line and the opened mail (lgMailUiMag.MailPrefab_Path + OneMailPrefab_Name,
+            // OneMailInfoPrefab_Name)
+            { "UI/Mailbox/Mailbox_Item", new[] { "lgInfoItem" } },
+            { "UI/Mailbox/Panel_Talkbox", new[] { "lgOneMailInfoMag" } },
         };
     }
 }

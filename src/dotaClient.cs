@@ -79,6 +79,9 @@ public class dotaClient
 	{
 		Multiplex_Language_Control.Ins.start();
 		loginModule.setup();
+		// the game side's listeners, as loginModule.setup starts the login side's
+		theMeEventListener.Ins.initListener();
+		babyEventListener.Ins.initListener();
 
 		verifyConfigState verify = new verifyConfigState("verifyConfigState");
 		firstBoardState firstBoard = new firstBoardState("firstBoardState");
@@ -230,6 +233,9 @@ public class dotaClient
 			roleDataDB.Ins.loadLvlExpConfig(theDB);
 			// The quality-up rules a role's stats and next stage are read from.
 			qualityUpRuleCfg.Ins.loadConfig(theDB);
+			// The daily tasks and achievements, and the union emblems.
+			rewardDB.Ins.loadConfig(theDB);
+			unionCfgDB.Ins.loadConfig(theDB);
 		}
 
 		if (helpFunction.dic_sysc_handle.Count == 0)

@@ -240,7 +240,7 @@ namespace GameServer
             p.Merit += DailyPart(r, "merit");
             p.Repute += DailyPart(r, "repute");
             p.Exp += DailyPart(r, "exp");
-            p.Syncs.Add(ArenaInfo(p));
+            p.Syncs.Add(ShopInfo(p));
         }
 
         static int MainlineProgress(Player p, DailyTask t)
@@ -362,20 +362,11 @@ namespace GameServer
                 .Select(o => (JsonNode)new JsonObject { ["n"] = o.Name, ["l"] = o.Level, ["id"] = o.WorldId, ["q"] = o.Quality }).ToArray());
         }
 
-        // The player's balances for the "info" sync (helpFunction.sysc_net_info), with the arena's
-        // refills bought.
-        static JsonObject ArenaInfo(Player p)
-        {
-            JsonObject info = ShopInfo(p);
-            info["i"]["vip_refresh_arena"] = p.ArenaBuys;
-            return info;
-        }
-
         // The arena's state for the client's "myArenaRank" sync (arenaSys.handle_Updata_rank); with
         // the balances changed, the "info" sync too.
         void ArenaSync(Player p, bool spent = true)
         {
-            if (spent) p.Syncs.Add(ArenaInfo(p));
+            if (spent) p.Syncs.Add(ShopInfo(p));
             p.Syncs.Add(new JsonObject
             {
                 ["t"] = "myArenaRank",

@@ -116,15 +116,22 @@ namespace GameServer
                         foreach (KeyValuePair<int, int> n in need) p.Resources[n.Key] = Resource(p, n.Key) - n.Value;
                         p.Coin -= rule[1];
                         h.QLevel++;
-                        // the ores as helpFunction.sysn_net_ore reads them, the hero and the coin
-                        JsonObject ore = new JsonObject();
-                        foreach (int id in new[] { 5000, 5001, 5002, 5003, 5004, 5085 }) ore[id.ToString()] = Resource(p, id);
-                        p.Syncs.Add(new JsonObject { ["t"] = "ore", ["i"] = ore });
+                        // the ores, the hero and the coin
+                        p.Syncs.Add(OreSync(p));
                         p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray { TroopEntry(h) } });
                         p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
                         d = new JsonObject();
                         return true;
                     }
+                case "shop/init":       // babyCallSys.ask_babycall_init -> do_babycall_init, ShopSys.ask_reflash_shop_by_time
+                    // the free calls, the goods on sale and the weekly sacred call (config 17's "weekly")
+                    d = new JsonObject
+                    {
+                        ["freeTicket"] = Tickets(p),
+                        ["goods_discount"] = new JsonArray(),
+                        ["weeklySumnCfg"] = CallConfig(17)["weekly"].DeepClone(),
+                    };
+                    return true;
                 case "shop/summon":     // babyCallSys.ask_baby_call_SB -> do_baby_call_SB; P = call type (1 coin, 2 diamonds), 1 free / 0 paid
                     {
                         int type, free;
@@ -162,15 +169,8 @@ namespace GameServer
                             soul = CallSoul;
                             h.Soul += soul;
                         }
-                        JsonArray tickets = new JsonArray();
-                        foreach (int t in new[] { 1, 2 })
-                        {
-                            long at;
-                            long cd = p.FreeCallAt.TryGetValue(t, out at) && at > now ? at - now : 0;
-                            tickets.Add(new JsonObject { ["type"] = t, ["qtt"] = 1, ["cd"] = cd });
-                        }
                         p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray { TroopEntry(h) } });
-                        p.Syncs.Add(new JsonObject { ["t"] = "freeTicket", ["i"] = tickets });
+                        p.Syncs.Add(new JsonObject { ["t"] = "freeTicket", ["i"] = Tickets(p) });
                         p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
                         d = new JsonObject
                         {
@@ -242,8 +242,8 @@ namespace GameServer
         static readonly Dictionary<int, long> FreeCallCd = new Dictionary<int, long> { { 1, 600 }, { 2, 86400 } };
         const int CallSoul = 10;
 
-        // The config DB's call config (id 1, callCfg).
-        JsonNode CallConfig()
+        // The config DB's call config (id 1, callCfg), or another config row.
+        JsonNode CallConfig(int id = 1)
         {
             using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
             {
@@ -251,7 +251,7 @@ namespace GameServer
                 using (SqliteCommand cmd = c.CreateCommand())
                 {
                     cmd.CommandText = "SELECT config FROM config WHERE id = $id";
-                    cmd.Parameters.AddWithValue("$id", 1);
+                    cmd.Parameters.AddWithValue("$id", id);
                     return JsonNode.Parse((string)cmd.ExecuteScalar());
                 }
             }
@@ -407,6 +407,29 @@ namespace GameServer
             else p.Items.Remove(id);
             p.Syncs.Add(new JsonObject { ["t"] = "item", ["i"] = new JsonArray { new JsonObject { ["id"] = id, ["qtt"] = left > 0 ? left : 0 } } });
             p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
+        }
+
+        // The ores as helpFunction.sysn_net_ore reads them.
+        static JsonObject OreSync(Player p)
+        {
+            JsonObject ore = new JsonObject();
+            foreach (int id in new[] { 5000, 5001, 5002, 5003, 5004, 5085 }) ore[id.ToString()] = Resource(p, id);
+            return new JsonObject { ["t"] = "ore", ["i"] = ore };
+        }
+
+        // The free calls of each call type and the seconds until each comes back (babyCallSys.sysn_tick_info,
+        // _analyze_free_call).
+        static JsonArray Tickets(Player p)
+        {
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            JsonArray tickets = new JsonArray();
+            foreach (int t in new[] { 1, 2 })
+            {
+                long at;
+                long cd = p.FreeCallAt.TryGetValue(t, out at) && at > now ? at - now : 0;
+                tickets.Add(new JsonObject { ["type"] = t, ["qtt"] = 1, ["cd"] = cd });
+            }
+            return tickets;
         }
 
         // A hero as the "troop" sync carries it (helpFunction.create_baby_form_net_msg_SB).

@@ -274,13 +274,10 @@ namespace GameServer
             return n == null ? 0 : n.GetValue<int>();
         }
 
-        // The "info" sync with the day's buy counts (helpFunction.sysc_net_info).
+        // The "info" sync (helpFunction.sysc_net_info), with the day's counts.
         static JsonObject ShopInfo(Player p)
         {
-            JsonObject i = Info(p);
-            i["vip_buy_coin"] = p.BuyCoinTimes;
-            i["vip_buy_sta"] = p.BuyStaTimes;
-            return new JsonObject { ["t"] = "info", ["i"] = i };
+            return new JsonObject { ["t"] = "info", ["i"] = Info(p) };
         }
 
         // One mail as helpFunction.analyze_mail_system / _reward / _player read it.

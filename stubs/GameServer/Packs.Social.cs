@@ -109,7 +109,7 @@ namespace GameServer
                     if (p.SpeakFree > 0) p.SpeakFree--;
                     else if (p.Diamond >= SpeakCost) p.Diamond -= SpeakCost;
                     else { code = 1; return true; }
-                    p.Syncs.Add(ArenaInfo(p));
+                    p.Syncs.Add(ShopInfo(p));
                     return true;
 
                 // ---- union: unionSys's handlers; its state reaches the client as the "union" and

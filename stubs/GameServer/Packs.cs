@@ -68,12 +68,14 @@ namespace GameServer
                         p.Skills = State.StartSkills[job];
                         p.CreateTime = now;
                         p.StaUpdateTime = now;
+                        LoginSyncs(p);
                         return Full(p);
                     }
                 case "player/init":     // gameModule.ask_me_info -> handleNatMsg_game.handle_user_info
                     if (p.Role == 0) { code = 1; return null; }
                     p.SyncsEnd.Add(DailyState(p));      // the day's tasks and the achievements (Packs.Arena.cs)
                     p.SyncsEnd.Add(MainlineState(p));
+                    LoginSyncs(p);
                     return Full(p);
                 case "player/sync":     // netSyncMgr.handle_send_sync_info: nothing changed meanwhile
                     return new JsonObject();
@@ -125,8 +127,25 @@ namespace GameServer
                 ["sp_update_time"] = p.StaUpdateTime.ToString(),
                 ["star"] = "0",
                 ["chat"] = p.SpeakFree.ToString(),   // free world chat messages left today (Packs.Social.cs)
+                // the day's buys (Packs.Shop.cs) and arena refills (Packs.Arena.cs), none on a new day
+                ["vip_buy_coin"] = p.BuyDay == Today() ? p.BuyCoinTimes : 0,
+                ["vip_buy_sta"] = p.BuyDay == Today() ? p.BuyStaTimes : 0,
+                ["vip_refresh_arena"] = p.ArenaDay == Today() ? p.ArenaBuys : 0,
             };
         }
+
+        // What the client has besides the player once in: the heroes, the ores and the free calls
+        // (Packs.Item.cs), the mall's shops with the day's buys (Packs.Shop.cs).
+        void LoginSyncs(Player p)
+        {
+            p.SyncsEnd.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray(p.Heroes.ConvertAll(h => (JsonNode)TroopEntry(h)).ToArray()) });
+            p.SyncsEnd.Add(OreSync(p));
+            p.SyncsEnd.Add(new JsonObject { ["t"] = "freeTicket", ["i"] = Tickets(p) });
+            NewBuyDay(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+            p.SyncsEnd.Add(StoreSync(p));
+        }
+
+        static long Today() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; }
 
         // The whole player as Player/init and Player/create return it (handleNatMsg_game).
         static JsonObject Full(Player p)

@@ -177,6 +177,11 @@ INSERT INTO union_icon VALUES (1, 'UI_Icon_Clan,clan_01'), (2, 'UI_Icon_Clan,cla
 INSERT INTO config VALUES
  (1, 'Call', '{"normal":{"need":"1,1000","title":"Call","descr":"A hero for coin.","icon":"Call,call_normal"},"excellent":{"need":"4,100","title":"Grand call","descr":"A hero for diamonds.","icon":"Call,call_excellent"},"goddess":{"need":"4,300","title":"Sacred call","descr":"A rare hero.","icon":"Call,call_goddess"}}');
 
+-- (the summons) 17 = the weekly sacred call (SuperCallCongfig; shop/init sends its "weekly" as weeklySumnCfg):
+-- its price base + delta x (times called, up to increaseLimit) and one entry a weekday (lgSuperCall.NowDay).
+INSERT INTO config VALUES
+ (17, 'Weekly call', '{"weekly":{"price":{"base":300,"delta":50,"increaseLimit":5},"title":"Sacred call","descr":"A rare hero of the week.","icon":"Call,call_goddess","summonCfg":[{"week":1,"price":{"base":300,"delta":50,"increaseLimit":5},"minLv":1,"specificDrop":"Call,call_goddess","randomDrop":"{\"coin\":1000}"},{"week":2,"price":{"base":300,"delta":50,"increaseLimit":5},"minLv":1,"specificDrop":"Call,call_goddess","randomDrop":"{\"coin\":1000}"},{"week":3,"price":{"base":300,"delta":50,"increaseLimit":5},"minLv":1,"specificDrop":"Call,call_goddess","randomDrop":"{\"coin\":1000}"},{"week":4,"price":{"base":300,"delta":50,"increaseLimit":5},"minLv":1,"specificDrop":"Call,call_goddess","randomDrop":"{\"coin\":1000}"},{"week":5,"price":{"base":300,"delta":50,"increaseLimit":5},"minLv":1,"specificDrop":"Call,call_goddess","randomDrop":"{\"coin\":1000}"},{"week":6,"price":{"base":300,"delta":50,"increaseLimit":5},"minLv":1,"specificDrop":"Call,call_goddess","randomDrop":"{\"coin\":1000}"},{"week":7,"price":{"base":300,"delta":50,"increaseLimit":5},"minLv":1,"specificDrop":"Call,call_goddess","randomDrop":"{\"coin\":1000}"}]}}');
+
 -- (the summons) the heroes a call draws (role_type 2, roleType.RT_BABY): the wizard's and the shooter's rows
 -- under their own ids.
 INSERT INTO role SELECT 101, 'Frost mage', normalAttack, magicAttack, phyDefense, magicDefense, life, lifeRec,

@@ -136,7 +136,8 @@ public class UIAtlas : MonoBehaviour
 		public float paddingBottom;
 	}
 
-	public Material spriteMaterial;
+	// The atlas's material: a blank placeholder, as the atlas's art is.
+	public Material spriteMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
 	public List<Sprite> spriteList = new List<Sprite>();
 
 	public Texture texture

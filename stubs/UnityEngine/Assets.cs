@@ -309,6 +309,7 @@ namespace UnityEngine
 		internal override void OwnCopies() { m_Props = new Dictionary<string, object>(m_Props); }
 
 		internal Material() { }
+		public Material(Shader shader) { this.shader = shader; }
 
 		public Shader shader;
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }

@@ -7,8 +7,16 @@ using System.Reflection.Emit;
 
 namespace UnityEngine
 {
-	internal static class Inspector
+	public static class Inspector
 	{
+		/// <summary>
+		/// What the host's scene data says of scripts' fields ("Script.field"): the size of an array (an
+		/// element is the child "&lt;field&gt;&lt;index&gt;", a string element that name), and the script an
+		/// abstract field (a UITweener) holds, found as a reference of that type.
+		/// </summary>
+		public static readonly Dictionary<string, int> Sizes = new Dictionary<string, int>();
+		public static readonly Dictionary<string, string> Kinds = new Dictionary<string, string>();
+
 		// NGUI's atlases and fonts are components of prefab assets, not children of the scene object.
 		static readonly string[] s_AssetScripts = { "UIAtlas", "UIFont" };
 
@@ -27,8 +35,17 @@ namespace UnityEngine
 				{
 					if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
 					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(HideInInspector), false)) continue;
-					if (f.GetValue(c) != null) continue;
 					Type ft = f.FieldType;
+					int size;
+					string kind;
+					if (ft.IsArray && Sizes.TryGetValue(t.Name + "." + f.Name, out size) && (f.GetValue(c) == null || ((Array)f.GetValue(c)).Length < size))
+					{
+						f.SetValue(c, Elements(c, f.Name, ft.GetElementType(), size));
+						continue;
+					}
+					if (f.GetValue(c) != null) continue;
+					if (ft.IsAbstract && Kinds.TryGetValue(t.Name + "." + f.Name, out kind))
+						ft = GameObject.FindType(kind) ?? ft;
 					if (ft == typeof(string)) f.SetValue(c, "");
 					else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
@@ -39,6 +56,18 @@ namespace UnityEngine
 					else f.SetValue(c, Reference(c, f.Name, ft));
 				}
 			}
+		}
+
+		static Array Elements(Component c, string name, Type et, int size)
+		{
+			Array a = Array.CreateInstance(et, size);
+			for (int i = 0; i < size; i++)
+			{
+				if (et == typeof(string)) a.SetValue(name + i, i);
+				else if (et == typeof(GameObject)) a.SetValue(c.transform.Find(name + i).gameObject, i);
+				else if (typeof(Component).IsAssignableFrom(et) && !et.IsAbstract) a.SetValue(c.transform.Find(name + i).gameObject.GetOrAdd(et), i);
+			}
+			return a;
 		}
 
 		static Component Reference(Component c, string name, Type type)

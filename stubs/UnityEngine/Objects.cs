@@ -227,7 +227,10 @@ namespace UnityEngine
 			Component c = Find(type);
 			if ((object)c != null || !m_StandIn || type.IsAbstract || type.IsInterface) return c;
 			if (type == typeof(Collider)) type = (object)Find(typeof(Terrain)) != null ? typeof(TerrainCollider) : typeof(BoxCollider);
-			return AddComponent(type);
+			Component added = AddComponent(type);
+			// the editor's references are there whether or not the object is active (woken or not)
+			if (inScene && !activeInHierarchy && added is MonoBehaviour) Inspector.Wire((MonoBehaviour)added);
+			return added;
 		}
 		internal Component Find(Type type)
 		{

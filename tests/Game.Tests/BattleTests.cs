@@ -1,8 +1,8 @@
-// The battle: a mission map's waves against the player's team, run frame by frame from the entry the
-// battle scene uses (xdMapInfoBulider.openSceneLogic) until a win or lose condition ends it and the
-// result goes to the game server; and the rules it rests on.
+// The battle: a mission map of the config DB started at the game server stand-in (Map/start), its waves
+// against the player's team run frame by frame from the entry the battle scene uses
+// (xdMapInfoBulider.openSceneLogic) until a win or lose condition ends it and the result goes back
+// (Map/over) and is taken in (mapLogic.handleMapOver); and the rules it rests on.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
@@ -78,7 +78,7 @@ public class BattleTests
 	static void OpenBattleScene()
 	{
 		UnityHost.Reset();
-		UnityHost.Quiet = false;
+		UnityHost.Quiet = true;
 		OpenConfigDb();
 		GameObject mainLogic = GameObject.Find("MainGameLogic");
 		for (int k = 0; k < 4; k++) mainLogic.AddComponent<AudioSource>();
@@ -178,7 +178,7 @@ public class BattleTests
 		}
 		finally
 		{
-			try { lgByUseBattleScene.inst.ClearBattleSceneLogic(); } catch { }
+			lgByUseBattleScene.inst.ClearBattleSceneLogic();
 		}
 	}
 
@@ -216,7 +216,7 @@ public class BattleTests
 		}
 		finally
 		{
-			try { lgByUseBattleScene.inst.ClearBattleSceneLogic(); } catch { }
+			lgByUseBattleScene.inst.ClearBattleSceneLogic();
 		}
 	}
 
@@ -295,7 +295,7 @@ public class BattleTests
 		}
 		finally
 		{
-			try { lgByUseBattleScene.inst.ClearBattleSceneLogic(); } catch { }
+			lgByUseBattleScene.inst.ClearBattleSceneLogic();
 		}
 	}
 }
