@@ -50,11 +50,6 @@ namespace Player
         public static void StartScene()
         {
             SceneData();
-            foreach (KeyValuePair<string, string[]> e in Scene.Prefabs)
-            {
-                GameObject prefab = (GameObject)Resources.Load(e.Key, typeof(GameObject));
-                foreach (string script in e.Value) Wire(prefab.AddComponent(Script(script)));
-            }
             foreach (Scene.Entry e in Scene.Objects)
             {
                 string[] parts = e.Path.Split('/');
@@ -67,13 +62,23 @@ namespace Player
         }
 
         /// <summary>
-        /// Tells the engine's inspector stand-in what the scene and prefab files hold for the scripts the
-        /// engine wires itself: the sizes of their arrays and the tweens of their UITweener fields (see Scene).
+        /// What the scene's prefabs and the inspector hold before any object of the scene: the scripts on
+        /// the prefabs the code instantiates, and for the scripts the engine wires itself the sizes of
+        /// their arrays and the tweens of their UITweener fields (see Scene).
         /// </summary>
         public static void SceneData()
         {
             foreach (KeyValuePair<string, int> e in Scene.Sizes) Inspector.Sizes[e.Key] = e.Value;
             foreach (KeyValuePair<string, string> e in Scene.Tweens) Inspector.Kinds[e.Key] = e.Value;
+            foreach (KeyValuePair<string, string[]> e in Scene.Prefabs)
+            {
+                GameObject prefab = (GameObject)Resources.Load(e.Key, typeof(GameObject));
+                foreach (string script in e.Value)
+                {
+                    Type t = Script(script);
+                    if (Array.Find(prefab.GetComponents<Component>(), x => t.IsInstanceOfType(x)) == null) Wire(prefab.AddComponent(t));
+                }
+            }
         }
 
         /// <summary>A script of the game (Assembly-CSharp) by its class name, or null.</summary>

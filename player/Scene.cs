@@ -28,6 +28,8 @@ namespace Player
             // ButtonFuncList_): the bag 4, the summons 13, the mail window 14, the mall 15, the daily quests 18;
             // before the main screen, whose mail module (lgMailMag) and mall (MyMallMag) are these
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList4", Scripts = new[] { "UIInventoryMag" }, Active = false },
+            // the bag's detail panel of the chosen cell (UIInventoryLeftMag.Ins)
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList4/Panel_Left", Scripts = new[] { "UIInventoryLeftMag" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList13", Scripts = new[] { "SummonHero" }, Active = false },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList14", Scripts = new[] { "lgMailUiMag" }, Active = false },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList15", Scripts = new[] { "lgMallMag" }, Active = false },
@@ -37,6 +39,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1", Scripts = new[] { "UIDungeonMag" }, Active = false },
             // its arena panel (UIDungeonMag.obj_PVP), which its first opening hands itself to (UIPVPMag.Ins.thismag)
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP", Scripts = new[] { "UIPVPMag" } },
+            // its expedition panel (UIDungeonMag.MyyuanzhenMag), hidden until its button opens it
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/MyyuanzhenMag", Scripts = new[] { "lgyuanzhenMag" }, Active = false },
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
             new Entry { Path = "sdk_fs", Scripts = new[] { "yj_sdk" } },
             // the "loading mail" line mailMgr shows and hides (loadInfo.setInfo / closeInfo)
@@ -44,6 +48,13 @@ namespace Player
             // the pop-up windows of the main screen (coin bought, unions, the arena's fight log) and its notices
             new Entry { Path = "UI Root (2D)/PopInformationWindow", Scripts = new[] { "PopInformationWindow" } },
             new Entry { Path = "UI Root (2D)/NewNotice", Scripts = new[] { "NewNoticeMsg" } },
+            // the bag's count prompt (UISellInventoryMag.Ins), which its use and sell buttons open
+            new Entry { Path = "UI Root (2D)/Panel_SellInventory", Scripts = new[] { "UISellInventoryMag" } },
+            // the summon panel's call windows (lgHeroCall.Ins, lgSuperCall.Ins: set in their Start, which hides them)
+            new Entry { Path = "UI Root (2D)/Panel_HeroCall", Scripts = new[] { "lgHeroCall" } },
+            new Entry { Path = "UI Root (2D)/Panel_SuperCall", Scripts = new[] { "lgSuperCall" } },
+            // the 3D models of the main screen (showRoleMgr.Ins), hidden by the panels that cover them
+            new Entry { Path = "UI Root (2D)/1Index_Model3D", Scripts = new[] { "showRoleMgr" } },
         };
 
         /// <summary>Whether a script of this type stands on one of the scene objects above.</summary>
@@ -88,6 +99,8 @@ namespace Player
             // the mail window's tabs (by ShowMailType_, 1 .. 3) and a mail's close, reply, delete and action buttons
             { "lgMailUiMag.MailSysBt", 4 },
             { "lgOneMailInfoMag.UseBTS", 4 },
+            // a summon card's free calls (left, of the day) and its countdown's six digits
+            { "SummonHeroList.Times", 2 }, { "SummonHeroList.LeftTimes", 6 },
             // the bag's five tabs (all, property, material, equip, equipment) and their highlights
             { "UIInventoryMag.Pages", 5 }, { "UIInventoryMag.PagesActive", 5 }, { "UIInventoryMag.ClassfyActive", 5 },
         };
@@ -97,6 +110,16 @@ namespace Player
         {
             { "UIChatMag.Tween", "TweenPosition" },
             { "UpGradeMag.TweenPosition", "TweenPosition" }, { "UpGradeMag.LeftTweenPosition", "TweenPosition" },
+            { "UIMOMOMag.MOMOTween", "TweenPosition" },
+            // the pop-up windows open and close with a scale tween
+            { "lgHeroCall.Tween", "TweenScale" }, { "lgSuperCall.Tween", "TweenScale" },
+            { "lgOneMailInfoMag.Teeenscale", "TweenScale" }, { "lgMallMag.showTweener", "TweenScale" },
+            { "PopInformationWindow.GoldTween", "TweenScale" }, { "lgPvpLog.Tween", "TweenScale" },
+            { "lgUnionMsg.ChangeImgsTween", "TweenScale" },
+            { "lgHaveUnionMsg.UnionManageTween", "TweenScale" }, { "lgHaveUnionMsg.MemberManageTween", "TweenScale" },
+            { "lgHaveUnionMsg.ChangeWordTween", "TweenScale" }, { "lgHaveUnionMsg.UnionSetTween", "TweenScale" },
+            { "lgHaveUnionMsg.ChangeImgsTween", "TweenScale" }, { "lgHaveUnionMsg.UnionFunbenTween", "TweenScale" },
+            { "lgHaveUnionMsg.MemberInfoTween", "TweenScale" },
         };
 
         // Prefabs the code loads with Resources.Load and instantiates, expecting these scripts' Awake

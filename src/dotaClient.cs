@@ -290,6 +290,8 @@ public class dotaClient
 		}
 
 		theMe.send_ui_msg_me_update();
+		// the top bar's balances, as heroBase redraws them after it changes them itself
+		theMe.updateInfoToUI();
 	}
 
 	/// <summary>

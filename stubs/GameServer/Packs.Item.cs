@@ -91,7 +91,8 @@ namespace GameServer
                     }
                 case "troop/qualityUp":     // babyPackMgr.ask_baby_quality_up_SB -> do_baby_quality_up_SB (UpGradeMag); P = realId
                     {
-                        // 1 no such hero or at the top stage, 2 too little coin, 3 level too low, 4 materials missing
+                        // 1 no such hero or its level too low (DT135), 2 at the top stage (DT1), 3 too little coin
+                        // (DT45), 4 materials missing (DT89)
                         int realId;
                         Hero h = int.TryParse(P[0], out realId) ? p.Heroes.Find(x => x.RealId == realId) : null;
                         int quality;
@@ -99,9 +100,9 @@ namespace GameServer
                         if (h == null || !RoleUpgrade(h.RoleId, out quality, out upgrade)) { code = 1; return true; }
                         // the rule of the hero's stage and the next one (qualityUpRuleCfg, normalRoleBase.is_top_quality)
                         int[] rule = QualityRule(quality, h.QLevel);
-                        if (rule == null || QualityRule(quality, h.QLevel + 1) == null) { code = 1; return true; }
-                        if (h.Level < rule[0]) { code = 3; return true; }
-                        if (p.Coin < rule[1]) { code = 2; return true; }
+                        if (rule == null || QualityRule(quality, h.QLevel + 1) == null) { code = 2; return true; }
+                        if (h.Level < rule[0]) { code = 1; return true; }
+                        if (p.Coin < rule[1]) { code = 3; return true; }
                         // the stage's materials, "id:count,..." (normalRoleBase.get_quality_up_need_SB)
                         string[] stages = upgrade.Split(';');
                         Dictionary<int, int> need = new Dictionary<int, int>();

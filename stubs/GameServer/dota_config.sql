@@ -49,10 +49,15 @@ INSERT INTO buff VALUES
  (101, 'Attack up', '0', 0, 0, 11, 0, '10,2,1', 0, 0, '0,0,0', 0, 0, '0,0,0', 0, '0', 0, '0', '0');
 
 -- item_resources: the type column holds the item category number as text; icon "atlas,sprite", quality,
--- price and describe as the bag shows them (itemDataDB.loadConfig).
+-- price and describe as the bag shows them (itemDataDB.loadConfig); 1 to 4 are the balances goods are paid in
+-- (coin, repute, merit, diamond: the mall's need_id and flashneed_id).
 CREATE TABLE item_resources (id INTEGER PRIMARY KEY, type TEXT, name TEXT, icon TEXT, quality INTEGER, price INTEGER,
  describe TEXT);
-INSERT INTO item_resources VALUES (5000, '1', 'Iron ore', 'Item,res_5000', 1, 5, 'Ore for raising heroes.'),
+INSERT INTO item_resources VALUES (1, '0', 'Coin', 'Item,res_coin', 1, 0, 'Coin.'),
+ (2, '0', 'Repute', 'Item,res_repute', 1, 0, 'Repute.'),
+ (3, '0', 'Merit', 'Item,res_merit', 1, 0, 'Merit.'),
+ (4, '0', 'Diamond', 'Item,res_diamond', 1, 0, 'Diamonds.'),
+ (5000, '1', 'Iron ore', 'Item,res_5000', 1, 5, 'Ore for raising heroes.'),
  (5001, '1', 'Silver ore', 'Item,res_5001', 2, 10, 'Ore for raising heroes.'),
  (5005, '2', 'Scroll', 'Item,res_5005', 1, 5, 'A scroll of skills.');
 

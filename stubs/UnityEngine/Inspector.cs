@@ -50,8 +50,9 @@ namespace UnityEngine
 					else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
 					else if (ft != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract)) continue;
-					else if (SetByCode(f)) continue;
+					// a widget's atlas or font is set in the editor even where the code swaps it later
 					else if (Array.IndexOf(s_AssetScripts, ft.Name) >= 0) f.SetValue(c, Resources.Placeholder(ft));
+					else if (SetByCode(f)) continue;
 					else if (ft == typeof(GameObject)) f.SetValue(c, c.transform.Find(f.Name).gameObject);
 					else f.SetValue(c, Reference(c, f.Name, ft));
 				}

@@ -40,15 +40,6 @@ public class ArenaTests : IDisposable
 		// (its fight log).
 		panel = GameObject.Find("UI Root (2D)/Panel_PVP").GetComponent<UIPVPMag>();
 		GameObject.Find("UI Root (2D)/PopInformationWindow").GetComponent<PopInformationWindow>();
-		// the countdown's six digits, and the rank row prefab's crowns of places 1 to 3
-		panel.LeftTimes = new UILabel[6];
-		for (int i = 0; i < 6; i++) panel.LeftTimes[i] = panel.LeftTimesGameObject.transform.Find("LeftTimes" + i).GetComponent<UILabel>();
-		PVPRankListItem row = panel.Rankprefb.GetComponent<PVPRankListItem>();
-		row.CrownSprite = new[] { "Crown_1", "Crown_2", "Crown_3" };
-		// and its head's five stars
-		lgHeroCardMag head = row.headpicPrefab.GetComponent<lgHeroCardMag>();
-		head.Starts = new GameObject[5];
-		for (int i = 0; i < 5; i++) head.Starts[i] = head.transform.Find("Starts" + i).gameObject;
 		UnityHost.Tick();
 	}
 
@@ -78,21 +69,13 @@ public class ArenaTests : IDisposable
 	}
 
 	// The config DB as the client loads it once fetched (the roles and skills opponents are built
-	// from, their quality-up rules, the prices), the sync handlers, and the prefab Loading.Ins and
-	// NoticeMsg.Ins instantiate.
+	// from, their quality-up rules, the prices, the daily quests), and the scene's data.
 	void OpenConfigDb()
 	{
 		dotaClient.Ins.theDB = new DbAccess("URI=file:" + host.Db.DbPath);
 		dotaClient.Ins.client_load_all_cfg();
-		if (helpFunction.dic_sysc_handle.Count == 0)
-			helpFunction.init_sysc_net_handle();
-		// the prefab Loading.Ins and NoticeMsg.Ins instantiate
-		GameObject notice = (GameObject)Resources.Load("UI/UI_Notice (2D)", typeof(GameObject));
-		if (notice.GetComponents<Loading>().Length == 0)
-		{
-			global::Player.Program.Wire(notice.AddComponent<Loading>());
-			global::Player.Program.Wire(notice.AddComponent<NoticeMsg>());
-		}
+		// the prefabs and arrays of the scene
+		global::Player.Program.SceneData();
 	}
 
 	// A created role of the server at the arena's opening level; the first is the client's player,
@@ -233,7 +216,7 @@ public class ArenaTests : IDisposable
 		// the ladder's rows, best first, the first crowned
 		List<PVPRankListItem> rows = Rows();
 		Assert.Equal(new[] { "Me", "Foe" }, rows.ConvertAll(r => r.Name.text));
-		Assert.Equal("Crown_1", rows[0].Crown.spriteName);
+		Assert.Equal(rows[0].CrownSprite[0], rows[0].Crown.spriteName);
 		Assert.Equal("1", panel.WinCount.text);
 		arenaDescribe report = Assert.Single(arenaSys.Ins.list_fight_describe);
 		Assert.True(report.win);
@@ -265,12 +248,9 @@ public class ArenaTests : IDisposable
 		Assert.Null(arenaSys.Ins.PKPlayer);     // taken by the fight (lgPvpLog.Enter_JJC)
 	}
 
-	// The daily tasks and achievements of the config DB as the client reads it, and the sounds of the
-	// UI root the reward panels play.
+	// The sounds of the UI root the reward panels play.
 	static void Rewards()
 	{
-		if (rewardDB.Ins.getDailityReward(1) == null)
-			rewardDB.Ins.loadConfig(dotaClient.Ins.theDB);
 		global::Player.Program.Wire(GameObject.Find("UI Root (2D)").AddComponent<SoundMag>());
 	}
 
@@ -284,15 +264,11 @@ public class ArenaTests : IDisposable
 		arenaSys.Ins.ask_arena_over(foe.WorldId, win, 40);
 	}
 
-	// The main screen's daily quest panel; its row prefab holds three buttons.
+	// The main screen's daily quest panel.
 	static UITaskMag DailyPanel()
 	{
 		Rewards();
-		UITaskMag tasks = GameObject.Find("UI Root (2D)/Panel_DailyQuest").GetComponent<UITaskMag>();
-		TaskEvent prefab = tasks.TaskButtonPreb.GetComponent<TaskEvent>();
-		prefab.Button = new GameObject[3];
-		for (int i = 0; i < 3; i++) prefab.Button[i] = prefab.transform.Find("Button" + i).gameObject;
-		return tasks;
+		return GameObject.Find("UI Root (2D)/Panel_DailyQuest").GetComponent<UITaskMag>();
 	}
 
 	[Fact]
@@ -325,7 +301,7 @@ public class ArenaTests : IDisposable
 	[Fact]
 	public void A_reached_achievement_is_taken_from_the_awards_panel_once()
 	{
-		Rewards();
+		DailyPanel();   // beside the awards panel: both redraw when the rewards change (theMeEventListener)
 		GameServer.Player foe = Ladder();
 		GameServer.Player me = host.State.PlayerById(dotaClient.Ins.AccInfo.player_id);
 		host.State.Locked(() => { me.Level = 20; return 0; });

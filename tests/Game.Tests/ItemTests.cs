@@ -15,7 +15,6 @@ using Xunit;
 public class ItemTests : IDisposable
 {
 	const int Sid = 10001;
-	static bool itemsLoaded;
 	readonly GameServer.GameHost host;
 	readonly GameServer.Player me;
 	readonly stateCenter states;
@@ -29,7 +28,6 @@ public class ItemTests : IDisposable
 		gameModule.gameUrl = host.BaseUrl + "game/" + Sid + "/index.php/Request/unpack/";
 		packMgr.Ins.clear();
 		itemPackMgr.Ins.re_login_game();
-		if (helpFunction.dic_sysc_handle.Count == 0) helpFunction.init_sysc_net_handle();
 		// the client on its main screen
 		states = dotaClient.Ins.mainState;
 		dotaClient.Ins.mainState = new stateCenter();
@@ -39,10 +37,8 @@ public class ItemTests : IDisposable
 		// the language table's lines of the bag's notices (the test's Resources have no table)
 		foreach (KeyValuePair<string, string> t in Texts)
 			if (!Multiplex_Language_Control.Ins.Cells.ContainsKey(t.Key)) Multiplex_Language_Control.Ins.InitMultiLanguage(t.Key, t.Value);
-		// the prefab Loading.Ins and NoticeMsg.Ins instantiate
-		GameObject notice = (GameObject)Resources.Load("UI/UI_Notice (2D)", typeof(GameObject));
-		Player.Program.Wire(notice.AddComponent<Loading>());
-		Player.Program.Wire(notice.AddComponent<NoticeMsg>());
+		// the prefabs and arrays of the scene
+		Player.Program.SceneData();
 
 		// The config DB the server ships, its item table read by the client's own reader.
 		string path = Path.Combine(Path.GetTempPath(), "item_cfg_" + Guid.NewGuid().ToString("N") + ".db");
@@ -54,12 +50,7 @@ public class ItemTests : IDisposable
 			cmd.ExecuteNonQuery();
 		}
 		dotaClient.Ins.theDB = new DbAccess("URI=file:" + path);
-		if (!itemsLoaded)
-		{
-			itemDataDB.Ins.loadConfig(dotaClient.Ins.theDB);
-			roleDataDB.Ins.loadLvlExpConfig(dotaClient.Ins.theDB);
-			itemsLoaded = true;
-		}
+		dotaClient.Ins.client_load_all_cfg();
 
 		// A created role at level 3 with a bag, signed in as the client holds it after login.
 		me = host.State.Locked(() =>
@@ -138,16 +129,6 @@ public class ItemTests : IDisposable
 		GameObject.Find("UI Root (2D)/Panel_SellInventory").GetComponent<UISellInventoryMag>();
 		UIInventoryMag bag = GameObject.Find("UI Root (2D)/Panel_Inventory").GetComponent<UIInventoryMag>();
 		UIInventoryLeftMag left = GameObject.Find("UI Root (2D)/Panel_Inventory/Panel_Left").GetComponent<UIInventoryLeftMag>();
-		// The prefab's five tabs (all, property, material, equip, equipment) and their highlights.
-		bag.Pages = new GameObject[5];
-		bag.PagesActive = new GameObject[5];
-		bag.ClassfyActive = new GameObject[5];
-		for (int i = 0; i < 5; i++)
-		{
-			bag.Pages[i] = bag.transform.Find("Tabs/Page" + i).gameObject;
-			bag.PagesActive[i] = bag.transform.Find("Tabs/Page" + i + "/Active").gameObject;
-			bag.ClassfyActive[i] = bag.transform.Find("Tabs/Page" + i + "/Classfy").gameObject;
-		}
 		UnityHost.Tick();
 		bag.OpenUI();
 		UnityHost.Tick();
@@ -227,8 +208,6 @@ public class ItemTests : IDisposable
 		GameObject.Find("UI Root (2D)").GetComponent<SoundMag>();
 		GameObject.Find("UI Root (2D)/1Index_Model3D").GetComponent<showRoleMgr>();
 		UpGradeMag panel = GameObject.Find("UI Root (2D)/Panel_HeroUpgrade").GetComponent<UpGradeMag>();
-		panel.TweenPosition = panel.GetComponent<TweenPosition>();        // the prefab's slide-in tweens
-		panel.LeftTweenPosition = panel.GetComponent<TweenPosition>();
 		UnityHost.Tick();
 		panel.OpenUI();
 		Assert.Equal("+1", panel.RightQualityLvl.text);
@@ -267,10 +246,9 @@ public class ItemTests : IDisposable
 		Assert.Equal(host.State.Locked(() => me.Heroes.Count == 2 ? 0 : 10), babyPackMgr.Ins.list_baby_SB[0].soul);
 	}
 
-	// The roles of the config DB and the quality rules, as the client reads them.
+	// The quality rules of the config DB, as the client reads them (another test may have put its own there).
 	void Roles()
 	{
-		if (roleDataDB.Ins.getRoleByID(2) == null) roleDataDB.Ins.loadConfig(dotaClient.Ins.theDB);
 		qualityUpRuleCfg.Ins.list_role.Clear();
 		qualityUpRuleCfg.Ins.list_heraldry.Clear();
 		qualityUpRuleCfg.Ins.loadConfig(dotaClient.Ins.theDB);

@@ -36,10 +36,8 @@ public class ShopTests : IDisposable
 		stateBase main = new stateBase("mainScene");
 		dotaClient.Ins.mainState.registerState(main);
 		dotaClient.Ins.mainState.initStateCenter(main);
-		// the prefab Loading.Ins and NoticeMsg.Ins instantiate
-		GameObject notice = (GameObject)Resources.Load("UI/UI_Notice (2D)", typeof(GameObject));
-		Player.Program.Wire(notice.AddComponent<Loading>());
-		Player.Program.Wire(notice.AddComponent<NoticeMsg>());
+		// the prefabs and arrays of the scene
+		Player.Program.SceneData();
 	}
 
 	public void Dispose()
@@ -138,10 +136,6 @@ public class ShopTests : IDisposable
 		index.enabled = false;
 		index.OpenFunList.Add(ButtonFuncList_.MainTeam);
 		OnScreen<loadInfo>("loadInfo");
-		// the mail window's close button and its system, reward and player tabs
-		lgMailUiMag window = index.MyMailMag.MyMailUiMag;
-		window.MailSysBt = new lgInfoItem[4];
-		for (int i = 0; i < 4; i++) window.MailSysBt[i] = window.transform.Find("MailSysBt" + i).GetComponent<lgInfoItem>();
 		return index;
 	}
 
@@ -196,8 +190,6 @@ public class ShopTests : IDisposable
 		Assert.Equal(30, listed.exReward.diamand);
 		// the mail window opens on the unread reward mails, the gift's sender on its first line
 		lgMailUiMag window = index.MyMailMag.MyMailUiMag;
-		GameObject line = (GameObject)Resources.Load(window.MailPrefab_Path + window.OneMailPrefab_Name, typeof(GameObject));
-		Player.Program.Wire(line.AddComponent<lgInfoItem>());
 		window.OpenUI();
 		Assert.Equal(ShowMailType_.t_award, window.NowShowType);
 		Assert.Equal("Keeper", window.MailList[0].UpData.text);
@@ -222,14 +214,6 @@ public class ShopTests : IDisposable
 		Assert.Equal(p.WorldId, got.world_id);
 		// the mail window opens on the unread player mail; its line opens the mail
 		lgMailUiMag window = index.MyMailMag.MyMailUiMag;
-		GameObject line = (GameObject)Resources.Load(window.MailPrefab_Path + window.OneMailPrefab_Name, typeof(GameObject));
-		Player.Program.Wire(line.AddComponent<lgInfoItem>());
-		GameObject talk = (GameObject)Resources.Load(window.MailPrefab_Path + window.OneMailInfoPrefab_Name, typeof(GameObject));
-		lgOneMailInfoMag panel = talk.AddComponent<lgOneMailInfoMag>();
-		Player.Program.Wire(panel);
-		// its close, reply, delete and action buttons
-		panel.UseBTS = new lgInfoItem[4];
-		for (int i = 0; i < 4; i++) panel.UseBTS[i] = talk.transform.Find("UseBTS" + i).GetComponent<lgInfoItem>();
 		window.OpenUI();
 		Assert.Equal(ShowMailType_.t_LeaveMsg, window.NowShowType);
 		window.CB_ShowOneMail(new[] { got.id, 0, 3 });

@@ -24,11 +24,9 @@ public class SocialTests : IDisposable
 		host.Start();
 		UnityHost.Reset();
 		UnityHost.Quiet = true;
-		// the config DB as the client loads it once fetched (roles, the union rules ...)
+		// the config DB as the client loads it once fetched (roles, the union rules and emblems ...)
 		dotaClient.Ins.theDB = new DbAccess("URI=file:" + host.Db.DbPath);
 		dotaClient.Ins.client_load_all_cfg();
-		if (unionCfgDB.Ins.dic_icon.Count == 0)
-			unionCfgDB.Ins.loadConfig(dotaClient.Ins.theDB);
 		// the quality-up rules as loaded (another test may have put its own there)
 		qualityUpRuleCfg.Ins.list_role.Clear();
 		qualityUpRuleCfg.Ins.list_heraldry.Clear();
@@ -48,10 +46,8 @@ public class SocialTests : IDisposable
 		stateBase main = new stateBase("mainScene");
 		dotaClient.Ins.mainState.registerState(main);
 		dotaClient.Ins.mainState.initStateCenter(main);
-		// the prefab Loading.Ins and NoticeMsg.Ins instantiate
-		GameObject notice = (GameObject)Resources.Load("UI/UI_Notice (2D)", typeof(GameObject));
-		Player.Program.Wire(notice.AddComponent<Loading>());
-		Player.Program.Wire(notice.AddComponent<NoticeMsg>());
+		// the prefabs and arrays of the scene
+		Player.Program.SceneData();
 	}
 
 	public void Dispose()
@@ -352,8 +348,6 @@ public class SocialTests : IDisposable
 		Index();
 		Panel<UIMOMOMag>("UI_MOMO");
 		UIChatMag chat = Panel<UIChatMag>("UI_Chat");
-		// its open tween, as the scene holds it (a UITweener field: the stand-in makes no abstract script)
-		chat.Tween = chat.gameObject.AddComponent<TweenPosition>();
 		Click(chat.BT_ChatRoom);
 		Run(() => speakSys.Ins.world_state == 2);
 		return chat;
