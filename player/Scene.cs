@@ -37,6 +37,10 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index", Scripts = new[] { "UIIndexPanelLogic", "accInfoMgr", "lgMailMag" } },
             // the dungeon screen, the index panel's function 1 (ButtonFuncList_.Dungeon) that the main screen opens
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1", Scripts = new[] { "UIDungeonMag" }, Active = false },
+            // the hero screen (function 7), whose bottom bar the dungeon screen shows, and the relationship
+            // button its lgHeroMag.Start looks up by name
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7", Scripts = new[] { "lgHeroMag" }, Active = false },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7/4BT_Relationship", Scripts = new string[0] },
             // its arena panel (UIDungeonMag.obj_PVP), which its first opening hands itself to (UIPVPMag.Ins.thismag)
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP", Scripts = new[] { "UIPVPMag" } },
             // its expedition panel (UIDungeonMag.MyyuanzhenMag), hidden until its button opens it

@@ -96,7 +96,8 @@ CREATE TABLE area (id INTEGER PRIMARY KEY, name TEXT, describe TEXT, type INTEGE
 INSERT INTO area VALUES (1, 'Border', 'The border villages.', 1, 1, 1);
 
 -- map: read by position (mapBaseDB._init_map). levelType 1 = kill the monsters in time, mapType 1 = normal;
--- monsterInfo holds the waves (monsters are role ids, CreatePos a born point id); pictures "atlas,sprite".
+-- monsterInfo holds the waves (monsters are role ids, CreatePos a born point id); reward a rewardContent JSON
+-- object (none here); pictures "atlas,sprite".
 CREATE TABLE map (id INTEGER PRIMARY KEY, name TEXT, describe TEXT, stamina INTEGER, area_id INTEGER, levelType INTEGER,
  mapType INTEGER, exp INTEGER, lvl_need INTEGER, dayTimes INTEGER, sceneName TEXT, meAction INTEGER, friendAction INTEGER,
  areaPos INTEGER, KillThisId INTEGER, KillThisNum INTEGER, monsterInfo TEXT, time INTEGER, star_time INTEGER, reward TEXT,
@@ -104,7 +105,7 @@ CREATE TABLE map (id INTEGER PRIMARY KEY, name TEXT, describe TEXT, stamina INTE
 INSERT INTO map VALUES
  (1, 'Village gate', 'Drive the raiders from the gate.', 6, 1, 1, 1, 60, 1, 99, 'Map_01', 0, 0, 1, 0, 0,
   '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":2,"Level":1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
-  300, 120, '0', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1);
+  300, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1);
 
 -- config: id (configDB.createCfgClass), describe, config JSON. 3 = born points (mapStartPosCfg): 0 the team,
 -- 2 and 3 the monsters.
