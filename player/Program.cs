@@ -50,7 +50,13 @@ namespace Player
         public static void StartScene()
         {
             SceneData();
-            foreach (Scene.Entry e in Scene.Objects)
+            Place(Scene.Objects);
+        }
+
+        // Scene objects with their scripts, references set before Awake.
+        static void Place(List<Scene.Entry> objects)
+        {
+            foreach (Scene.Entry e in objects)
             {
                 string[] parts = e.Path.Split('/');
                 GameObject go = GameObject.Find(parts[0]);
@@ -59,6 +65,33 @@ namespace Player
                 foreach (string script in e.Scripts) Wire(go.AddComponent(Script(script)));
                 go.SetActive(e.Active);
             }
+        }
+
+        static string level = "";
+
+        /// <summary>
+        /// A level the code loaded: its objects (see Scene.Levels; the terrain of a battle map), then
+        /// OnLevelWasLoaded to the scripts of every active object, as Unity's player sends it.
+        /// </summary>
+        static void LevelLoaded(string name)
+        {
+            List<Scene.Entry> objects;
+            if (Scene.Levels.TryGetValue(name, out objects)) Place(objects);
+            string size;
+            if (Scene.Terrains.TryGetValue(name, out size))
+            {
+                string[] v = size.Split(',');
+                GameObject map = new GameObject("mainMap");
+                Vector3 s = new Vector3(float.Parse(v[0]), float.Parse(v[1]), float.Parse(v[2]));
+                map.AddComponent<Terrain>().terrainData.size = s;
+                // its collider, which the roles' walk targets are cast on (footManLogic.screenToWorldOnMap)
+                BoxCollider ground = map.AddComponent<BoxCollider>();
+                ground.center = new Vector3(s.x / 2, 0f, s.z / 2);
+                ground.size = new Vector3(s.x, 0.2f, s.z);
+            }
+            foreach (GameObject root in UnityHost.SceneRoots())
+                foreach (Transform t in root.GetComponentsInChildren<Transform>())
+                    t.gameObject.SendMessage("OnLevelWasLoaded", 0, SendMessageOptions.DontRequireReceiver);
         }
 
         /// <summary>
@@ -70,6 +103,17 @@ namespace Player
         {
             foreach (KeyValuePair<string, int> e in Scene.Sizes) Inspector.Sizes[e.Key] = e.Value;
             foreach (KeyValuePair<string, string> e in Scene.Tweens) Inspector.Kinds[e.Key] = e.Value;
+            foreach (KeyValuePair<string, List<Scene.Entry>> l in Scene.Levels)
+                foreach (Scene.Entry e in l.Value) UnityHost.LevelOf[e.Path.Split('/')[0]] = l.Key;
+            foreach (string l in Scene.Terrains.Keys) UnityHost.LevelOf["mainMap"] = l;
+            foreach (string m in Scene.Made) UnityHost.LevelOf[m] = null;
+            foreach (KeyValuePair<string, string> e in Scene.PrefabParts)
+                foreach (string part in e.Value.Split(' '))
+                {
+                    string[] w = part.Split(':');
+                    Transform t = ((GameObject)Resources.Load(e.Key, typeof(GameObject))).transform.Find(w[0]);
+                    if (w.Length > 1) Wire(t.gameObject.AddComponent(Script(w[1])));
+                }
             foreach (KeyValuePair<string, string[]> e in Scene.Prefabs)
             {
                 GameObject prefab = (GameObject)Resources.Load(e.Key, typeof(GameObject));
@@ -81,10 +125,10 @@ namespace Player
             }
         }
 
-        /// <summary>A script of the game (Assembly-CSharp) by its class name, or null.</summary>
+        /// <summary>A script of the game (Assembly-CSharp) by its class name, or an engine component by its full name; else null.</summary>
         public static Type Script(string name)
         {
-            Type t = typeof(clientTest).Assembly.GetType(name);
+            Type t = typeof(clientTest).Assembly.GetType(name) ?? typeof(GameObject).Assembly.GetType(name);
             return t != null && typeof(Component).IsAssignableFrom(t) ? t : null;
         }
 
@@ -179,6 +223,7 @@ namespace Player
             {
                 NativePlugins.Deliver();
                 UnityHost.Tick();
+                if (Application.loadedLevelName != level) LevelLoaded(level = Application.loadedLevelName);
                 if (frameMs > 0) Thread.Sleep(frameMs);
             }
         }

@@ -18,7 +18,11 @@ namespace Player
         // up; UIMgr shows one panel at a time once the client runs.
         public static readonly List<Entry> Objects = new List<Entry>
         {
-            new Entry { Path = "MainGameLogic", Scripts = new[] { "clientTest" } },
+            // with the two broadcast tickers the fight pauses (fightState), found there as UIInventoryLeftMag finds them,
+            // the battle leader the dungeon screen sends loadBattleScene to (UIDUInfoMag.zoneMgr), and the four
+            // sound sources of the music player there (lgMusicPlayMag)
+            new Entry { Path = "MainGameLogic", Scripts = new[] { "clientTest", "xiaoLaBaShowMgr", "xiaoLaBaSysShow", "xdBattleSceneLeader",
+                "UnityEngine.AudioSource", "UnityEngine.AudioSource", "UnityEngine.AudioSource", "UnityEngine.AudioSource" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_SelAvatar", Scripts = new[] { "selRolePack" } },
             // the job buttons createRoleMgr.initSelUI clicks (selRolePack.bt_fighter, bt_wizard, bt_shooter)
             new Entry { Path = "UI Root (2D)/UI_Panle_SelAvatar/bt_fighter", Scripts = new[] { "btFighterSelClick" } },
@@ -88,6 +92,11 @@ namespace Player
             { "UIDungeonMag.DuTypeBt", 2 },
             { "UIDungeonMag.obj_SmallDuRoot", 3 },
             { "UIDungeonMag.SmallDuRootUIGrid", 3 },
+            // a stage's panel: the team's HeroListNum - 1 = 4 hero slots, and the labels, bars and captain
+            // marks whose index 0 is the player's
+            { "UIDUInfoMag.HeroIconS", 4 }, { "UIDUInfoMag.HeroLvS", 4 }, { "UIDUInfoMag.HeadGob", 4 },
+            { "UIDUInfoMag.HeroQualityBG", 4 }, { "UIDUInfoMag.HeroQualityFG", 4 },
+            { "UIDUInfoMag.HeroNameS", 5 }, { "UIDUInfoMag.HeroExpS", 5 }, { "UIDUInfoMag.CaptionIconS", 5 },
             // indexed by job_ID, as selRolePack.hero_type_spirite (JI_none 0 .. 6)
             { "selRolePack.active_fighter", 7 },
             // the toast prefab, and the from/to positions of the one place (index 0) messages use
@@ -135,6 +144,33 @@ namespace Player
             // OneMailInfoPrefab_Name)
             { "UI/Mailbox/Mailbox_Item", new[] { "lgInfoItem" } },
             { "UI/Mailbox/Panel_Talkbox", new[] { "lgOneMailInfoMag" } },
+        };
+
+        // The parts of a prefab that its scripts pick out by name among the existing children ("path" or
+        // "path:Script" with the script the part carries): the battle GUI's (xdBattleUIMgr.Awake walks the
+        // children of its instance "roleInfoGui"; a skill button's logic is on its Box_Skill0, xd_ui_skillBtn.getLogic;
+        // the chosen target's panel, xd_ui_chooseTargetInfo.inst).
+        public static readonly Dictionary<string, string> PrefabParts = new Dictionary<string, string>
+        {
+            { "UI/BattleGui", "Panel_Dialog IMG_Disable Panel_Block UI_Com_empty BT_Reborn 1BT_Heal 3BT_Focus Panel_Count Panel_GemFight Panel_GameOver Panel_GameResult Panel_Reborn_New Panel_System IMG_AvatarPic BG_Avatar 1Panel_Status HPLine_wanglaoshi Label_ATK Label_DEF Label_ADF Panel_CountTime Panel_LeftWave WaveRewards Label_Lv Label_AmountHP Panel_SkillATMT ShiftTarget ManualDisableTips Label_CurrentHP Label_Dungeon PHero0 PHero1 PHero2 PHero3 PHero4 ExamNpc BT_Skill0 BT_Skill1 BT_Skill2 BT_Skill3 Loading Training" +
+                " BT_Skill0/Box_Skill0:xd_ui_skillBtn BT_Skill1/Box_Skill0:xd_ui_skillBtn BT_Skill2/Box_Skill0:xd_ui_skillBtn BT_Skill3/Box_Skill0:xd_ui_skillBtn chooseTargetInfo:xd_ui_chooseTargetInfo" },
+        };
+
+        // The levels the code loads (Application.LoadLevel), with their objects' scripts: the loading
+        // scene between the main screen and a battle tells the battle leader it is up (lgLoadingCB).
+        public static readonly Dictionary<string, List<Entry>> Levels = new Dictionary<string, List<Entry>>
+        {
+            { "loadingScene", new List<Entry> { new Entry { Path = "LoadingCamera", Scripts = new[] { "lgLoadingCB" } } } },
+        };
+
+        // Objects the code makes itself and names (xdBattleSceneLeader.initLoadedMap's "roleInfoGui"): no
+        // level holds them, so a lookup before they are made finds nothing (xdFxManager.inst).
+        public static readonly string[] Made = { "roleInfoGui" };
+
+        // The terrain size ("x,y,z") of a battle level's map object "mainMap" (mapBaseInfo.sceneName).
+        public static readonly Dictionary<string, string> Terrains = new Dictionary<string, string>
+        {
+            { "Map_01", "40,10,40" },
         };
     }
 }

@@ -43,6 +43,12 @@ namespace UnityEngine
 						f.SetValue(c, Elements(c, f.Name, ft.GetElementType(), size));
 						continue;
 					}
+					// an array the script declares with its size: the editor holds its elements
+					if (ft == typeof(GameObject[]) || (ft.IsArray && typeof(Component).IsAssignableFrom(ft.GetElementType()) && !ft.GetElementType().IsAbstract))
+					{
+						Array a = (Array)f.GetValue(c);
+						if (a != null && a.Length > 0 && Array.IndexOf(a, null) >= 0) f.SetValue(c, Elements(c, f.Name, ft.GetElementType(), a.Length));
+					}
 					if (f.GetValue(c) != null) continue;
 					if (ft.IsAbstract && Kinds.TryGetValue(t.Name + "." + f.Name, out kind))
 						ft = GameObject.FindType(kind) ?? ft;

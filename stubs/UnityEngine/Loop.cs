@@ -188,6 +188,9 @@ namespace UnityEngine
 		/// <summary>Sets the mouse position and a touch at it for the next frame.</summary>
 		public static void SetTouch(Vector3 screenPosition) { Input.Click(screenPosition); }
 
+		/// <summary>Root object names a host knows to stand in one level only (name: level; null: in none, the code makes it); elsewhere Find does not make them.</summary>
+		public static readonly Dictionary<string, string> LevelOf = new Dictionary<string, string>();
+
 		/// <summary>The root objects of the scene (for a host that lists what is shown).</summary>
 		public static GameObject[] SceneRoots()
 		{

@@ -335,7 +335,9 @@ namespace UnityEngine
 			// present but inactive: not found
 			foreach (GameObject go in AllSceneObjects())
 				if (go.name == parts[parts.Length - 1] && (parts.Length == 1 || PathOf(go).EndsWith(path))) return null;
-			// not in the scene: the scene would have held it
+			// not in the scene: the scene would have held it, unless the host says another level holds it
+			string level;
+			if (UnityHost.LevelOf.TryGetValue(parts[0], out level) && level != Application.loadedLevelName) return null;
 			GameObject top = null;
 			foreach (GameObject root in Scene.Roots)
 				if (IsAlive(root) && root.m_InScene && root.m_StandIn && root.name == parts[0]) { top = root; break; }

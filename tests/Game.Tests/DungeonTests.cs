@@ -1,0 +1,77 @@
+// The dungeon as a user plays it: the player program (player/) run with typed commands against the game
+// server stand-in, from the main screen to the dungeon screen, map 1 and its fight to the result.
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+public class DungeonTests : IClassFixture<StartTests.Server>
+{
+	readonly StartTests.Server server;
+	public DungeonTests(StartTests.Server s) { server = s; }
+
+	// Runs the player, a fresh install, with the commands typed in; returns what it printed.
+	string Play(string commands)
+	{
+		ProcessStartInfo psi = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --frame-ms 5")
+		{
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+			RedirectStandardError = true,
+			UseShellExecute = false,
+		};
+		psi.Environment["UNITY_ASSETS_DIR"] = server.Assets;
+		string data = Path.Combine(Path.GetTempPath(), "dungeon-data-" + Guid.NewGuid().ToString("N"));
+		psi.Environment["UNITY_STANDIN_DATA"] = data;
+		try
+		{
+			using (Process p = Process.Start(psi))
+			{
+				System.Threading.Tasks.Task<string> output = p.StandardOutput.ReadToEndAsync();
+				System.Threading.Tasks.Task<string> errors = p.StandardError.ReadToEndAsync();
+				p.StandardInput.Write(commands);
+				p.StandardInput.Close();
+				if (!p.WaitForExit(180000)) p.Kill(true);
+				return output.Result + errors.Result;
+			}
+		}
+		finally
+		{
+			if (Directory.Exists(data)) Directory.Delete(data, true);
+		}
+	}
+
+	[Fact]
+	public void Map_1_is_started_from_the_dungeon_screen_and_won()
+	{
+		string mail = "d" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+		server.Host.State.Locked(() =>
+		{
+			GameServer.Account a = server.Host.State.NewAccount();
+			a.Email = mail;
+			a.Password = "secret1";
+			GameServer.Player p = server.Host.State.PlayerOf(a, GameServer.GameHost.ServerIds[1]);
+			p.Name = "Dunmer";
+			p.Role = 2;
+			p.Sta = 120;
+			p.Skills = GameServer.State.StartSkills[2];
+			return p;
+		});
+		const string du = "\"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1";
+		string o = Play("frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList1\"\nframes 10\n" +
+			"click " + du + "/obj_SmallDuRoot0/SmallDuPrefabNormal0/CS_UIDuButton\"\nframes 10\n" +
+			"dump " + du + "/NormalDuInfo/NameLabel\"\n" +
+			"click " + du + "/NormalDuInfo/obj_Challenge\"\nframes 3000\n");
+		// the stage panel shows map 1 of area 1; its start loads the battle scene
+		Assert.Contains("NormalDuInfo/NameLabel label \"Border(Village gate)\"", o);
+		Assert.Contains("changeState:fightState", o);
+		Assert.Contains("startBattleScene()", o);
+		// the fight was won: the client moved its progress on, and the server counted the map's exp
+		Assert.Contains("通关过副本开下一个副本", o);
+		GameServer.Player me = server.Host.State.Locked(() => server.Host.State.PlayerOf(server.Host.State.AccountByEmail(mail), GameServer.GameHost.ServerIds[1]));
+		Assert.Equal(60, me.Exp);
+	}
+}
