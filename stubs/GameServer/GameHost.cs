@@ -9,6 +9,7 @@ using System.Text;
 using System.Text.Json.Nodes;
 using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.Data.Sqlite;
 
 namespace GameServer
 {
@@ -298,6 +299,23 @@ namespace GameServer
                 }
                 return R(404);
             });
+        }
+
+        // A config row of the config DB the client reads too (configDB: 1 callCfg, 7 buyCfg, 17, 19 unionCfg,
+        // 20 storeCfg), null if there is none of that id.
+        JsonNode Config(int id)
+        {
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
+            {
+                c.Open();
+                using (SqliteCommand cmd = c.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT config FROM config WHERE id = $id";
+                    cmd.Parameters.AddWithValue("$id", id);
+                    string json = cmd.ExecuteScalar() as string;
+                    return json == null ? null : JsonNode.Parse(json);
+                }
+            }
         }
 
         // The "config" of the enter reply: dailyLog.init_net_from_login reads it.

@@ -12,7 +12,7 @@ namespace GameServer
     public partial class GameHost
     {
         // The arena's rules as the stand-in keeps them (the client's defaults: arenaSys.fightTimesMax,
-        // pkTimeSpace, gameEventMgr.open_jjc_lvl); its prices are the config DB's (ArenaPrice).
+        // pkTimeSpace, gameEventMgr.open_jjc_lvl); its prices are the config DB's buy config (Config(7)).
         const int ArenaOpenLevel = 15, ArenaFightsMax = 5, ArenaCooldown = 600;
         const int ArenaListed = 5, ArenaRankShown = 20, ArenaReportsKept = 10;
 
@@ -125,7 +125,7 @@ namespace GameServer
                         if (p.ArenaFights > 0) { code = 4; return true; }
                         if (p.ArenaBuys >= 1 + p.Vip) { code = 3; return true; }   // one a day, one more each VIP level
                         // As arenaSys.reflashNeedDiamand reckons it from the same config.
-                        JsonNode buy = ArenaPrice("arenaRefresh");
+                        JsonNode buy = Config(7)["arenaRefresh"];
                         int cost = (int)buy["base"] + (int)buy["delta"] * Math.Min(p.ArenaBuys + 1, (int)buy["increaseLimit"]);
                         if (p.Diamond < cost) { code = 2; return true; }
                         p.Diamond -= cost;
@@ -138,7 +138,7 @@ namespace GameServer
                 case "arena/resetCD":   // arenaSys.handle_reflashJJC: ends the cooldown for gems
                     {
                         if (p.Level < ArenaOpenLevel) { code = 1; return true; }
-                        int price = (int)ArenaPrice("arenaRefreshTime")["base"];
+                        int price = (int)Config(7)["arenaRefreshTime"]["base"];
                         if (p.Diamond < price) { code = 2; return true; }
                         ArenaJoin(p, now);
                         p.Diamond -= price;
@@ -179,7 +179,7 @@ namespace GameServer
                 case "reward/refreshDailyReward":   // rewardMgr.handle_refresh_daily -> UITaskRefresh: the day's tasks again, for coin
                     {
                         DailyNewDay(p, now);
-                        JsonNode price = ArenaPrice("refreshDaily");
+                        JsonNode price = Config(7)["refreshDaily"];
                         int cost = (int)price["base"] + (int)price["delta"] * p.DailyRefreshes;
                         if (p.DailyRefreshes >= DailyRefreshesMax) { code = 1; return true; }
                         if (p.Coin < cost) { code = 2; return true; }
@@ -228,18 +228,16 @@ namespace GameServer
             return list;
         }
 
-        static int DailyPart(JsonObject reward, string key) { return reward[key] == null ? 0 : (int)reward[key]; }
-
         // A task's reward given, the balances told to the client.
         static void TaskReward(Player p, DailyTask t)
         {
             JsonObject r = JsonNode.Parse(t.Reward).AsObject();
-            p.Coin += DailyPart(r, "coin");
-            p.Diamond += DailyPart(r, "diamond");
-            p.Sta += DailyPart(r, "sta");
-            p.Merit += DailyPart(r, "merit");
-            p.Repute += DailyPart(r, "repute");
-            p.Exp += DailyPart(r, "exp");
+            p.Coin += RewardOf(r, "coin");
+            p.Diamond += RewardOf(r, "diamond");
+            p.Sta += RewardOf(r, "sta");
+            p.Merit += RewardOf(r, "merit");
+            p.Repute += RewardOf(r, "repute");
+            p.Exp += RewardOf(r, "exp");
             p.Syncs.Add(ShopInfo(p));
         }
 
@@ -306,21 +304,6 @@ namespace GameServer
                     ["refresh_times"] = p.DailyRefreshes,
                 },
             };
-        }
-
-        // A price section of the config DB's buy config (id 7, buyCfg), as the client reads it.
-        JsonNode ArenaPrice(string section)
-        {
-            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
-            {
-                c.Open();
-                using (SqliteCommand cmd = c.CreateCommand())
-                {
-                    cmd.CommandText = "SELECT config FROM config WHERE id = $id";
-                    cmd.Parameters.AddWithValue("$id", 7);
-                    return JsonNode.Parse((string)cmd.ExecuteScalar())[section];
-                }
-            }
         }
 
         // Puts the player on the ladder's last rank when first seen; a new day gives back the

@@ -68,7 +68,7 @@ namespace GameServer
                             return true;
                         }
                         // each cell at the price of its page (buyCfg packageMax, itemPackMgr.get_buy_pack_price)
-                        JsonArray buy = ArenaPrice("packageMax")["buy"].AsArray();
+                        JsonArray buy = Config(7)["packageMax"]["buy"].AsArray();
                         int price = 0;
                         for (int i = p.PackageCount; i < want; i++)
                         {
@@ -130,7 +130,7 @@ namespace GameServer
                     {
                         ["freeTicket"] = Tickets(p),
                         ["goods_discount"] = new JsonArray(),
-                        ["weeklySumnCfg"] = CallConfig(17)["weekly"].DeepClone(),
+                        ["weeklySumnCfg"] = Config(17)["weekly"].DeepClone(),
                     };
                     return true;
                 case "shop/summon":     // babyCallSys.ask_baby_call_SB -> do_baby_call_SB; P = call type (1 coin, 2 diamonds), 1 free / 0 paid
@@ -149,7 +149,7 @@ namespace GameServer
                         else
                         {
                             // the call's price, callCfg's "need" ("item id,count")
-                            string[] need = CallConfig()[type == 1 ? "normal" : "excellent"]["need"].GetValue<string>().Split(',');
+                            string[] need = Config(1)[type == 1 ? "normal" : "excellent"]["need"].GetValue<string>().Split(',');
                             int cost = int.Parse(need[1]);
                             if (need[0] == "1" && p.Coin >= cost) p.Coin -= cost;
                             else if (need[0] == "4" && p.Diamond >= cost) p.Diamond -= cost;
@@ -242,21 +242,6 @@ namespace GameServer
         // The seconds until a call type's next free call, and the souls a hero drawn again gives.
         static readonly Dictionary<int, long> FreeCallCd = new Dictionary<int, long> { { 1, 600 }, { 2, 86400 } };
         const int CallSoul = 10;
-
-        // The config DB's call config (id 1, callCfg), or another config row.
-        JsonNode CallConfig(int id = 1)
-        {
-            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
-            {
-                c.Open();
-                using (SqliteCommand cmd = c.CreateCommand())
-                {
-                    cmd.CommandText = "SELECT config FROM config WHERE id = $id";
-                    cmd.Parameters.AddWithValue("$id", id);
-                    return JsonNode.Parse((string)cmd.ExecuteScalar());
-                }
-            }
-        }
 
         // The heroes a call draws from (the role table's role_type 2, roleType.RT_BABY), and a role's real id.
         List<int> RoleIds()

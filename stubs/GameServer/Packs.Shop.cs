@@ -4,7 +4,6 @@
 using System;
 using System.Text;
 using System.Text.Json.Nodes;
-using Microsoft.Data.Sqlite;
 
 namespace GameServer
 {
@@ -49,7 +48,7 @@ namespace GameServer
                 case "player/addCoinWithDiamond":   // ShopSys.do_buy_coin: 1 too few diamonds, 2 no buys left
                     {
                         NewBuyDay(p, now);
-                        JsonNode buy = ArenaPrice("diamondToCoin");
+                        JsonNode buy = Config(7)["diamondToCoin"];
                         int tier = Tier(buy["price"], p.BuyCoinTimes);
                         int price = Step(buy["price"], tier);
                         if (p.BuyCoinTimes >= MaxBuys(p)) { code = 2; return true; }
@@ -66,7 +65,7 @@ namespace GameServer
                 case "player/recoverStaWithDiamond":   // ShopSys.do_buy_sta: 1 too few diamonds, 2 no buys left
                     {
                         NewBuyDay(p, now);
-                        JsonNode buy = ArenaPrice("diamondToSta");
+                        JsonNode buy = Config(7)["diamondToSta"];
                         int price = Step(buy["price"], Tier(buy["price"], p.BuyStaTimes));
                         if (p.BuyStaTimes >= MaxBuys(p)) { code = 2; return true; }
                         if (p.Diamond < price) { code = 1; return true; }
@@ -127,7 +126,7 @@ namespace GameServer
                         if (p.Renames > 0)
                         {
                             // UIAvatarInfo shows the price of a change from the buy config's battlefieldSuperAtk
-                            int price = Step(ArenaPrice("battlefieldSuperAtk"), p.Renames);
+                            int price = Step(Config(7)["battlefieldSuperAtk"], p.Renames);
                             if (p.Diamond < price) { code = 2; return true; }
                             p.Diamond -= price;
                         }
@@ -215,17 +214,8 @@ namespace GameServer
         // The shops of the store config (config DB id 20, storeCfg's categoryList).
         JsonArray StoreShops()
         {
-            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
-            {
-                c.Open();
-                using (SqliteCommand cmd = c.CreateCommand())
-                {
-                    cmd.CommandText = "SELECT config FROM config WHERE id = $id";
-                    cmd.Parameters.AddWithValue("$id", 20);
-                    string json = cmd.ExecuteScalar() as string;
-                    return json == null ? new JsonArray() : JsonNode.Parse(json)["categoryList"].AsArray();
-                }
-            }
+            JsonNode store = Config(20);
+            return store == null ? new JsonArray() : store["categoryList"].AsArray();
         }
 
         // A shop of the store config, null if there is none of that id.
@@ -267,7 +257,7 @@ namespace GameServer
             return new JsonObject { ["t"] = "store", ["i"] = new JsonObject { ["event"] = 0, ["list"] = malls } };
         }
 
-        // One resource of a reward mail's reward (rewardContent's keys), 0 if it gives none.
+        // One resource of a reward (a reward mail's rewardContent, a daily task's reward), 0 if it gives none.
         static int RewardOf(JsonObject r, string key)
         {
             JsonNode n = r[key];

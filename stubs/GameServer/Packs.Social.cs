@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
-using Microsoft.Data.Sqlite;
 
 namespace GameServer
 {
@@ -181,21 +180,6 @@ namespace GameServer
                     }
             }
             return false;
-        }
-
-        // A config of the config DB the client reads too (configDB: 7 buyCfg, 19 unionCfg).
-        JsonNode Config(int id)
-        {
-            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
-            {
-                c.Open();
-                using (SqliteCommand cmd = c.CreateCommand())
-                {
-                    cmd.CommandText = "SELECT config FROM config WHERE id = $id";
-                    cmd.Parameters.AddWithValue("$id", id);
-                    return JsonNode.Parse((string)cmd.ExecuteScalar());
-                }
-            }
         }
 
         int UnionRule(string key) { return (int)Config(19)[key]; }

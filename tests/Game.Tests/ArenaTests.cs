@@ -3,11 +3,6 @@
 // fights count for; and the rules they rest on.
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -24,18 +19,14 @@ public class ArenaTests : IDisposable
 	{
 		UnityHost.Reset();
 		UnityHost.Quiet = true;
-		host = new GameServer.GameHost("127.0.0.1", FreePort(), FreePort(), Path.Combine(AppContext.BaseDirectory, "dota_config.sql"));
-		host.Start();
+		host = TestKit.StartHost();
 		gameModule.gameUrl = host.BaseUrl + "game/" + Sid + "/index.php/Request/unpack/";
 		packMgr.Ins.clear();
 		arenaSys.Ins.re_login_game();
 		rewardMgr.Ins.re_login_game();
 		OpenConfigDb();
 		// the client on its main screen
-		dotaClient.Ins.mainState = new stateCenter();
-		stateBase main = new stateBase("mainScene");
-		dotaClient.Ins.mainState.registerState(main);
-		dotaClient.Ins.mainState.initStateCenter(main);
+		TestKit.MainScreen();
 		// The arena panel of the scene, as the dungeon screen opens it, and the main screen's pop-ups
 		// (its fight log).
 		panel = GameObject.Find("UI Root (2D)/Panel_PVP").GetComponent<UIPVPMag>();
@@ -59,15 +50,6 @@ public class ArenaTests : IDisposable
 		host.Stop();
 	}
 
-	static int FreePort()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int p = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return p;
-	}
-
 	// The config DB as the client loads it once fetched (the roles and skills opponents are built
 	// from, their quality-up rules, the prices, the daily quests), and the scene's data.
 	void OpenConfigDb()
@@ -82,19 +64,10 @@ public class ArenaTests : IDisposable
 	// signed in as the client holds it after login.
 	GameServer.Player NewPlayer(string name, bool me)
 	{
-		GameServer.Player p = host.State.Locked(() =>
+		GameServer.Player p = TestKit.NewPlayer(host, Sid, n =>
 		{
-			GameServer.Account a = host.State.NewAccount();
-			a.Token = GameServer.State.NewToken();
-			GameServer.Player n = host.State.PlayerOf(a, Sid);
 			n.Name = name; n.Role = 1; n.Level = 15; n.Diamond = 100; n.Skills = GameServer.State.StartSkills[1];
-			if (me)
-			{
-				dotaClient.Ins.AccInfo.token = a.Token;
-				dotaClient.Ins.AccInfo.player_id = n.PlayerId.ToString();
-			}
-			return n;
-		});
+		}, me);
 		if (me)
 		{
 			heroBase hero = new heroBase();
@@ -103,26 +76,6 @@ public class ArenaTests : IDisposable
 			dotaClient.Ins.theMe = hero;
 		}
 		return p;
-	}
-
-	// Runs frames as the player does, the client's requests going out each frame, until done.
-	static void RunUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 3000 && !done(); i++)
-		{
-			UnityHost.Tick();
-			packMgr.Ins.Update();
-			WebRequestManager.GetInstance().Update();
-			Thread.Sleep(1);
-		}
-	}
-
-	// Runs frames until the client has no request waiting or on its way.
-	static void Settle()
-	{
-		FieldInfo sending = typeof(packMgr).GetField("is_sending", BindingFlags.NonPublic | BindingFlags.Instance);
-		FieldInfo wait = typeof(packMgr).GetField("list_wait", BindingFlags.NonPublic | BindingFlags.Instance);
-		RunUntil(() => !(bool)sending.GetValue(packMgr.Ins) && ((List<packItem>)wait.GetValue(packMgr.Ins)).Count == 0);
 	}
 
 	// The ladder's rows the panel shows.
@@ -150,7 +103,7 @@ public class ArenaTests : IDisposable
 		host.State.Locked(() => { foe.ArenaRank = 1; return 0; });
 		NewPlayer("Me", true);
 		arenaSys.Ins.ask_arena_init();
-		RunUntil(() => arenaSys.Ins.is_init_net);
+		TestKit.RunUntil(() => arenaSys.Ins.is_init_net);
 		return foe;
 	}
 
@@ -177,7 +130,7 @@ public class ArenaTests : IDisposable
 
 		head.SendMessage("OnClick");
 		JJCMemberInfoPanel card = panel.panel_JJCMember.GetComponent<JJCMemberInfoPanel>();
-		RunUntil(() => card.lbl_playName.text != "");
+		TestKit.RunUntil(() => card.lbl_playName.text != "");
 
 		Assert.True(panel.panel_JJCMember.activeSelf);
 		Assert.Equal("Foe", card.lbl_playName.text);
@@ -190,7 +143,7 @@ public class ArenaTests : IDisposable
 	{
 		GameServer.Player foe = Ladder();
 		arenaSys.Ins.ask_pk_man_list();
-		RunUntil(() => arenaSys.Ins.list_pkPlayer.Count > 0);
+		TestKit.RunUntil(() => arenaSys.Ins.list_pkPlayer.Count > 0);
 
 		pkPlayer p = Assert.Single(arenaSys.Ins.list_pkPlayer);
 		Assert.Equal(foe.WorldId, p.world_uuid);
@@ -203,13 +156,13 @@ public class ArenaTests : IDisposable
 	{
 		GameServer.Player foe = Ladder();
 		arenaSys.Ins.ask_pk_man_list();
-		RunUntil(() => arenaSys.Ins.list_pkPlayer.Count > 0);
+		TestKit.RunUntil(() => arenaSys.Ins.list_pkPlayer.Count > 0);
 		arenaSys.Ins.ask_pk_with_player(foe.WorldId);
-		RunUntil(() => arenaSys.Ins.curFightTimes == 4);
+		TestKit.RunUntil(() => arenaSys.Ins.curFightTimes == 4);
 		Assert.Equal(4, arenaSys.Ins.curFightTimes);
 
 		arenaSys.Ins.ask_arena_over(foe.WorldId, 1, 40);
-		RunUntil(() => arenaSys.Ins.list_fight_describe.Count > 0);
+		TestKit.RunUntil(() => arenaSys.Ins.list_fight_describe.Count > 0);
 
 		Assert.Equal(1, arenaSys.Ins.curRank);
 		Assert.Equal("1", ShownRank());
@@ -234,13 +187,13 @@ public class ArenaTests : IDisposable
 		// The foe took rank 1 from the player earlier, as its won fight left the player's log.
 		host.State.Locked(() => { foe.ArenaRank = 1; me.ArenaRank = 2; GameServer.GameHost.ArenaReport(me, foe, 2, false); return 0; });
 		arenaSys.Ins.ask_arena_init();
-		RunUntil(() => arenaSys.Ins.is_init_net);
+		TestKit.RunUntil(() => arenaSys.Ins.is_init_net);
 		Assert.Equal(foe.WorldId, Assert.Single(arenaSys.Ins.list_fight_describe).World_Id);
 
 		// the log row's revenge button
 		dotaClient.Ins.ComeFrom = 0;
 		PopInformationWindow.ins.PvpLog.gameObject.SendMessage("Fight_revenge", foe.WorldId);
-		RunUntil(() => dotaClient.Ins.ComeFrom == 2);
+		TestKit.RunUntil(() => dotaClient.Ins.ComeFrom == 2);
 
 		Assert.Equal(foe.WorldId, me.ArenaFoe);
 		Assert.Equal(4, me.ArenaFights);
@@ -258,9 +211,9 @@ public class ArenaTests : IDisposable
 	static void Fight(GameServer.Player foe, int win)
 	{
 		arenaSys.Ins.ask_pk_man_list();
-		RunUntil(() => arenaSys.Ins.list_pkPlayer.Count > 0);
+		TestKit.RunUntil(() => arenaSys.Ins.list_pkPlayer.Count > 0);
 		arenaSys.Ins.ask_pk_with_player(foe.WorldId);
-		RunUntil(() => arenaSys.Ins.curFightTimes == 4);
+		TestKit.RunUntil(() => arenaSys.Ins.curFightTimes == 4);
 		arenaSys.Ins.ask_arena_over(foe.WorldId, win, 40);
 	}
 
@@ -278,7 +231,7 @@ public class ArenaTests : IDisposable
 		GameServer.Player foe = Ladder();
 		GameServer.Player me = host.State.PlayerById(dotaClient.Ins.AccInfo.player_id);
 		Fight(foe, 0);    // a lost fight counts too
-		RunUntil(() => rewardMgr.Ins.list_daily.Count == 2);
+		TestKit.RunUntil(() => rewardMgr.Ins.list_daily.Count == 2);
 
 		tasks.OpenUI();
 		UnityHost.Tick();
@@ -289,7 +242,7 @@ public class ArenaTests : IDisposable
 		Assert.True(rows[0].Button[0].activeSelf);
 
 		rows[0].Button[0].SendMessage("OnClick");
-		RunUntil(() => rewardMgr.Ins.list_daily[0].is_get);
+		TestKit.RunUntil(() => rewardMgr.Ins.list_daily[0].is_get);
 		UnityHost.Tick();
 
 		Assert.True(rewardMgr.Ins.list_daily[0].is_get);
@@ -306,7 +259,7 @@ public class ArenaTests : IDisposable
 		GameServer.Player me = host.State.PlayerById(dotaClient.Ins.AccInfo.player_id);
 		host.State.Locked(() => { me.Level = 20; return 0; });
 		Fight(foe, 1);
-		RunUntil(() => rewardMgr.Ins.list_mainline.Count == 2);
+		TestKit.RunUntil(() => rewardMgr.Ins.list_mainline.Count == 2);
 
 		// the main screen's awards panel: the level reached first, the fights to come after
 		UIAwardMag awards = GameObject.Find("UI Root (2D)/Panel_Award").GetComponent<UIAwardMag>();
@@ -319,7 +272,7 @@ public class ArenaTests : IDisposable
 		Assert.False(rows[1].GetCompleteState());
 
 		rows[0].Button.SendMessage("OnClick");
-		RunUntil(() => rewardMgr.Ins.list_mainline.Count == 1);
+		TestKit.RunUntil(() => rewardMgr.Ins.list_mainline.Count == 1);
 
 		Assert.Equal(20 * 20 + 2000, me.Coin);
 		Assert.Equal(20 * 20 + 2000, dotaClient.Ins.theMe.coin);
@@ -327,7 +280,7 @@ public class ArenaTests : IDisposable
 		// taken once: asked again, it is refused
 		int got = me.Coin;
 		rewardMgr.Ins.get_mainline_prize(1, 1, awards.GetAwardCallBack);
-		Settle();
+		TestKit.Settle();
 		Assert.Equal(got, me.Coin);
 	}
 
@@ -346,7 +299,7 @@ public class ArenaTests : IDisposable
 		UnityHost.Tick();
 
 		refresh.RefreshButton.SendMessage("OnClick");
-		RunUntil(() => rewardMgr.Ins.list_daily.Count == 2);
+		TestKit.RunUntil(() => rewardMgr.Ins.list_daily.Count == 2);
 		UnityHost.Tick();
 
 		// the tasks of the day again, from nothing done
@@ -367,7 +320,7 @@ public class ArenaTests : IDisposable
 		arenaSys.Ins.curFightTimes = 0;
 
 		arenaSys.Ins.ask_reflashArena();
-		RunUntil(() => arenaSys.Ins.curFightTimes > 0);
+		TestKit.RunUntil(() => arenaSys.Ins.curFightTimes > 0);
 
 		Assert.Equal(5, arenaSys.Ins.curFightTimes);
 		Assert.Equal(100 - 15, me.Diamond);
@@ -391,7 +344,7 @@ public class ArenaTests : IDisposable
 		Assert.Equal("10", panel.LeftTimes[2].text + panel.LeftTimes[3].text);
 
 		arenaSys.Ins.ask_reflashJJC();
-		RunUntil(() => panel.EnterButton.activeSelf);
+		TestKit.RunUntil(() => panel.EnterButton.activeSelf);
 
 		Assert.True(panel.EnterButton.activeSelf);
 		Assert.False(panel.LeftTimesGameObject.activeSelf);
@@ -408,18 +361,18 @@ public class ArenaTests : IDisposable
 
 		// A foe the challenge list did not offer: no challenge is spent, no fight is begun.
 		arenaSys.Ins.ask_pk_with_player(foe.WorldId);
-		Settle();
+		TestKit.Settle();
 		Assert.Equal(5, me.ArenaFights);
 		Assert.Equal(0, me.ArenaFoe);
 
 		// Buying while challenges are left, then with too few gems: nothing is bought or spent.
 		arenaSys.Ins.ask_reflashArena();
-		Settle();
+		TestKit.Settle();
 		Assert.Equal(100, me.Diamond);
 		host.State.Locked(() => { me.ArenaFights = 0; me.Diamond = 10; return 0; });
 		arenaSys.Ins.curFightTimes = 0;
 		arenaSys.Ins.ask_reflashArena();
-		Settle();
+		TestKit.Settle();
 		Assert.Equal(0, arenaSys.Ins.curFightTimes);
 		Assert.Equal(0, me.ArenaFights);
 		Assert.Equal(10, me.Diamond);

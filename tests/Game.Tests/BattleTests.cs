@@ -5,9 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -21,26 +18,12 @@ public class BattleTests
 		public readonly GameServer.Player Me;
 		public Server(int job, int level)
 		{
-			Host = new GameServer.GameHost("127.0.0.1", FreePort(), FreePort(), Path.Combine(Path.GetDirectoryName(SourceFile()), "../../stubs/GameServer/dota_config.sql"));
-			Host.Start();
-			GameServer.Player me = null;
-			Host.State.Locked(() =>
+			Host = TestKit.StartHost(Path.Combine(Path.GetDirectoryName(SourceFile()), "../../stubs/GameServer/dota_config.sql"));
+			Me = TestKit.NewPlayer(Host, GameServer.GameHost.ServerIds[0], me =>
 			{
-				GameServer.Account a = Host.State.NewAccount(); a.Token = GameServer.State.NewToken();
-				me = Host.State.PlayerOf(a, GameServer.GameHost.ServerIds[0]);
 				me.Name = "me"; me.Role = job; me.Level = level; me.Sta = GameServer.State.StartSta;
-				dotaClient.Ins.AccInfo.token = a.Token;
-				dotaClient.Ins.AccInfo.player_id = me.PlayerId.ToString();
-				return 0;
 			});
-			Me = me;
 			gameModule.gameUrl = Host.BaseUrl + "game/" + GameServer.GameHost.ServerIds[0] + "/index.php/Request/unpack/";
-		}
-		static int FreePort()
-		{
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0); probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port; probe.Stop();
-			return port;
 		}
 		public void Dispose() { Host.Stop(); }
 	}
@@ -134,21 +117,6 @@ public class BattleTests
 		return mi;
 	}
 
-	// Runs frames as the player does; with the net, the client's requests go out each frame too.
-	static void RunUntil(Func<bool> done, int maxFrames, bool net = false)
-	{
-		for (int i = 0; i < maxFrames && !done(); i++)
-		{
-			UnityHost.Tick();
-			if (net)
-			{
-				packMgr.Ins.Update();
-				WebRequestManager.GetInstance().Update();
-				Thread.Sleep(1);
-			}
-		}
-	}
-
 	[Fact]
 	public void A_battle_of_two_small_teams_ends_with_the_stronger_side_winning_and_the_result_sent()
 	{
@@ -163,11 +131,11 @@ public class BattleTests
 				mapLogic.Ins.curAreaID = map.areaID;
 				mapLogic.Ins.dic_map_star.Remove(map.ID);
 				gameModule.ask_mission_start(map, "0", 0);
-				RunUntil(() => server.Me.Sta < GameServer.State.StartSta, 600, true);
+				TestKit.RunUntil(() => server.Me.Sta < GameServer.State.StartSta, 600, true);
 				Assert.Equal(GameServer.State.StartSta - map.stamina, server.Me.Sta);
 
 				xdMapInfoBulider.inst.openSceneLogic(true, map, DUType_.Normal);
-				RunUntil(() => mapLogic.Ins.dic_map_star.ContainsKey(map.ID), 20000, true);
+				TestKit.RunUntil(() => mapLogic.Ins.dic_map_star.ContainsKey(map.ID), 20000, true);
 
 				Assert.True(lgByUseBattleScene.inst.PlayWin);
 				Assert.True(BattleSceneNpcMag.inst.PlayerIsSurvival());
@@ -200,10 +168,10 @@ public class BattleTests
 			lgRoleAIMag player = BattleSceneNpcMag.inst.GetPlayerAi();
 			// The monsters come one a frame, so the first look may find only one. Once both stand,
 			// every role drops its fight (as on a revive) and looks again.
-			RunUntil(() => BattleSceneNpcMag.inst.RoleListInBattleScene.LiveRoleLogicList.Count == 3, 600);
+			TestKit.RunUntil(() => BattleSceneNpcMag.inst.RoleListInBattleScene.LiveRoleLogicList.Count == 3, 600, false);
 			BattleSceneNpcMag.inst.SetAllFightNull();
 			Assert.Null(player.MyLogic.attackTarget);
-			RunUntil(() => player.MyLogic.attackTarget != null, 600);
+			TestKit.RunUntil(() => player.MyLogic.attackTarget != null, 600, false);
 
 			xdBaseRoleLogic target = player.MyLogic.attackTarget;
 			Assert.NotNull(target);
@@ -285,7 +253,7 @@ public class BattleTests
 			// The monster stands out of the team's sight, so no one fights before the 3 seconds end.
 			xdMapInfoBulider.inst.openSceneLogic(true, KillMap("5,0,5", Monster(2, 1, 0.3, 2), 3, "35,0,35", "35,0,30"), DUType_.Normal);
 
-			RunUntil(() => lgByUseBattleScene.inst.b_BattleSceneGetResult, 2000);
+			TestKit.RunUntil(() => lgByUseBattleScene.inst.b_BattleSceneGetResult, 2000, false);
 
 			Assert.True(lgByUseBattleScene.inst.PlayLose);
 			Assert.False(lgByUseBattleScene.inst.PlayWin);

@@ -1,8 +1,6 @@
 // The dungeon as a user plays it: the player program (player/) run with typed commands against the game
 // server stand-in, from the main screen to the dungeon screen, map 1 and its fight to the result.
 using System;
-using System.Diagnostics;
-using System.IO;
 using Xunit;
 
 public class DungeonTests : IClassFixture<StartTests.Server>
@@ -11,51 +9,18 @@ public class DungeonTests : IClassFixture<StartTests.Server>
 	public DungeonTests(StartTests.Server s) { server = s; }
 
 	// Runs the player, a fresh install, with the commands typed in; returns what it printed.
-	string Play(string commands)
-	{
-		ProcessStartInfo psi = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --frame-ms 5")
-		{
-			RedirectStandardInput = true,
-			RedirectStandardOutput = true,
-			RedirectStandardError = true,
-			UseShellExecute = false,
-		};
-		psi.Environment["UNITY_ASSETS_DIR"] = server.Assets;
-		string data = Path.Combine(Path.GetTempPath(), "dungeon-data-" + Guid.NewGuid().ToString("N"));
-		psi.Environment["UNITY_STANDIN_DATA"] = data;
-		try
-		{
-			using (Process p = Process.Start(psi))
-			{
-				System.Threading.Tasks.Task<string> output = p.StandardOutput.ReadToEndAsync();
-				System.Threading.Tasks.Task<string> errors = p.StandardError.ReadToEndAsync();
-				p.StandardInput.Write(commands);
-				p.StandardInput.Close();
-				if (!p.WaitForExit(180000)) p.Kill(true);
-				return output.Result + errors.Result;
-			}
-		}
-		finally
-		{
-			if (Directory.Exists(data)) Directory.Delete(data, true);
-		}
-	}
+	string Play(string commands) { return TestKit.Play(server.Assets, commands, 180000); }
 
 	[Fact]
 	public void Map_1_is_started_from_the_dungeon_screen_and_won()
 	{
 		string mail = "d" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
-		server.Host.State.Locked(() =>
+		TestKit.Registered(server.Host, mail, "secret1", p =>
 		{
-			GameServer.Account a = server.Host.State.NewAccount();
-			a.Email = mail;
-			a.Password = "secret1";
-			GameServer.Player p = server.Host.State.PlayerOf(a, GameServer.GameHost.ServerIds[1]);
 			p.Name = "Dunmer";
 			p.Role = 2;
 			p.Sta = 120;
 			p.Skills = GameServer.State.StartSkills[2];
-			return p;
 		});
 		const string du = "\"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1";
 		string o = Play("frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +

@@ -5,10 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -23,17 +19,13 @@ public class ItemTests : IDisposable
 	{
 		UnityHost.Reset();
 		UnityHost.Quiet = true;
-		host = new GameServer.GameHost("127.0.0.1", FreePort(), FreePort(), Path.Combine(AppContext.BaseDirectory, "dota_config.sql"));
-		host.Start();
+		host = TestKit.StartHost();
 		gameModule.gameUrl = host.BaseUrl + "game/" + Sid + "/index.php/Request/unpack/";
 		packMgr.Ins.clear();
 		itemPackMgr.Ins.re_login_game();
 		// the client on its main screen
 		states = dotaClient.Ins.mainState;
-		dotaClient.Ins.mainState = new stateCenter();
-		stateBase main = new stateBase("mainScene");
-		dotaClient.Ins.mainState.registerState(main);
-		dotaClient.Ins.mainState.initStateCenter(main);
+		TestKit.MainScreen();
 		// the language table's lines of the bag's notices (the test's Resources have no table)
 		foreach (KeyValuePair<string, string> t in Texts)
 			if (!Multiplex_Language_Control.Ins.Cells.ContainsKey(t.Key)) Multiplex_Language_Control.Ins.InitMultiLanguage(t.Key, t.Value);
@@ -53,16 +45,10 @@ public class ItemTests : IDisposable
 		dotaClient.Ins.client_load_all_cfg();
 
 		// A created role at level 3 with a bag, signed in as the client holds it after login.
-		me = host.State.Locked(() =>
+		me = TestKit.NewPlayer(host, Sid, n =>
 		{
-			GameServer.Account a = host.State.NewAccount();
-			a.Token = GameServer.State.NewToken();
-			GameServer.Player n = host.State.PlayerOf(a, Sid);
 			n.Name = "Me"; n.Role = 1; n.Level = 3; n.Coin = 1000; n.Sta = 10; n.Skills = GameServer.State.StartSkills[1];
 			n.Items[1001] = 4; n.Items[1002] = 2; n.Items[1004] = 1;
-			dotaClient.Ins.AccInfo.token = a.Token;
-			dotaClient.Ins.AccInfo.player_id = n.PlayerId.ToString();
-			return n;
 		});
 		heroBase hero = new heroBase();
 		hero.nickName = me.Name; hero.lvl = me.Level; hero.coin = me.Coin; hero.sta = me.Sta;
@@ -96,28 +82,11 @@ public class ItemTests : IDisposable
 		UnityHost.Reset();
 	}
 
-	static int FreePort()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int p = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return p;
-	}
-
 	// Runs frames as the player does until the client has no request waiting or on its way.
 	static void Settle()
 	{
-		FieldInfo sending = typeof(packMgr).GetField("is_sending", BindingFlags.NonPublic | BindingFlags.Instance);
-		FieldInfo wait = typeof(packMgr).GetField("list_wait", BindingFlags.NonPublic | BindingFlags.Instance);
-		for (int i = 0; i < 3000; i++)
-		{
-			UnityHost.Tick();
-			packMgr.Ins.Update();
-			WebRequestManager.GetInstance().Update();
-			if (!(bool)sending.GetValue(packMgr.Ins) && ((List<packItem>)wait.GetValue(packMgr.Ins)).Count == 0) break;
-			Thread.Sleep(1);
-		}
+		UnityHost.Tick();
+		TestKit.Settle();
 		UnityHost.Tick();
 	}
 

@@ -2,12 +2,6 @@
 // server stand-in in-process, their replies and the syncs that come with them handled by the client as
 // the main screen does; and the rules they rest on.
 using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -21,8 +15,7 @@ public class ShopTests : IDisposable
 	{
 		UnityHost.Reset();
 		UnityHost.Quiet = true;
-		host = new GameServer.GameHost("127.0.0.1", FreePort(), FreePort(), Path.Combine(AppContext.BaseDirectory, "dota_config.sql"));
-		host.Start();
+		host = TestKit.StartHost();
 		gameModule.gameUrl = host.BaseUrl + "game/" + Sid + "/index.php/Request/unpack/";
 		packMgr.Ins.clear();
 		ShopSys.Ins.re_login_game();
@@ -32,10 +25,7 @@ public class ShopTests : IDisposable
 		PlayerPrefs.DeleteAll();   // a fresh install: no mail read yet
 		if (helpFunction.dic_sysc_handle.Count == 0) helpFunction.init_sysc_net_handle();
 		// the client on its main screen
-		dotaClient.Ins.mainState = new stateCenter();
-		stateBase main = new stateBase("mainScene");
-		dotaClient.Ins.mainState.registerState(main);
-		dotaClient.Ins.mainState.initStateCenter(main);
+		TestKit.MainScreen();
 		// the prefabs and arrays of the scene
 		Player.Program.SceneData();
 	}
@@ -53,28 +43,13 @@ public class ShopTests : IDisposable
 		UnityHost.Reset();
 	}
 
-	static int FreePort()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int p = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return p;
-	}
-
 	// A created role of the server, signed in as the client holds it after login (its coin, diamonds
 	// and stamina as the login reply gave them).
 	GameServer.Player Me(int diamond)
 	{
-		GameServer.Player p = host.State.Locked(() =>
+		GameServer.Player p = TestKit.NewPlayer(host, Sid, n =>
 		{
-			GameServer.Account a = host.State.NewAccount();
-			a.Token = GameServer.State.NewToken();
-			GameServer.Player n = host.State.PlayerOf(a, Sid);
 			n.Name = "Me"; n.Role = 1; n.Level = 10; n.Coin = 1000; n.Diamond = diamond; n.Sta = 30;
-			dotaClient.Ins.AccInfo.token = a.Token;
-			dotaClient.Ins.AccInfo.player_id = n.PlayerId.ToString();
-			return n;
 		});
 		heroBase hero = new heroBase();
 		hero.nickName = p.Name; hero.lvl = p.Level; hero.coin = p.Coin; hero.diamond = p.Diamond; hero.sta = p.Sta;
@@ -82,25 +57,11 @@ public class ShopTests : IDisposable
 		return p;
 	}
 
-	// Runs frames as the player does, the client's requests going out each frame, until done.
-	static void RunUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 3000 && !done(); i++)
-		{
-			UnityHost.Tick();
-			packMgr.Ins.Update();
-			WebRequestManager.GetInstance().Update();
-			Thread.Sleep(1);
-		}
-	}
-
 	// Runs frames until the client has no request waiting or on its way.
 	static void Settle()
 	{
-		FieldInfo sending = typeof(packMgr).GetField("is_sending", BindingFlags.NonPublic | BindingFlags.Instance);
-		FieldInfo wait = typeof(packMgr).GetField("list_wait", BindingFlags.NonPublic | BindingFlags.Instance);
 		UnityHost.Tick();
-		RunUntil(() => !(bool)sending.GetValue(packMgr.Ins) && ((List<packItem>)wait.GetValue(packMgr.Ins)).Count == 0);
+		TestKit.Settle();
 	}
 
 	T Server<T>(Func<T> f) { return host.State.Locked(f); }

@@ -2,9 +2,6 @@
 // (stubs/GameServer, in this process): the client's own ask_ methods and panels, the packs answered by
 // Packs.Social.cs, the handlers and sync entries applied by packMgr, and the chat through speakSys.
 using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -20,8 +17,7 @@ public class SocialTests : IDisposable
 
 	public SocialTests()
 	{
-		host = new GameServer.GameHost("127.0.0.1", FreePort(), FreePort(), Path.Combine(AppContext.BaseDirectory, "dota_config.sql"));
-		host.Start();
+		host = TestKit.StartHost();
 		UnityHost.Reset();
 		UnityHost.Quiet = true;
 		// the config DB as the client loads it once fetched (roles, the union rules and emblems ...)
@@ -42,10 +38,7 @@ public class SocialTests : IDisposable
 		configVerifyMgr.pomelo = host.Host;
 		configVerifyMgr.pomeloPort = host.ChatPort;
 		// the client on its main screen
-		dotaClient.Ins.mainState = new stateCenter();
-		stateBase main = new stateBase("mainScene");
-		dotaClient.Ins.mainState.registerState(main);
-		dotaClient.Ins.mainState.initStateCenter(main);
+		TestKit.MainScreen();
 		// the prefabs and arrays of the scene
 		Player.Program.SceneData();
 	}
@@ -62,30 +55,17 @@ public class SocialTests : IDisposable
 		host.Stop();
 	}
 
-	static int FreePort()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int p = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return p;
-	}
-
 	// A player with a role on the server, made as sign-up, login and role creation leave it.
 	GPlayer NewPlayer(string name, int level = 20, int diamond = 500)
 	{
-		return host.State.Locked(() =>
+		return TestKit.NewPlayer(host, Sid, p =>
 		{
-			GameServer.Account a = host.State.NewAccount();
-			a.Token = GameServer.State.NewToken();
-			GPlayer p = host.State.PlayerOf(a, Sid);
 			p.Name = name;
 			p.Role = 1;
 			p.Level = level;
 			p.Diamond = diamond;
 			p.Skills = GameServer.State.StartSkills[1];
-			return p;
-		});
+		}, false);
 	}
 
 	// What login and init set on the client for this player.
@@ -140,14 +120,6 @@ public class SocialTests : IDisposable
 		UIIndexPanelLogic index = GameObject.Find("UI Root (2D)/UI_Panle_Index").AddComponent<UIIndexPanelLogic>();
 		index.enabled = false;
 		return index;
-	}
-
-	// Whether the client has no request waiting or on its way.
-	static bool Idle()
-	{
-		System.Reflection.BindingFlags f = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-		return !(bool)typeof(packMgr).GetField("is_sending", f).GetValue(packMgr.Ins)
-			&& ((System.Collections.Generic.List<packItem>)typeof(packMgr).GetField("list_wait", f).GetValue(packMgr.Ins)).Count == 0;
 	}
 
 	// A panel of the main screen as the scene holds it, its script started.
@@ -369,12 +341,12 @@ public class SocialTests : IDisposable
 		UIChatMag chat = OpenChat();
 
 		Say(chat, "Hello all");
-		Run(() => ChatControl.Ins.PublicMessageList.Count == 1 && Idle());
+		Run(() => ChatControl.Ins.PublicMessageList.Count == 1 && TestKit.Idle());
 		Assert.Equal(12, host.State.Locked(() => ann.Diamond));
 		Assert.Equal(0, dailyLog.Ins.today_speak_times);
 
 		Say(chat, "Anyone for the gate?");
-		Run(() => ChatControl.Ins.PublicMessageList.Count == 2 && Idle());
+		Run(() => ChatControl.Ins.PublicMessageList.Count == 2 && TestKit.Idle());
 		Assert.Equal(7, host.State.Locked(() => ann.Diamond));
 		Assert.Equal(7, dotaClient.Ins.theMe.diamond);
 		lgChatListItem newest = chat.MsgGrid.transform.GetChild(0).GetComponent<lgChatListItem>();
@@ -395,7 +367,7 @@ public class SocialTests : IDisposable
 		mine.name = "Poor";
 		mine.declaration = "";
 		unionSys.Ins.ask_create_union(mine);   // 50 diamonds, a union costs 100
-		Run(() => Idle());
+		Run(() => TestKit.Idle());
 
 		Assert.Empty(friendMgr.Ins.list_add_ask);
 		Assert.False(unionSys.Ins.theUinion.is_join);

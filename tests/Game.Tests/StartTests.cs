@@ -1,10 +1,7 @@
 // The way in as a new user goes it: the player program (player/) run with typed commands against the
 // game server stand-in (stubs/GameServer), one step of the start per test.
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using Xunit;
 
@@ -18,9 +15,8 @@ public class StartTests : IClassFixture<StartTests.Server>
 
 		public Server()
 		{
-			int port = FreePort(), chat = FreePort();
-			Host = new GameServer.GameHost("127.0.0.1", port, chat, Path.Combine(AppContext.BaseDirectory, "dota_config.sql"));
-			Host.Start();
+			Host = TestKit.StartHost();
+			int port = Host.Port;
 			string from = Path.Combine(Repo(), "Assets");
 			Assets = Path.Combine(Path.GetTempPath(), "start-assets-" + port);
 			foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
@@ -36,15 +32,6 @@ public class StartTests : IClassFixture<StartTests.Server>
 			return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
 		}
 
-		static int FreePort()
-		{
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			int p = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			return p;
-		}
-
 		public void Dispose()
 		{
 			Host.Stop();
@@ -57,35 +44,7 @@ public class StartTests : IClassFixture<StartTests.Server>
 
 	// Runs the player, a fresh install (new player prefs and cache), with the commands typed in; returns
 	// what it printed.
-	string Play(string commands)
-	{
-		ProcessStartInfo psi = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --frame-ms 5")
-		{
-			RedirectStandardInput = true,
-			RedirectStandardOutput = true,
-			RedirectStandardError = true,
-			UseShellExecute = false,
-		};
-		psi.Environment["UNITY_ASSETS_DIR"] = server.Assets;
-		string data = Path.Combine(Path.GetTempPath(), "start-data-" + Guid.NewGuid().ToString("N"));
-		psi.Environment["UNITY_STANDIN_DATA"] = data;
-		try
-		{
-			using (Process p = Process.Start(psi))
-			{
-				System.Threading.Tasks.Task<string> output = p.StandardOutput.ReadToEndAsync();
-				System.Threading.Tasks.Task<string> errors = p.StandardError.ReadToEndAsync();
-				p.StandardInput.Write(commands);
-				p.StandardInput.Close();
-				if (!p.WaitForExit(120000)) p.Kill(true);
-				return output.Result + errors.Result;
-			}
-		}
-		finally
-		{
-			if (Directory.Exists(data)) Directory.Delete(data, true);
-		}
-	}
+	string Play(string commands) { return TestKit.Play(server.Assets, commands, 120000); }
 
 	// The login SDK's stand-in answers its init a second after the player starts; its signed-in user is
 	// what the client's login sends along (yj_sdk.user).
@@ -159,19 +118,14 @@ public class StartTests : IClassFixture<StartTests.Server>
 	public void Login_reaches_the_main_screen_with_the_servers_player_data()
 	{
 		string mail = NewMail();
-		server.Host.State.Locked(() =>
+		TestKit.Registered(server.Host, mail, "secret1", p =>
 		{
-			GameServer.Account a = server.Host.State.NewAccount();
-			a.Email = mail;
-			a.Password = "secret1";
-			GameServer.Player p = server.Host.State.PlayerOf(a, GameServer.GameHost.ServerIds[1]);
 			p.Name = "Rowan";
 			p.Role = 1;
 			p.Level = 7;
 			p.Coin = 4321;
 			p.Diamond = 65;
 			p.Skills = GameServer.State.StartSkills[1];
-			return p;
 		});
 		string o = Play(Launch + "type \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
 			Login + Enter + "frames 60\ndump \"UI Root (2D)/UI_Panle_Index\"\n");
