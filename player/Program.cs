@@ -77,6 +77,7 @@ namespace Player
         {
             List<Scene.Entry> objects;
             if (Scene.Levels.TryGetValue(name, out objects)) Place(objects);
+            if (name == Scene.Main) Place(Scene.Objects);
             string size;
             if (Scene.Terrains.TryGetValue(name, out size))
             {

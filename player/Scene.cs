@@ -16,6 +16,8 @@ namespace Player
 
         // Scene objects in load order: MainGameLogic (clientTest) first, as the scripts' Awake look it
         // up; UIMgr shows one panel at a time once the client runs.
+        // The level that holds them, loaded again after a battle (xdBattleSceneLeader.startMainScene).
+        public const string Main = "mainScene";
         public static readonly List<Entry> Objects = new List<Entry>
         {
             // with the two broadcast tickers the fight pauses (fightState), found there as UIInventoryLeftMag finds them,

@@ -73,10 +73,19 @@ public class dotaClient
 
 	/// <summary>
 	/// Registers the states and their links; the machine enters verifyConfigState on the first
-	/// Update.
+	/// Update. Back from a battle, it enters the main screen instead.
 	/// </summary>
 	public void Start()
 	{
+		if (returnFromGame)
+		{
+			// the main scene loaded again after a battle: the main screen opens on its new UI, on the
+			// dungeon screen when the fight came from one of its menus (UIDungeonMag reads From2Menu)
+			returnFromGame = false;
+			if (From2Menu != -1) UIMgr.Ins.cur_mainScene_index = (int)ButtonFuncList_.Dungeon;
+			mainState.changeState("mainScene");
+			return;
+		}
 		Multiplex_Language_Control.Ins.start();
 		loginModule.setup();
 		// the game side's listeners, as loginModule.setup starts the login side's
@@ -303,12 +312,14 @@ public class dotaClient
 		netSyncMgr.Ins.report_pack_send_time();
 	}
 
+	bool returnFromGame = false;
+
 	/// <summary>
-	/// Back from a battle scene to the main scene.
+	/// Back from a battle scene: the main scene is loading, and its clientTest starts the client again.
 	/// </summary>
 	public void clientReturnFromGame()
 	{
-		mainState.changeState("mainScene");
+		returnFromGame = true;
 	}
 
 	/// <summary>

@@ -24,7 +24,8 @@ namespace UnityEngine
 		/// A serialized field (public or [SerializeField], shown in the inspector) still null gets what the
 		/// loaded scene or prefab holds: a string is empty, an array or list has no elements; a GameObject,
 		/// Transform or script reference is the child named after the field (its component added as
-		/// GetComponent adds it), or for a script the object or a parent holds, that one; an atlas or font
+		/// GetComponent adds it), or for a script the object or a parent holds, that one (where it is the script's one field
+		/// of its type); an atlas or font
 		/// is a blank placeholder asset. References the scripts' own code sets are run-time ones: they stay null.
 		/// </summary>
 		internal static void Wire(MonoBehaviour c)
@@ -79,7 +80,11 @@ namespace UnityEngine
 
 		static Component Reference(Component c, string name, Type type)
 		{
-			if ((object)c.transform.FindExisting(name) == null)
+			// several fields of one type in a script are several objects, none of them the script's own
+			int sameType = 0;
+			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				if (f.FieldType == type) sameType++;
+			if ((object)c.transform.FindExisting(name) == null && (sameType == 1 || type.IsInstanceOfType(c)))
 				for (Transform t = c.transform; (object)t != null; t = t.m_Parent)
 				{
 					Component held = t.m_GameObject.Find(type);

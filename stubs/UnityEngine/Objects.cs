@@ -99,7 +99,10 @@ namespace UnityEngine
 				foreach (Component c in go.m_Components)
 					if (type.IsInstanceOfType(c) && IsAlive(c)) found.Add(c);
 			}
-			return found.ToArray();
+			// the array is of the asked type, as callers cast it
+			Object[] result = (Object[])Array.CreateInstance(type, found.Count);
+			found.CopyTo(result);
+			return result;
 		}
 	}
 

@@ -1,5 +1,6 @@
 // The dungeon as a user plays it: the player program (player/) run with typed commands against the game
-// server stand-in, from the main screen to the dungeon screen, map 1 and its fight to the result.
+// server stand-in, from the main screen to the dungeon screen, map 1 and its fight to the result window and
+// back to the main screen.
 using System;
 using Xunit;
 
@@ -29,7 +30,9 @@ public class DungeonTests : IClassFixture<StartTests.Server>
 			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList1\"\nframes 10\n" +
 			"click " + du + "/obj_SmallDuRoot0/SmallDuPrefabNormal0/CS_UIDuButton\"\nframes 10\n" +
 			"dump " + du + "/NormalDuInfo/NameLabel\"\n" +
-			"click " + du + "/NormalDuInfo/obj_Challenge\"\nframes 3000\n");
+			"click " + du + "/NormalDuInfo/obj_Challenge\"\nframes 3000\n" +
+			"dump roleInfoGui/Panel_GameResult/sec_jingbiTiaoFath\nclick roleInfoGui/Panel_GameResult\nframes 300\n" +
+			"dump " + du + "/obj_SmallDuRoot0/SmallDuPrefabNormal0/Name\"\n");
 		// the stage panel shows map 1 of area 1; its start loads the battle scene
 		Assert.Contains("NormalDuInfo/NameLabel label \"Border(Village gate)\"", o);
 		Assert.Contains("changeState:fightState", o);
@@ -38,5 +41,9 @@ public class DungeonTests : IClassFixture<StartTests.Server>
 		Assert.Contains("通关过副本开下一个副本", o);
 		GameServer.Player me = server.Host.State.Locked(() => server.Host.State.PlayerOf(server.Host.State.AccountByEmail(mail), GameServer.GameHost.ServerIds[1]));
 		Assert.Equal(60, me.Exp);
+		// the result window shows the exp won; a click on it leads back to the main scene's dungeon screen
+		Assert.Contains("prebResItem(Clone)/Label_Num label \"60\"", o);
+		Assert.Contains("changeState:mainScene", o.Substring(o.IndexOf("click roleInfoGui/Panel_GameResult")));
+		Assert.Contains("SmallDuPrefabNormal0/Name label \"1\"", o.Substring(o.IndexOf("click roleInfoGui/Panel_GameResult")));
 	}
 }
