@@ -242,6 +242,8 @@ public class dotaClient
 			roleDataDB.Ins.loadLvlExpConfig(theDB);
 			// The quality-up rules a role's stats and next stage are read from.
 			qualityUpRuleCfg.Ins.loadConfig(theDB);
+			// The equipment and what raising it costs.
+			equipDB.Ins.loadConfig(theDB);
 			// The daily tasks and achievements, and the union emblems.
 			rewardDB.Ins.loadConfig(theDB);
 			unionCfgDB.Ins.loadConfig(theDB);

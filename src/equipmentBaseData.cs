@@ -471,7 +471,7 @@ public class equipLvlUpCfg
 	public int qua;
 }
 
-public class equipDB
+public partial class equipDB
 {
 	Dictionary<int, equipData>	dic_equip;
 	Dictionary<int, godEquipData> dic_godEquips = new Dictionary<int, godEquipData>();

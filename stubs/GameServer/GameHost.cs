@@ -337,6 +337,7 @@ namespace GameServer
         {
             if (module == "User" && action == "login") return EnterGame(sid, form);
             if (module == "Request" && action == "unpack") return Unpack(sid, form);
+            if (module == "Equip" && action == "info") return EquipInfo(sid, form);   // Packs.Equip.cs
             return null;
         }
 

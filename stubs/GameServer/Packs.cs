@@ -87,6 +87,7 @@ namespace GameServer
             JsonObject panel;
             if (ItemPack(p, route, P, out panel, out code) || ShopPack(p, route, P, out panel, out code)
                 || SocialPack(p, route, P, out panel, out code) || ArenaPack(p, route, P, out panel, out code)
+                || EquipPack(p, route, P, out panel, out code)
                 || MapPack(p, route, P, out panel, out code))
                 return panel;
             // Not served by the stand-in: a code no callback treats as done.

@@ -90,6 +90,43 @@ CREATE TABLE quality_up_rule (kind INTEGER, cur_quality INTEGER, qua_lvl INTEGER
 INSERT INTO quality_up_rule VALUES
  (1, 1, 0, 1, 0, 10000), (1, 1, 1, 5, 1000, 10500), (1, 1, 2, 10, 2000, 11000), (1, 1, 3, 20, 5000, 12500);
 
+-- ---- The equipment (equipDB.loadConfig) ----
+-- equip: pos equipDefine.equip_pos (1 weapon .. 6 shoes), quality 1 white, 2 green; fbxName the weapon's model;
+-- icon "atlas,sprite"; stats "base,quality add,level add" (equipData.setQLvl), the two props of type enuXdRoleProp
+-- (0 none, params "0"); str_q_up_item1..3 "item,count" ("0" none); quality_up_to_id the piece of the next quality,
+-- 0 at the top. The white pieces are what a new player wears, at level 1 (Packs.Equip.cs).
+CREATE TABLE equip (id INTEGER PRIMARY KEY, quality INTEGER, pos INTEGER, name TEXT, fbxName TEXT, icon TEXT,
+ strStamina TEXT, strStrength TEXT, strAgile TEXT, strWit TEXT, prop_type1 INTEGER, str_prop1_param TEXT,
+ prop_type2 INTEGER, str_prop2_param TEXT, str_q_up_item1 TEXT, str_q_up_item2 TEXT, str_q_up_item3 TEXT,
+ quality_up_to_id INTEGER);
+INSERT INTO equip VALUES
+ (2001, 1, 1, 'Iron sword', 'Weapon_Sword', 'Equip,eq_weapon', '0,0,0', '10,2,3', '0,0,0', '0,0,0', 0, '0', 0, '0', '0', '0', '0', 2011),
+ (2002, 1, 2, 'Iron armour', '', 'Equip,eq_clothes', '20,4,5', '0,0,0', '0,0,0', '0,0,0', 0, '0', 0, '0', '0', '0', '0', 2012),
+ (2003, 1, 3, 'Iron helmet', '', 'Equip,eq_helmet', '10,2,3', '0,0,0', '0,0,0', '4,1,1', 0, '0', 0, '0', '0', '0', '0', 2013),
+ (2004, 1, 4, 'Iron necklace', '', 'Equip,eq_necklace', '0,0,0', '0,0,0', '0,0,0', '8,2,2', 0, '0', 0, '0', '0', '0', '0', 2014),
+ (2005, 1, 5, 'Iron ring', '', 'Equip,eq_ring', '0,0,0', '6,1,2', '0,0,0', '0,0,0', 0, '0', 0, '0', '0', '0', '0', 2015),
+ (2006, 1, 6, 'Iron boots', '', 'Equip,eq_shoes', '0,0,0', '0,0,0', '8,2,2', '0,0,0', 0, '0', 0, '0', '0', '0', '0', 2016),
+ (2011, 2, 1, 'Fine sword', 'Weapon_Sword', 'Equip,eq_weapon', '0,0,0', '20,2,3', '0,0,0', '0,0,0', 0, '0', 0, '0', '0', '0', '0', 0),
+ (2012, 2, 2, 'Fine armour', '', 'Equip,eq_clothes', '40,4,5', '0,0,0', '0,0,0', '0,0,0', 0, '0', 0, '0', '0', '0', '0', 0),
+ (2013, 2, 3, 'Fine helmet', '', 'Equip,eq_helmet', '20,2,3', '0,0,0', '0,0,0', '8,1,1', 0, '0', 0, '0', '0', '0', '0', 0),
+ (2014, 2, 4, 'Fine necklace', '', 'Equip,eq_necklace', '0,0,0', '0,0,0', '0,0,0', '16,2,2', 0, '0', 0, '0', '0', '0', '0', 0),
+ (2015, 2, 5, 'Fine ring', '', 'Equip,eq_ring', '0,0,0', '12,1,2', '0,0,0', '0,0,0', 0, '0', 0, '0', '0', '0', '0', 0),
+ (2016, 2, 6, 'Fine boots', '', 'Equip,eq_shoes', '0,0,0', '0,0,0', '16,2,2', '0,0,0', 0, '0', 0, '0', '0', '0', '0', 0);
+-- equipConfig: a level up costs the coin of the piece's level (equip_lvlup) x its slot's weight x its quality's
+-- weight (equip_wight, six numbers each: slots 1 to 6, qualities 1 to 6), truncated, x the level
+-- (equipBase.get_lvl_up_need); a quality up the materials of its slot and quality (equip_quality_need: five
+-- "item,count", "0" for none; 1 is coin).
+CREATE TABLE equip_wight (equip_wight_type TEXT, equip_wight_qua TEXT);
+INSERT INTO equip_wight VALUES ('1.5,1.2,1,1,1,1', '1,1.5,2,2.5,3,3.5');
+CREATE TABLE equip_lvlup (lvl INTEGER PRIMARY KEY, coin INTEGER);
+INSERT INTO equip_lvlup VALUES (1, 40), (2, 60), (3, 80), (4, 100), (5, 120), (6, 140), (7, 160), (8, 180), (9, 200), (10, 220);
+CREATE TABLE equip_quality_need (pos INTEGER, qua INTEGER, need1 TEXT, need2 TEXT, need3 TEXT, need4 TEXT, need5 TEXT);
+INSERT INTO equip_quality_need VALUES
+ (1, 1, '1,300', '0', '0', '0', '0'), (2, 1, '1,300', '0', '0', '0', '0'), (3, 1, '1,200', '0', '0', '0', '0'),
+ (4, 1, '1,200', '0', '0', '0', '0'), (5, 1, '1,200', '0', '0', '0', '0'), (6, 1, '1,200', '0', '0', '0', '0'),
+ (1, 2, '1,600', '0', '0', '0', '0'), (2, 2, '1,600', '0', '0', '0', '0'), (3, 2, '1,400', '0', '0', '0', '0'),
+ (4, 2, '1,400', '0', '0', '0', '0'), (5, 2, '1,400', '0', '0', '0', '0'), (6, 2, '1,400', '0', '0', '0', '0');
+
 -- ---- The battle (mapBaseDB.loadConfig, configDB.loadConfig) ----
 -- area: id, name, describe, type (mapDefine.areaType), areaNo, need_lvl.
 CREATE TABLE area (id INTEGER PRIMARY KEY, name TEXT, describe TEXT, type INTEGER, areaNo INTEGER, need_lvl INTEGER);

@@ -1,0 +1,75 @@
+using Mono.Data.Sqlite;
+
+public partial class equipDB
+{
+    /// <summary>
+    /// Reads the equipment (table equip: id, quality, pos, name, fbxName, icon "atlas,sprite", strStamina,
+    /// strStrength, strAgile, strWit and the two props' params "base,qModify,lvlModify", prop_type1,
+    /// prop_type2, str_q_up_item1..3 "item,count", quality_up_to_id 0 at the top), each finished by
+    /// initEquipData and registered by addEquip; then what raising them costs in equipConfig: the slot
+    /// and quality weights (equip_wight: six numbers each), the coin of each level (equip_lvlup: lvl,
+    /// coin) and the materials of each slot and quality (equip_quality_need: pos, qua, five
+    /// "item,count", "0" for none).
+    /// </summary>
+    public void loadConfig(DbAccess db)
+    {
+        SqliteDataReader sqReader = db.ReadFullTable("equip");
+        while (sqReader.Read())
+        {
+            equipData e = UnityEngine.ScriptableObject.CreateInstance<equipData>();
+            e.id = sqReader.GetInt32(0);
+            e.quality = (equipDefine.equip_quality_type)sqReader.GetInt32(1);
+            e.pos = (equipDefine.equip_pos)sqReader.GetInt32(2);
+            e.name = sqReader.GetString(3);
+            e.fbxName = sqReader.GetString(4);
+            e.icon = sqReader.GetString(5);
+            e.strStamina = sqReader.GetString(6);
+            e.strStrength = sqReader.GetString(7);
+            e.strAgile = sqReader.GetString(8);
+            e.strWit = sqReader.GetString(9);
+            e.prop_type1 = (xdRolePropSpc.enuXdRoleProp)sqReader.GetInt32(10);
+            e.str_prop1_param = sqReader.GetString(11);
+            e.prop_type2 = (xdRolePropSpc.enuXdRoleProp)sqReader.GetInt32(12);
+            e.str_prop2_param = sqReader.GetString(13);
+            e.str_q_up_item1 = sqReader.GetString(14);
+            e.str_q_up_item2 = sqReader.GetString(15);
+            e.str_q_up_item3 = sqReader.GetString(16);
+            e.quality_up_to_id = sqReader.GetInt32(17);
+            e.initEquipData();
+            addEquip(e);
+        }
+        sqReader.Dispose();
+        sqReader.Close();
+
+        equipConfig cfg = equipConfig.Ins;
+        sqReader = db.ReadFullTable("equip_wight");
+        if (sqReader.Read())
+        {
+            cfg.equip_wight_type = sqReader.GetString(0);
+            cfg.equip_wight_qua = sqReader.GetString(1);
+            cfg.initWight();
+        }
+        sqReader.Dispose();
+        sqReader.Close();
+
+        sqReader = db.ReadFullTable("equip_lvlup");
+        while (sqReader.Read())
+        {
+            equipLvlUpCfg lvlup = new equipLvlUpCfg();
+            lvlup.lvl = sqReader.GetInt32(0);
+            lvlup.coin = sqReader.GetInt32(1);
+            cfg.addLvlup(lvlup);
+        }
+        sqReader.Dispose();
+        sqReader.Close();
+
+        sqReader = db.ReadFullTable("equip_quality_need");
+        while (sqReader.Read())
+        {
+            cfg.readConfigQua(sqReader.GetInt32(0), sqReader.GetInt32(1), sqReader.GetString(2), sqReader.GetString(3),
+                sqReader.GetString(4), sqReader.GetString(5), sqReader.GetString(6));
+        }
+        sqReader.Dispose();
+        sqReader.Close();
+    }
+}
