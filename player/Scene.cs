@@ -58,6 +58,8 @@ namespace Player
             // the pop-up windows of the main screen (coin bought, unions, the arena's fight log) and its notices
             new Entry { Path = "UI Root (2D)/PopInformationWindow", Scripts = new[] { "PopInformationWindow" } },
             new Entry { Path = "UI Root (2D)/NewNotice", Scripts = new[] { "NewNoticeMsg" } },
+            // the shop (xdShopMgr.inst: its top-up page and VIP page; its Awake hides it)
+            new Entry { Path = "UI Root (2D)/Panel_Shop", Scripts = new[] { "xdShopMgr" } },
             // the bag's count prompt (UISellInventoryMag.Ins), which its use and sell buttons open
             new Entry { Path = "UI Root (2D)/Panel_SellInventory", Scripts = new[] { "UISellInventoryMag" } },
             // the summon panel's call windows (lgHeroCall.Ins, lgSuperCall.Ins: set in their Start, which hides them)

@@ -242,6 +242,9 @@ public class dotaClient
 			roleDataDB.Ins.loadLvlExpConfig(theDB);
 			// The quality-up rules a role's stats and next stage are read from.
 			qualityUpRuleCfg.Ins.loadConfig(theDB);
+			// The VIP tiers with the prices of the day's buys, and the goods bought with money.
+			VIP_pcfg.ins.loadConfig(theDB);
+			goodsDB.Ins.loadConfig(theDB);
 			// The daily tasks and achievements, and the union emblems.
 			rewardDB.Ins.loadConfig(theDB);
 			unionCfgDB.Ins.loadConfig(theDB);

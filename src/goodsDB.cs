@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 public delegate void CB_ReflashMall(int _shopID);//刷新商店界面
-public class goodsDB
+public partial class goodsDB
 {
 
     private int tempi;

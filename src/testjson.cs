@@ -147,7 +147,7 @@ public class testjson : MonoBehaviour {
 /// index these lists directly, so entries must be added in order: tier N at index N, purchase count
 /// N at index N.
 /// </summary>
-public class VIP_pcfg {
+public partial class VIP_pcfg {
     public List<VipMessage> Vip_Messages = new List<VipMessage>();
     public List<VipPrice> Vip_Prices = new List<VipPrice>();
     static VIP_pcfg _ins = null;

@@ -4,18 +4,39 @@
 using System;
 using System.Text;
 using System.Text.Json.Nodes;
+using Microsoft.Data.Sqlite;
 
 namespace GameServer
 {
     public partial class GameHost
     {
-        // The n-th buy of the day (0-based) costs base + delta x n diamonds, n held at increaseLimit, as
-        // the config DB's buy config (id 7, buyCfg: diamondToCoin, diamondToSta) says; coin comes in the
-        // same steps. The buys a day allows at each VIP level:
-        static int MaxBuys(Player p) { return 5 + 2 * p.Vip; }
+        // The buys a day allows and the big mall's refreshes are the player's VIP tier's (the config DB's
+        // vip table: sta_times, coin_times, maxRefreshTime); the n-th buy of the day (0-based) costs the
+        // diamonds of vip_price's row n, n held at its last row, 15 (sta_price; coin_price for coin_amount),
+        // as the client's VIP_pcfg and ShopSys read them. A stamina buy gives the buy config's (id 7,
+        // buyCfg) diamondToSta amount.
+        const int LastPriceRow = 15;
 
-        static int Tier(JsonNode price, int n) { return Math.Min(n, price["increaseLimit"].GetValue<int>()); }
         static int Step(JsonNode bd, int tier) { return bd["base"].GetValue<int>() + bd["delta"].GetValue<int>() * tier; }
+
+        // A column of the n-th row of the vip or vip_price table (tier n, buy n), as VIP_pcfg lists them.
+        int VipCfg(string table, int n, string column)
+        {
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
+            {
+                c.Open();
+                using (SqliteCommand cmd = c.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + table + " ORDER BY 1 LIMIT 1 OFFSET $n";
+                    cmd.Parameters.AddWithValue("$n", n);
+                    using (SqliteDataReader r = cmd.ExecuteReader())
+                    {
+                        r.Read();
+                        return r.GetInt32(r.GetOrdinal(column));
+                    }
+                }
+            }
+        }
 
         // The mall's goods (goodsDB's localGoods): each shop of the config DB's store config (id 20,
         // storeCfg) sells these, paid in a resource (need: 1 coin, 2 repute, 3 merit, 4 diamond), each so
@@ -30,8 +51,10 @@ namespace GameServer
             new StoreGoods { Shop = 1, Id = 101, NeedId = 1, NeedQtt = 200, Type = 2, ContentId = 1002, Count = 1, CanBuy = 5 },
             new StoreGoods { Shop = 1, Id = 102, NeedId = 4, NeedQtt = 20, Type = 2, ContentId = 1003, Count = 2, CanBuy = 1 },
             new StoreGoods { Shop = 2, Id = 201, NeedId = 2, NeedQtt = 50, Type = 2, ContentId = 1001, Count = 1, CanBuy = 3 },
+            new StoreGoods { Shop = 4, Id = 401, NeedId = 4, NeedQtt = 30, Type = 2, ContentId = 1005, Count = 5, CanBuy = 2 },
         };
         const int RefreshBase = 10;
+        const int BigMall = 4;   // MallType_.BigMall, whose refreshes a day the VIP tier limits (lgMallMag.CB_ReflashMall)
         const int CoinCritPercent = 10;   // a buy of coin gives 3 times as much ("big")
         const int MailLength = 300;       // mailMgr.send_mag_len
 
@@ -48,15 +71,14 @@ namespace GameServer
                 case "player/addCoinWithDiamond":   // ShopSys.do_buy_coin: 1 too few diamonds, 2 no buys left
                     {
                         NewBuyDay(p, now);
-                        JsonNode buy = Config(7)["diamondToCoin"];
-                        int tier = Tier(buy["price"], p.BuyCoinTimes);
-                        int price = Step(buy["price"], tier);
-                        if (p.BuyCoinTimes >= MaxBuys(p)) { code = 2; return true; }
+                        int row = Math.Min(p.BuyCoinTimes, LastPriceRow);
+                        int price = VipCfg("vip_price", row, "coin_price");
+                        if (p.BuyCoinTimes >= VipCfg("vip", p.Vip, "coin_times")) { code = 2; return true; }
                         if (p.Diamond < price) { code = 1; return true; }
                         bool big;
                         lock (shopRandom) big = shopRandom.Next(100) < CoinCritPercent;
                         p.Diamond -= price;
-                        p.Coin += Step(buy["amount"], tier) * (big ? 3 : 1);
+                        p.Coin += VipCfg("vip_price", row, "coin_amount") * (big ? 3 : 1);
                         p.BuyCoinTimes++;
                         p.Syncs.Add(ShopInfo(p));
                         d = new JsonObject { ["big"] = big };
@@ -65,12 +87,11 @@ namespace GameServer
                 case "player/recoverStaWithDiamond":   // ShopSys.do_buy_sta: 1 too few diamonds, 2 no buys left
                     {
                         NewBuyDay(p, now);
-                        JsonNode buy = Config(7)["diamondToSta"];
-                        int price = Step(buy["price"], Tier(buy["price"], p.BuyStaTimes));
-                        if (p.BuyStaTimes >= MaxBuys(p)) { code = 2; return true; }
+                        int price = VipCfg("vip_price", Math.Min(p.BuyStaTimes, LastPriceRow), "sta_price");
+                        if (p.BuyStaTimes >= VipCfg("vip", p.Vip, "sta_times")) { code = 2; return true; }
                         if (p.Diamond < price) { code = 1; return true; }
                         p.Diamond -= price;
-                        p.Sta += buy["amount"].GetValue<int>();
+                        p.Sta += Config(7)["diamondToSta"]["amount"].GetValue<int>();
                         p.BuyStaTimes++;
                         p.Syncs.Add(ShopInfo(p));
                         d = new JsonObject();
@@ -100,8 +121,8 @@ namespace GameServer
                         d = new JsonObject();
                         return true;
                     }
-                case "shop/refreshStore":   // ShopSys.do_reflash_shop: P = shop; 1 too little to pay, 5 no such shop
-                    {
+                case "shop/refreshStore":   // ShopSys.do_reflash_shop: P = shop; 1 too little to pay, 2 no refreshes left,
+                    {                        // 5 no such shop
                         NewBuyDay(p, now);
                         int shop;
                         int.TryParse(P[0], out shop);
@@ -109,6 +130,7 @@ namespace GameServer
                         if (cfg == null) { code = 5; return true; }
                         int times;
                         p.StoreRefreshed.TryGetValue(shop, out times);
+                        if (shop == BigMall && times >= VipCfg("vip", p.Vip, "maxRefreshTime")) { code = 2; return true; }
                         if (!Pay(p, cfg["flashneed_id"].GetValue<int>(), RefreshBase * (times + 1))) { code = 1; return true; }
                         p.StoreRefreshed[shop] = times + 1;
                         foreach (StoreGoods g in Stock)

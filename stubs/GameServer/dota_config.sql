@@ -90,6 +90,48 @@ CREATE TABLE quality_up_rule (kind INTEGER, cur_quality INTEGER, qua_lvl INTEGER
 INSERT INTO quality_up_rule VALUES
  (1, 1, 0, 1, 0, 10000), (1, 1, 1, 5, 1000, 10500), (1, 1, 2, 10, 2000, 11000), (1, 1, 3, 20, 5000, 12500);
 
+-- ---- VIP and the top-up (VIP_pcfg.loadConfig, goodsDB.loadConfig) ----
+-- vip: a tier (Vip_Msg.VipLevel, the Player init's vip_level) reached once NeedDiamond diamonds are topped up; the
+-- day's coin and stamina buys (sta_times, coin_times: Packs.Shop.cs counts them), friend places, elite and arena
+-- refills, sweeps and the big mall's refreshes (maxRefreshTime) it allows; description is its VIP page.
+CREATE TABLE vip (Vip_Level INTEGER PRIMARY KEY, Title TEXT, NeedDiamond INTEGER, sta_times INTEGER, coin_times INTEGER,
+ friend_amount INTEGER, refresh_epic INTEGER, refresh_JJC INTEGER, description TEXT, saodangcishu INTEGER, maxRefreshTime INTEGER);
+INSERT INTO vip VALUES
+ (0, 'VIP 0', 0, 5, 5, 20, 1, 1, 'Buy coin and stamina 5 times a day.', 0, 2),
+ (1, 'VIP 1', 10, 7, 7, 20, 2, 2, 'Buy coin and stamina 7 times a day.', 5, 3),
+ (2, 'VIP 2', 100, 9, 9, 20, 3, 3, 'Buy coin and stamina 9 times a day; sweeps.', 10, 4),
+ (3, 'VIP 3', 300, 11, 11, 20, 4, 4, 'Buy coin and stamina 11 times a day.', 15, 5),
+ (4, 'VIP 4', 500, 13, 13, 20, 5, 5, 'Buy coin and stamina 13 times a day.', 20, 6),
+ (5, 'VIP 5', 1000, 15, 15, 20, 6, 6, 'Buy coin and stamina 15 times a day.', 25, 7),
+ (6, 'VIP 6', 2000, 17, 17, 20, 7, 7, 'Buy coin and stamina 17 times a day.', 30, 8),
+ (7, 'VIP 7', 3000, 19, 19, 20, 8, 8, 'Buy coin and stamina 19 times a day.', 35, 9),
+ (8, 'VIP 8', 5000, 21, 21, 20, 9, 9, 'Buy coin and stamina 21 times a day.', 40, 10),
+ (9, 'VIP 9', 7000, 23, 23, 20, 10, 10, 'Buy coin and stamina 23 times a day.', 45, 11),
+ (10, 'VIP 10', 10000, 25, 25, 20, 11, 11, 'Buy coin and stamina 25 times a day.', 50, 12),
+ (11, 'VIP 11', 15000, 27, 27, 20, 12, 12, 'Buy coin and stamina 27 times a day.', 55, 13),
+ (12, 'VIP 12', 20000, 29, 29, 20, 13, 13, 'Buy coin and stamina 29 times a day.', 60, 14),
+ (13, 'VIP 13', 40000, 31, 31, 20, 14, 14, 'Buy coin and stamina 31 times a day.', 65, 15),
+ (14, 'VIP 14', 80000, 33, 33, 20, 15, 15, 'Buy coin and stamina 33 times a day.', 70, 16),
+ (15, 'VIP 15', 150000, 35, 35, 20, 16, 16, 'Buy coin and stamina 35 times a day.', 75, 17);
+-- vip_price: the diamonds the n-th buy of the day (NowTime n, 0 to 15) costs, and the coin a coin buy gives, as the
+-- buy config (config 7) steps them: stamina, coin, skill points, elite refill, revive, arena refresh, big mall refresh.
+CREATE TABLE vip_price (NowTime INTEGER PRIMARY KEY, sta_price INTEGER, coin_price INTEGER, coin_amount INTEGER,
+ skill_price INTEGER, epic_price INTEGER, revice_price INTEGER, jjcRefresh_price INTEGER, shop_price INTEGER);
+INSERT INTO vip_price WITH RECURSIVE n(x) AS (SELECT 0 UNION ALL SELECT x + 1 FROM n WHERE x < 15)
+ SELECT x, 20 + 10 * x, 10 + 5 * x, 1000 + 100 * x, 10 + 10 * min(x, 10), 20 + 10 * min(x, 5), 20 + 10 * min(x, 5),
+ 10 + 5 * min(x, 3), 10 * (x + 1) FROM n;
+-- rmb_goods: the top-up page's goods, paid through the pay SDK (goods_no names the order): ziyuanshu diamonds for
+-- renmingbi, closeItem 1 hides one, dazhebaifenbi the bonus percent, index_in_app the order (highest first),
+-- First_Recharge_Bouns the first top-up's multiple unless backUp is '0'; 10072 is the month card (ShopSys.yk_id).
+CREATE TABLE rmb_goods (id INTEGER PRIMARY KEY, ziyuanshu INTEGER, renmingbi REAL, closeItem INTEGER, type INTEGER,
+ dazhebaifenbi REAL, bgName TEXT, name TEXT, goods_no TEXT, index_in_app INTEGER, First_Recharge_Bouns TEXT, backUp TEXT);
+INSERT INTO rmb_goods VALUES
+ (10001, 60, 6, 0, 1, 0, 'gem_01', '60 diamonds', 'diamond_60', 1, '2', '1'),
+ (10002, 300, 30, 0, 1, 5, 'gem_02', '300 diamonds', 'diamond_300', 2, '2', '1'),
+ (10003, 980, 98, 0, 1, 10, 'gem_03', '980 diamonds', 'diamond_980', 3, '0', '0'),
+ (10004, 1980, 198, 0, 1, 15, 'gem_04', '1980 diamonds', 'diamond_1980', 4, '0', '0'),
+ (10072, 300, 25, 0, 2, 0, 'yueka', 'Month card', 'month_card', 5, '0', '300 diamonds and 100 a day');
+
 -- ---- The battle (mapBaseDB.loadConfig, configDB.loadConfig) ----
 -- area: id, name, describe, type (mapDefine.areaType), areaNo, need_lvl.
 CREATE TABLE area (id INTEGER PRIMARY KEY, name TEXT, describe TEXT, type INTEGER, areaNo INTEGER, need_lvl INTEGER);
@@ -138,7 +180,7 @@ INSERT INTO role_exp VALUES (1, 100), (2, 200), (3, 300), (4, 400), (5, 500), (6
 
 -- (the arena) 7 = prices of what diamonds buy (buyCfg.init reads every section): the arena's challenge
 -- refill costs base + delta x (times bought, up to increaseLimit), ending its cooldown arenaRefreshTime's base;
--- the shop's coin and stamina tiers as Packs.Shop.cs asks them.
+-- the stamina a shop buy gives (diamondToSta's amount; its prices stand in vip_price).
 INSERT INTO config VALUES
  (7, 'Buy', '{"diamondToSta":{"price":{"base":20,"delta":10,"increaseLimit":15},"amount":120},"diamondToCoin":{"price":{"base":10,"delta":5,"increaseLimit":15},"amount":{"base":1000,"delta":100}},"friendMax":{"general":{"init":20},"buy":{"max":10,"price":{"base":10,"delta":5}}},"packageMax":{"general":{"init":50,"giveaway":0},"buy":[{"page":3,"price":20},{"page":4,"price":40},{"page":5,"price":80}]},"heroMax":{"general":{"init":10,"incBeginLv":10,"incEndLv":60,"delta":1},"buy":{"max":20,"price":{"base":20,"delta":10}}},"revivePrice":{"base":20,"delta":10,"increaseLimit":5,"maxTime":3},"refreshDaily":{"base":100,"delta":0},"refreshEpic":{"base":20,"delta":10,"increaseLimit":5},"battlefieldSuperAtk":{"base":10,"delta":5},"sp":{"general":{"recover_max":10,"recover_cd":300},"buy":{"recover_num":10,"price":{"base":10,"delta":10,"increaseLimit":10}}},"arenaRefresh":{"base":10,"delta":5,"increaseLimit":3},"arenaRefreshTime":{"base":50,"delta":0}}');
 
@@ -146,7 +188,7 @@ INSERT INTO config VALUES
 -- (flashneed_id: 1 coin, 2 repute, 3 merit, 4 diamond) and the level the shop opens at; Packs.Shop.cs
 -- stocks them.
 INSERT INTO config VALUES
- (20, 'Store', '{"categoryList":[{"id":1,"Name":"Grocery","flashneed_id":4,"minLv":1},{"id":2,"Name":"Repute shop","flashneed_id":2,"minLv":5}]}');
+ (20, 'Store', '{"categoryList":[{"id":1,"Name":"Grocery","flashneed_id":4,"minLv":1},{"id":2,"Name":"Repute shop","flashneed_id":2,"minLv":5},{"id":4,"Name":"Big mall","flashneed_id":4,"minLv":1}]}');
 
 -- (the union) 19 = union rules (unionCfg.init reads every key): members at most, the diamonds a new union
 -- costs (Packs.Social.cs takes both from here), the levels to join and to create one, the notice length, (maxMember is the 50 rows of lgHaveUnionMsg.MemberLimit)

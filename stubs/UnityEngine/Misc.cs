@@ -405,11 +405,12 @@ namespace UnityEngine
 	{
 	}
 
-	// ---- Android bridge: there is no Java side here ----
+	// ---- Android bridge: there is no Java side here; UnityPlayer's currentActivity is the player itself,
+	// whose handle (none) the native plug-ins get as their context ----
 	public class AndroidJavaObject
 	{
 		internal AndroidJavaObject() { }
-		public T GetStatic<T>(string fieldName) { return default(T); }
+		public T GetStatic<T>(string fieldName) { return fieldName == "currentActivity" ? (T)(object)new AndroidJavaObject() : default(T); }
 		public IntPtr GetRawObject() { return IntPtr.Zero; }
 	}
 

@@ -10,6 +10,8 @@ public class ShopTests : IDisposable
 	const int Sid = 10001;
 	readonly GameServer.GameHost host;
 	readonly stateCenter states = dotaClient.Ins.mainState;
+	readonly DbAccess db = dotaClient.Ins.theDB;
+	readonly int vipLevel = Vip_Msg.ins.VipLevel;
 
 	public ShopTests()
 	{
@@ -23,7 +25,9 @@ public class ShopTests : IDisposable
 		ShopSys.Ins.butCoinTImes = 0;
 		mailMgr.Ins.re_login_game();
 		PlayerPrefs.DeleteAll();   // a fresh install: no mail read yet
-		if (helpFunction.dic_sysc_handle.Count == 0) helpFunction.init_sysc_net_handle();
+		// the config DB as the client loads it once fetched (the VIP tiers and prices, the top-up goods ...)
+		dotaClient.Ins.theDB = new DbAccess("URI=file:" + host.Db.DbPath);
+		dotaClient.Ins.client_load_all_cfg();
 		// the client on its main screen
 		TestKit.MainScreen();
 		// the prefabs and arrays of the scene
@@ -37,23 +41,25 @@ public class ShopTests : IDisposable
 		mailMgr.Ins.re_login_game();
 		dotaClient.Ins.theMe = null;
 		dotaClient.Ins.mainState = states;
-		VIP_pcfg.ins.Vip_Messages.Clear();
-		VIP_pcfg.ins.Vip_Prices.Clear();
+		dotaClient.Ins.theDB.CloseSqlConnection();
+		dotaClient.Ins.theDB = db;
+		Vip_Msg.ins.VipLevel = vipLevel;
 		host.Stop();
 		UnityHost.Reset();
 	}
 
 	// A created role of the server, signed in as the client holds it after login (its coin, diamonds
 	// and stamina as the login reply gave them).
-	GameServer.Player Me(int diamond)
+	GameServer.Player Me(int diamond, int vip = 0)
 	{
 		GameServer.Player p = TestKit.NewPlayer(host, Sid, n =>
 		{
-			n.Name = "Me"; n.Role = 1; n.Level = 10; n.Coin = 1000; n.Diamond = diamond; n.Sta = 30;
+			n.Name = "Me"; n.Role = 1; n.Level = 10; n.Coin = 1000; n.Diamond = diamond; n.Sta = 30; n.Vip = vip;
 		});
 		heroBase hero = new heroBase();
 		hero.nickName = p.Name; hero.lvl = p.Level; hero.coin = p.Coin; hero.diamond = p.Diamond; hero.sta = p.Sta;
 		dotaClient.Ins.theMe = hero;
+		Vip_Msg.ins.VipLevel = p.Vip;
 		return p;
 	}
 
@@ -65,20 +71,6 @@ public class ShopTests : IDisposable
 	}
 
 	T Server<T>(Func<T> f) { return host.State.Locked(f); }
-
-	// The VIP table as the client holds it for a VIP 0 player: the day's buys and the prices of each
-	// buy of the day (the config DB's buy config: coin 10 + 5n diamonds for 1000 + 100n, stamina 20 + 10n).
-	static void VipTable()
-	{
-		VipMessage vip = new VipMessage(); vip.sta_times = 5; vip.coin_times = 5;
-		VIP_pcfg.ins.AddMeesage(vip);
-		for (int n = 0; n <= 15; n++)
-		{
-			VipPrice price = new VipPrice(); price.coin_price = 10 + 5 * n; price.coin_amount = 1000 + 100 * n; price.sta_price = 20 + 10 * n;
-			VIP_pcfg.ins.AddPrice(price);
-		}
-		Vip_Msg.ins.VipLevel = 0;
-	}
 
 	// A script of the main screen, its references set as the scene holds them.
 	static T OnScreen<T>(string name) where T : Component
@@ -104,7 +96,6 @@ public class ShopTests : IDisposable
 	public void Buying_stamina_on_the_top_bar_spends_diamonds_and_fills_stamina()
 	{
 		GameServer.Player p = Me(100);
-		VipTable();
 		MainScreen();
 		OnScreen<accInfoMgr>("accInfo").BuyStaConfirm(true);
 		Settle();
@@ -118,7 +109,6 @@ public class ShopTests : IDisposable
 	public void Buying_coin_on_the_top_bar_spends_diamonds_and_shows_the_coin_gained()
 	{
 		GameServer.Player p = Me(100);
-		VipTable();
 		MainScreen();
 		PopInformationWindow pop = OnScreen<PopInformationWindow>("PopInformationWindow");
 		accInfoMgr bar = OnScreen<accInfoMgr>("accInfo");
@@ -131,6 +121,79 @@ public class ShopTests : IDisposable
 		Assert.True(gained == 1000 || gained == 3000);
 		Assert.Equal("+" + gained, (gained == 1000 ? pop.NormalNumLabel : pop.CriticalNumLabel).text);
 		Assert.Equal(1, ShopSys.Ins.butCoinTImes);
+	}
+
+	[Fact]
+	public void A_higher_VIP_tier_buys_coin_more_times_a_day_at_the_days_rising_price()
+	{
+		GameServer.Player p = Me(100, 1);
+		// five buys made today, as the login's info told the client (vip_buy_coin): all a VIP 0 player has
+		Server(() => { p.BuyDay = DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; p.BuyCoinTimes = 5; return 0; });
+		ShopSys.Ins.butCoinTImes = 5;
+		MainScreen();
+		PopInformationWindow pop = OnScreen<PopInformationWindow>("PopInformationWindow");
+		accInfoMgr bar = OnScreen<accInfoMgr>("accInfo");
+		UnityHost.Tick();
+		bar.CallFunc(0);   // the top bar's coin button: the sixth buy of vip_price (row 5), two of VIP 1's seven left
+		Assert.Equal("35", pop.GemNum.text);
+		Assert.Equal("1500", pop.GoldNum.text);
+		Assert.Contains("2/7", pop.LimitNum.text);
+		bar.BuyCoinConfirm(true);
+		Settle();
+		Assert.Equal(65, Server(() => p.Diamond));
+		Assert.Equal(65, dotaClient.Ins.theMe.diamond);
+		int gained = dotaClient.Ins.theMe.coin - 1000;
+		Assert.True(gained == 1500 || gained == 4500);
+		Assert.Equal(6, ShopSys.Ins.butCoinTImes);
+	}
+
+	[Fact]
+	public void The_big_mall_refreshes_as_often_a_day_as_the_VIP_tier_allows()
+	{
+		GameServer.Player p = Me(100);
+		ShopSys.Ins.ask_reflash_shop((int)MallType_.BigMall);   // 10 diamonds, then 20
+		Settle();
+		ShopSys.Ins.ask_reflash_shop((int)MallType_.BigMall);
+		Settle();
+		MainScreen();
+		// the language table's line of the refusal (the test's Resources have no table)
+		if (!Multiplex_Language_Control.Ins.Cells.ContainsKey("maxRefreshTime"))
+			Multiplex_Language_Control.Ins.InitMultiLanguage("maxRefreshTime", "No more refreshes of this shop today.");
+		lgMallMag mall = OnScreen<lgMallMag>("UI_Panle_Index/ActiveButtonControlObjList15");
+		mall.OpenUI(MallType_.BigMall);
+		mall.CB_ReflashMall();   // VIP 0: two a day, both used
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(NoticeMsg1)), n => ((NoticeMsg1)n).NoticeMsg.text == "No more refreshes of this shop today.");
+		ShopSys.Ins.ask_reflash_shop((int)MallType_.BigMall);   // nor does the server take a third
+		Settle();
+		Assert.Equal(70, Server(() => p.Diamond));
+		Assert.Equal(70, dotaClient.Ins.theMe.diamond);
+	}
+
+	[Fact]
+	public void The_top_up_page_lists_the_goods_and_a_purchase_ends_unpaid()
+	{
+		using (StartTests.Server s = new StartTests.Server())
+		{
+			string mail = "u" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+			GameServer.Player p = TestKit.Registered(s.Host, mail, "secret1", n =>
+			{
+				n.Name = "Rowan"; n.Role = 1; n.Level = 7; n.Diamond = 65; n.Skills = GameServer.State.StartSkills[1];
+			});
+			// signed in, the shop opened from its button and the cheapest goods (60 diamonds, last by index_in_app) bought
+			string o = TestKit.Play(s.Assets, "frames 300\ntype \"UI Root (2D)/login_email\" " + mail +
+				"\ntype \"UI Root (2D)/login_password\" secret1\nclick \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\n" +
+				"click \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
+				"click \"UI Root (2D)/UI_Panle_Index/1BT_RechargeGem\" xdShopOpenEvent\nframes 30\n" +
+				"dump \"UI Root (2D)/Panel_Shop/shopBoard\"\n" +
+				"click \"UI Root (2D)/Panel_Shop/shopBoard/shopItemModule4/BuyGem/Shop_Cost\"\nframes 30\n" +
+				"dump \"UI Root (2D)/UI_Panle_Index/obj_acc_diamond\"\n", 120000);
+			Assert.Contains("shopItemModule4/BuyGem/IMG_Gem sprite gem_01", o);
+			Assert.Contains("shopItemModule4/BuyGem/Shop_Cost/Label_num label \"$ 6\"", o);
+			// the pay SDK answered unpaid: the order is dropped and no diamonds come
+			Assert.Contains("canceled order", o);
+			Assert.Contains("obj_acc_diamond label \"65\"", o);
+			Assert.Equal(65, s.Host.State.Locked(() => p.Diamond));
+		}
 	}
 
 	[Fact]
@@ -212,7 +275,6 @@ public class ShopTests : IDisposable
 	public void Buying_in_the_mall_pays_in_its_resource_and_puts_the_goods_in_the_bag()
 	{
 		GameServer.Player p = Me(100);
-		if (itemDataDB.Ins.getItem(1002) == null) itemDataDB.Ins.loadConfig(new DbAccess("URI=file:" + host.Db.DbPath));
 		ShopSys.Ins.ask_reflash_shop((int)MallType_.SmallMall);   // the grocery's refresh: 10 diamonds
 		Settle();
 		SGoodsMallInfo_ grocery;
