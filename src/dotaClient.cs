@@ -244,6 +244,9 @@ public class dotaClient
 			qualityUpRuleCfg.Ins.loadConfig(theDB);
 			// The equipment and what raising it costs.
 			equipDB.Ins.loadConfig(theDB);
+			// The VIP tiers with the prices of the day's buys, and the goods bought with money.
+			VIP_pcfg.ins.loadConfig(theDB);
+			goodsDB.Ins.loadConfig(theDB);
 			// The daily tasks and achievements, and the union emblems.
 			rewardDB.Ins.loadConfig(theDB);
 			unionCfgDB.Ins.loadConfig(theDB);
