@@ -77,11 +77,12 @@ public class dotaClient
 	/// </summary>
 	public void Start()
 	{
-		if (returnFromGame)
+		bool back = returnFromGame;
+		returnFromGame = false;
+		if (back && mainState.GetCurState() != null)
 		{
 			// the main scene loaded again after a battle: the main screen opens on its new UI, on the
 			// dungeon screen when the fight came from one of its menus (UIDungeonMag reads From2Menu)
-			returnFromGame = false;
 			if (From2Menu != -1) UIMgr.Ins.cur_mainScene_index = (int)ButtonFuncList_.Dungeon;
 			mainState.changeState("mainScene");
 			return;

@@ -77,6 +77,7 @@ public class SpineTests
 	public void Start_registers_the_states_and_the_first_frames_enter_verifyConfigState_and_ask_for_the_server_list()
 	{
 		UnityHost.Reset();
+		dotaClient.Ins.mainState = new stateCenter();
 		using (Listener server = new Listener((path, form) => new KeyValuePair<int, string>(200, "{}")))
 		{
 			configVerifyMgr.Ins.svr_url = server.Url + "srvList/";
