@@ -108,6 +108,7 @@ namespace Player
                 foreach (Scene.Entry e in l.Value) UnityHost.LevelOf[e.Path.Split('/')[0]] = l.Key;
             foreach (string l in Scene.Terrains.Keys) UnityHost.LevelOf["mainMap"] = l;
             foreach (string m in Scene.Made) UnityHost.LevelOf[m] = null;
+            UnityHost.AddedByCode.UnionWith(Scene.AddedByCode);
             foreach (KeyValuePair<string, string> e in Scene.PrefabParts)
                 foreach (string part in e.Value.Split(' '))
                 {

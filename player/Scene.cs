@@ -169,6 +169,10 @@ namespace Player
         // level holds them, so a lookup before they are made finds nothing (xdFxManager.inst).
         public static readonly string[] Made = { "roleInfoGui" };
 
+        // Scripts the code adds itself and no scene or prefab object holds: a role's AI stands on an object of its
+        // own (lgCreateRoleMag, BattleSceneNpcMag), so the AI actions, finding none on the role, look it up by name.
+        public static readonly string[] AddedByCode = { "lgRoleAIMag" };
+
         // The terrain size ("x,y,z") of a battle level's map object "mainMap" (mapBaseInfo.sceneName).
         public static readonly Dictionary<string, string> Terrains = new Dictionary<string, string>
         {

@@ -63,6 +63,7 @@ INSERT INTO item_resources VALUES (1, '0', 'Coin', 'Item,res_coin', 1, 0, 'Coin.
 
 -- role: four-value stats "base,quality add,level add,level base", two-value stats "base,add",
 -- icon "atlas,sprite", music "attack,death"; real_id is the job, quality 1.
+-- rat: 1 a blow lands at once, 2 it flies as an ammo (xdBattleSceneLeader.createRole: rpShootAttack = rat - 1).
 CREATE TABLE role (id REAL PRIMARY KEY, name TEXT, normalAttack TEXT, magicAttack TEXT, phyDefense TEXT,
  magicDefense TEXT, life TEXT, lifeRec TEXT, unused TEXT, strength REAL, strengthAdd REAL, agile REAL, agileAdd REAL,
  wit REAL, witAdd REAL, stamina REAL, staminaAdd REAL, att_speed TEXT, move_speed TEXT, att_range TEXT,
@@ -73,7 +74,7 @@ CREATE TABLE role (id REAL PRIMARY KEY, name TEXT, normalAttack TEXT, magicAttac
  MagicShield REAL, describe TEXT, hujiao TEXT, BGdescribe TEXT, damage_reduction REAL, teancity TEXT);
 INSERT INTO role VALUES
  (1, 'Fighter', '60,6,4,60', '10,1,1,10', '30,3,2,30', '20,2,1,20', '900,60,40,900', '5,1', '', 18, 2.5, 10, 1.2, 8, 0.8, 16, 2.2,
-  '100,0', '300,0', '200,0', 800, 1200, '5,0', '150,0', '3,0', '0,0', '0,0', 0, '0,0', 1, 0, 0, 0, 0, 'Role_Fighter', 1,
+  '100,0', '300,0', '200,0', 800, 1200, '5,0', '150,0', '3,0', '0,0', '0,0', 0, '0,0', 1, 0, 0, 1, 0, 'Role_Fighter', 1,
   'Head,head_fighter', 1, 0, 0, '5000:1;5000:2;5000:3,5001:1', 1, 'fighter_attack,fighter_death', '0', 1, 1, 0, 'Close combat, high health', 'fighter', 'A soldier of the border.', 0, '0,0'),
  (2, 'Wizard', '30,3,2,30', '70,7,5,70', '15,2,1,15', '35,3,2,35', '650,45,30,650', '4,1', '', 8, 0.8, 10, 1.0, 20, 2.6, 12, 1.6,
   '90,0', '280,0', '800,0', 1000, 1400, '5,0', '150,0', '2,0', '0,0', '0,0', 0, '0,0', 1, 0, 1, 1, 0, 'Role_Wizard', 2,

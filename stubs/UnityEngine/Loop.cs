@@ -191,6 +191,9 @@ namespace UnityEngine
 		/// <summary>Root object names a host knows to stand in one level only (name: level; null: in none, the code makes it); elsewhere Find does not make them.</summary>
 		public static readonly Dictionary<string, string> LevelOf = new Dictionary<string, string>();
 
+		/// <summary>Scripts a host knows no scene or prefab object holds (the code adds them itself): GetComponent finds them only once added.</summary>
+		public static readonly HashSet<string> AddedByCode = new HashSet<string>();
+
 		/// <summary>The root objects of the scene (for a host that lists what is shown).</summary>
 		public static GameObject[] SceneRoots()
 		{

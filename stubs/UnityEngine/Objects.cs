@@ -224,11 +224,11 @@ namespace UnityEngine
 
 		// The component of that type; on a scene/prefab object the editor would have attached
 		// the script the code expects, so a missing one is added (a collider as a box, or as the
-		// terrain's collider where a terrain stands).
+		// terrain's collider where a terrain stands), unless the host says only the code adds it.
 		internal Component GetOrAdd(Type type)
 		{
 			Component c = Find(type);
-			if ((object)c != null || !m_StandIn || type.IsAbstract || type.IsInterface) return c;
+			if ((object)c != null || !m_StandIn || type.IsAbstract || type.IsInterface || UnityHost.AddedByCode.Contains(type.Name)) return c;
 			if (type == typeof(Collider)) type = (object)Find(typeof(Terrain)) != null ? typeof(TerrainCollider) : typeof(BoxCollider);
 			Component added = AddComponent(type);
 			// the editor's references are there whether or not the object is active (woken or not)

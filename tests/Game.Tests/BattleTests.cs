@@ -62,6 +62,8 @@ public class BattleTests
 	{
 		UnityHost.Reset();
 		UnityHost.Quiet = true;
+		// as the scene data says (player/Scene.cs): a role's AI stands on an object of its own
+		UnityHost.AddedByCode.Add("lgRoleAIMag");
 		OpenConfigDb();
 		GameObject mainLogic = GameObject.Find("MainGameLogic");
 		for (int k = 0; k < 4; k++) mainLogic.AddComponent<AudioSource>();
@@ -181,6 +183,10 @@ public class BattleTests
 					Assert.True(Vector3.Distance(ai.MyLogic.footMan.transform.position, player.MyLogic.footMan.transform.position)
 						> Vector3.Distance(target.footMan.transform.position, player.MyLogic.footMan.transform.position));
 			Assert.True(target.footMan.transform.position.x < 17f);
+			// The player's AI fights on with the target's AI, found by the target's name, frame after frame.
+			TestKit.RunUntil(() => player.MyLogic.attackTarget != target, 10, false);
+			Assert.Same(target, player.MyLogic.attackTarget);
+			Assert.Same(target, player.AttackTarget.MyLogic);
 		}
 		finally
 		{
@@ -188,23 +194,32 @@ public class BattleTests
 		}
 	}
 
-	[Fact]
-	public void A_skills_damage_rises_with_an_attack_buff()
+	// An attacker of camp 0, hostile to camp 1, and a target of camp 1 a step away, both level 10, made and
+	// put into the map as the program's callers of createRole do.
+	static xdBaseRoleLogic[] AttackerAndTarget(int attackerRole, int targetRole)
 	{
-		OpenBattleScene();
 		xdRolePropSpc.xdCampCls campA = new xdRolePropSpc.xdCampCls(); campA.campId = 0;
 		xdRolePropSpc.xdCampCls campB = new xdRolePropSpc.xdCampCls(); campB.campId = 1;
+		campA.relativeList.Add(new xdRolePropSpc.xdRoleCampTyp(1, xdRolePropSpc.enuXdCampState.against));
 		normalRoleBase nrb = new normalRoleBase();
-		xdBaseRoleLogic attacker = xdBattleSceneLeader.inst.createRole(0, 3, 10, 1f, campA, 0, false, ref nrb);
+		xdBaseRoleLogic attacker = xdBattleSceneLeader.inst.createRole(0, attackerRole, 10, 1f, campA, 0, false, ref nrb);
 		nrb = new normalRoleBase();
-		xdBaseRoleLogic target = xdBattleSceneLeader.inst.createRole(0, 1, 10, 1f, campB, 0, false, ref nrb);
-		// As the program's callers of createRole do, the roles are put into the map.
+		xdBaseRoleLogic target = xdBattleSceneLeader.inst.createRole(0, targetRole, 10, 1f, campB, 0, false, ref nrb);
 		foreach (xdBaseRoleLogic lg in new[] { attacker, target })
 		{
 			lg.activeSelfDirect();
 			lg.putRoleInMap(lg == attacker ? new Vector3(10f, 0f, 10f) : new Vector3(11f, 0f, 10f));
 			lg.setFootManModuleActive(true);
 		}
+		return new[] { attacker, target };
+	}
+
+	[Fact]
+	public void A_skills_damage_rises_with_an_attack_buff()
+	{
+		OpenBattleScene();
+		xdBaseRoleLogic[] two = AttackerAndTarget(3, 1);
+		xdBaseRoleLogic attacker = two[0], target = two[1];
 		xdSkillEffect hit = new xdSkillEffect();
 		hit.effTplIf = skillEffectDB.Ins.findEffect(1);
 
@@ -219,6 +234,21 @@ public class BattleTests
 		// Buff 101 adds 10 + 2 x quality + 1 x level attack: 13 at quality 1, level 1.
 		Assert.Equal(attackBefore + 13f, attacker.propIO.getFinalProp(xdRolePropSpc.enuXdRoleProp.rpAttack), 2);
 		Assert.True(after > before * 1.05f);
+	}
+
+	[Fact]
+	public void A_fighters_blow_lands_at_once_on_the_foe_in_its_reach()
+	{
+		OpenBattleScene();
+		xdBaseRoleLogic[] two = AttackerAndTarget(1, 2);
+		xdBaseRoleLogic fighter = two[0], foe = two[1];
+		double full = foe.propIO.getAgeHealthProp();
+
+		fighter.setActionAttack(foe.footMan);
+		TestKit.RunUntil(() => foe.propIO.getAgeHealthProp() < full, 300, false);
+
+		// The config DB's fighter (rat 1) strikes without an ammo.
+		Assert.True(foe.propIO.getAgeHealthProp() < full);
 	}
 
 	[Fact]
