@@ -6,7 +6,8 @@
 //   frames <n>                runs n frames
 //   dump [path]               prints the active objects with their label texts and sprite names
 //   quit
-// A path with spaces goes in double quotes: click "UI Root (2D)/UI_Panle_Login/BT_Login" btLoginEvent.
+// A path with spaces goes in double quotes: click "UI Root (2D)/UI_Panle_Login/BT_Login" btLoginEvent;
+// click's "list/row#2" is the second active child named row.
 // The client's log lines are printed by the engine stand-in as they come. --frame-ms N sets the real
 // time a frame takes (33 by default, about Unity's 30 frames a second).
 using System;
@@ -58,13 +59,27 @@ namespace Player
         {
             foreach (Scene.Entry e in objects)
             {
-                string[] parts = e.Path.Split('/');
-                GameObject go = GameObject.Find(parts[0]);
-                if (parts.Length > 1) go = go.transform.Find(e.Path.Substring(parts[0].Length + 1)).gameObject;
+                GameObject go = Find(e.Path);
                 go.SetActive(false);
                 foreach (string script in e.Scripts) Wire(go.AddComponent(Script(script)));
                 go.SetActive(e.Active);
             }
+            if (objects != Scene.Objects) return;
+            foreach (KeyValuePair<string, string> m in Scene.Messages)
+            {
+                UIButtonMessage b = Find(m.Key).AddComponent<UIButtonMessage>();
+                int at = m.Value.LastIndexOf(':');
+                if (at > 0) b.target = Find(m.Value.Substring(0, at));
+                b.functionName = m.Value.Substring(at + 1);
+            }
+        }
+
+        // A scene object by its path, active or not.
+        static GameObject Find(string path)
+        {
+            string[] parts = path.Split('/');
+            GameObject go = GameObject.Find(parts[0]);
+            return parts.Length > 1 ? go.transform.Find(path.Substring(parts[0].Length + 1)).gameObject : go;
         }
 
         static string level = "";
@@ -163,7 +178,7 @@ namespace Player
                     {
                         List<string> a = Words(rest);
                         if (a.Count == 0) { Console.WriteLine("click <path> [Component]"); return true; }
-                        GameObject go = GameObject.Find(a[0]);
+                        GameObject go = Pick(a[0]);
                         if (go == null) { Console.WriteLine("no active object " + a[0]); return true; }
                         if (a.Count > 1)
                         {
@@ -298,11 +313,21 @@ namespace Player
             foreach (Scene.Entry e in Scene.Objects)
             {
                 if (Array.IndexOf(e.Scripts, t.Name) < 0) continue;
-                string[] parts = e.Path.Split('/');
-                GameObject go = GameObject.Find(parts[0]);
-                if (parts.Length > 1) go = go.transform.Find(e.Path.Substring(parts[0].Length + 1)).gameObject;
-                return Array.Find(go.GetComponents<Component>(), x => t.IsInstanceOfType(x));
+                return Array.Find(Find(e.Path).GetComponents<Component>(), x => t.IsInstanceOfType(x));
             }
+            return null;
+        }
+
+        // The active object at path; a last part "name#n" is the n-th active child of that name (rows of a list).
+        static GameObject Pick(string path)
+        {
+            int at = path.LastIndexOf('#'), slash = path.LastIndexOf('/');
+            int n;
+            if (at < slash || !int.TryParse(path.Substring(at + 1), out n)) return GameObject.Find(path);
+            GameObject parent = GameObject.Find(path.Substring(0, slash));
+            if (parent == null) return null;
+            foreach (Transform c in parent.transform)
+                if (c.name == path.Substring(slash + 1, at - slash - 1) && c.gameObject.activeInHierarchy && --n == 0) return c.gameObject;
             return null;
         }
 

@@ -40,6 +40,9 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList14", Scripts = new[] { "lgMailUiMag" }, Active = false },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList15", Scripts = new[] { "lgMallMag" }, Active = false },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList18", Scripts = new[] { "UITaskMag" }, Active = false },
+            // the camp menu (function 9), whose sixth panel is the friends list (UICampMag.Panel_List, its badge)
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9", Scripts = new[] { "UICampMag" }, Active = false },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5", Scripts = new[] { "UIFriendMag" }, Active = false },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index", Scripts = new[] { "UIIndexPanelLogic", "accInfoMgr", "lgMailMag" } },
             // the dungeon screen, the index panel's function 1 (ButtonFuncList_.Dungeon) that the main screen opens
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1", Scripts = new[] { "UIDungeonMag" }, Active = false },
@@ -58,6 +61,10 @@ namespace Player
             // the pop-up windows of the main screen (coin bought, unions, the arena's fight log) and its notices
             new Entry { Path = "UI Root (2D)/PopInformationWindow", Scripts = new[] { "PopInformationWindow" } },
             new Entry { Path = "UI Root (2D)/NewNotice", Scripts = new[] { "NewNoticeMsg" } },
+            // the chat panel (UIChatMag.Ins) with its chat room button, and the side menu whose button it
+            // disables while open (UIMOMOMag.Ins)
+            new Entry { Path = "UI Root (2D)/UI_Chat", Scripts = new[] { "UIChatMag" } },
+            new Entry { Path = "UI Root (2D)/UI_MOMO", Scripts = new[] { "UIMOMOMag" } },
             // the bag's count prompt (UISellInventoryMag.Ins), which its use and sell buttons open
             new Entry { Path = "UI Root (2D)/Panel_SellInventory", Scripts = new[] { "UISellInventoryMag" } },
             // the summon panel's call windows (lgHeroCall.Ins, lgSuperCall.Ins: set in their Start, which hides them)
@@ -85,6 +92,8 @@ namespace Player
             { "UIIndexPanelLogic.ActiveButtonControlObjList", 21 },
             { "UIIndexPanelLogic.LevelLimit", 21 },
             { "UIIndexPanelLogic.ShowParticleObjRoots", 21 },
+            // the camp menu's seven buttons and their panels
+            { "UICampMag.Button_List", 7 }, { "UICampMag.Panel_List", 7 },
             // the three reputation buttons
             { "UIIndexPanelLogic.ShengwangBT", 3 },
             // the dungeon screen: by DungeonType (BattleField 1 .. SetCaptionUi 9), its two type buttons (normal,
@@ -118,6 +127,15 @@ namespace Player
             { "SummonHeroList.Times", 2 }, { "SummonHeroList.LeftTimes", 6 },
             // the bag's five tabs (all, property, material, equip, equipment) and their highlights
             { "UIInventoryMag.Pages", 5 }, { "UIInventoryMag.PagesActive", 5 }, { "UIInventoryMag.ClassfyActive", 5 },
+        };
+
+        // The UIButtonMessage the editor set on a button ("path" -> "target path:functionName"; no target
+        // path: the button itself): the main screen's union button (UIIndexPanelLogic.CB_OpenUnion), and a row
+        // of the friends list, whose click opens that friend's details (FriendListEvent.CallFriendInfo).
+        public static readonly Dictionary<string, string> Messages = new Dictionary<string, string>
+        {
+            { "UI Root (2D)/UI_Panle_Index/BT_Union", "UI Root (2D)/UI_Panle_Index:CB_OpenUnion" },
+            { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/FriendListPrefb", ":CallFriendInfo" },
         };
 
         // The tween a script's UITweener field holds ("Script.field"), as the code plays it.

@@ -17,6 +17,7 @@ namespace GameServer
         public string Notice = "";
         public int Level = 1;
         public int Leader;                               // PlayerId
+        public List<int> Elders = new List<int>();       // PlayerIds of the elders (member_job 2)
         public List<int> Members = new List<int>();      // PlayerIds, the leader first
     }
 
@@ -153,17 +154,17 @@ namespace GameServer
                         return true;
                     }
                 case "union/join":      // do_join_union: P = union id. Refused: 1 in a union already, 2 no such union,
-                                        // 3 full, 4 below the union's level
+                                        // 3 full, 4 below the union's level (condition 1), 5 it takes no one (condition 2)
                     {
                         Union u;
                         if (MyUnion(p) != null) { code = 1; return true; }
                         if (!int.TryParse(P[0], out n) || !State.Unions.TryGetValue(n, out u) || u.ServerId != p.ServerId) { code = 2; return true; }
                         if (u.Members.Count >= UnionRule("maxMember")) { code = 3; return true; }
-                        if (p.Level < u.MinLv) { code = 4; return true; }
+                        if (u.Type == 2) { code = 5; return true; }
+                        if (u.Type == 1 && p.Level < u.MinLv) { code = 4; return true; }
                         u.Members.Add(p.PlayerId);
                         p.UnionId = u.Id;
-                        foreach (int id in u.Members)
-                            State.PlayerById(id.ToString()).Syncs.Add(Sync("union", UnionSync(u)));
+                        SyncMembers(u);
                         return true;
                     }
                 case "union/quit":      // do_quite_union; the leader hands the union to the next member, the last one closes it
@@ -174,12 +175,89 @@ namespace GameServer
                         p.UnionId = 0;
                         if (u.Members.Count == 0) { State.Unions.Remove(u.Id); return true; }
                         if (u.Leader == p.PlayerId) u.Leader = u.Members[0];
+                        SyncMembers(u);
+                        return true;
+                    }
+                case "union/members":   // do_member_new_info: the members with their last login as update_member_last_login reads them
+                    {
+                        Union u = MyUnion(p);
+                        if (u == null) { code = 1; return true; }
+                        JsonArray members = new JsonArray();
                         foreach (int id in u.Members)
-                            State.PlayerById(id.ToString()).Syncs.Add(Sync("union", UnionSync(u)));
+                        {
+                            Player m = State.PlayerById(id.ToString());
+                            members.Add(string.Join(",", m.Name, m.WorldId, m.Level, m.Quality, m.Role, Job(u, id), m.LastLogin));
+                        }
+                        d = new JsonObject { ["members"] = members };
+                        return true;
+                    }
+                case "union/appoint":   // do_appoint_union_member: P = world id, new rank (2 elder, 1 member, 3 leader: the
+                                        // leader steps down to member). Refused: 1 not the leader, 2 no such member,
+                                        // 5 elders full (zh_count_max)
+                    {
+                        Union u = MyUnion(p);
+                        Player o = int.TryParse(P[0], out n) ? State.PlayerByWorld(p.ServerId, n) : null;
+                        if (u == null || u.Leader != p.PlayerId) { code = 1; return true; }
+                        if (o == null || o == p || !u.Members.Contains(o.PlayerId) || P.Length != 2) { code = 2; return true; }
+                        u.Elders.Remove(o.PlayerId);
+                        if (P[1] == "2")
+                        {
+                            if (u.Elders.Count >= UnionRule("zh_count_max")) { code = 5; return true; }
+                            u.Elders.Add(o.PlayerId);
+                        }
+                        else if (P[1] == "3") u.Leader = o.PlayerId;
+                        else if (P[1] != "1") { code = 2; return true; }
+                        SyncMembers(u);
+                        return true;
+                    }
+                case "union/kickout":   // do_kick_union_member: P = world id; the leader puts out anyone, an elder only
+                                        // members. Refused: 1 not allowed, 2 no such member
+                    {
+                        Union u = MyUnion(p);
+                        Player o = int.TryParse(P[0], out n) ? State.PlayerByWorld(p.ServerId, n) : null;
+                        if (u == null || o == null || o == p || !u.Members.Contains(o.PlayerId)) { code = 2; return true; }
+                        if (Job(u, p.PlayerId) < 2 || Job(u, o.PlayerId) >= Job(u, p.PlayerId)) { code = 1; return true; }
+                        u.Members.Remove(o.PlayerId);
+                        u.Elders.Remove(o.PlayerId);
+                        o.UnionId = 0;
+                        // the one put out reads id 0 as having left (unionSys.apply_union_ID)
+                        o.Syncs.Add(Sync("union", new JsonObject { ["id"] = 0, ["name"] = "", ["icon"] = 0, ["level"] = 0, ["type"] = 0, ["minLv"] = 0,
+                            ["maxCount"] = 0, ["currentCount"] = 0, ["refreshPlayerName"] = "", ["notice"] = "", ["members"] = new JsonArray() }));
+                        SyncMembers(u);
+                        return true;
+                    }
+                case "union/updateNotice":  // do_modify_union_gonggao: P = the notice, Base64; 1 not the leader or an elder
+                    {
+                        Union u = MyUnion(p);
+                        if (u == null || Job(u, p.PlayerId) < 2) { code = 1; return true; }
+                        u.Notice = P[0];
+                        SyncMembers(u);
+                        return true;
+                    }
+                case "union/modify":    // do_modify_union: P = icon, condition, level; 1 not the leader or an elder, 2 malformed
+                    {
+                        Union u = MyUnion(p);
+                        int icon, type, minLv;
+                        if (u == null || Job(u, p.PlayerId) < 2) { code = 1; return true; }
+                        if (P.Length != 3 || !int.TryParse(P[0], out icon) || !int.TryParse(P[1], out type) || !int.TryParse(P[2], out minLv)) { code = 2; return true; }
+                        u.Icon = icon;
+                        u.Type = type;
+                        u.MinLv = minLv;
+                        SyncMembers(u);
                         return true;
                     }
             }
             return false;
+        }
+
+        // A member's rank (member_job): 3 the leader, 2 an elder, 1 a member.
+        static int Job(Union u, int playerId) { return playerId == u.Leader ? 3 : u.Elders.Contains(playerId) ? 2 : 1; }
+
+        // The union as it now is, to each member.
+        void SyncMembers(Union u)
+        {
+            foreach (int id in u.Members)
+                State.PlayerById(id.ToString()).Syncs.Add(Sync("union", UnionSync(u)));
         }
 
         int UnionRule(string key) { return (int)Config(19)[key]; }
@@ -244,8 +322,7 @@ namespace GameServer
             };
         }
 
-        // unionSys.sync_union_data: the brief plus the members "name,world_id,lvl,quality,job,member_job,points"
-        // (member_job 3 leader, 1 member).
+        // unionSys.sync_union_data: the brief plus the members "name,world_id,lvl,quality,job,member_job,points".
         JsonObject UnionSync(Union u)
         {
             JsonObject o = UnionBrief(u);
@@ -253,7 +330,7 @@ namespace GameServer
             foreach (int id in u.Members)
             {
                 Player m = State.PlayerById(id.ToString());
-                members.Add(string.Join(",", m.Name, m.WorldId, m.Level, m.Quality, m.Role, id == u.Leader ? 3 : 1, 0));
+                members.Add(string.Join(",", m.Name, m.WorldId, m.Level, m.Quality, m.Role, Job(u, id), 0));
             }
             o["members"] = members;
             o["refreshPlayerName"] = "";

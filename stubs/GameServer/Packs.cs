@@ -73,6 +73,7 @@ namespace GameServer
                     }
                 case "player/init":     // gameModule.ask_me_info -> handleNatMsg_game.handle_user_info
                     if (p.Role == 0) { code = 1; return null; }
+                    p.LastLogin = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                     p.SyncsEnd.Add(DailyState(p));      // the day's tasks and the achievements (Packs.Arena.cs)
                     p.SyncsEnd.Add(MainlineState(p));
                     LoginSyncs(p);

@@ -45,6 +45,7 @@ namespace GameServer
         public List<int> Inviters = new List<int>();   // who asked this player to be friends
         public int FriendExtend;                       // friend places bought
         public int UnionId;                            // 0 when in no union
+        public long LastLogin;                         // unix time of the last init (a union member's last login)
         public int SpeakFree = 5;                      // free world chat messages left today
         public System.Text.Json.Nodes.JsonArray Syncs = new System.Text.Json.Nodes.JsonArray();  // the "s" of the next reply
         public Dictionary<int, int> Items = new Dictionary<int, int>();   // the bag (Packs.Item.cs): item id -> count

@@ -1,22 +1,25 @@
 // The friends, chat and union jobs as the client runs them against the game server stand-in
 // (stubs/GameServer, in this process): the client's own ask_ methods and panels, the packs answered by
-// Packs.Social.cs, the handlers and sync entries applied by packMgr, and the chat through speakSys.
+// Packs.Social.cs, the handlers and sync entries applied by packMgr, and the chat through speakSys; and the
+// player program (player/) run with typed commands from the main screen to the three.
 using System;
 using System.Threading;
 using UnityEngine;
 using Xunit;
 using GPlayer = GameServer.Player;
 
-public class SocialTests : IDisposable
+public class SocialTests : IDisposable, IClassFixture<StartTests.Server>
 {
 	const int Sid = 10001;
 	readonly GameServer.GameHost host;
+	readonly StartTests.Server server;
 	readonly stateCenter states = dotaClient.Ins.mainState;
 	readonly int vipLevel = Vip_Msg.ins.VipLevel;
 	readonly DbAccess db = dotaClient.Ins.theDB;
 
-	public SocialTests()
+	public SocialTests(StartTests.Server s)
 	{
+		server = s;
 		host = TestKit.StartHost();
 		UnityHost.Reset();
 		UnityHost.Quiet = true;
@@ -314,6 +317,81 @@ public class SocialTests : IDisposable
 		Assert.Equal(20, friendMgr.Ins.getExtendFriendCost());    // the next one
 	}
 
+	// The union window of a player in a union, opened from the main screen.
+	static lgHaveUnionMsg MyUnionWindow()
+	{
+		Index();
+		Panel<PopInformationWindow>("PopInformationWindow");
+		UIIndexPanelLogic.Ins.CB_OpenUnion();
+		lgHaveUnionMsg mine = PopInformationWindow.ins.HaveUnionMsg.GetComponent<lgHaveUnionMsg>();
+		UnityHost.Tick();
+		Click(mine.UnionManage);
+		return mine;
+	}
+
+	[Fact]
+	public void A_notice_changed_in_the_union_window_is_the_one_its_members_get()
+	{
+		GPlayer ann = NewPlayer("Ann"), bob = NewPlayer("Bob");
+		UnionOf(ann, "Larks", 10);
+		int id = unionSys.Ins.theUinion.union.ID;
+		host.State.Locked(() => { bob.UnionId = id; host.State.Unions[id].Members.Add(bob.PlayerId); return 0; });
+		lgHaveUnionMsg mine = MyUnionWindow();
+
+		Click(mine.ChangeWordButton);
+		mine.WordLabel.text = "Gate at dusk";
+		Click(mine.ConfirmChangeWordButton);
+		Run(() => mine.UnionWord.text == "Gate at dusk");
+
+		Login(bob);
+		unionSys.Ins.ask_union_init();
+		Run(() => unionSys.Ins.is_init);
+		Assert.Equal("Gate at dusk", unionSys.Ins.theUinion.union.declaration);
+	}
+
+	[Fact]
+	public void A_union_set_to_take_no_one_refuses_a_join()
+	{
+		GPlayer ann = NewPlayer("Ann"), bob = NewPlayer("Bob");
+		UnionOf(ann, "Crows", 10);
+		int id = unionSys.Ins.theUinion.union.ID;
+		lgHaveUnionMsg mine = MyUnionWindow();
+
+		Click(mine.UnionSetButton);
+		Click(mine.CheckRightPageButton);   // condition 1 (a level) -> 2 (no one)
+		Click(mine.ConfirmChangeSetButton);
+		Run(() => unionSys.Ins.theUinion.union.condition.condition == 2);
+
+		Login(bob);
+		unionSys.Ins.ask_join_union(id);
+		Run(() => TestKit.Idle());
+		Assert.False(unionSys.Ins.theUinion.is_join);
+		Assert.Single(host.State.Locked(() => host.State.Unions[id].Members));
+	}
+
+	// Rank rules of the server: at most zh_count_max (2) elders; a member puts no one out.
+	[Fact]
+	public void A_third_elder_is_refused_and_a_member_cannot_put_anyone_out()
+	{
+		GPlayer ann = NewPlayer("Ann");
+		UnionOf(ann, "Hawks", 10);
+		int id = unionSys.Ins.theUinion.union.ID;
+		GPlayer[] m = { NewPlayer("Bob"), NewPlayer("Cid"), NewPlayer("Dan") };
+		host.State.Locked(() => { foreach (GPlayer x in m) { x.UnionId = id; host.State.Unions[id].Members.Add(x.PlayerId); } return 0; });
+
+		foreach (GPlayer x in m)
+		{
+			unionSys.Ins.ask_appoint_union_member(x.WorldId, 2);
+			Run(() => TestKit.Idle());
+		}
+		Assert.Equal(new[] { m[0].PlayerId, m[1].PlayerId }, host.State.Locked(() => host.State.Unions[id].Elders.ToArray()));
+
+		Login(m[2]);
+		unionSys.Ins.ask_kick_union_member(m[0].WorldId);
+		Run(() => TestKit.Idle());
+		Assert.Equal(4, host.State.Locked(() => host.State.Unions[id].Members.Count));
+	}
+
 	// The chat panel opened from the main screen, connected to the chat server.
 	UIChatMag OpenChat()
 	{
@@ -374,5 +452,69 @@ public class SocialTests : IDisposable
 		Assert.Equal(50, host.State.Locked(() => ann.Diamond));
 		Assert.Equal(0, host.State.Locked(() => ann.UnionId));
 		Assert.Single(host.State.Locked(() => host.State.Unions));
+	}
+
+	// The player program run with typed commands from the main screen: the camp's friends panel (an
+	// invitation typed in, one received accepted), the union button's window (a member made elder, then put
+	// out, the union left and a new one made) and the chat panel (a union and a world message).
+	[Fact]
+	public void Friends_union_and_chat_are_reached_from_the_main_screen_by_typed_clicks()
+	{
+		GameServer.GameHost h = server.Host;
+		string mail = "s" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+		GPlayer ann = TestKit.Registered(h, mail, "secret1", p => { p.Name = "Ann"; p.Role = 2; p.Level = 20; p.Diamond = 500; p.Skills = GameServer.State.StartSkills[2]; });
+		GPlayer dan = TestKit.Registered(h, "d" + mail, "secret1", p => { p.Name = "Dan"; p.Role = 1; p.Level = 12; p.Skills = GameServer.State.StartSkills[1]; });
+		GPlayer bob = TestKit.Registered(h, "b" + mail, "secret1", p => { p.Name = "Bob"; p.Role = 3; p.Level = 15; p.Skills = GameServer.State.StartSkills[3]; });
+		int bears = h.State.Locked(() =>
+		{
+			ann.Inviters.Add(bob.PlayerId);
+			GameServer.Union u = new GameServer.Union { Id = h.State.NextUnion++, ServerId = ann.ServerId, Name = "Bears", Icon = 1, MinLv = 10, Leader = ann.PlayerId };
+			u.Members.AddRange(new[] { ann.PlayerId, dan.PlayerId });
+			h.State.Unions[u.Id] = u;
+			ann.UnionId = dan.UnionId = u.Id;
+			return u.Id;
+		});
+		const string friends = "\"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/", chat = "\"UI Root (2D)/UI_Chat/";
+		const string have = "\"UI Root (2D)/PopInformationWindow/HaveUnionMsg/", join = "\"UI Root (2D)/PopInformationWindow/UnionJoinMsg/";
+		const string union = "click \"UI Root (2D)/UI_Panle_Index/BT_Union\"\nframes 30\n", ok = "click \"UI Root (2D)/NewNotice/Notice8ConfirmButton\"\nframes 30\n";
+		const string dan2 = "click " + have + "ManageMemberGrid/ManageMemberPrefab(Clone)#2\"\n";
+		string o = TestKit.Play(server.Assets, "frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\nclick \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList9\"\nframes 10\nclick \"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Button_List5\"\nframes 30\n" +
+			"click " + friends + "ButtonAddFriend\"\ntype \"UI_Notice (2D)(Clone)/InputText\" " + dan.WorldId + "\nclick \"UI_Notice (2D)(Clone)/InputMsgConfirmButton\"\nframes 60\n" +
+			"click " + friends + "ButtonAddFriendList\"\nframes 10\nclick " + friends + "AddFriendListGurid/AddFriendListPrefb(Clone)/Accept\"\nframes 30\n" +
+			union + "click " + have + "UnionManage\"\nclick " + have + "MemberManageButton\"\nframes 30\n" +
+			dan2 + "click " + have + "Set_OldMemberButton\"\nframes 30\ndump " + have + "MemberGrid\"\n" +
+			dan2 + "click " + have + "Set_Member_LeaveButton\"\nframes 30\ndump " + have + "UnionNumber\"\n" +
+			"click " + have + "QuitUnionButton\"\n" + ok + union +
+			"click " + join + "CreateUnionButton\"\ntype " + join + "UnionName\" Owls\nclick " + join + "ConfirmCreateButton\"\n" + ok +
+			"click \"UI_Notice (2D)(Clone)/MsgConfirmButton\"\nframes 10\ndump " + have + "UnionName\"\n" +
+			"click " + chat + "BT_ChatRoom\"\nframes 60\nclick " + chat + "UnionTip\"\ntype " + chat + "editInput\" Meet at the gate\nclick " + chat + "SendMessageButton\"\n" +
+			"frames 60\ndump " + chat + "MsgGrid\"\nframes 300\n" +
+			"click " + chat + "WorldTip\"\ntype " + chat + "editInput\" Hello all\nclick " + chat + "SendMessageButton\"\nframes 60\ndump " + chat + "MsgGrid\"\n", 180000);
+
+		// friends: the invitation typed in reached Dan, Bob's was accepted on both sides
+		h.State.Locked(() =>
+		{
+			Assert.Contains(ann.PlayerId, dan.Inviters);
+			Assert.Contains(bob.PlayerId, ann.Friends);
+			Assert.Contains(ann.PlayerId, bob.Friends);
+			return 0;
+		});
+		// union: Dan shown as elder, then put out; Bears left (and closed, left empty); Owls made for 100 diamonds
+		Assert.Contains("MemberName label \"Dan\"\nUI Root (2D)/PopInformationWindow/HaveUnionMsg/MemberGrid/MemberPrefab(Clone)/JobDescrip label \"长老\"", o.Replace("\r", ""));
+		Assert.Contains("HaveUnionMsg/UnionNumber label \"1/50\"", o);
+		Assert.Contains("HaveUnionMsg/UnionName label \"Owls\"", o);
+		h.State.Locked(() =>
+		{
+			Assert.Equal(0, dan.UnionId);
+			Assert.False(h.State.Unions.ContainsKey(bears));
+			Assert.Equal("Owls", h.State.Unions[ann.UnionId].Name);
+			Assert.Equal(400, ann.Diamond);
+			return 0;
+		});
+		// chat: each message shown in its channel's list
+		Assert.Contains("MsgPrefab(Clone)/Content label \"Meet at the gate\"", o);
+		Assert.Contains("MsgPrefab(Clone)/Content label \"Hello all\"", o);
 	}
 }
