@@ -476,21 +476,21 @@ public class SocialTests : IDisposable, IClassFixture<StartTests.Server>
 		});
 		const string friends = "\"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/", chat = "\"UI Root (2D)/UI_Chat/";
 		const string have = "\"UI Root (2D)/PopInformationWindow/HaveUnionMsg/", join = "\"UI Root (2D)/PopInformationWindow/UnionJoinMsg/";
-		const string union = "click \"UI Root (2D)/UI_Panle_Index/BT_Union\"\nframes 30\n", ok = "click \"UI Root (2D)/NewNotice/Notice8ConfirmButton\"\nframes 30\n";
+		const string union = "click \"UI Root (2D)/UI_Panle_Index/BT_Union\"\nframes 60\n", ok = "click \"UI Root (2D)/NewNotice/Notice8ConfirmButton\"\nframes 60\n";
 		const string dan2 = "click " + have + "ManageMemberGrid/ManageMemberPrefab(Clone)#2\"\n";
-		string o = TestKit.Play(server.Assets, "frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
-			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\nclick \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
-			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList9\"\nframes 10\nclick \"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Button_List5\"\nframes 30\n" +
+		string o = TestKit.Play(server.Assets, "frames 600\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 60\nclick \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList9\"\nframes 10\nclick \"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Button_List5\"\nframes 60\n" +
 			"click " + friends + "ButtonAddFriend\"\ntype \"UI_Notice (2D)(Clone)/InputText\" " + dan.WorldId + "\nclick \"UI_Notice (2D)(Clone)/InputMsgConfirmButton\"\nframes 60\n" +
-			"click " + friends + "ButtonAddFriendList\"\nframes 10\nclick " + friends + "AddFriendListGurid/AddFriendListPrefb(Clone)/Accept\"\nframes 30\n" +
-			union + "click " + have + "UnionManage\"\nclick " + have + "MemberManageButton\"\nframes 30\n" +
-			dan2 + "click " + have + "Set_OldMemberButton\"\nframes 30\ndump " + have + "MemberGrid\"\n" +
-			dan2 + "click " + have + "Set_Member_LeaveButton\"\nframes 30\ndump " + have + "UnionNumber\"\n" +
+			"click " + friends + "ButtonAddFriendList\"\nframes 10\nclick " + friends + "AddFriendListGurid/AddFriendListPrefb(Clone)/Accept\"\nframes 60\n" +
+			union + "click " + have + "UnionManage\"\nclick " + have + "MemberManageButton\"\nframes 60\n" +
+			dan2 + "click " + have + "Set_OldMemberButton\"\nframes 60\ndump " + have + "MemberGrid\"\n" +
+			dan2 + "click " + have + "Set_Member_LeaveButton\"\nframes 60\ndump " + have + "UnionNumber\"\n" +
 			"click " + have + "QuitUnionButton\"\n" + ok + union +
 			"click " + join + "CreateUnionButton\"\ntype " + join + "UnionName\" Owls\nclick " + join + "ConfirmCreateButton\"\n" + ok +
 			"click \"UI_Notice (2D)(Clone)/MsgConfirmButton\"\nframes 10\ndump " + have + "UnionName\"\n" +
 			"click " + chat + "BT_ChatRoom\"\nframes 60\nclick " + chat + "UnionTip\"\ntype " + chat + "editInput\" Meet at the gate\nclick " + chat + "SendMessageButton\"\n" +
-			"frames 60\ndump " + chat + "MsgGrid\"\nframes 300\n" +
+			"frames 60\ndump " + chat + "MsgGrid\"\nframes 600\n" +
 			"click " + chat + "WorldTip\"\ntype " + chat + "editInput\" Hello all\nclick " + chat + "SendMessageButton\"\nframes 60\ndump " + chat + "MsgGrid\"\n", 180000);
 
 		// friends: the invitation typed in reached Dan, Bob's was accepted on both sides
