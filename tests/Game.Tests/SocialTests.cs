@@ -483,6 +483,8 @@ public class SocialTests : IDisposable, IClassFixture<StartTests.Server>
 			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList9\"\nframes 10\nclick \"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Button_List5\"\nframes 60\n" +
 			"click " + friends + "ButtonAddFriend\"\ntype \"UI_Notice (2D)(Clone)/InputText\" " + dan.WorldId + "\nclick \"UI_Notice (2D)(Clone)/InputMsgConfirmButton\"\nframes 60\n" +
 			"click " + friends + "ButtonAddFriendList\"\nframes 10\nclick " + friends + "AddFriendListGurid/AddFriendListPrefb(Clone)/Accept\"\nframes 60\n" +
+			"click " + friends + "ButtonFriendList\"\nframes 30\ndump " + friends + "FriendListGurid\"\nclick " + friends + "FriendListGurid/FriendListPrefb(Clone)\"\n" +
+			"click " + friends + "FriendInfoPanel(Clone)/DelButton\"\nclick \"UI_Notice (2D)(Clone)/MsgConfirmButton\"\nframes 60\n" +
 			union + "click " + have + "UnionManage\"\nclick " + have + "MemberManageButton\"\nframes 60\n" +
 			dan2 + "click " + have + "Set_OldMemberButton\"\nframes 60\ndump " + have + "MemberGrid\"\n" +
 			dan2 + "click " + have + "Set_Member_LeaveButton\"\nframes 60\ndump " + have + "UnionNumber\"\n" +
@@ -493,12 +495,13 @@ public class SocialTests : IDisposable, IClassFixture<StartTests.Server>
 			"frames 60\ndump " + chat + "MsgGrid\"\nframes 600\n" +
 			"click " + chat + "WorldTip\"\ntype " + chat + "editInput\" Hello all\nclick " + chat + "SendMessageButton\"\nframes 60\ndump " + chat + "MsgGrid\"\n", 180000);
 
-		// friends: the invitation typed in reached Dan, Bob's was accepted on both sides
+		// friends: the invitation typed in reached Dan, Bob's was accepted (listed), then Bob removed on both sides
+		Assert.Contains("FriendListPrefb(Clone)/Name label \"[F1F1F1]Bob", o);
 		h.State.Locked(() =>
 		{
 			Assert.Contains(ann.PlayerId, dan.Inviters);
-			Assert.Contains(bob.PlayerId, ann.Friends);
-			Assert.Contains(ann.PlayerId, bob.Friends);
+			Assert.DoesNotContain(bob.PlayerId, ann.Friends);
+			Assert.DoesNotContain(ann.PlayerId, bob.Friends);
 			return 0;
 		});
 		// union: Dan shown as elder, then put out; Bears left (and closed, left empty); Owls made for 100 diamonds
