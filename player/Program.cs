@@ -63,6 +63,12 @@ namespace Player
                 if (parts.Length > 1) go = go.transform.Find(e.Path.Substring(parts[0].Length + 1)).gameObject;
                 go.SetActive(false);
                 foreach (string script in e.Scripts) Wire(go.AddComponent(Script(script)));
+                if (e.Message != null)
+                {
+                    UIButtonMessage m = go.AddComponent<UIButtonMessage>();
+                    m.target = Held(Script(e.Message.Split('.')[0])).gameObject;
+                    m.functionName = e.Message.Split('.')[1];
+                }
                 go.SetActive(e.Active);
             }
         }
@@ -122,6 +128,15 @@ namespace Player
                 {
                     Type t = Script(script);
                     if (Array.Find(prefab.GetComponents<Component>(), x => t.IsInstanceOfType(x)) == null) Wire(prefab.AddComponent(t));
+                    // a field whose object stands deeper in the prefab (see PrefabParts) holds that one
+                    string parts;
+                    if (Scene.PrefabParts.TryGetValue(e.Key, out parts))
+                        foreach (string part in parts.Split(' '))
+                        {
+                            FieldInfo f = t.GetField(part.Substring(part.LastIndexOf('/') + 1));
+                            GameObject at = prefab.transform.Find(part.Split(':')[0]).gameObject;
+                            if (f != null) f.SetValue(prefab.GetComponent(t), f.FieldType == typeof(GameObject) ? (object)at : at.GetComponent(f.FieldType));
+                        }
                 }
             }
         }
@@ -246,6 +261,8 @@ namespace Player
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
                     Type ft = f.FieldType;
                     object v = f.GetValue(c);
+                    string value;
+                    if (Scene.Values.TryGetValue(t.Name + "." + f.Name, out value)) { f.SetValue(c, Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
                     int size;
                     if (ft.IsArray && Scene.Sizes.TryGetValue(t.Name + "." + f.Name, out size) && (v == null || ((Array)v).Length < size))
                     {
@@ -261,6 +278,8 @@ namespace Player
                     }
                     if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
+                        // a prefab the field holds (see Scene.Prefabs)
+                        if (ft == typeof(GameObject) && Scene.Prefabs.ContainsKey(t.Name + "/" + f.Name)) { f.SetValue(c, Resources.Load(t.Name + "/" + f.Name, typeof(GameObject))); continue; }
                         if ((v as UnityEngine.Object) != null) continue;
                         // a script the scene holds (see Scene): the one under this object, else the one of
                         // its scene object; any other script a child of the field's name

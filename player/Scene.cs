@@ -12,6 +12,7 @@ namespace Player
             public string Path;
             public string[] Scripts;
             public bool Active = true;
+            public string Message;   // the UIButtonMessage the editor set: "Script.method", sent to the scene object holding Script
         }
 
         // Scene objects in load order: MainGameLogic (clientTest) first, as the scripts' Awake look it
@@ -41,6 +42,10 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList15", Scripts = new[] { "lgMallMag" }, Active = false },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList18", Scripts = new[] { "UITaskMag" }, Active = false },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index", Scripts = new[] { "UIIndexPanelLogic", "accInfoMgr", "lgMailMag" } },
+            // its login reward button (UIIndexPanelLogic.Login_RewardBtn), which opens the login days' window
+            // (uiChongzhijiangliClick, openSort 0), and the activities button (CB_OpenHuodong)
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/Login_RewardBtn", Scripts = new[] { "uiChongzhijiangliClick" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/BT_Huodong", Scripts = new string[0], Message = "UIIndexPanelLogic.CB_OpenHuodong" },
             // the dungeon screen, the index panel's function 1 (ButtonFuncList_.Dungeon) that the main screen opens
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1", Scripts = new[] { "UIDungeonMag" }, Active = false },
             // the hero screen (function 7), whose bottom bar the dungeon screen shows, and the relationship
@@ -63,6 +68,13 @@ namespace Player
             // the summon panel's call windows (lgHeroCall.Ins, lgSuperCall.Ins: set in their Start, which hides them)
             new Entry { Path = "UI Root (2D)/Panel_HeroCall", Scripts = new[] { "lgHeroCall" } },
             new Entry { Path = "UI Root (2D)/Panel_SuperCall", Scripts = new[] { "lgSuperCall" } },
+            // the login days' window (ui7DayMag.inst) with its take and back buttons, the fade it opens with
+            // (uiScreenGuoChang.inst) and the activities' web page (WebView.Instance): each hides itself
+            new Entry { Path = "UI Root (2D)/Panel_7Day", Scripts = new[] { "ui7DayMag" } },
+            new Entry { Path = "UI Root (2D)/Panel_7Day/lingquBtn", Scripts = new string[0], Message = "ui7DayMag.lingqu" },
+            new Entry { Path = "UI Root (2D)/Panel_7Day/BackButtonImg", Scripts = new string[0], Message = "ui7DayMag.close7Day" },
+            new Entry { Path = "UI Root (2D)/ScreenGuoChang", Scripts = new[] { "uiScreenGuoChang" } },
+            new Entry { Path = "UI Root (2D)/WebView", Scripts = new[] { "WebView" } },
             // the 3D models of the main screen (showRoleMgr.Ins), hidden by the panels that cover them
             new Entry { Path = "UI Root (2D)/1Index_Model3D", Scripts = new[] { "showRoleMgr" } },
         };
@@ -114,10 +126,23 @@ namespace Player
             // the mail window's tabs (by ShowMailType_, 1 .. 3) and a mail's close, reply, delete and action buttons
             { "lgMailUiMag.MailSysBt", 4 },
             { "lgOneMailInfoMag.UseBTS", 4 },
-            // a summon card's free calls (left, of the day) and its countdown's six digits
-            { "SummonHeroList.Times", 2 }, { "SummonHeroList.LeftTimes", 6 },
+            // a summon card's free calls (left, of the day) and its countdown's six digits, and the call window's
+            { "SummonHeroList.Times", 2 }, { "SummonHeroList.LeftTimes", 6 }, { "lgHeroCall.LeftTimes", 6 },
             // the bag's five tabs (all, property, material, equip, equipment) and their highlights
             { "UIInventoryMag.Pages", 5 }, { "UIInventoryMag.PagesActive", 5 }, { "UIInventoryMag.ClassfyActive", 5 },
+            // a count badge's places and pulses, by the slot SetNoticePos is given (up to 16, EquipmentList)
+            { "NoticeNumber.NoticePosX", 17 }, { "NoticeNumber.NoticePosY", 17 }, { "NoticeNumber.fNoticeScaleXSize", 17 },
+            { "NoticeNumber.fNoticeScaleYSize", 17 }, { "NoticeNumber.fSpeed", 17 },
+            // the summon's show: the places of one to five stars
+            { "lgStarAnimaMag.OneStarRoot", 1 }, { "lgStarAnimaMag.TwoStarRoot", 2 }, { "lgStarAnimaMag.ThreeStarRoot", 3 },
+            { "lgStarAnimaMag.FourStarRoot", 4 }, { "lgStarAnimaMag.FiveStarRoot", 5 },
+        };
+
+        // Values the inspector holds for scripts' number fields ("Script.field"): the summon's show brings its
+        // buttons a second after the hero's model (SummonHeroFxMag.OnFXBegin, then LoadingModel's CloseUI).
+        public static readonly Dictionary<string, string> Values = new Dictionary<string, string>
+        {
+            { "SummonHeroFxMag.LoadingUIDelay", "1" },
         };
 
         // The tween a script's UITweener field holds ("Script.field"), as the code plays it.
@@ -146,16 +171,22 @@ namespace Player
             // OneMailInfoPrefab_Name)
             { "UI/Mailbox/Mailbox_Item", new[] { "lgInfoItem" } },
             { "UI/Mailbox/Panel_Talkbox", new[] { "lgOneMailInfoMag" } },
+            // a prefab an inspector field holds ("Script/field"): the summon's show (SummonHero.SummonPrefab),
+            // whose Awake sets SummonHeroAnimation.Ins when SummonHero instantiates it
+            { "SummonHero/SummonPrefab", new[] { "SummonHeroAnimation", "lgSummonShowResultMag", "SummonHeroFxMag" } },
         };
 
         // The parts of a prefab that its scripts pick out by name among the existing children ("path" or
         // "path:Script" with the script the part carries): the battle GUI's (xdBattleUIMgr.Awake walks the
         // children of its instance "roleInfoGui"; a skill button's logic is on its Box_Skill0, xd_ui_skillBtn.getLogic;
-        // the chosen target's panel, xd_ui_chooseTargetInfo.inst).
+        // the chosen target's panel, xd_ui_chooseTargetInfo.inst; the player's portrait stands in a hero box as
+        // the others' do, xd_ui_HeroBtn reading the box's parent).
         public static readonly Dictionary<string, string> PrefabParts = new Dictionary<string, string>
         {
-            { "UI/BattleGui", "Panel_Dialog IMG_Disable Panel_Block UI_Com_empty BT_Reborn 1BT_Heal 3BT_Focus Panel_Count Panel_GemFight Panel_GameOver Panel_GameResult Panel_Reborn_New Panel_System IMG_AvatarPic BG_Avatar 1Panel_Status HPLine_wanglaoshi Label_ATK Label_DEF Label_ADF Panel_CountTime Panel_LeftWave WaveRewards Label_Lv Label_AmountHP Panel_SkillATMT ShiftTarget ManualDisableTips Label_CurrentHP Label_Dungeon PHero0 PHero1 PHero2 PHero3 PHero4 ExamNpc BT_Skill0 BT_Skill1 BT_Skill2 BT_Skill3 Loading Training" +
+            { "UI/BattleGui", "Panel_Dialog IMG_Disable Panel_Block UI_Com_empty BT_Reborn 1BT_Heal 3BT_Focus Panel_Count Panel_GemFight Panel_GameOver Panel_GameResult Panel_Reborn_New Panel_System PHeroMe/Box_hero/IMG_AvatarPic BG_Avatar 1Panel_Status HPLine_wanglaoshi Label_ATK Label_DEF Label_ADF Panel_CountTime Panel_LeftWave WaveRewards Label_Lv Label_AmountHP Panel_SkillATMT ShiftTarget ManualDisableTips Label_CurrentHP Label_Dungeon PHero0 PHero1 PHero2 PHero3 PHero4 ExamNpc BT_Skill0 BT_Skill1 BT_Skill2 BT_Skill3 Loading Training" +
                 " BT_Skill0/Box_Skill0:xd_ui_skillBtn BT_Skill1/Box_Skill0:xd_ui_skillBtn BT_Skill2/Box_Skill0:xd_ui_skillBtn BT_Skill3/Box_Skill0:xd_ui_skillBtn chooseTargetInfo:xd_ui_chooseTargetInfo" },
+            // the summon's show: the hero's name stands on a panel of its own, which CloseUI and ShowUI hide and show
+            { "SummonHero/SummonPrefab", "NamePanel/showHeroName" },
         };
 
         // The levels the code loads (Application.LoadLevel), with their objects' scripts: the loading

@@ -85,6 +85,7 @@ namespace GameServer
             // The main screen's panels, one file each (Packs.<Panel>.cs).
             string route = m.ToLowerInvariant() + "/" + a;
             JsonObject panel;
+            if (RewardPack(p, route, P, out panel, out code)) return panel;   // the sign-in rewards (Packs.Reward.cs)
             if (ItemPack(p, route, P, out panel, out code) || ShopPack(p, route, P, out panel, out code)
                 || SocialPack(p, route, P, out panel, out code) || ArenaPack(p, route, P, out panel, out code)
                 || MapPack(p, route, P, out panel, out code))
@@ -143,6 +144,7 @@ namespace GameServer
             p.SyncsEnd.Add(new JsonObject { ["t"] = "freeTicket", ["i"] = Tickets(p) });
             NewBuyDay(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             p.SyncsEnd.Add(StoreSync(p));
+            p.SyncsEnd.Add(SignState(p));           // the month's login days (Packs.Reward.cs)
         }
 
         static long Today() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; }

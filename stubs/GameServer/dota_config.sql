@@ -175,6 +175,14 @@ INSERT INTO mainline_reward VALUES
  (1, 'Seasoned', 'Task,task_level', 1, 20, '', 3, 2),
  (2, 'Arena veteran', 'Task,task_arena', 2, 5, '', 4, 3);
 
+-- (the sign-in rewards, Packs.Reward.cs) reward_content 101 to 107: the rewards of the first to the seventh login
+-- day of a month, as the login-days window (ui7DayMag) shows them.
+INSERT INTO reward_content VALUES
+ (101, 'Day 1: coin.', '{"coin":1000}'), (102, 'Day 2: diamonds.', '{"diamond":10}'),
+ (103, 'Day 3: coin.', '{"coin":2000}'), (104, 'Day 4: stamina.', '{"sta":30}'),
+ (105, 'Day 5: coin and repute.', '{"coin":3000,"repute":50}'), (106, 'Day 6: diamonds.', '{"diamond":20}'),
+ (107, 'Day 7: diamonds and coin.', '{"diamond":50,"coin":5000}');
+
 -- (the union) union_icon: the emblems a union picks (unionCfgDB.loadConfig), icon "atlas,sprite".
 CREATE TABLE union_icon (icon_id INTEGER PRIMARY KEY, icon TEXT);
 INSERT INTO union_icon VALUES (1, 'UI_Icon_Clan,clan_01'), (2, 'UI_Icon_Clan,clan_02'), (3, 'UI_Icon_Clan,clan_03');
