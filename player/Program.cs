@@ -62,12 +62,6 @@ namespace Player
                 GameObject go = Find(e.Path);
                 go.SetActive(false);
                 foreach (string script in e.Scripts) Wire(go.AddComponent(Script(script)));
-                if (e.Message != null)
-                {
-                    UIButtonMessage m = go.AddComponent<UIButtonMessage>();
-                    m.target = Held(Script(e.Message.Split('.')[0])).gameObject;
-                    m.functionName = e.Message.Split('.')[1];
-                }
                 go.SetActive(e.Active);
             }
             if (objects != Scene.Objects) return;

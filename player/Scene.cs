@@ -12,7 +12,6 @@ namespace Player
             public string Path;
             public string[] Scripts;
             public bool Active = true;
-            public string Message;   // the UIButtonMessage the editor set: "Script.method", sent to the scene object holding Script
         }
 
         // Scene objects in load order: MainGameLogic (clientTest) first, as the scripts' Awake look it
@@ -48,7 +47,6 @@ namespace Player
             // its login reward button (UIIndexPanelLogic.Login_RewardBtn), which opens the login days' window
             // (uiChongzhijiangliClick, openSort 0), and the activities button (CB_OpenHuodong)
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/Login_RewardBtn", Scripts = new[] { "uiChongzhijiangliClick" } },
-            new Entry { Path = "UI Root (2D)/UI_Panle_Index/BT_Huodong", Scripts = new string[0], Message = "UIIndexPanelLogic.CB_OpenHuodong" },
             // the dungeon screen, the index panel's function 1 (ButtonFuncList_.Dungeon) that the main screen opens
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1", Scripts = new[] { "UIDungeonMag" }, Active = false },
             // the hero screen (function 7), whose bottom bar the dungeon screen shows, and the relationship
@@ -80,8 +78,6 @@ namespace Player
             // the login days' window (ui7DayMag.inst) with its take and back buttons, the fade it opens with
             // (uiScreenGuoChang.inst) and the activities' web page (WebView.Instance): each hides itself
             new Entry { Path = "UI Root (2D)/Panel_7Day", Scripts = new[] { "ui7DayMag" } },
-            new Entry { Path = "UI Root (2D)/Panel_7Day/lingquBtn", Scripts = new string[0], Message = "ui7DayMag.lingqu" },
-            new Entry { Path = "UI Root (2D)/Panel_7Day/BackButtonImg", Scripts = new string[0], Message = "ui7DayMag.close7Day" },
             new Entry { Path = "UI Root (2D)/ScreenGuoChang", Scripts = new[] { "uiScreenGuoChang" } },
             new Entry { Path = "UI Root (2D)/WebView", Scripts = new[] { "WebView" } },
             // the 3D models of the main screen (showRoleMgr.Ins), hidden by the panels that cover them
@@ -157,12 +153,16 @@ namespace Player
         };
 
         // The UIButtonMessage the editor set on a button ("path" -> "target path:functionName"; no target
-        // path: the button itself): the main screen's union button (UIIndexPanelLogic.CB_OpenUnion), and a row
-        // of the friends list, whose click opens that friend's details (FriendListEvent.CallFriendInfo).
+        // path: the button itself): the main screen's union button (UIIndexPanelLogic.CB_OpenUnion), a row
+        // of the friends list, whose click opens that friend's details (FriendListEvent.CallFriendInfo), the
+        // main screen's activities button (CB_OpenHuodong) and the login days window's take and back buttons.
         public static readonly Dictionary<string, string> Messages = new Dictionary<string, string>
         {
             { "UI Root (2D)/UI_Panle_Index/BT_Union", "UI Root (2D)/UI_Panle_Index:CB_OpenUnion" },
             { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/FriendListPrefb", ":CallFriendInfo" },
+            { "UI Root (2D)/UI_Panle_Index/BT_Huodong", "UI Root (2D)/UI_Panle_Index:CB_OpenHuodong" },
+            { "UI Root (2D)/Panel_7Day/lingquBtn", "UI Root (2D)/Panel_7Day:lingqu" },
+            { "UI Root (2D)/Panel_7Day/BackButtonImg", "UI Root (2D)/Panel_7Day:close7Day" },
         };
 
         // The tween a script's UITweener field holds ("Script.field"), as the code plays it.
