@@ -40,6 +40,12 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList14", Scripts = new[] { "lgMailUiMag" }, Active = false },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList15", Scripts = new[] { "lgMallMag" }, Active = false },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList18", Scripts = new[] { "UITaskMag" }, Active = false },
+            // the player's panel (function 0) and, in it, the skill list (skill_ui_pack) whose items and buttons
+            // raise a skill's level or quality (do_skill_reinforce_click, do_skill_upgrade_click)
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList0", Scripts = new[] { "lgMyAvatarMag" }, Active = false },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList0/Panel_Skill", Scripts = new[] { "skill_ui_pack" } },
+            // the heroes' list (function 6), which its Start hides until opened
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList6", Scripts = new[] { "lgHeroListPlanMag" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index", Scripts = new[] { "UIIndexPanelLogic", "accInfoMgr", "lgMailMag" } },
             // the dungeon screen, the index panel's function 1 (ButtonFuncList_.Dungeon) that the main screen opens
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1", Scripts = new[] { "UIDungeonMag" }, Active = false },
@@ -118,6 +124,8 @@ namespace Player
             { "SummonHeroList.Times", 2 }, { "SummonHeroList.LeftTimes", 6 },
             // the bag's five tabs (all, property, material, equip, equipment) and their highlights
             { "UIInventoryMag.Pages", 5 }, { "UIInventoryMag.PagesActive", 5 }, { "UIInventoryMag.ClassfyActive", 5 },
+            // the hero list's five race filter icons
+            { "lgHeroListPlanMag.ButtonSprits", 5 },
         };
 
         // The tween a script's UITweener field holds ("Script.field"), as the code plays it.

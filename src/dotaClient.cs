@@ -242,6 +242,8 @@ public class dotaClient
 			roleDataDB.Ins.loadLvlExpConfig(theDB);
 			// The quality-up rules a role's stats and next stage are read from.
 			qualityUpRuleCfg.Ins.loadConfig(theDB);
+			// The costs of the player's skill levels and qualities.
+			skillConfig.Ins.loadConfig(theDB);
 			// The daily tasks and achievements, and the union emblems.
 			rewardDB.Ins.loadConfig(theDB);
 			unionCfgDB.Ins.loadConfig(theDB);

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 //技能升级所需的道具数目
-public class skillConfig{
+public partial class skillConfig{
     static skillConfig _ins = null;
     public static skillConfig Ins
     {

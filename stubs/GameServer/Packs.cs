@@ -85,6 +85,7 @@ namespace GameServer
             // The main screen's panels, one file each (Packs.<Panel>.cs).
             string route = m.ToLowerInvariant() + "/" + a;
             JsonObject panel;
+            if (HeroPack(p, route, P, out panel, out code)) return panel;   // before the items: the player's own level and stage
             if (ItemPack(p, route, P, out panel, out code) || ShopPack(p, route, P, out panel, out code)
                 || SocialPack(p, route, P, out panel, out code) || ArenaPack(p, route, P, out panel, out code)
                 || MapPack(p, route, P, out panel, out code))
@@ -104,7 +105,7 @@ namespace GameServer
                 ["role"] = p.Role.ToString(),
                 ["level"] = p.Level.ToString(),
                 ["quality"] = p.Quality.ToString(),
-                ["qlevel"] = p.Quality.ToString(),
+                ["qlevel"] = p.QLevel.ToString(),
                 ["exp"] = p.Exp.ToString(),
                 ["coin"] = p.Coin.ToString(),
                 ["diamond"] = p.Diamond.ToString(),
@@ -139,6 +140,7 @@ namespace GameServer
         void LoginSyncs(Player p)
         {
             p.SyncsEnd.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray(p.Heroes.ConvertAll(h => (JsonNode)TroopEntry(h)).ToArray()) });
+            p.SyncsEnd.Add(TeamSync(p));     // the teams of those heroes (Packs.Hero.cs)
             p.SyncsEnd.Add(OreSync(p));
             p.SyncsEnd.Add(new JsonObject { ["t"] = "freeTicket", ["i"] = Tickets(p) });
             NewBuyDay(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
@@ -152,7 +154,7 @@ namespace GameServer
         {
             JsonObject skill = new JsonObject();
             for (int i = 0; i < 4; i++)
-                skill[(i + 1).ToString()] = new JsonObject { ["id"] = i < p.Skills.Length ? p.Skills[i] : 0, ["level"] = 1, ["qlt"] = 1 };
+                skill[(i + 1).ToString()] = new JsonObject { ["id"] = i < p.Skills.Length ? p.Skills[i] : 0, ["level"] = p.SkillLvl[i], ["qlt"] = p.SkillQlt[i] };
             return new JsonObject
             {
                 ["info"] = Info(p),

@@ -28,6 +28,7 @@ namespace GameServer
         public int Level = 1;
         public int Exp;
         public int Quality = 1;
+        public int QLevel;             // the stage of that quality (Packs.Hero.cs)
         public int Coin;
         public int Diamond;
         public int Sta;
@@ -39,6 +40,11 @@ namespace GameServer
         public long StaUpdateTime;
         public string Guide = "0";
         public int[] Skills = new int[0];
+        // the skills' levels and qualities, by place, and the teams (Packs.Hero.cs): team id -> its row
+        // (0 the player, -1 an empty place, else a hero's real id) and its captain last; CurTeam 0 until set
+        public int[] SkillLvl = { 1, 1, 1, 1 }, SkillQlt = { 1, 1, 1, 1 };
+        public Dictionary<int, int[]> Teams = new Dictionary<int, int[]>();
+        public int CurTeam;
         public int PackageCount = 50;  // cells of the bag
         // friends and union (Packs.Social.cs): players by PlayerId
         public List<int> Friends = new List<int>();

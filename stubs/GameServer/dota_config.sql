@@ -90,6 +90,21 @@ CREATE TABLE quality_up_rule (kind INTEGER, cur_quality INTEGER, qua_lvl INTEGER
 INSERT INTO quality_up_rule VALUES
  (1, 1, 0, 1, 0, 10000), (1, 1, 1, 5, 1000, 10500), (1, 1, 2, 10, 2000, 11000), (1, 1, 3, 20, 5000, 12500);
 
+-- ---- The player's skills (skillConfig.loadConfig) ----
+-- skill_lvl_up: a skill at level lvl goes up one level for merit x the weight of its type x the weight of its
+-- quality, paid in coin (skillData.get_lvl_up_need); skill_weight: the weights, "common,mustKill" and one for
+-- each quality 1 to 6; skill_qua_up: what a skill of quality qua costs to go up a quality, up to three
+-- "resource id,count" (1 coin, 4 diamonds; "0" none), none at the top quality.
+CREATE TABLE skill_lvl_up (lvl INTEGER PRIMARY KEY, merit INTEGER);
+INSERT INTO skill_lvl_up VALUES (1, 100), (2, 200), (3, 300), (4, 400), (5, 500), (6, 600), (7, 700), (8, 800), (9, 900);
+CREATE TABLE skill_weight (skill_type TEXT, skill_qua TEXT);
+INSERT INTO skill_weight VALUES ('1,1.5', '1,1.2,1.5,2,2.5,3');
+CREATE TABLE skill_qua_up (qua INTEGER PRIMARY KEY, cfg1 TEXT, cfg2 TEXT, cfg3 TEXT);
+INSERT INTO skill_qua_up VALUES (1, '1,500', '0', '0'), (2, '1,1000', '4,10', '0'), (3, '1,2000', '4,20', '0'),
+ (4, '1,4000', '4,40', '0'), (5, '1,8000', '4,80', '0');
+-- the souls a broken-down hero gives (6000, itemPackMgr.com_soul_id)
+INSERT INTO item_resources VALUES (6000, '0', 'Soul', 'Item,res_soul', 1, 0, 'Souls.');
+
 -- ---- The battle (mapBaseDB.loadConfig, configDB.loadConfig) ----
 -- area: id, name, describe, type (mapDefine.areaType), areaNo, need_lvl.
 CREATE TABLE area (id INTEGER PRIMARY KEY, name TEXT, describe TEXT, type INTEGER, areaNo INTEGER, need_lvl INTEGER);

@@ -1,0 +1,183 @@
+// Stands in for the game server's packs of the player's and the heroes' panels: the player's skills, the
+// teams, a hero broken down, the player's own level and stage.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+using Microsoft.Data.Sqlite;
+
+namespace GameServer
+{
+    public partial class GameHost
+    {
+        // Returns false for a route this file does not serve.
+        bool HeroPack(Player p, string route, string[] P, out JsonObject d, out int code)
+        {
+            d = null;
+            code = 0;
+            switch (route)
+            {
+                case "skill/lvlup":     // gameModule.ask_skill_lvl_up -> packCallBack.skill_lvlup; P = place (getSkillPos, from 0), 1 a level / 2 a quality
+                    {
+                        // 1 the skill would pass the player's level, or is at its top quality (SK1), 2 too little to pay (SK2),
+                        // 3 no such skill (SK3)
+                        int pos, type;
+                        if (!int.TryParse(P[0], out pos) || pos < 0 || pos >= p.Skills.Length || P.Length < 2
+                            || !int.TryParse(P[1], out type) || (type != 1 && type != 2)) { code = 3; return true; }
+                        Dictionary<int, int> cost = type == 1 ? SkillLevelCost(p, pos) : SkillQualityCost(p.SkillQlt[pos]);
+                        if (cost == null) { code = 1; return true; }
+                        // paid all at once: on a copy of the balances first
+                        Player paid = new Player { Coin = p.Coin, Repute = p.Repute, Merit = p.Merit, Diamond = p.Diamond };
+                        foreach (KeyValuePair<int, int> c in cost)
+                            if (!Pay(paid, c.Key, c.Value)) { code = 2; return true; }
+                        p.Coin = paid.Coin; p.Repute = paid.Repute; p.Merit = paid.Merit; p.Diamond = paid.Diamond;
+                        if (type == 1) p.SkillLvl[pos]++;
+                        else p.SkillQlt[pos]++;
+                        p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
+                        d = new JsonObject { ["pos"] = pos + 1, ["qlt"] = p.SkillQlt[pos], ["lvl"] = p.SkillLvl[pos] };
+                        return true;
+                    }
+                case "troop/setTeam":   // teamMgr.get_team_net_info (babyPackMgr.ask_baby_fight / ask_baby_rest, teamMgr's captain
+                                        // and saves) -> their handlers; P = current team, then "id_place_place...:captain" a team, ";" between
+                    {
+                        // 1 not a team of the player's: a hero it does not have, one twice, the main team (1) without the
+                        // player, a captain not in it, the current team not among them
+                        int cur;
+                        Dictionary<int, int[]> teams = new Dictionary<int, int[]>();
+                        if (!int.TryParse(P[0], out cur) || P.Length < 2) { code = 1; return true; }
+                        foreach (string t in P[1].Split(';'))
+                        {
+                            string[] tc = t.Split(':');
+                            string[] f = tc[0].Split('_');
+                            int id, captain;
+                            if (tc.Length != 2 || !int.TryParse(f[0], out id) || !int.TryParse(tc[1], out captain)) { code = 1; return true; }
+                            int[] row = new int[f.Length];
+                            List<int> seen = new List<int>();
+                            for (int i = 1; i < f.Length; i++)
+                            {
+                                int r;
+                                if (!int.TryParse(f[i], out r) || seen.Contains(r)
+                                    || (r != -1 && r != 0 && !p.Heroes.Exists(h => h.RealId == r))) { code = 1; return true; }
+                                if (r != -1) seen.Add(r);
+                                row[i - 1] = r;
+                            }
+                            row[f.Length - 1] = captain;
+                            if ((id == 1 && !seen.Contains(0)) || (captain != 0 && !seen.Contains(captain))) { code = 1; return true; }
+                            teams[id] = row;
+                        }
+                        if (!teams.ContainsKey(cur)) { code = 1; return true; }
+                        p.Teams = teams;
+                        p.CurTeam = cur;
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "hero/dismember":  // babyPackMgr.ask_baby_immo (lgHeroMag's decompose) -> do_baby_immo; P = the hero's real id
+                    {
+                        // 1 no such hero, or one in a team (HE1); it gives its souls and those of its stars
+                        int realId;
+                        Hero h = int.TryParse(P[0], out realId) ? p.Heroes.Find(x => x.RealId == realId) : null;
+                        if (h == null || InTeam(p, realId)) { code = 1; return true; }
+                        int soul = h.Soul + CallSoul * h.Star;
+                        p.Heroes.Remove(h);
+                        p.Soul += soul;
+                        p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
+                        d = new JsonObject
+                        {
+                            ["fragments"] = new JsonObject { ["soul"] = soul, ["item"] = new JsonArray(), ["specialSoul"] = new JsonArray() },
+                        };
+                        return true;
+                    }
+                case "troop/qualityUp": // the player's stage (UpGradeMag: real id 0) and level (lgTrainMag's exp cards:
+                case "troop/useExpItem":// EatExpProxy for real id 0) as a hero's (Packs.Item.cs); its info back, not a troop
+                    {
+                        if (P[0] != "0") return false;
+                        Hero me = new Hero { RealId = 0, RoleId = p.Role, Level = p.Level, QLevel = p.QLevel, Exp = p.Exp };
+                        int from = p.Syncs.Count;
+                        p.Heroes.Add(me);
+                        ItemPack(p, route, P, out d, out code);
+                        p.Heroes.Remove(me);
+                        p.Level = me.Level;
+                        p.QLevel = me.QLevel;
+                        p.Exp = me.Exp;
+                        for (int i = p.Syncs.Count - 1; i >= from; i--)
+                            if (p.Syncs[i]["t"].GetValue<string>() == "troop") p.Syncs.RemoveAt(i);
+                        p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
+                        return true;
+                    }
+            }
+            return false;
+        }
+
+        static bool InTeam(Player p, int realId)
+        {
+            foreach (int[] row in p.Teams.Values)
+                if (Array.IndexOf(row, realId, 0, row.Length - 1) >= 0) return true;
+            return false;
+        }
+
+        // The teams as the "troopStatus" sync carries them (teamMgr.net_init_team_SB): current 0 gives the
+        // client its first team, the player alone.
+        public static JsonObject TeamSync(Player p)
+        {
+            JsonArray table = new JsonArray();
+            foreach (KeyValuePair<int, int[]> t in p.Teams)
+            {
+                JsonArray row = new JsonArray();
+                for (int i = 0; i < t.Value.Length - 1; i++) row.Add(t.Value[i]);
+                table.Add(new JsonObject { ["id"] = t.Key, ["captain"] = t.Value[t.Value.Length - 1], ["row"] = row });
+            }
+            return new JsonObject
+            {
+                ["t"] = "troopStatus",
+                ["i"] = new JsonObject { ["current"] = p.CurTeam, ["table"] = table, ["partner"] = new JsonArray() },
+            };
+        }
+
+        // A skill's next level (skillData.get_lvl_up_need): the coin of its level's merit x the weights of
+        // its type and quality; null past the player's level or the table.
+        Dictionary<int, int> SkillLevelCost(Player p, int pos)
+        {
+            if (p.SkillLvl[pos] >= p.Level) return null;
+            object[] lvl = Rows("SELECT lvl, merit FROM skill_lvl_up").Find(r => Convert.ToInt32(r[0]) == p.SkillLvl[pos]);
+            if (lvl == null) return null;
+            object[] w = Rows("SELECT skill_type, skill_qua FROM skill_weight")[0];
+            bool mustKill = Convert.ToInt32(Rows("SELECT id, type FROM skill").Find(r => Convert.ToInt32(r[0]) == p.Skills[pos])[1]) == 1;
+            float type = float.Parse(((string)w[0]).Split(',')[mustKill ? 1 : 0], System.Globalization.CultureInfo.InvariantCulture);
+            float qua = float.Parse(((string)w[1]).Split(',')[p.SkillQlt[pos] - 1], System.Globalization.CultureInfo.InvariantCulture);
+            return new Dictionary<int, int> { { 1, (int)Math.Ceiling(Convert.ToInt32(lvl[1]) * type * qua) } };
+        }
+
+        // A skill's next quality (skillConfig.get_baby_quality_up_need): its row's "id,count"s; null at the top.
+        Dictionary<int, int> SkillQualityCost(int quality)
+        {
+            object[] row = Rows("SELECT qua, cfg1, cfg2, cfg3 FROM skill_qua_up").Find(r => Convert.ToInt32(r[0]) == quality);
+            if (row == null) return null;
+            Dictionary<int, int> cost = new Dictionary<int, int>();
+            for (int i = 1; i < 4; i++)
+            {
+                string[] c = ((string)row[i]).Split(',');
+                if (c.Length == 2) cost[int.Parse(c[0])] = int.Parse(c[1]);
+            }
+            return cost;
+        }
+
+        // The rows of a query of the config DB, each its columns' values.
+        List<object[]> Rows(string sql)
+        {
+            List<object[]> rows = new List<object[]>();
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
+            {
+                c.Open();
+                SqliteCommand cmd = c.CreateCommand();
+                cmd.CommandText = sql;
+                using (SqliteDataReader r = cmd.ExecuteReader())
+                    while (r.Read())
+                    {
+                        object[] v = new object[r.FieldCount];
+                        r.GetValues(v);
+                        rows.Add(v);
+                    }
+            }
+            return rows;
+        }
+    }
+}
