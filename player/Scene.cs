@@ -50,9 +50,12 @@ namespace Player
             // the dungeon screen, the index panel's function 1 (ButtonFuncList_.Dungeon) that the main screen opens
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1", Scripts = new[] { "UIDungeonMag" }, Active = false },
             // the hero screen (function 7), whose bottom bar the dungeon screen shows, and the relationship
-            // button its lgHeroMag.Start looks up by name
-            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7", Scripts = new[] { "lgHeroMag" }, Active = false },
+            // button its lgHeroMag.Start looks up by name; started with the scene (lgHeroMag.Ins), as the hero
+            // list's cards open it through that
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7", Scripts = new[] { "lgHeroMag" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7/4BT_Relationship", Scripts = new string[0] },
+            // the hero screen's break-down prompt (HeroDecomposeMsg.Ins: set in its Start, which hides it)
+            new Entry { Path = "UI Root (2D)/Panel_HeroDecompose", Scripts = new[] { "HeroDecomposeMsg" } },
             // its arena panel (UIDungeonMag.obj_PVP), which its first opening hands itself to (UIPVPMag.Ins.thismag)
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP", Scripts = new[] { "UIPVPMag" } },
             // its expedition panel (UIDungeonMag.MyyuanzhenMag), hidden until its button opens it
@@ -126,6 +129,8 @@ namespace Player
             { "UIInventoryMag.Pages", 5 }, { "UIInventoryMag.PagesActive", 5 }, { "UIInventoryMag.ClassfyActive", 5 },
             // the hero list's five race filter icons
             { "lgHeroListPlanMag.ButtonSprits", 5 },
+            // the stars of a role's info panel (theMeInfo.SetStar: up to five)
+            { "theMeInfo.Stars", 5 },
         };
 
         // The tween a script's UITweener field holds ("Script.field"), as the code plays it.
