@@ -1,5 +1,5 @@
 // Stands in for the game server's packs of the player's and the heroes' panels: the player's skills, the
-// teams, a hero broken down, the player's own level and stage.
+// teams, a hero broken down, the player's own stage.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -86,18 +86,15 @@ namespace GameServer
                         };
                         return true;
                     }
-                case "troop/qualityUp": // the player's stage (UpGradeMag: real id 0) and level (lgTrainMag's exp cards:
-                case "troop/useExpItem":// EatExpProxy for real id 0) as a hero's (Packs.Item.cs); its info back, not a troop
-                    {
+                case "troop/qualityUp": // the player's stage (EvolutionMag, UpGradeMag: real id 0) as a hero's (Packs.Item.cs);
+                    {                   // its info back, not a troop
                         if (P[0] != "0") return false;
-                        Hero me = new Hero { RealId = 0, RoleId = p.Role, Level = p.Level, QLevel = p.QLevel, Exp = p.Exp };
+                        Hero me = new Hero { RealId = 0, RoleId = p.Role, Level = p.Level, QLevel = p.QLevel };
                         int from = p.Syncs.Count;
                         p.Heroes.Add(me);
                         ItemPack(p, route, P, out d, out code);
                         p.Heroes.Remove(me);
-                        p.Level = me.Level;
                         p.QLevel = me.QLevel;
-                        p.Exp = me.Exp;
                         for (int i = p.Syncs.Count - 1; i >= from; i--)
                             if (p.Syncs[i]["t"].GetValue<string>() == "troop") p.Syncs.RemoveAt(i);
                         p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });

@@ -85,7 +85,7 @@ namespace GameServer
             // The main screen's panels, one file each (Packs.<Panel>.cs).
             string route = m.ToLowerInvariant() + "/" + a;
             JsonObject panel;
-            if (HeroPack(p, route, P, out panel, out code)) return panel;   // before the items: the player's own level and stage
+            if (HeroPack(p, route, P, out panel, out code)) return panel;   // before the items: the player's own stage
             if (ItemPack(p, route, P, out panel, out code) || ShopPack(p, route, P, out panel, out code)
                 || SocialPack(p, route, P, out panel, out code) || ArenaPack(p, route, P, out panel, out code)
                 || MapPack(p, route, P, out panel, out code))
