@@ -43,6 +43,12 @@ namespace Player
             // the camp menu (function 9), whose sixth panel is the friends list (UICampMag.Panel_List, its badge)
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9", Scripts = new[] { "UICampMag" }, Active = false },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5", Scripts = new[] { "UIFriendMag" }, Active = false },
+            // the player's panel (function 0) and, in it, the skill list (skill_ui_pack) whose items and buttons
+            // raise a skill's level or quality (do_skill_reinforce_click, do_skill_upgrade_click)
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList0", Scripts = new[] { "lgMyAvatarMag" }, Active = false },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList0/Panel_Skill", Scripts = new[] { "skill_ui_pack" } },
+            // the heroes' list (function 6), which its Start hides until opened
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList6", Scripts = new[] { "lgHeroListPlanMag" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index", Scripts = new[] { "UIIndexPanelLogic", "accInfoMgr", "lgMailMag" } },
             // its login reward button (UIIndexPanelLogic.Login_RewardBtn), which opens the login days' window
             // (uiChongzhijiangliClick, openSort 0), and the activities button (CB_OpenHuodong)
@@ -50,9 +56,12 @@ namespace Player
             // the dungeon screen, the index panel's function 1 (ButtonFuncList_.Dungeon) that the main screen opens
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1", Scripts = new[] { "UIDungeonMag" }, Active = false },
             // the hero screen (function 7), whose bottom bar the dungeon screen shows, and the relationship
-            // button its lgHeroMag.Start looks up by name
-            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7", Scripts = new[] { "lgHeroMag" }, Active = false },
+            // button its lgHeroMag.Start looks up by name; started with the scene (lgHeroMag.Ins), as the hero
+            // list's cards open it through that
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7", Scripts = new[] { "lgHeroMag" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7/4BT_Relationship", Scripts = new string[0] },
+            // the hero screen's break-down prompt (HeroDecomposeMsg.Ins: set in its Start, which hides it)
+            new Entry { Path = "UI Root (2D)/Panel_HeroDecompose", Scripts = new[] { "HeroDecomposeMsg" } },
             // its arena panel (UIDungeonMag.obj_PVP), which its first opening hands itself to (UIPVPMag.Ins.thismag)
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP", Scripts = new[] { "UIPVPMag" } },
             // its expedition panel (UIDungeonMag.MyyuanzhenMag), hidden until its button opens it
@@ -163,6 +172,10 @@ namespace Player
             { "UI Root (2D)/UI_Panle_Index/BT_Huodong", "UI Root (2D)/UI_Panle_Index:CB_OpenHuodong" },
             { "UI Root (2D)/Panel_7Day/lingquBtn", "UI Root (2D)/Panel_7Day:lingqu" },
             { "UI Root (2D)/Panel_7Day/BackButtonImg", "UI Root (2D)/Panel_7Day:close7Day" },
+            // the hero list's five race filter icons
+            { "lgHeroListPlanMag.ButtonSprits", 5 },
+            // the stars of a role's info panel (theMeInfo.SetStar: up to five)
+            { "theMeInfo.Stars", 5 },
         };
 
         // The tween a script's UITweener field holds ("Script.field"), as the code plays it.

@@ -248,6 +248,8 @@ public class dotaClient
 			// The VIP tiers with the prices of the day's buys, and the goods bought with money.
 			VIP_pcfg.ins.loadConfig(theDB);
 			goodsDB.Ins.loadConfig(theDB);
+			// The costs of the player's skill levels and qualities.
+			skillConfig.Ins.loadConfig(theDB);
 			// The daily tasks and achievements, and the union emblems.
 			rewardDB.Ins.loadConfig(theDB);
 			unionCfgDB.Ins.loadConfig(theDB);

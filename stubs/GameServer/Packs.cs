@@ -87,6 +87,7 @@ namespace GameServer
             string route = m.ToLowerInvariant() + "/" + a;
             JsonObject panel;
             if (RewardPack(p, route, P, out panel, out code)) return panel;   // the sign-in rewards (Packs.Reward.cs)
+            if (HeroPack(p, route, P, out panel, out code)) return panel;   // before the items: the player's own stage
             if (ItemPack(p, route, P, out panel, out code) || ShopPack(p, route, P, out panel, out code)
                 || SocialPack(p, route, P, out panel, out code) || ArenaPack(p, route, P, out panel, out code)
                 || EquipPack(p, route, P, out panel, out code)
@@ -107,7 +108,7 @@ namespace GameServer
                 ["role"] = p.Role.ToString(),
                 ["level"] = p.Level.ToString(),
                 ["quality"] = p.Quality.ToString(),
-                ["qlevel"] = p.Quality.ToString(),
+                ["qlevel"] = p.QLevel.ToString(),
                 ["exp"] = p.Exp.ToString(),
                 ["coin"] = p.Coin.ToString(),
                 ["diamond"] = p.Diamond.ToString(),
@@ -142,6 +143,7 @@ namespace GameServer
         void LoginSyncs(Player p)
         {
             p.SyncsEnd.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray(p.Heroes.ConvertAll(h => (JsonNode)TroopEntry(h)).ToArray()) });
+            p.SyncsEnd.Add(TeamSync(p));     // the teams of those heroes (Packs.Hero.cs)
             p.SyncsEnd.Add(OreSync(p));
             p.SyncsEnd.Add(new JsonObject { ["t"] = "freeTicket", ["i"] = Tickets(p) });
             NewBuyDay(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
@@ -156,7 +158,7 @@ namespace GameServer
         {
             JsonObject skill = new JsonObject();
             for (int i = 0; i < 4; i++)
-                skill[(i + 1).ToString()] = new JsonObject { ["id"] = i < p.Skills.Length ? p.Skills[i] : 0, ["level"] = 1, ["qlt"] = 1 };
+                skill[(i + 1).ToString()] = new JsonObject { ["id"] = i < p.Skills.Length ? p.Skills[i] : 0, ["level"] = p.SkillLvl[i], ["qlt"] = p.SkillQlt[i] };
             return new JsonObject
             {
                 ["info"] = Info(p),

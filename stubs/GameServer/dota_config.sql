@@ -168,6 +168,20 @@ INSERT INTO rmb_goods VALUES
  (10003, 980, 98, 0, 1, 10, 'gem_03', '980 diamonds', 'diamond_980', 3, '0', '0'),
  (10004, 1980, 198, 0, 1, 15, 'gem_04', '1980 diamonds', 'diamond_1980', 4, '0', '0'),
  (10072, 300, 25, 0, 2, 0, 'yueka', 'Month card', 'month_card', 5, '0', '300 diamonds and 100 a day');
+-- ---- The player's skills (skillConfig.loadConfig) ----
+-- skill_lvl_up: a skill at level lvl goes up one level for merit x the weight of its type x the weight of its
+-- quality, paid in coin (skillData.get_lvl_up_need); skill_weight: the weights, "common,mustKill" and one for
+-- each quality 1 to 6; skill_qua_up: what a skill of quality qua costs to go up a quality, up to three
+-- "resource id,count" (1 coin, 4 diamonds; "0" none), none at the top quality.
+CREATE TABLE skill_lvl_up (lvl INTEGER PRIMARY KEY, merit INTEGER);
+INSERT INTO skill_lvl_up VALUES (1, 100), (2, 200), (3, 300), (4, 400), (5, 500), (6, 600), (7, 700), (8, 800), (9, 900);
+CREATE TABLE skill_weight (skill_type TEXT, skill_qua TEXT);
+INSERT INTO skill_weight VALUES ('1,1.5', '1,1.2,1.5,2,2.5,3');
+CREATE TABLE skill_qua_up (qua INTEGER PRIMARY KEY, cfg1 TEXT, cfg2 TEXT, cfg3 TEXT);
+INSERT INTO skill_qua_up VALUES (1, '1,500', '0', '0'), (2, '1,1000', '4,10', '0'), (3, '1,2000', '4,20', '0'),
+ (4, '1,4000', '4,40', '0'), (5, '1,8000', '4,80', '0');
+-- the souls a broken-down hero gives (6000, itemPackMgr.com_soul_id)
+INSERT INTO item_resources VALUES (6000, '0', 'Soul', 'Item,res_soul', 1, 0, 'Souls.');
 
 -- ---- The battle (mapBaseDB.loadConfig, configDB.loadConfig) ----
 -- area: id, name, describe, type (mapDefine.areaType), areaNo, need_lvl.
