@@ -152,6 +152,10 @@ namespace Player
             // the summon's show: the places of one to five stars
             { "lgStarAnimaMag.OneStarRoot", 1 }, { "lgStarAnimaMag.TwoStarRoot", 2 }, { "lgStarAnimaMag.ThreeStarRoot", 3 },
             { "lgStarAnimaMag.FourStarRoot", 4 }, { "lgStarAnimaMag.FiveStarRoot", 5 },
+            // the hero list's five race filter icons
+            { "lgHeroListPlanMag.ButtonSprits", 5 },
+            // the stars of a role's info panel (theMeInfo.SetStar: up to five)
+            { "theMeInfo.Stars", 5 },
         };
 
         // Values the inspector holds for scripts' number fields ("Script.field"): the summon's show brings its
@@ -172,10 +176,6 @@ namespace Player
             { "UI Root (2D)/UI_Panle_Index/BT_Huodong", "UI Root (2D)/UI_Panle_Index:CB_OpenHuodong" },
             { "UI Root (2D)/Panel_7Day/lingquBtn", "UI Root (2D)/Panel_7Day:lingqu" },
             { "UI Root (2D)/Panel_7Day/BackButtonImg", "UI Root (2D)/Panel_7Day:close7Day" },
-            // the hero list's five race filter icons
-            { "lgHeroListPlanMag.ButtonSprits", 5 },
-            // the stars of a role's info panel (theMeInfo.SetStar: up to five)
-            { "theMeInfo.Stars", 5 },
         };
 
         // The tween a script's UITweener field holds ("Script.field"), as the code plays it.

@@ -77,7 +77,9 @@ public class SpineTests
 	public void Start_registers_the_states_and_the_first_frames_enter_verifyConfigState_and_ask_for_the_server_list()
 	{
 		UnityHost.Reset();
+		// a fresh client: no state yet, no messages loaded (other tests load some by hand)
 		dotaClient.Ins.mainState = new stateCenter();
+		Multiplex_Language_Control.Ins.Cells.Clear();
 		using (Listener server = new Listener((path, form) => new KeyValuePair<int, string>(200, "{}")))
 		{
 			configVerifyMgr.Ins.svr_url = server.Url + "srvList/";
