@@ -115,6 +115,11 @@ namespace Player
                     Transform t = ((GameObject)Resources.Load(e.Key, typeof(GameObject))).transform.Find(w[0]);
                     if (w.Length > 1) Wire(t.gameObject.AddComponent(Script(w[1])));
                 }
+            foreach (KeyValuePair<string, string> e in Scene.Models)
+            {
+                string[] w = e.Value.Split(':');
+                ((GameObject)Resources.Load(e.Key, typeof(GameObject))).transform.Find(w[0]).gameObject.AddComponent(Script(w[1]));
+            }
             foreach (KeyValuePair<string, string[]> e in Scene.Prefabs)
             {
                 GameObject prefab = (GameObject)Resources.Load(e.Key, typeof(GameObject));
@@ -257,6 +262,14 @@ namespace Player
                             else if (typeof(Component).IsAssignableFrom(et) && !et.IsAbstract) a.SetValue(c.transform.Find(f.Name + i).gameObject.GetComponent(et), i);
                         }
                         f.SetValue(c, a);
+                        continue;
+                    }
+                    // a list of objects the scene holds with its size: the children "<field><index>"
+                    if (ft == typeof(List<GameObject>) && Scene.Sizes.TryGetValue(t.Name + "." + f.Name, out size))
+                    {
+                        List<GameObject> l = (List<GameObject>)v ?? new List<GameObject>();
+                        for (int i = l.Count; i < size; i++) l.Add(c.transform.Find(f.Name + i).gameObject);
+                        f.SetValue(c, l);
                         continue;
                     }
                     if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))

@@ -49,6 +49,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7/4BT_Relationship", Scripts = new string[0] },
             // its arena panel (UIDungeonMag.obj_PVP), which its first opening hands itself to (UIPVPMag.Ins.thismag)
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP", Scripts = new[] { "UIPVPMag" } },
+            // on it the arena's defence line-up (MyInfoPanel.Ins), which the panel's opening and the screen's arena button refresh
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP/MyInfoPanel", Scripts = new[] { "MyInfoPanel" } },
             // its expedition panel (UIDungeonMag.MyyuanzhenMag), hidden until its button opens it
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/MyyuanzhenMag", Scripts = new[] { "lgyuanzhenMag" }, Active = false },
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
@@ -57,6 +59,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)/loadInfo", Scripts = new[] { "loadInfo" } },
             // the pop-up windows of the main screen (coin bought, unions, the arena's fight log) and its notices
             new Entry { Path = "UI Root (2D)/PopInformationWindow", Scripts = new[] { "PopInformationWindow" } },
+            // its team setting (ShowInitCamp): the line-up of the fight the arena's chosen foe is fought with (CampGrid.Ins)
+            new Entry { Path = "UI Root (2D)/PopInformationWindow/Panel_TeamSetting", Scripts = new[] { "CampGrid" }, Active = false },
             new Entry { Path = "UI Root (2D)/NewNotice", Scripts = new[] { "NewNoticeMsg" } },
             // the bag's count prompt (UISellInventoryMag.Ins), which its use and sell buttons open
             new Entry { Path = "UI Root (2D)/Panel_SellInventory", Scripts = new[] { "UISellInventoryMag" } },
@@ -105,10 +109,18 @@ namespace Player
             { "NoticeMsg.MsgPrefab", 1 },
             { "NoticeMsg.FromPosX", 1 }, { "NoticeMsg.FromPosY", 1 }, { "NoticeMsg.FromPosZ", 1 },
             { "NoticeMsg.ToPosX", 1 }, { "NoticeMsg.ToPosY", 1 }, { "NoticeMsg.ToPosZ", 1 },
-            // the arena: the countdown's six digits, a ladder row's crowns of places 1 to 3, a head's five stars
+            // the arena: the countdown's six digits, a ladder (and leaderboard) row's crowns of places 1 to 3, a head's five stars
             { "UIPVPMag.LeftTimes", 6 },
             { "PVPRankListItem.CrownSprite", 3 },
+            { "RankListItem.CrownSprite", 3 },
+            // the leaderboard's tab buttons: their two states, shown (1) and not (0)
+            { "StateBtn.ActiveGO", 2 }, { "StateBtn.DisActiveGO", 2 },
             { "lgHeroCardMag.Starts", 5 },
+            // the arena's foes, PKRoleNumLimit 5 (lgPKChooseMag), and the team setting's five places (CampGrid)
+            { "lgPKChooseMag.objrolelist", 5 }, { "lgPKChooseMag.PKRoleName", 5 }, { "lgPKChooseMag.PKRoleRank", 5 },
+            { "lgPKChooseMag.PKRoleLv", 5 }, { "lgPKChooseMag.PKRoleFight", 5 }, { "lgPKChooseMag.objFightBT", 5 },
+            { "lgPKChooseMag.PKRoleObject", 5 },
+            { "CampGrid.campList_UIObjs", 5 }, { "CampGrid.campList_UIHeaders", 5 },
             // a daily quest row's three buttons
             { "TaskEvent.Button", 3 },
             // the mail window's tabs (by ShowMailType_, 1 .. 3) and a mail's close, reply, delete and action buttons
@@ -156,6 +168,13 @@ namespace Player
         {
             { "UI/BattleGui", "Panel_Dialog IMG_Disable Panel_Block UI_Com_empty BT_Reborn 1BT_Heal 3BT_Focus Panel_Count Panel_GemFight Panel_GameOver Panel_GameResult Panel_Reborn_New Panel_System IMG_AvatarPic BG_Avatar 1Panel_Status HPLine_wanglaoshi Label_ATK Label_DEF Label_ADF Panel_CountTime Panel_LeftWave WaveRewards Label_Lv Label_AmountHP Panel_SkillATMT ShiftTarget ManualDisableTips Label_CurrentHP Label_Dungeon PHero0 PHero1 PHero2 PHero3 PHero4 ExamNpc BT_Skill0 BT_Skill1 BT_Skill2 BT_Skill3 Loading Training" +
                 " BT_Skill0/Box_Skill0:xd_ui_skillBtn BT_Skill1/Box_Skill0:xd_ui_skillBtn BT_Skill2/Box_Skill0:xd_ui_skillBtn BT_Skill3/Box_Skill0:xd_ui_skillBtn chooseTargetInfo:xd_ui_chooseTargetInfo" },
+        };
+
+        // The role models' parts that carry their role logic, as the editor set it (the engine wires it; lgAtlasMag.creatrole
+        // looks it up by name to show the arena's foes): the jobs' models.
+        public static readonly Dictionary<string, string> Models = new Dictionary<string, string>
+        {
+            { "Role/Role_Fighter", "lbi:xdBaseRoleLogic" }, { "Role/Role_Wizard", "lbi:xdBaseRoleLogic" }, { "Role/Role_Shooter", "lbi:xdBaseRoleLogic" },
         };
 
         // The levels the code loads (Application.LoadLevel), with their objects' scripts: the loading

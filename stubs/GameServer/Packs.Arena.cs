@@ -1,5 +1,6 @@
 // Stands in for the game server's packs of the arena panels (arenaSys: UIPVPMag, lgPKChooseMag,
-// lgPvpLog, the arena fight's start and result): one ladder of ranks for each server; and of the
+// lgPvpLog, the arena fight's start and result, its line-ups): one ladder of ranks for each server; the
+// leaderboard (RankList) from the server's players; and of the
 // daily quests and achievements (rewardMgr: UITaskMag, UIAwardMag) the arena's fights count for.
 using System;
 using System.Collections.Generic;
@@ -147,6 +148,40 @@ namespace GameServer
                         d = new JsonObject();
                         return true;
                     }
+                case "rank/rank":       // gameModule.ask_rank_list -> RankList.onRankList draws the "rankList" sync's lists
+                    {
+                        List<Player> all = State.Players.Where(o => o.ServerId == p.ServerId && o.Role != 0).ToList();
+                        Func<IEnumerable<Player>, JsonArray> rows = l => new JsonArray(l.Take(ArenaRankShown).Select(o => (JsonNode)new JsonObject
+                        {
+                            ["world_id"] = o.WorldId, ["id"] = o.PlayerId, ["n"] = o.Name, ["l"] = o.Level, ["q"] = o.Quality, ["star"] = 0,
+                            ["role"] = o.Role, ["coin"] = o.Coin, ["power"] = 0, ["vip"] = o.Vip,   // combat power is not kept here
+                        }).ToArray());
+                        p.Syncs.Add(new JsonObject
+                        {
+                            ["t"] = "rankList",
+                            ["i"] = new JsonObject
+                            {
+                                ["levelRank"] = rows(all.OrderByDescending(o => o.Level).ThenByDescending(o => o.Exp)),
+                                ["arenaRank"] = rows(all.Where(o => o.ArenaRank > 0).OrderBy(o => o.ArenaRank)),
+                                ["wealthRank"] = rows(all.OrderByDescending(o => o.Coin)),
+                                ["unionRank"] = new JsonArray(State.Unions.Values.Where(u => u.ServerId == p.ServerId).OrderByDescending(u => u.Members.Count)
+                                    .Take(ArenaRankShown).Select(u => (JsonNode)new JsonObject
+                                    {
+                                        ["id"] = u.Id, ["name"] = u.Name, ["currentCount"] = u.Members.Count, ["icon"] = u.Icon, ["power"] = 0,
+                                    }).ToArray()),
+                            },
+                        });
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "troop/setTeam":   // teamMgr.ask_save_ZY_team, ask_save_up_baby (the arena's line-ups): P = get_team_net_info
+                    {
+                        JsonObject t = Troops(P);
+                        if (t == null) { code = 1; return true; }
+                        p.Troops = t;
+                        d = new JsonObject();
+                        return true;
+                    }
                 case "reward/receiveDaily":     // rewardMgr.handle_complete_daily -> UITaskMag: P = task id, batch
                     {
                         int id, batch;
@@ -194,6 +229,33 @@ namespace GameServer
                     }
             }
             return false;
+        }
+
+        // The line-ups of "current,id_realId_realId..:captain;id..." (teamMgr.get_team_net_info: 0 the player,
+        // -1 an empty place) as the "troopStatus" sync holds them; null when not of that form.
+        static JsonObject Troops(string[] P)
+        {
+            int current;
+            if (P.Length != 2 || !int.TryParse(P[0], out current)) return null;
+            JsonArray table = new JsonArray();
+            foreach (string team in P[1].Split(';'))
+            {
+                string[] w = team.Split(':');
+                int[] row;
+                int captain;
+                try { row = w[0].Split('_').Select(int.Parse).ToArray(); }
+                catch (FormatException) { return null; }
+                if (w.Length != 2 || !int.TryParse(w[1], out captain)) return null;
+                table.Add(new JsonObject { ["id"] = row[0], ["captain"] = captain, ["row"] = new JsonArray(row.Skip(1).Select(r => (JsonNode)r).ToArray()) });
+            }
+            return new JsonObject { ["current"] = current, ["table"] = table, ["partner"] = new JsonArray() };
+        }
+
+        // The login's "troopStatus" sync: current 0 until a line-up is set (the client then makes the
+        // player's own team).
+        JsonObject TroopStatus(Player p)
+        {
+            return new JsonObject { ["t"] = "troopStatus", ["i"] = p.Troops == null ? new JsonObject { ["current"] = 0 } : p.Troops.DeepClone() };
         }
 
         // ---- daily quests: the config DB's tasks (rewardDB), done by what the player does each day ----

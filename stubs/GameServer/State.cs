@@ -61,6 +61,7 @@ namespace GameServer
         public List<int> ArenaOffered = new List<int>();   // world ids of the opponents last listed
         public int ArenaFoe;                           // world id of the fight started, 0 when none
         public List<System.Text.Json.Nodes.JsonObject> ArenaReports = new List<System.Text.Json.Nodes.JsonObject>();  // newest last
+        public System.Text.Json.Nodes.JsonObject Troops;           // the line-ups last set (troop/setTeam), null until then
         // daily quests (Packs.Arena.cs)
         public long DailyDay = -1;                     // the UTC day the two below belong to
         public Dictionary<int, int> DailyCounts = new Dictionary<int, int>();   // what was done today, by task type

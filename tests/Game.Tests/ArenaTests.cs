@@ -3,6 +3,7 @@
 // fights count for; and the rules they rest on.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -118,6 +119,25 @@ public class ArenaTests : IDisposable
 		Assert.Equal("0", panel.WinCount.text);
 		Assert.False(panel.PayMoneyButton.activeSelf);
 		Assert.Equal(new[] { "Foe", "Me" }, Rows().ConvertAll(r => r.Name.text));
+	}
+
+	[Fact]
+	public void The_leaderboard_lists_the_servers_players_by_level()
+	{
+		GameServer.Player foe = NewPlayer("Foe", false);
+		host.State.Locked(() => { foe.Level = 20; return 0; });
+		NewPlayer("Me", true);
+		// the leaderboard window of the UI root (UIMgr.rankList), opened as UIMgr.openRankList opens it
+		RankList board = GameObject.Find("UI Root (2D)/rankList").GetComponent<RankList>();
+		UnityHost.Tick();
+
+		board.Initialize();
+		TestKit.RunUntil(() => board.UIGrid.transform.childCount > 0);
+
+		List<string> rows = new List<string>();
+		foreach (Transform t in board.UIGrid.transform) rows.Add(t.GetComponent<RankListItem>().Name.text);
+		Assert.Equal(new[] { "Foe", "Me" }, rows);
+		Assert.Equal(2, RankList.dicRankInofs["wealthRank"].Count);
 	}
 
 	[Fact]
@@ -376,5 +396,47 @@ public class ArenaTests : IDisposable
 		Assert.Equal(0, arenaSys.Ins.curFightTimes);
 		Assert.Equal(0, me.ArenaFights);
 		Assert.Equal(10, me.Diamond);
+	}
+}
+
+// The arena as a user reaches it: the player program run with typed commands, from the main screen to the
+// dungeon screen's arena, a foe of the challenge list, the line-up and the fight to its result.
+public class ArenaPlayTests : IClassFixture<StartTests.Server>
+{
+	readonly StartTests.Server server;
+	public ArenaPlayTests(StartTests.Server s) { server = s; }
+
+	[Fact]
+	public void A_player_of_level_15_fights_the_foe_above_from_the_dungeon_screens_arena()
+	{
+		string mail = "a" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+		GameServer.Player me = TestKit.Registered(server.Host, mail, "secret1", p =>
+		{
+			p.Name = "Gladia"; p.Role = 2; p.Level = 15; p.Skills = GameServer.State.StartSkills[2];
+		});
+		GameServer.Player foe = TestKit.Registered(server.Host, "f" + mail, "secret1", p =>
+		{
+			p.Name = "Foe"; p.Role = 1; p.Level = 15; p.Skills = GameServer.State.StartSkills[1]; p.ArenaRank = 1;
+		});
+		const string du = "\"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1";
+		string o = TestKit.Play(server.Assets, "frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList1\"\nframes 10\n" +
+			"click " + du + "/obj_DuType4\"\nframes 30\n" +
+			"click " + du + "/obj_PVP/EnterButton\"\nframes 30\n" +
+			"dump " + du + "/obj_PVP/ChooseMag/PKRoleName0\"\n" +
+			"click " + du + "/obj_PVP/ChooseMag/objFightBT0\"\nframes 10\n" +
+			"click \"UI Root (2D)/PopInformationWindow/Panel_TeamSetting/btn_Fight\"\nframes 6000\n" +
+			"dump roleInfoGui/Panel_GameResult/sec_jingbiTiaoFath\n", 240000);
+		// the foe above is offered; the line-up (the player's own team) is kept by the server
+		Assert.Contains("ChooseMag/PKRoleName0 label \"Foe+1\"", o);
+		System.Text.Json.Nodes.JsonNode jjc = server.Host.State.Locked(() => me.Troops["table"].AsArray().First(t => (int)t["id"] == 10001).DeepClone());
+		Assert.Equal(0, (int)jjc["row"][0]);
+		// the fight was fought and won: the result went to the server, which swapped the ranks and paid
+		Assert.Contains("changeState:fightState", o);
+		Assert.Equal(1, server.Host.State.Locked(() => me.ArenaRank));
+		Assert.Equal(2, server.Host.State.Locked(() => foe.ArenaRank));
+		Assert.Contains("prebResItem(Clone)/Label_Num label \"300\"", o);
 	}
 }
