@@ -116,11 +116,11 @@ namespace Player
             // the leaderboard's tab buttons: their two states, shown (1) and not (0)
             { "StateBtn.ActiveGO", 2 }, { "StateBtn.DisActiveGO", 2 },
             { "lgHeroCardMag.Starts", 5 },
-            // the arena's foes, PKRoleNumLimit 5 (lgPKChooseMag), and the team setting's five places (CampGrid)
+            // the arena's foes, PKRoleNumLimit 5 (lgPKChooseMag), and the five places of the team setting (CampGrid) and of the defence (MyInfoPanel)
             { "lgPKChooseMag.objrolelist", 5 }, { "lgPKChooseMag.PKRoleName", 5 }, { "lgPKChooseMag.PKRoleRank", 5 },
             { "lgPKChooseMag.PKRoleLv", 5 }, { "lgPKChooseMag.PKRoleFight", 5 }, { "lgPKChooseMag.objFightBT", 5 },
             { "lgPKChooseMag.PKRoleObject", 5 },
-            { "CampGrid.campList_UIObjs", 5 }, { "CampGrid.campList_UIHeaders", 5 },
+            { "CampGrid.campList_UIObjs", 5 }, { "CampGrid.campList_UIHeaders", 5 }, { "MyInfoPanel.headPosList", 5 },
             // a daily quest row's three buttons
             { "TaskEvent.Button", 3 },
             // the mail window's tabs (by ShowMailType_, 1 .. 3) and a mail's close, reply, delete and action buttons

@@ -400,11 +400,20 @@ public class ArenaTests : IDisposable
 }
 
 // The arena as a user reaches it: the player program run with typed commands, from the main screen to the
-// dungeon screen's arena, a foe of the challenge list, the line-up and the fight to its result.
+// dungeon screen's arena, a foe of the challenge list, the line-up, the fight to its result and back.
 public class ArenaPlayTests : IClassFixture<StartTests.Server>
 {
 	readonly StartTests.Server server;
 	public ArenaPlayTests(StartTests.Server s) { server = s; }
+
+	// The commands that sign the account in and open the main screen's dungeon screen.
+	static string Enter(string mail)
+	{
+		return "frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList1\"\nframes 10\n";
+	}
 
 	[Fact]
 	public void A_player_of_level_15_fights_the_foe_above_from_the_dungeon_screens_arena()
@@ -419,17 +428,17 @@ public class ArenaPlayTests : IClassFixture<StartTests.Server>
 			p.Name = "Foe"; p.Role = 1; p.Level = 15; p.Skills = GameServer.State.StartSkills[1]; p.ArenaRank = 1;
 		});
 		const string du = "\"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1";
-		string o = TestKit.Play(server.Assets, "frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
-			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\n" +
-			"click \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
-			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList1\"\nframes 10\n" +
-			"click " + du + "/obj_DuType4\"\nframes 30\n" +
+		string o = TestKit.Play(server.Assets, Enter(mail) +
+			"click " + du + "/obj_DuType4\"\nframes 30\ndump " + du + "/obj_PVP/MyInfoPanel\"\n" +
 			"click " + du + "/obj_PVP/EnterButton\"\nframes 30\n" +
 			"dump " + du + "/obj_PVP/ChooseMag/PKRoleName0\"\n" +
 			"click " + du + "/obj_PVP/ChooseMag/objFightBT0\"\nframes 10\n" +
 			"click \"UI Root (2D)/PopInformationWindow/Panel_TeamSetting/btn_Fight\"\nframes 6000\n" +
-			"dump roleInfoGui/Panel_GameResult/sec_jingbiTiaoFath\n", 240000);
-		// the foe above is offered; the line-up (the player's own team) is kept by the server
+			"dump roleInfoGui/Panel_GameResult/sec_jingbiTiaoFath\nclick roleInfoGui/Panel_GameResult\nframes 300\n" +
+			"dump " + du + "/obj_PVP\"\n", 240000);
+		// the arena shows the player's defence line-up, the player's own team; the foe above is offered; the
+		// fight's line-up is kept by the server
+		Assert.Contains("MyInfoPanel/headPosList0/heroHeadPic0Prefab(Clone)/Hero_Lv label \"Lv.15\"", o);
 		Assert.Contains("ChooseMag/PKRoleName0 label \"Foe+1\"", o);
 		System.Text.Json.Nodes.JsonNode jjc = server.Host.State.Locked(() => me.Troops["table"].AsArray().First(t => (int)t["id"] == 10001).DeepClone());
 		Assert.Equal(0, (int)jjc["row"][0]);
@@ -438,5 +447,41 @@ public class ArenaPlayTests : IClassFixture<StartTests.Server>
 		Assert.Equal(1, server.Host.State.Locked(() => me.ArenaRank));
 		Assert.Equal(2, server.Host.State.Locked(() => foe.ArenaRank));
 		Assert.Contains("prebResItem(Clone)/Label_Num label \"300\"", o);
+		// a click on the result window leads back to the arena, which shows the rank taken
+		Assert.Contains("obj_PVP/CurrentRank/PicPrefab(Clone) sprite UI_JM_IMGNumber_Num1", o.Substring(o.IndexOf("click roleInfoGui/Panel_GameResult")));
+	}
+
+	[Fact]
+	public void Below_level_15_the_arena_button_only_tells_its_level()
+	{
+		string mail = "n" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+		GameServer.Player me = TestKit.Registered(server.Host, mail, "secret1", p =>
+		{
+			p.Name = "Novice"; p.Role = 2; p.Level = 14; p.Skills = GameServer.State.StartSkills[2];
+		});
+		string o = TestKit.Play(server.Assets, Enter(mail) +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_DuType4\"\nframes 30\ndump\n", 120000);
+		Assert.Contains("label \"The arena opens at level 15.\"", o);
+		// the arena was not asked for: the player is not on the ladder
+		Assert.Equal(0, server.Host.State.Locked(() => me.ArenaRank));
+	}
+
+	[Fact]
+	public void The_line_ups_set_before_come_back_at_login()
+	{
+		// a defence line-up left without the player (troop/setTeam kept it)
+		string mail = "s" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+		TestKit.Registered(server.Host, mail, "secret1", p =>
+		{
+			p.Name = "Keeper"; p.Role = 2; p.Level = 15; p.Skills = GameServer.State.StartSkills[2];
+			p.Troops = System.Text.Json.Nodes.JsonNode.Parse("{\"current\":1,\"table\":[{\"id\":1,\"captain\":0,\"row\":[0,-1,-1,-1,-1]}," +
+				"{\"id\":10004,\"captain\":0,\"row\":[-1,-1,-1,-1,-1]}],\"partner\":[]}").AsObject();
+		});
+		string o = TestKit.Play(server.Assets, Enter(mail) +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_DuType4\"\nframes 30\n" +
+			"dump \"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP/MyInfoPanel\"\n", 120000);
+		// the arena's defence shows no one, as set (a new line-up would hold the player)
+		Assert.Contains("MyInfoPanel/label_Num label \"0\"", o);
+		Assert.DoesNotContain("MyInfoPanel/headPosList0/heroHeadPic0Prefab(Clone)", o);
 	}
 }
