@@ -1,6 +1,6 @@
 // Stands in for the game server's packs of the arena panels (arenaSys: UIPVPMag, lgPKChooseMag,
 // lgPvpLog, the arena fight's start and result, its line-ups): one ladder of ranks for each server; the
-// leaderboard (RankList) from the server's players; and of the
+// leaderboard (RankList) from the server's players, and its worships; and of the
 // daily quests and achievements (rewardMgr: UITaskMag, UIAwardMag) the arena's fights count for.
 using System;
 using System.Collections.Generic;
@@ -174,6 +174,18 @@ namespace GameServer
                         d = new JsonObject();
                         return true;
                     }
+                case "rank/worship":    // gameModule.ask_worship (a leaderboard row's button) -> RankList.OnWorship: P = list, world id
+                    {
+                        int id;
+                        Player o = P.Length > 1 && int.TryParse(P[1], out id) ? State.PlayerByWorld(p.ServerId, id) : null;
+                        if (o == null) { code = 2; return true; }
+                        WorshipSync(p, now);    // a new day counts from none
+                        if (p.Worships >= WorshipsMax) { code = 1; return true; }
+                        p.Worships++;
+                        p.Syncs.Add(WorshipSync(p, now));
+                        d = new JsonObject();
+                        return true;
+                    }
                 case "troop/setTeam":   // teamMgr.ask_save_ZY_team, ask_save_up_baby (the arena's line-ups): P = get_team_net_info
                     {
                         JsonObject t = Troops(P);
@@ -229,6 +241,15 @@ namespace GameServer
                     }
             }
             return false;
+        }
+
+        const int WorshipsMax = 3;         // a day (RankList.update_worship: 3 less the times used)
+
+        // The day's worships as the "worship" sync holds them (RankList.update_worship), a new day none.
+        static JsonObject WorshipSync(Player p, long now)
+        {
+            if (p.WorshipDay != now / 86400) { p.WorshipDay = now / 86400; p.Worships = 0; }
+            return new JsonObject { ["t"] = "worship", ["i"] = new JsonObject { ["times"] = p.Worships } };
         }
 
         // The line-ups of "current,id_realId_realId..:captain;id..." (teamMgr.get_team_net_info: 0 the player,

@@ -139,7 +139,8 @@ namespace GameServer
         void LoginSyncs(Player p)
         {
             p.SyncsEnd.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray(p.Heroes.ConvertAll(h => (JsonNode)TroopEntry(h)).ToArray()) });
-            p.SyncsEnd.Add(TroopStatus(p));     // the line-ups (Packs.Arena.cs)
+            p.SyncsEnd.Add(TroopStatus(p));     // the line-ups and the day's worships (Packs.Arena.cs)
+            p.SyncsEnd.Add(WorshipSync(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds()));
             p.SyncsEnd.Add(OreSync(p));
             p.SyncsEnd.Add(new JsonObject { ["t"] = "freeTicket", ["i"] = Tickets(p) });
             NewBuyDay(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds());

@@ -62,6 +62,8 @@ namespace GameServer
         public int ArenaFoe;                           // world id of the fight started, 0 when none
         public List<System.Text.Json.Nodes.JsonObject> ArenaReports = new List<System.Text.Json.Nodes.JsonObject>();  // newest last
         public System.Text.Json.Nodes.JsonObject Troops;           // the line-ups last set (troop/setTeam), null until then
+        public long WorshipDay = -1;                   // the UTC day of the leaderboard's worships counted (Packs.Arena.cs)
+        public int Worships;
         // daily quests (Packs.Arena.cs)
         public long DailyDay = -1;                     // the UTC day the two below belong to
         public Dictionary<int, int> DailyCounts = new Dictionary<int, int>();   // what was done today, by task type

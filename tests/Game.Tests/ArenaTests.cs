@@ -1,6 +1,6 @@
 // The arena: the client's arenaSys requests (label.neo.cs) against the game server stand-in in-process,
 // their replies handled by arenaSys and shown by the arena panel (UIPVPMag), and the daily quests its
-// fights count for; and the rules they rest on.
+// fights count for; the leaderboard (RankList); and the rules they rest on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -138,6 +138,32 @@ public class ArenaTests : IDisposable
 		foreach (Transform t in board.UIGrid.transform) rows.Add(t.GetComponent<RankListItem>().Name.text);
 		Assert.Equal(new[] { "Foe", "Me" }, rows);
 		Assert.Equal(2, RankList.dicRankInofs["wealthRank"].Count);
+	}
+
+	[Fact]
+	public void A_leaderboard_row_is_worshipped_three_times_a_day()
+	{
+		NewPlayer("Foe", false);
+		GameServer.Player me = NewPlayer("Me", true);
+		RankList board = GameObject.Find("UI Root (2D)/rankList").GetComponent<RankList>();
+		UnityHost.Tick();
+		board.Initialize();
+		TestKit.RunUntil(() => board.UIGrid.transform.childCount > 0);
+		UnityHost.Tick();
+		GameObject worship = board.UIGrid.transform.GetChild(0).GetComponent<RankListItem>().Btn_worship;
+
+		worship.SendMessage("OnClick");
+		TestKit.Settle();
+		Assert.Equal(2, RankList.leftTimesWorship);
+		for (int i = 0; i < 3; i++)
+		{
+			worship.SendMessage("OnClick");
+			TestKit.Settle();
+		}
+
+		// three taken, the fourth refused
+		Assert.Equal(0, RankList.leftTimesWorship);
+		Assert.Equal(3, me.Worships);
 	}
 
 	[Fact]
