@@ -1,5 +1,6 @@
 // Stands in for the game server's packs of the arena panels (arenaSys: UIPVPMag, lgPKChooseMag,
-// lgPvpLog, the arena fight's start and result): one ladder of ranks for each server; and of the
+// lgPvpLog, the arena fight's start and result, its line-ups): one ladder of ranks for each server; the
+// leaderboard (RankList) from the server's players, and its worships; and of the
 // daily quests and achievements (rewardMgr: UITaskMag, UIAwardMag) the arena's fights count for.
 using System;
 using System.Collections.Generic;
@@ -147,6 +148,44 @@ namespace GameServer
                         d = new JsonObject();
                         return true;
                     }
+                case "rank/rank":       // gameModule.ask_rank_list -> RankList.onRankList draws the "rankList" sync's lists
+                    {
+                        List<Player> all = State.Players.Where(o => o.ServerId == p.ServerId && o.Role != 0).ToList();
+                        Func<IEnumerable<Player>, JsonArray> rows = l => new JsonArray(l.Take(ArenaRankShown).Select(o => (JsonNode)new JsonObject
+                        {
+                            ["world_id"] = o.WorldId, ["id"] = o.PlayerId, ["n"] = o.Name, ["l"] = o.Level, ["q"] = o.Quality, ["star"] = 0,
+                            ["role"] = o.Role, ["coin"] = o.Coin, ["power"] = 0, ["vip"] = o.Vip,   // combat power is not kept here
+                        }).ToArray());
+                        p.Syncs.Add(new JsonObject
+                        {
+                            ["t"] = "rankList",
+                            ["i"] = new JsonObject
+                            {
+                                ["levelRank"] = rows(all.OrderByDescending(o => o.Level).ThenByDescending(o => o.Exp)),
+                                ["arenaRank"] = rows(all.Where(o => o.ArenaRank > 0).OrderBy(o => o.ArenaRank)),
+                                ["wealthRank"] = rows(all.OrderByDescending(o => o.Coin)),
+                                ["unionRank"] = new JsonArray(State.Unions.Values.Where(u => u.ServerId == p.ServerId).OrderByDescending(u => u.Members.Count)
+                                    .Take(ArenaRankShown).Select(u => (JsonNode)new JsonObject
+                                    {
+                                        ["id"] = u.Id, ["name"] = u.Name, ["currentCount"] = u.Members.Count, ["icon"] = u.Icon, ["power"] = 0,
+                                    }).ToArray()),
+                            },
+                        });
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "rank/worship":    // gameModule.ask_worship (a leaderboard row's button) -> RankList.OnWorship: P = list, world id
+                    {
+                        int id;
+                        Player o = P.Length > 1 && int.TryParse(P[1], out id) ? State.PlayerByWorld(p.ServerId, id) : null;
+                        if (o == null) { code = 2; return true; }
+                        WorshipSync(p, now);    // a new day counts from none
+                        if (p.Worships >= WorshipsMax) { code = 1; return true; }
+                        p.Worships++;
+                        p.Syncs.Add(WorshipSync(p, now));
+                        d = new JsonObject();
+                        return true;
+                    }
                 case "reward/receiveDaily":     // rewardMgr.handle_complete_daily -> UITaskMag: P = task id, batch
                     {
                         int id, batch;
@@ -194,6 +233,15 @@ namespace GameServer
                     }
             }
             return false;
+        }
+
+        const int WorshipsMax = 3;         // a day (RankList.update_worship: 3 less the times used)
+
+        // The day's worships as the "worship" sync holds them (RankList.update_worship), a new day none.
+        static JsonObject WorshipSync(Player p, long now)
+        {
+            if (p.WorshipDay != now / 86400) { p.WorshipDay = now / 86400; p.Worships = 0; }
+            return new JsonObject { ["t"] = "worship", ["i"] = new JsonObject { ["times"] = p.Worships } };
         }
 
         // ---- daily quests: the config DB's tasks (rewardDB), done by what the player does each day ----

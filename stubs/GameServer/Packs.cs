@@ -144,6 +144,7 @@ namespace GameServer
         {
             p.SyncsEnd.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray(p.Heroes.ConvertAll(h => (JsonNode)TroopEntry(h)).ToArray()) });
             p.SyncsEnd.Add(TeamSync(p));     // the teams of those heroes (Packs.Hero.cs)
+            p.SyncsEnd.Add(WorshipSync(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds()));   // the day's worships (Packs.Arena.cs)
             p.SyncsEnd.Add(OreSync(p));
             p.SyncsEnd.Add(new JsonObject { ["t"] = "freeTicket", ["i"] = Tickets(p) });
             NewBuyDay(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds());

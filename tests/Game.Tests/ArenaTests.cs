@@ -1,8 +1,9 @@
 // The arena: the client's arenaSys requests (label.neo.cs) against the game server stand-in in-process,
 // their replies handled by arenaSys and shown by the arena panel (UIPVPMag), and the daily quests its
-// fights count for; and the rules they rest on.
+// fights count for; the leaderboard (RankList); and the rules they rest on.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -118,6 +119,51 @@ public class ArenaTests : IDisposable
 		Assert.Equal("0", panel.WinCount.text);
 		Assert.False(panel.PayMoneyButton.activeSelf);
 		Assert.Equal(new[] { "Foe", "Me" }, Rows().ConvertAll(r => r.Name.text));
+	}
+
+	[Fact]
+	public void The_leaderboard_lists_the_servers_players_by_level()
+	{
+		GameServer.Player foe = NewPlayer("Foe", false);
+		host.State.Locked(() => { foe.Level = 20; return 0; });
+		NewPlayer("Me", true);
+		// the leaderboard window of the UI root (UIMgr.rankList), opened as UIMgr.openRankList opens it
+		RankList board = GameObject.Find("UI Root (2D)/rankList").GetComponent<RankList>();
+		UnityHost.Tick();
+
+		board.Initialize();
+		TestKit.RunUntil(() => board.UIGrid.transform.childCount > 0);
+
+		List<string> rows = new List<string>();
+		foreach (Transform t in board.UIGrid.transform) rows.Add(t.GetComponent<RankListItem>().Name.text);
+		Assert.Equal(new[] { "Foe", "Me" }, rows);
+		Assert.Equal(2, RankList.dicRankInofs["wealthRank"].Count);
+	}
+
+	[Fact]
+	public void A_leaderboard_row_is_worshipped_three_times_a_day()
+	{
+		NewPlayer("Foe", false);
+		GameServer.Player me = NewPlayer("Me", true);
+		RankList board = GameObject.Find("UI Root (2D)/rankList").GetComponent<RankList>();
+		UnityHost.Tick();
+		board.Initialize();
+		TestKit.RunUntil(() => board.UIGrid.transform.childCount > 0);
+		UnityHost.Tick();
+		GameObject worship = board.UIGrid.transform.GetChild(0).GetComponent<RankListItem>().Btn_worship;
+
+		worship.SendMessage("OnClick");
+		TestKit.Settle();
+		Assert.Equal(2, RankList.leftTimesWorship);
+		for (int i = 0; i < 3; i++)
+		{
+			worship.SendMessage("OnClick");
+			TestKit.Settle();
+		}
+
+		// three taken, the fourth refused
+		Assert.Equal(0, RankList.leftTimesWorship);
+		Assert.Equal(3, me.Worships);
 	}
 
 	[Fact]
@@ -376,5 +422,92 @@ public class ArenaTests : IDisposable
 		Assert.Equal(0, arenaSys.Ins.curFightTimes);
 		Assert.Equal(0, me.ArenaFights);
 		Assert.Equal(10, me.Diamond);
+	}
+}
+
+// The arena as a user reaches it: the player program run with typed commands, from the main screen to the
+// dungeon screen's arena, a foe of the challenge list, the line-up, the fight to its result and back.
+public class ArenaPlayTests : IClassFixture<StartTests.Server>
+{
+	readonly StartTests.Server server;
+	public ArenaPlayTests(StartTests.Server s) { server = s; }
+
+	// The commands that sign the account in and open the main screen's dungeon screen.
+	static string Enter(string mail)
+	{
+		return "frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList1\"\nframes 10\n";
+	}
+
+	[Fact]
+	public void A_player_of_level_15_fights_the_foe_above_from_the_dungeon_screens_arena()
+	{
+		string mail = "a" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+		GameServer.Player me = TestKit.Registered(server.Host, mail, "secret1", p =>
+		{
+			p.Name = "Gladia"; p.Role = 2; p.Level = 15; p.Skills = GameServer.State.StartSkills[2];
+		});
+		GameServer.Player foe = TestKit.Registered(server.Host, "f" + mail, "secret1", p =>
+		{
+			p.Name = "Foe"; p.Role = 1; p.Level = 5; p.Skills = GameServer.State.StartSkills[1]; p.ArenaRank = 1;
+		});
+		const string du = "\"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1";
+		string o = TestKit.Play(server.Assets, Enter(mail) +
+			"click " + du + "/obj_DuType4\"\nframes 30\ndump " + du + "/obj_PVP/MyInfoPanel\"\n" +
+			"click " + du + "/obj_PVP/EnterButton\"\nframes 30\n" +
+			"dump " + du + "/obj_PVP/ChooseMag/PKRoleName0\"\n" +
+			"click " + du + "/obj_PVP/ChooseMag/objFightBT0\"\nframes 10\n" +
+			"click \"UI Root (2D)/PopInformationWindow/Panel_TeamSetting/btn_Fight\"\nframes 6000\n" +
+			"dump roleInfoGui/Panel_GameResult/sec_jingbiTiaoFath\nclick roleInfoGui/Panel_GameResult\nframes 300\n" +
+			"dump " + du + "/obj_PVP\"\n", 240000);
+		// the arena shows the player's defence line-up, the player's own team; the foe above is offered; the
+		// fight's line-up is kept by the server
+		Assert.Contains("MyInfoPanel/headPosList0/heroHeadPic0Prefab(Clone)/Hero_Lv label \"Lv.15\"", o);
+		Assert.Contains("ChooseMag/PKRoleName0 label \"Foe+1\"", o);
+		Assert.Equal(0, server.Host.State.Locked(() => me.Teams[10001][0]));
+		// the fight was fought and won: the result went to the server, which swapped the ranks and paid
+		Assert.Contains("changeState:fightState", o);
+		Assert.Equal(1, server.Host.State.Locked(() => me.ArenaRank));
+		Assert.Equal(2, server.Host.State.Locked(() => foe.ArenaRank));
+		Assert.Contains("prebResItem(Clone)/Label_Num label \"300\"", o);
+		// a click on the result window leads back to the arena, which shows the rank taken
+		Assert.Contains("obj_PVP/CurrentRank/PicPrefab(Clone) sprite UI_JM_IMGNumber_Num1", o.Substring(o.IndexOf("click roleInfoGui/Panel_GameResult")));
+	}
+
+	[Fact]
+	public void Below_level_15_the_arena_button_only_tells_its_level()
+	{
+		string mail = "n" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+		GameServer.Player me = TestKit.Registered(server.Host, mail, "secret1", p =>
+		{
+			p.Name = "Novice"; p.Role = 2; p.Level = 14; p.Skills = GameServer.State.StartSkills[2];
+		});
+		string o = TestKit.Play(server.Assets, Enter(mail) +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_DuType4\"\nframes 30\ndump\n", 120000);
+		Assert.Contains("label \"The arena opens at level 15.\"", o);
+		// the arena was not asked for: the player is not on the ladder
+		Assert.Equal(0, server.Host.State.Locked(() => me.ArenaRank));
+	}
+
+	[Fact]
+	public void The_line_ups_set_before_come_back_at_login()
+	{
+		// a defence line-up left without the player (troop/setTeam kept it)
+		string mail = "s" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+		TestKit.Registered(server.Host, mail, "secret1", p =>
+		{
+			p.Name = "Keeper"; p.Role = 2; p.Level = 15; p.Skills = GameServer.State.StartSkills[2];
+			p.Teams[1] = new[] { 0, -1, -1, -1, -1, 0 };
+			p.Teams[10004] = new[] { -1, -1, -1, -1, -1, 0 };
+			p.CurTeam = 1;
+		});
+		string o = TestKit.Play(server.Assets, Enter(mail) +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_DuType4\"\nframes 30\n" +
+			"dump \"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP/MyInfoPanel\"\n", 120000);
+		// the arena's defence shows no one, as set (a new line-up would hold the player)
+		Assert.Contains("MyInfoPanel/label_Num label \"0\"", o);
+		Assert.DoesNotContain("MyInfoPanel/headPosList0/heroHeadPic0Prefab(Clone)", o);
 	}
 }
