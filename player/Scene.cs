@@ -47,6 +47,47 @@ namespace Player
             // button its lgHeroMag.Start looks up by name
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7", Scripts = new[] { "lgHeroMag" }, Active = false },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7/4BT_Relationship", Scripts = new string[0] },
+            // the equipment screen (function 20) its equipment button opens beside the hero (Panel_Equipment): the slot
+            // list, the worn piece's panel, the bag's pieces for a slot, the level and star windows, which reach each other
+            // by class name once their Start ran (BaseItem), with the parts they open and close by and their buttons
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20", Scripts = new[] { "Panel_Equipment" } },
+            // the stat changes a piece makes, popping up one by one (lgPopNumEffect.Ins, Panel_Equipment.ShowPropertyChange),
+            new Entry { Path = "UI Root (2D)/PopNumEffect/Label_Prefeb/Label", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/PopNumEffect", Scripts = new[] { "lgPopNumEffect" } },
+            // and the word a star up shows (lgUpWordEffect.Ins, EquipmentUpStar.UpStarSuccess)
+            new Entry { Path = "UI Root (2D)/UpWordEffect", Scripts = new[] { "lgUpWordEffect" } },
+            // the parts of the slot and row templates and panels they pick out by name (their widgets added on first
+            // lookup; named here, a script would stand for every field of its type, see Holds)
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Right/EquipmentRight_Item0/Icon", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Left/Panel_Alpha", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Left/Panel_Detail/UIGrid", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentChose/Panel_ListDrag", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentChose/EquipmentBag_Item0/Icon", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentChose/EquipmentBag_Item0/4BT_Equip", Scripts = new[] { "UnityEngine.BoxCollider" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentChose/EquipmentBag_Item0/Label_Name", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentChose/EquipmentBag_Item0/Label_Lv", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentChose/EquipmentBag_Item0/UpPivot", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentChose/EquipmentBag_Item0/DownPivot", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpLevel/Content/UIGrid", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpStar/Content/UIGrid", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpStar/NeedItem/Label_Name_Hero0", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpStar/NeedItem/InventoryItem0", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpStar/NeedItem/Label_Number", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Right", Scripts = new[] { "EquipmentList" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Left", Scripts = new[] { "EquipmentInfo" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentChose/Scale", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentChose", Scripts = new[] { "EquipmentChose" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpLevel/Panel_Scale", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpLevel", Scripts = new[] { "EquipmentUpLevel" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpStar/Panel_Scale", Scripts = new string[0] },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpStar", Scripts = new[] { "EquipmentUpStar" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Left/BT_LvUp", Scripts = new[] { "UnityEngine.BoxCollider" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Left/BT_UpStar", Scripts = new[] { "UnityEngine.BoxCollider" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Left/BT_Remove", Scripts = new[] { "UnityEngine.BoxCollider" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpLevel/BT_LvUp", Scripts = new[] { "UnityEngine.BoxCollider" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpLevel/BT_Close", Scripts = new[] { "UnityEngine.BoxCollider" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpStar/BT_UpStar", Scripts = new[] { "UnityEngine.BoxCollider" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpStar/BT_Close", Scripts = new[] { "UnityEngine.BoxCollider" } },
             // its arena panel (UIDungeonMag.obj_PVP), which its first opening hands itself to (UIPVPMag.Ins.thismag)
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP", Scripts = new[] { "UIPVPMag" } },
             // its expedition panel (UIDungeonMag.MyyuanzhenMag), hidden until its button opens it
@@ -146,6 +187,9 @@ namespace Player
             // OneMailInfoPrefab_Name)
             { "UI/Mailbox/Mailbox_Item", new[] { "lgInfoItem" } },
             { "UI/Mailbox/Panel_Talkbox", new[] { "lgOneMailInfoMag" } },
+            // the equipment screen's slot icon and badge (AssetWarehouse)
+            { "Equipment/EquipmentIcon", new[] { "InventoryItemEvent", "UnityEngine.BoxCollider" } },
+            { "Equipment/Equipment_Notice", new[] { "NoticeNumber" } },
         };
 
         // The parts of a prefab that its scripts pick out by name among the existing children ("path" or
@@ -154,6 +198,10 @@ namespace Player
         // the chosen target's panel, xd_ui_chooseTargetInfo.inst).
         public static readonly Dictionary<string, string> PrefabParts = new Dictionary<string, string>
         {
+            // the equipment screen's slot icon with its stars, and its property rows (AssetWarehouse)
+            { "Equipment/EquipmentIcon", "IMG_Star0 IMG_Star1 IMG_Star2 IMG_Star3 IMG_Star4 Star Label_Lv:UILabel" },
+            { "Equipment/Equipment_Property", "Lab_tit:UILabel Lab_num:UILabel" },
+            { "Equipment/Equipment_PropertyChange", "Lab_tit:UILabel Lab_Lnum:UILabel Lab_Rnum:UILabel BG_Line" },
             { "UI/BattleGui", "Panel_Dialog IMG_Disable Panel_Block UI_Com_empty BT_Reborn 1BT_Heal 3BT_Focus Panel_Count Panel_GemFight Panel_GameOver Panel_GameResult Panel_Reborn_New Panel_System IMG_AvatarPic BG_Avatar 1Panel_Status HPLine_wanglaoshi Label_ATK Label_DEF Label_ADF Panel_CountTime Panel_LeftWave WaveRewards Label_Lv Label_AmountHP Panel_SkillATMT ShiftTarget ManualDisableTips Label_CurrentHP Label_Dungeon PHero0 PHero1 PHero2 PHero3 PHero4 ExamNpc BT_Skill0 BT_Skill1 BT_Skill2 BT_Skill3 Loading Training" +
                 " BT_Skill0/Box_Skill0:xd_ui_skillBtn BT_Skill1/Box_Skill0:xd_ui_skillBtn BT_Skill2/Box_Skill0:xd_ui_skillBtn BT_Skill3/Box_Skill0:xd_ui_skillBtn chooseTargetInfo:xd_ui_chooseTargetInfo" },
         };

@@ -14,7 +14,7 @@ public class RFCAttribute : Attribute
 /// <summary>
 /// Base of the panels that talk to each other by class name: SendRFC hands a typed message to the
 /// target's OnRFCHandler, SendRFC2 calls one of the target's [RFC] methods. Clicks and presses on
-/// objects given to AddEventListener arrive in OnItemClick and OnItemPress, and the end of every
+/// objects given to AddEventListener and on its buttons arrive in OnItemClick and OnItemPress, and the end of every
 /// tween under the panel in TweenFinish.
 /// </summary>
 public class BaseItem : MonoBehaviour
@@ -63,6 +63,14 @@ public class BaseItem : MonoBehaviour
 		for (int i = 0; i < tweens.Length; i++)
 		{
 			tweens[i].onFinished += TweenFinish;
+		}
+
+		// The panel's buttons (the objects under it that take clicks, with a collider: its own too) report
+		// to OnItemClick, as the panels compare the clicked object with their button fields.
+		Collider[] buttons = GetComponentsInChildren<Collider>(true);
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			AddEventListener(buttons[i].gameObject);
 		}
 	}
 

@@ -9,7 +9,10 @@ public partial class equipDB
     /// initEquipData and registered by addEquip; then what raising them costs in equipConfig: the slot
     /// and quality weights (equip_wight: six numbers each), the coin of each level (equip_lvlup: lvl,
     /// coin) and the materials of each slot and quality (equip_quality_need: pos, qua, five
-    /// "item,count", "0" for none).
+    /// "item,count", "0" for none). Then the heroes' equipment (normal_equip: id, name, icon, quality, type,
+    /// job, prop, sell), finished by InitData and registered by addNormalEquipDate; the coin of each of its
+    /// levels (normal_equip_lvlup: lvl, coin) in NormalEquipSys.LvlCoin, and its star rules (normal_equip_star:
+    /// quality, star, star_limit, material "item,count" or "0", mofy) in qualityUpRuleCfg.list_normalEquip.
     /// </summary>
     public void loadConfig(DbAccess db)
     {
@@ -68,6 +71,52 @@ public partial class equipDB
         {
             cfg.readConfigQua(sqReader.GetInt32(0), sqReader.GetInt32(1), sqReader.GetString(2), sqReader.GetString(3),
                 sqReader.GetString(4), sqReader.GetString(5), sqReader.GetString(6));
+        }
+        sqReader.Dispose();
+        sqReader.Close();
+
+        sqReader = db.ReadFullTable("normal_equip");
+        while (sqReader.Read())
+        {
+            NormalEquipDate ne = new NormalEquipDate();
+            ne.id = sqReader.GetInt32(0);
+            ne.name = sqReader.GetString(1);
+            ne.icon = sqReader.GetString(2);
+            ne.quality = sqReader.GetInt32(3);
+            ne.Etype = (EquipType)sqReader.GetInt32(4);
+            ne.JobType = sqReader.GetString(5);
+            ne.proptype = sqReader.GetString(6);
+            ne.Sell_Coin = sqReader.GetString(7);
+            ne.InitData();
+            addNormalEquipDate(ne);
+        }
+        sqReader.Dispose();
+        sqReader.Close();
+
+        sqReader = db.ReadFullTable("normal_equip_lvlup");
+        while (sqReader.Read())
+        {
+            NormalEquipSys.Ins.LvlCoin[sqReader.GetInt32(0)] = sqReader.GetInt32(1);
+        }
+        sqReader.Dispose();
+        sqReader.Close();
+
+        sqReader = db.ReadFullTable("normal_equip_star");
+        while (sqReader.Read())
+        {
+            NormalEquipUpStar rule = new NormalEquipUpStar();
+            rule.quality = sqReader.GetInt32(0);
+            rule.star = sqReader.GetInt32(1);
+            rule.star_limit = sqReader.GetInt32(2);
+            string[] material = sqReader.GetString(3).Split(',');
+            if (material.Length == 2)
+            {
+                rule.NeedMaterial = new NormalEquipMaterial();
+                rule.NeedMaterial.MaterialId = int.Parse(material[0]);
+                rule.NeedMaterial.Count = int.Parse(material[1]);
+            }
+            rule.mofy = sqReader.GetFloat(4);
+            qualityUpRuleCfg.Ins.list_normalEquip.Add(rule);
         }
         sqReader.Dispose();
         sqReader.Close();

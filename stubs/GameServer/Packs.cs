@@ -142,6 +142,7 @@ namespace GameServer
             p.SyncsEnd.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray(p.Heroes.ConvertAll(h => (JsonNode)TroopEntry(h)).ToArray()) });
             p.SyncsEnd.Add(OreSync(p));
             p.SyncsEnd.Add(new JsonObject { ["t"] = "freeTicket", ["i"] = Tickets(p) });
+            NormalEquipSyncs(p);    // the heroes' equipment (Packs.Equip.cs), after the heroes
             NewBuyDay(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             p.SyncsEnd.Add(StoreSync(p));
         }

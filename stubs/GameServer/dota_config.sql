@@ -127,6 +127,24 @@ INSERT INTO equip_quality_need VALUES
  (1, 2, '1,600', '0', '0', '0', '0'), (2, 2, '1,600', '0', '0', '0', '0'), (3, 2, '1,400', '0', '0', '0', '0'),
  (4, 2, '1,400', '0', '0', '0', '0'), (5, 2, '1,400', '0', '0', '0', '0'), (6, 2, '1,400', '0', '0', '0', '0');
 
+-- normal_equip (NormalEquipDate): the heroes' equipment of the bag; type EquipType (1 main hand, 2 off hand ...),
+-- job the careers that wear it (hero_career), prop a JSON list of {"id" enuXdRoleProp, "base", "delta" a level},
+-- sell {"id" 1 coin, "base", "delta" a level above 1}. A new player holds the pieces of his career
+-- (Packs.Equip.cs). A level up costs the coin of the piece's level (normal_equip_lvlup); a star up the material
+-- "item,count" of its quality and star ("0" at the top), and a star scales the props' level part by mofy
+-- (normal_equip_star, NormalEquipUpStar).
+CREATE TABLE normal_equip (id INTEGER PRIMARY KEY, name TEXT, icon TEXT, quality INTEGER, type INTEGER, job TEXT,
+ prop TEXT, sell TEXT);
+INSERT INTO normal_equip VALUES
+ (180001, 'Bronze sword', 'Equip,ne_sword', 1, 1, '1,3', '[{"id":11,"base":20,"delta":4}]', '{"id":1,"base":50,"delta":10}'),
+ (180002, 'Oak staff', 'Equip,ne_staff', 1, 1, '2', '[{"id":11,"base":16,"delta":4}]', '{"id":1,"base":50,"delta":10}'),
+ (180003, 'Bronze shield', 'Equip,ne_shield', 1, 2, '1,2,3', '[{"id":17,"base":10,"delta":2},{"id":1,"base":50,"delta":10}]',
+  '{"id":1,"base":40,"delta":8}');
+CREATE TABLE normal_equip_lvlup (lvl INTEGER PRIMARY KEY, coin INTEGER);
+INSERT INTO normal_equip_lvlup VALUES (1, 100), (2, 150), (3, 200), (4, 250), (5, 300), (6, 350), (7, 400), (8, 450), (9, 500);
+CREATE TABLE normal_equip_star (quality INTEGER, star INTEGER, star_limit INTEGER, material TEXT, mofy REAL);
+INSERT INTO normal_equip_star VALUES (1, 0, 2, '5000,2', 1), (1, 1, 2, '5000,4', 1.2), (1, 2, 2, '0', 1.5);
+
 -- ---- The battle (mapBaseDB.loadConfig, configDB.loadConfig) ----
 -- area: id, name, describe, type (mapDefine.areaType), areaNo, need_lvl.
 CREATE TABLE area (id INTEGER PRIMARY KEY, name TEXT, describe TEXT, type INTEGER, areaNo INTEGER, need_lvl INTEGER);
