@@ -147,6 +147,7 @@ namespace GameServer
             p.SyncsEnd.Add(WorshipSync(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds()));   // the day's worships (Packs.Arena.cs)
             p.SyncsEnd.Add(OreSync(p));
             p.SyncsEnd.Add(new JsonObject { ["t"] = "freeTicket", ["i"] = Tickets(p) });
+            NormalEquipSyncs(p);    // the heroes' equipment (Packs.Equip.cs), after the heroes
             NewBuyDay(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             p.SyncsEnd.Add(StoreSync(p));
             p.SyncsEnd.Add(SignState(p));           // the month's login days (Packs.Reward.cs)
