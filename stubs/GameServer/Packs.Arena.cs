@@ -423,7 +423,7 @@ namespace GameServer
             return new JsonObject
             {
                 ["world_id"] = o.WorldId, ["name"] = o.Name, ["level"] = o.Level, ["role"] = o.Role,
-                ["qlevel"] = o.Quality, ["quality"] = o.Quality, ["star"] = 0, ["combat_point"] = 0,   // read, not kept
+                ["qlevel"] = o.QLevel, ["quality"] = o.Quality, ["star"] = 0, ["combat_point"] = 0,   // read, not kept
                 ["union_name"] = State.Unions.TryGetValue(o.UnionId, out u) ? u.Name : "", ["skill"] = skill, ["hallow"] = new JsonObject { ["current"] = 0, ["items"] = new JsonArray() },
                 ["hero"] = new JsonArray(), ["captain"] = 0, ["troopMaterials"] = new JsonArray(), ["equip_table"] = new JsonArray(),
                 ["win"] = o.ArenaStreak, ["rk"] = o.ArenaRank,

@@ -279,7 +279,7 @@ namespace GameServer
                 ["role"] = f.Role,
                 ["level"] = f.Level,
                 ["quality"] = f.Quality,
-                ["qlevel"] = f.Quality,
+                ["qlevel"] = f.QLevel,
                 ["equip"] = new JsonObject(),
                 ["skill"] = skill,
                 ["hallow"] = new JsonObject { ["current"] = 0, ["items"] = new JsonArray() },

@@ -448,10 +448,14 @@ public class ArenaPlayTests : IClassFixture<StartTests.Server>
 		GameServer.Player me = TestKit.Registered(server.Host, mail, "secret1", p =>
 		{
 			p.Name = "Gladia"; p.Role = 2; p.Level = 15; p.Skills = GameServer.State.StartSkills[2];
+			// with a fighter of hers in her team: two against one
+			p.Heroes.Add(new GameServer.Hero { RealId = 1, RoleId = 1, Level = 15 });
+			p.Teams[1] = new[] { 0, 1, -1, -1, -1, 0 };
+			p.CurTeam = 1;
 		});
 		GameServer.Player foe = TestKit.Registered(server.Host, "f" + mail, "secret1", p =>
 		{
-			p.Name = "Foe"; p.Role = 1; p.Level = 5; p.Skills = GameServer.State.StartSkills[1]; p.ArenaRank = 1;
+			p.Name = "Foe"; p.Role = 1; p.Level = 15; p.Skills = GameServer.State.StartSkills[1]; p.ArenaRank = 1;
 		});
 		const string du = "\"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1";
 		string o = TestKit.Play(server.Assets, Enter(mail) +
@@ -465,7 +469,7 @@ public class ArenaPlayTests : IClassFixture<StartTests.Server>
 		// the arena shows the player's defence line-up, the player's own team; the foe above is offered; the
 		// fight's line-up is kept by the server
 		Assert.Contains("MyInfoPanel/headPosList0/heroHeadPic0Prefab(Clone)/Hero_Lv label \"Lv.15\"", o);
-		Assert.Contains("ChooseMag/PKRoleName0 label \"Foe+1\"", o);
+		Assert.Contains("ChooseMag/PKRoleName0 label \"Foe\"", o);
 		Assert.Equal(0, server.Host.State.Locked(() => me.Teams[10001][0]));
 		// the fight was fought and won: the result went to the server, which swapped the ranks and paid
 		Assert.Contains("changeState:fightState", o);
