@@ -103,6 +103,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpLevel/BT_Close", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpStar/BT_UpStar", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpStar/BT_Close", Scripts = new[] { "UnityEngine.BoxCollider" } },
+            // the heraldry screen (function 3): the crests' carousel its Start hides the other pages of
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList3", Scripts = new[] { "lgHeraldryMag" }, Active = false },
             // its arena panel (UIDungeonMag.obj_PVP), which its first opening hands itself to (UIPVPMag.Ins.thismag)
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP", Scripts = new[] { "UIPVPMag" } },
             // on it the arena's defence line-up (MyInfoPanel.Ins), which the panel's opening and the screen's arena button refresh
@@ -263,6 +265,8 @@ namespace Player
             // the equipment screen's slot icon and badge (AssetWarehouse)
             { "Equipment/EquipmentIcon", new[] { "InventoryItemEvent", "UnityEngine.BoxCollider" } },
             { "Equipment/Equipment_Notice", new[] { "NoticeNumber" } },
+            // a crest of the heraldry screen's carousel (lgHeraldryMag.HdPrab)
+            { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
         };
 
         // The parts of a prefab that its scripts pick out by name among the existing children ("path" or

@@ -12,7 +12,11 @@ public partial class equipDB
     /// "item,count", "0" for none). Then the heroes' equipment (normal_equip: id, name, icon, quality, type,
     /// job, prop, sell), finished by InitData and registered by addNormalEquipDate; the coin of each of its
     /// levels (normal_equip_lvlup: lvl, coin) in NormalEquipSys.LvlCoin, and its star rules (normal_equip_star:
-    /// quality, star, star_limit, material "item,count" or "0", mofy) in qualityUpRuleCfg.list_normalEquip.
+    /// quality, star, star_limit, material "item,count" or "0", mofy) in qualityUpRuleCfg.list_normalEquip. Then the
+    /// heraldry's crests (heraldry: id, name, icon, describe, lvl_need, skill_id, pos1..pos4 the parts' real_id,
+    /// texiao, txxiao_limian), finished by init and registered by addHeraldryData, and their parts (god_equip: id, name,
+    /// icon, quality, describe, real_id, lvl_limit, lvlup_coin, lvlup_item, lvl_per, proptype, sell_coin,
+    /// quality_need), finished by initDate in addGodEquipData.
     /// </summary>
     public void loadConfig(DbAccess db)
     {
@@ -117,6 +121,49 @@ public partial class equipDB
             }
             rule.mofy = sqReader.GetFloat(4);
             qualityUpRuleCfg.Ins.list_normalEquip.Add(rule);
+        }
+        sqReader.Dispose();
+        sqReader.Close();
+
+        sqReader = db.ReadFullTable("heraldry");
+        while (sqReader.Read())
+        {
+            heraldryData h = new heraldryData();
+            h.id = sqReader.GetInt32(0);
+            h.name = sqReader.GetString(1);
+            h.icon = sqReader.GetString(2);
+            h.describe = sqReader.GetString(3);
+            h.lvl_need = sqReader.GetInt32(4);
+            h.skill_id = sqReader.GetInt32(5);
+            h.pos1 = sqReader.GetInt32(6);
+            h.pos2 = sqReader.GetInt32(7);
+            h.pos3 = sqReader.GetInt32(8);
+            h.pos4 = sqReader.GetInt32(9);
+            h.texiao = sqReader.GetString(10);
+            h.txxiao_limian = sqReader.GetString(11);
+            addHeraldryData(h);
+        }
+        sqReader.Dispose();
+        sqReader.Close();
+
+        sqReader = db.ReadFullTable("god_equip");
+        while (sqReader.Read())
+        {
+            godEquipData g = new godEquipData();
+            g.id = sqReader.GetInt32(0);
+            g.name = sqReader.GetString(1);
+            g.icon = sqReader.GetString(2);
+            g.quality = sqReader.GetInt32(3);
+            g.describe = sqReader.GetString(4);
+            g.real_id = sqReader.GetInt32(5);
+            g.lvl_limit = sqReader.GetInt32(6);
+            g.lvlup_coin = sqReader.GetString(7);
+            g.lvlup_item = sqReader.GetString(8);
+            g.lvl_per = sqReader.GetFloat(9);
+            g.proptype = sqReader.GetString(10);
+            g.sell_coin = sqReader.GetString(11);
+            g.quality_need = sqReader.GetString(12);
+            addGodEquipData(g);
         }
         sqReader.Dispose();
         sqReader.Close();

@@ -91,6 +91,7 @@ namespace GameServer
             if (ItemPack(p, route, P, out panel, out code) || ShopPack(p, route, P, out panel, out code)
                 || SocialPack(p, route, P, out panel, out code) || ArenaPack(p, route, P, out panel, out code)
                 || EquipPack(p, route, P, out panel, out code)
+                || HeraldryPack(p, route, P, out panel, out code)
                 || MapPack(p, route, P, out panel, out code))
                 return panel;
             // Not served by the stand-in: a code no callback treats as done.
@@ -171,7 +172,7 @@ namespace GameServer
                     ["star"] = new JsonArray(),
                     ["epic"] = new JsonArray(),
                 },
-                ["hallow"] = new JsonObject { ["items"] = new JsonArray(), ["current"] = 0, ["table"] = new JsonArray() },
+                ["hallow"] = HallowInit(p),     // the heraldry (Packs.Heraldry.cs)
                 ["hero"] = new JsonArray(),
                 ["heroStatus"] = new JsonArray(),
                 ["captain"] = "",

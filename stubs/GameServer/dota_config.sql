@@ -29,7 +29,9 @@ INSERT INTO skill VALUES
  (1301, 'Quick Shot',  'Skill,skill_1301', 1, 'attack01', 0, 1, '4,0',  '0.4,0', 0, '10',  0, '1', '1',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'A fast arrow.', '0', '0', 'shot,hit'),
  (1302, 'Volley',      'Skill,skill_1302', 1, 'skill01',  0, 1, '14,0', '1,0',   2, '10,4',0, '1', '1',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'Arrows rain on an area.', '0', '0', 'volley,hit'),
  (1303, 'Eagle Eye',   'Skill,skill_1303', 2, 'skill02',  0, 0, '20,0', '1,0',   0, '0',   0, '1', '2',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'Raises the hit rate.', '0', '0', 'eye,0'),
- (1304, 'Piercing Shot','Skill,skill_1304',1, 'skill03',  0, 1, '22,0', '1.2,0', 0, '12',  0, '1', '1',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'An arrow through a line of foes.', '0', '0', 'pierce,hit');
+ (1304, 'Piercing Shot','Skill,skill_1304',1, 'skill03',  0, 1, '22,0', '1.2,0', 0, '12',  0, '1', '1',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'An arrow through a line of foes.', '0', '0', 'pierce,hit'),
+ (1501, 'Lion Heart',  'Skill,skill_1501', 2, 'skill02',  0, 0, '20,0', '1,0',   0, '0',   0, '1', '2',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'The crest of the lion: the team fights harder.', '0', '0', 'cry,0'),
+ (1502, 'Eagle Eye',   'Skill,skill_1502', 2, 'skill02',  0, 0, '20,0', '1,0',   0, '0',   0, '1', '2',   '0', 'xdSkillBase', 1, 0, 0, 60, '0', 'The crest of the eagle: the team hits more often.', '0', '0', 'eye,0');
 
 -- effect: sustainTime and spellModify "base,modify", lvlModify "base,quality,level", buff_zk "0" for none.
 CREATE TABLE effect (id INTEGER PRIMARY KEY, name TEXT, effectTarget INTEGER, sf_Type INTEGER, effectType INTEGER,
@@ -127,6 +129,29 @@ INSERT INTO equip_quality_need VALUES
  (4, 1, '1,200', '0', '0', '0', '0'), (5, 1, '1,200', '0', '0', '0', '0'), (6, 1, '1,200', '0', '0', '0', '0'),
  (1, 2, '1,600', '0', '0', '0', '0'), (2, 2, '1,600', '0', '0', '0', '0'), (3, 2, '1,400', '0', '0', '0', '0'),
  (4, 2, '1,400', '0', '0', '0', '0'), (5, 2, '1,400', '0', '0', '0', '0'), (6, 2, '1,400', '0', '0', '0', '0');
+-- heraldry (heraldryData, equipDB.dic_heraldrys): the crests of the heraldry screen; lvl_need the player's level it
+-- opens at (-1 not open), skill_id its skill (skill), pos1..pos4 the real_id of its four parts, texiao the effect
+-- shown on it in use.
+CREATE TABLE heraldry (id INTEGER PRIMARY KEY, name TEXT, icon TEXT, describe TEXT, lvl_need INTEGER, skill_id INTEGER,
+ pos1 INTEGER, pos2 INTEGER, pos3 INTEGER, pos4 INTEGER, texiao TEXT, txxiao_limian TEXT);
+INSERT INTO heraldry VALUES
+ (1, 'Lion crest', 'Emblem,hd_lion', 'Four parts of the lion.', 1, 1501, 101, 102, 103, 104, 'Fx_Emblem', 'Fx_EmblemIn'),
+ (2, 'Eagle crest', 'Emblem,hd_eagle', 'Four parts of the eagle.', 20, 1502, 201, 202, 203, 204, 'Fx_Emblem', 'Fx_EmblemIn');
+-- god_equip (godEquipData, equipDB.getGodEquipData): the crests' parts; real_id the part a crest's pos names, by
+-- quality; lvlup_coin {"id","base","delta"} and lvlup_item a JSON list of them, proptype a JSON list of
+-- {"id" enuXdRoleProp, "base", "delta" a quality stage}, sell_coin {"id","base","delta"}, quality_need a stage's
+-- material ids "a,b" by ';'.
+CREATE TABLE god_equip (id INTEGER PRIMARY KEY, name TEXT, icon TEXT, quality INTEGER, describe TEXT, real_id INTEGER,
+ lvl_limit INTEGER, lvlup_coin TEXT, lvlup_item TEXT, lvl_per REAL, proptype TEXT, sell_coin TEXT, quality_need TEXT);
+INSERT INTO god_equip VALUES
+ (1011, 'Lion claw', 'Emblem,hp_claw', 1, 'A part of the lion crest.', 101, 10, '{"id":1,"base":100,"delta":20}', '[]', 0.1,
+  '[{"id":11,"base":10,"delta":3}]', '{"id":1,"base":50,"delta":10}', '0'),
+ (1021, 'Lion mane', 'Emblem,hp_mane', 1, 'A part of the lion crest.', 102, 10, '{"id":1,"base":100,"delta":20}', '[]', 0.1,
+  '[{"id":1,"base":50,"delta":10}]', '{"id":1,"base":50,"delta":10}', '0'),
+ (1031, 'Lion eye', 'Emblem,hp_eye', 1, 'A part of the lion crest.', 103, 10, '{"id":1,"base":100,"delta":20}', '[]', 0.1,
+  '[{"id":17,"base":5,"delta":2}]', '{"id":1,"base":50,"delta":10}', '0'),
+ (1041, 'Lion tail', 'Emblem,hp_tail', 1, 'A part of the lion crest.', 104, 10, '{"id":1,"base":100,"delta":20}', '[]', 0.1,
+  '[{"id":11,"base":10,"delta":3}]', '{"id":1,"base":50,"delta":10}', '0');
 -- ---- VIP and the top-up (VIP_pcfg.loadConfig, goodsDB.loadConfig) ----
 -- vip: a tier (Vip_Msg.VipLevel, the Player init's vip_level) reached once NeedDiamond diamonds are topped up; the
 -- day's coin and stamina buys (sta_times, coin_times: Packs.Shop.cs counts them), friend places, elite and arena
