@@ -209,6 +209,8 @@ namespace Player
             { "lgStarAnimaMag.FourStarRoot", 4 }, { "lgStarAnimaMag.FiveStarRoot", 5 },
             // the hero list's five race filter icons
             { "lgHeroListPlanMag.ButtonSprits", 5 },
+            // a crest's four parts on its page of the heraldry screen (lgOneHeraldryMag.OneHdNeedPartNum)
+            { "lgOneHeraldryMag.MidHdList", 4 },
             // the stars of a role's info panel (theMeInfo.SetStar: up to five)
             { "theMeInfo.Stars", 5 },
         };

@@ -16,7 +16,8 @@ public partial class equipDB
     /// heraldry's crests (heraldry: id, name, icon, describe, lvl_need, skill_id, pos1..pos4 the parts' real_id,
     /// texiao, txxiao_limian), finished by init and registered by addHeraldryData, and their parts (god_equip: id, name,
     /// icon, quality, describe, real_id, lvl_limit, lvlup_coin, lvlup_item, lvl_per, proptype, sell_coin,
-    /// quality_need), finished by initDate in addGodEquipData.
+    /// quality_need), finished by initDate in addGodEquipData; and the chance of each quality stage of theirs
+    /// (heraldry_quality_up: qua_lvl, per) in QualityUpLv.
     /// </summary>
     public void loadConfig(DbAccess db)
     {
@@ -164,6 +165,14 @@ public partial class equipDB
             g.sell_coin = sqReader.GetString(11);
             g.quality_need = sqReader.GetString(12);
             addGodEquipData(g);
+        }
+        sqReader.Dispose();
+        sqReader.Close();
+
+        sqReader = db.ReadFullTable("heraldry_quality_up");
+        while (sqReader.Read())
+        {
+            addQualityUplv(sqReader.GetInt32(1));
         }
         sqReader.Dispose();
         sqReader.Close();

@@ -1,7 +1,7 @@
 // Stands in for the game server's heraldry: the crests' parts a player holds and which crest holds which, with the
-// crest in use (the Player init's "hallow", godEquipSys.init_from_net), and the heraldry screen's saving of them
-// when it closes (hallow/saveStatus, EatExpProxy.ask_end_heraldry_proxy), checked against the config DB's heraldry
-// and god_equip tables.
+// crest in use (the Player init's "hallow", godEquipSys.init_from_net), the heraldry screen's saving of them when it
+// closes (hallow/saveStatus, EatExpProxy.ask_end_heraldry_proxy) and a part's quality up (hallow/qltUp,
+// godEquipSys.ask_heraldry_parts_quality_up), checked against the config DB's heraldry and god_equip tables.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -29,6 +29,7 @@ namespace GameServer
         {
             d = null;
             code = 0;
+            if (route == "hallow/qltUp") return QualityUp(p, P, out d, out code);
             if (route != "hallow/saveStatus") return false;
             Hallow h = p.Hallow;
             int current;
@@ -67,6 +68,53 @@ namespace GameServer
             h.Table = table;
             code = 0;
             d = new JsonObject();
+            return true;
+        }
+
+        static readonly System.Random roll = new System.Random();
+
+        // qltUp P: the part's uuid, then the materials' uuids by '_' ("0" none). The part goes to the next heraldry
+        // rule (quality_up_rule kind 2) after its quality and stage, for its rule's coin and one part of each id its
+        // stage's quality_need names; with the chance its stage has in heraldry_quality_up (per, ten-thousandths)
+        // straight to stage 0 of the next quality where its real_id has one (isqltUp 1). Refused (1), changing
+        // nothing, when the part is not the player's, at the top, or the coin or the materials fall short.
+        bool QualityUp(Player p, string[] P, out JsonObject d, out int code)
+        {
+            d = null;
+            code = 1;
+            List<HallowPart> items = p.Hallow.Items;
+            HallowPart e = items.Find(x => x.Uuid == P[0]);
+            if (e == null || P.Length < 2) return true;
+            object[] g = EquipRows("SELECT quality, real_id, quality_need FROM god_equip WHERE id = $0", e.Id)[0];
+            long quality = (long)g[0];
+            List<object[]> rule = EquipRows("SELECT coin_need FROM quality_up_rule WHERE kind = 2 AND cur_quality = $0 AND qua_lvl = $1", quality, e.Level);
+            List<object[]> next = EquipRows("SELECT cur_quality, qua_lvl FROM quality_up_rule WHERE kind = 2 AND (cur_quality = $0 AND qua_lvl > $1 OR cur_quality > $0) ORDER BY cur_quality, qua_lvl LIMIT 1", quality, e.Level);
+            List<object[]> to = next.Count == 0 ? next : EquipRows("SELECT id FROM god_equip WHERE real_id = $0 AND quality = $1", g[1], next[0][0]);
+            string[] stages = ((string)g[2]).Split(';');
+            if (rule.Count == 0 || to.Count == 0 || e.Level >= stages.Length || p.Coin < (long)rule[0][0]) return true;
+            List<string> needs = new List<string>(System.Array.FindAll(stages[e.Level].Split(','), x => x != "0"));
+            List<HallowPart> used = new List<HallowPart>();
+            foreach (string u in P[1] == "0" ? new string[0] : P[1].Split('_'))
+            {
+                HallowPart m = items.Find(x => x.Uuid == u);
+                if (m == null || m == e || used.Contains(m) || !needs.Remove(m.Id.ToString())) return true;
+                used.Add(m);
+            }
+            if (needs.Count > 0) return true;
+            p.Coin -= (int)(long)rule[0][0];
+            foreach (HallowPart m in used)
+            {
+                items.Remove(m);
+                foreach (List<string> row in p.Hallow.Table.Values) row.Remove(m.Uuid);
+            }
+            List<object[]> per = EquipRows("SELECT per FROM heraldry_quality_up WHERE qua_lvl = $0", e.Level);
+            bool big = per.Count > 0 && roll.Next(10000) < (long)per[0][0];
+            List<object[]> bigTo = big ? EquipRows("SELECT id FROM god_equip WHERE real_id = $0 AND quality = $1", g[1], quality + 1) : to;
+            if (big && bigTo.Count > 0) { e.Id = System.Convert.ToInt32(bigTo[0][0]); e.Level = 0; }
+            else { e.Id = System.Convert.ToInt32(to[0][0]); e.Level = System.Convert.ToInt32(next[0][1]); }
+            p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
+            code = 0;
+            d = new JsonObject { ["isqltUp"] = big ? 1 : 0 };
             return true;
         }
     }

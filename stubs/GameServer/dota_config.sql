@@ -87,11 +87,13 @@ INSERT INTO role VALUES
 
 -- quality_up_rule (qualityUpRuleCfg.loadConfig): kind 1 role, 2 emblem; a role of quality cur_quality at stage
 -- qua_lvl goes up to the next stage from level lvl_need for coin_need coin and the materials of its role row's
--- upgrageCfg ("item:count,..." per stage, ";" between stages); prop_per scales its stats in ten-thousandths.
+-- upgrageCfg ("item:count,..." per stage, ";" between stages); prop_per scales its stats in ten-thousandths. A crest's
+-- part (kind 2, god_equip) goes up its stages for coin_need coin.
 CREATE TABLE quality_up_rule (kind INTEGER, cur_quality INTEGER, qua_lvl INTEGER, lvl_need INTEGER, coin_need INTEGER,
  prop_per INTEGER, PRIMARY KEY (kind, cur_quality, qua_lvl));
 INSERT INTO quality_up_rule VALUES
- (1, 1, 0, 1, 0, 10000), (1, 1, 1, 5, 1000, 10500), (1, 1, 2, 10, 2000, 11000), (1, 1, 3, 20, 5000, 12500);
+ (1, 1, 0, 1, 0, 10000), (1, 1, 1, 5, 1000, 10500), (1, 1, 2, 10, 2000, 11000), (1, 1, 3, 20, 5000, 12500),
+ (2, 1, 0, 1, 200, 10000), (2, 1, 1, 1, 300, 10500), (2, 1, 2, 1, 0, 11000);
 
 -- ---- The equipment (equipDB.loadConfig) ----
 -- equip: pos equipDefine.equip_pos (1 weapon .. 6 shoes), quality 1 white, 2 green; fbxName the weapon's model;
@@ -140,18 +142,22 @@ INSERT INTO heraldry VALUES
 -- god_equip (godEquipData, equipDB.getGodEquipData): the crests' parts; real_id the part a crest's pos names, by
 -- quality; lvlup_coin {"id","base","delta"} and lvlup_item a JSON list of them, proptype a JSON list of
 -- {"id" enuXdRoleProp, "base", "delta" a quality stage}, sell_coin {"id","base","delta"}, quality_need a stage's
--- material ids "a,b" by ';'.
+-- material ids "a,b" ("0" none) by ';'. A part's quality stages follow quality_up_rule's kind 2 rows.
 CREATE TABLE god_equip (id INTEGER PRIMARY KEY, name TEXT, icon TEXT, quality INTEGER, describe TEXT, real_id INTEGER,
  lvl_limit INTEGER, lvlup_coin TEXT, lvlup_item TEXT, lvl_per REAL, proptype TEXT, sell_coin TEXT, quality_need TEXT);
 INSERT INTO god_equip VALUES
  (1011, 'Lion claw', 'Emblem,hp_claw', 1, 'A part of the lion crest.', 101, 10, '{"id":1,"base":100,"delta":20}', '[]', 0.1,
-  '[{"id":11,"base":10,"delta":3}]', '{"id":1,"base":50,"delta":10}', '0'),
+  '[{"id":11,"base":10,"delta":3}]', '{"id":1,"base":50,"delta":10}', '0;0;0'),
  (1021, 'Lion mane', 'Emblem,hp_mane', 1, 'A part of the lion crest.', 102, 10, '{"id":1,"base":100,"delta":20}', '[]', 0.1,
-  '[{"id":1,"base":50,"delta":10}]', '{"id":1,"base":50,"delta":10}', '0'),
+  '[{"id":1,"base":50,"delta":10}]', '{"id":1,"base":50,"delta":10}', '0;0;0'),
  (1031, 'Lion eye', 'Emblem,hp_eye', 1, 'A part of the lion crest.', 103, 10, '{"id":1,"base":100,"delta":20}', '[]', 0.1,
-  '[{"id":17,"base":5,"delta":2}]', '{"id":1,"base":50,"delta":10}', '0'),
+  '[{"id":17,"base":5,"delta":2}]', '{"id":1,"base":50,"delta":10}', '0;0;0'),
  (1041, 'Lion tail', 'Emblem,hp_tail', 1, 'A part of the lion crest.', 104, 10, '{"id":1,"base":100,"delta":20}', '[]', 0.1,
-  '[{"id":11,"base":10,"delta":3}]', '{"id":1,"base":50,"delta":10}', '0');
+  '[{"id":11,"base":10,"delta":3}]', '{"id":1,"base":50,"delta":10}', '0;0;0');
+-- heraldry_quality_up (equipDB.QualityUpLv, by qua_lvl from 0): the chance, in ten-thousandths, that a part's quality
+-- up at that stage goes straight to the next quality (lgUpHdMag.UpdateQualityLvl, the server's isqltUp).
+CREATE TABLE heraldry_quality_up (qua_lvl INTEGER PRIMARY KEY, per INTEGER);
+INSERT INTO heraldry_quality_up VALUES (0, 0), (1, 250), (2, 500);
 -- ---- VIP and the top-up (VIP_pcfg.loadConfig, goodsDB.loadConfig) ----
 -- vip: a tier (Vip_Msg.VipLevel, the Player init's vip_level) reached once NeedDiamond diamonds are topped up; the
 -- day's coin and stamina buys (sta_times, coin_times: Packs.Shop.cs counts them), friend places, elite and arena

@@ -19,7 +19,7 @@ public class HeraldryScreenTests : IClassFixture<StartTests.Server>
 		string mail = "h" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
 		me = TestKit.Registered(server.Host, mail, "secret1", p =>
 		{
-			p.Name = "Herald"; p.Role = 1; p.Level = 3; p.Skills = GameServer.State.StartSkills[1];
+			p.Name = "Herald"; p.Role = 1; p.Level = 3; p.Coin = 1000; p.Skills = GameServer.State.StartSkills[1];
 			p.Hallow.Items.Add(new GameServer.HallowPart { Uuid = "h1", Id = 1011 });
 			p.Hallow.Items.Add(new GameServer.HallowPart { Uuid = "h2", Id = 1021 });
 			p.Hallow.Table[1] = new List<string> { "h1", "h2" };
@@ -50,5 +50,22 @@ public class HeraldryScreenTests : IClassFixture<StartTests.Server>
 		o = TestKit.Play(server.Assets, enter + "click " + Hd + "/XiexiaBt\"\nframes 10\n" +
 			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList4\"\nframes 30\n", 120000);
 		Assert.Equal(0, server.Host.State.Locked(() => me.Hallow.Current));
+	}
+
+	// The lion crest's page: its first part chosen, the upgrade window raises its stage for its rule's coin.
+	[Fact]
+	public void A_crest_part_is_raised_a_stage_for_coin_from_the_crests_page()
+	{
+		GameServer.Player me;
+		string o = TestKit.Play(server.Assets, Enter(out me) + "click " + Hd + "/HdRoot/HdPrab(Clone)/ItemButton\"\nframes 20\n" +
+			"click " + Hd + "/MyHdMainUI/MidHdList0/Item0\"\nframes 10\nclick " + Hd + "/MyHdMainUI/UpHdBt\"\nframes 20\n" +
+			"click " + Hd + "/UpHdMagCS/upBt\"\nframes 30\ndump " + Hd + "/UpHdMagCS/nowhead/Name\"\n", 120000);
+		Assert.Contains("nowhead/Name label \"[F1F1F1]Lion claw+1\"", o);
+		server.Host.State.Locked(() =>
+		{
+			Assert.Equal(1, me.Hallow.Items[0].Level);
+			Assert.Equal(800, me.Coin);
+			return 0;
+		});
 	}
 }
