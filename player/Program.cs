@@ -274,6 +274,7 @@ namespace Player
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+                    if (Array.IndexOf(Scene.Empty, t.Name + "." + f.Name) >= 0) continue;
                     Type ft = f.FieldType;
                     object v = f.GetValue(c);
                     string value;

@@ -60,6 +60,9 @@ namespace Player
             // list's cards open it through that
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7", Scripts = new[] { "lgHeroMag" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7/4BT_Relationship", Scripts = new string[0] },
+            // its three team heroes' buttons (lgHeroMag.lg3HeroButtonMagCS), hidden at load: their Start registers with the
+            // signed-in player (lgCheckUpdate.Ini)
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7/lg3HeroButtonMagCS", Scripts = new[] { "lg3HeroButtonMag" }, Active = false },
             // the hero screen's break-down prompt (HeroDecomposeMsg.Ins: set in its Start, which hides it)
             new Entry { Path = "UI Root (2D)/Panel_HeroDecompose", Scripts = new[] { "HeroDecomposeMsg" } },
             // the equipment screen (function 20) its equipment button opens beside the hero (Panel_Equipment): the slot
@@ -246,6 +249,8 @@ namespace Player
             { "lgOneMailInfoMag.Teeenscale", "TweenScale" }, { "lgMallMag.showTweener", "TweenScale" },
             { "PopInformationWindow.GoldTween", "TweenScale" }, { "lgPvpLog.Tween", "TweenScale" },
             { "lgUnionMsg.ChangeImgsTween", "TweenScale" },
+            // the confirm prompt the union's making asks on (NewNoticeMsg.PopNotice8Panel, closed by its tween's end)
+            { "NewNoticeMsg.Notice8Tween", "TweenScale" },
             { "lgHaveUnionMsg.UnionManageTween", "TweenScale" }, { "lgHaveUnionMsg.MemberManageTween", "TweenScale" },
             { "lgHaveUnionMsg.ChangeWordTween", "TweenScale" }, { "lgHaveUnionMsg.UnionSetTween", "TweenScale" },
             { "lgHaveUnionMsg.ChangeImgsTween", "TweenScale" }, { "lgHaveUnionMsg.UnionFunbenTween", "TweenScale" },
@@ -301,6 +306,10 @@ namespace Player
         {
             { "loadingScene", new List<Entry> { new Entry { Path = "LoadingCamera", Scripts = new[] { "lgLoadingCB" } } } },
         };
+
+        // Script fields the editor left empty, as the code sets them itself ("Script.field"): the team setting's battlefield
+        // window (CampGrid.mainMag, set by uiBattleFieldPipeiEvt once that window is made)
+        public static readonly string[] Empty = { "CampGrid.mainMag" };
 
         // Objects the code makes itself and names (xdBattleSceneLeader.initLoadedMap's "roleInfoGui"): no
         // level holds them, so a lookup before they are made finds nothing (xdFxManager.inst).

@@ -455,9 +455,12 @@ namespace UnityEngine
 		}
 
 		// After the member-wise copy: references inside the copied tree point at the copies; the copy
-		// gets its own arrays, lists, dictionaries and sets; handlers bound to the original are not kept.
+		// gets its own arrays, lists, dictionaries and sets; handlers bound to the original are not kept;
+		// an object of a class the copy does not serialize (not [Serializable], or a field not shown in the
+		// inspector) is the one the script's own initializer makes, not the original's.
 		static void RemapFields(Component c, Dictionary<Object, Object> map)
 		{
+			object fresh = null;
 			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -484,6 +487,9 @@ namespace UnityEngine
 					}
 					else if (ft.IsGenericType && (ft.GetGenericTypeDefinition() == typeof(Dictionary<,>) || ft.GetGenericTypeDefinition() == typeof(HashSet<>)))
 						f.SetValue(c, Activator.CreateInstance(ft, v));
+					else if (v.GetType().IsClass && !(v is string)
+						&& !((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && v.GetType().IsDefined(typeof(SerializableAttribute), false)))
+						f.SetValue(c, f.GetValue(fresh ?? (fresh = Activator.CreateInstance(c.GetType(), true))));
 				}
 			}
 		}

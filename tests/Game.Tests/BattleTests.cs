@@ -8,7 +8,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class BattleTests
+public partial class BattleTests
 {
 	// The game server stand-in on a free port, with a signed-in player of the given job and level; the
 	// client's requests go to it as the player's.
