@@ -278,6 +278,9 @@ namespace Player
             { "Equipment/Equipment_PropertyChange", "Lab_tit:UILabel Lab_Lnum:UILabel Lab_Rnum:UILabel BG_Line" },
             { "UI/BattleGui", "Panel_Dialog IMG_Disable Panel_Block UI_Com_empty BT_Reborn 1BT_Heal 3BT_Focus Panel_Count Panel_GemFight Panel_GameOver Panel_GameResult Panel_Reborn_New Panel_System PHeroMe/Box_hero/IMG_AvatarPic BG_Avatar 1Panel_Status HPLine_wanglaoshi Label_ATK Label_DEF Label_ADF Panel_CountTime Panel_LeftWave WaveRewards Label_Lv Label_AmountHP Panel_SkillATMT ShiftTarget ManualDisableTips Label_CurrentHP Label_Dungeon PHero0 PHero1 PHero2 PHero3 PHero4 ExamNpc BT_Skill0 BT_Skill1 BT_Skill2 BT_Skill3 Loading Training" +
                 " BT_Skill0/Box_Skill0:xd_ui_skillBtn BT_Skill1/Box_Skill0:xd_ui_skillBtn BT_Skill2/Box_Skill0:xd_ui_skillBtn BT_Skill3/Box_Skill0:xd_ui_skillBtn chooseTargetInfo:xd_ui_chooseTargetInfo" },
+            // the role models' mount points (footManLogic.initFxAndWeapon: "mountN", "shootpointN"): an ammo flies from the
+            // shooter's shootpoint0 to the target's mount1 (xdAmmo.active, getTargetPos), where the hit effects stand
+            { "Role/Role_Fighter", "mount1" }, { "Role/Role_Wizard", "mount1 shootpoint0" }, { "Role/Role_Shooter", "mount1 shootpoint0" },
             // the summon's show: the hero's name stands on a panel of its own, which CloseUI and ShowUI hide and show
             { "SummonHero/SummonPrefab", "NamePanel/showHeroName" },
         };

@@ -77,10 +77,10 @@ INSERT INTO role VALUES
   '100,0', '300,0', '200,0', 800, 1200, '5,0', '150,0', '3,0', '0,0', '0,0', 0, '0,0', 1, 0, 0, 1, 0, 'Role_Fighter', 1,
   'Head,head_fighter', 1, 0, 0, '5000:1;5000:2;5000:3,5001:1', 1, 'fighter_attack,fighter_death', '0', 1, 1, 0, 'Close combat, high health', 'fighter', 'A soldier of the border.', 0, '0,0'),
  (2, 'Wizard', '30,3,2,30', '70,7,5,70', '15,2,1,15', '35,3,2,35', '650,45,30,650', '4,1', '', 8, 0.8, 10, 1.0, 20, 2.6, 12, 1.6,
-  '90,0', '280,0', '800,0', 1000, 1400, '5,0', '150,0', '2,0', '0,0', '0,0', 0, '0,0', 1, 0, 1, 1, 0, 'Role_Wizard', 2,
+  '90,0', '280,0', '800,0', 1000, 1400, '5,0', '150,0', '2,0', '0,0', '0,0', 0, '0,0', 1, 0, 1, 2, 0, 'Role_Wizard', 2,
   'Head,head_wizard', 1, 0, 0, '5000:1;5000:2;5000:3,5001:1', 2, 'wizard_attack,wizard_death', '0', 1, 1, 0, 'Spells over an area', 'wizard', 'A scholar of the tower.', 0, '0,0'),
  (3, 'Shooter', '55,5,4,55', '12,1,1,12', '20,2,1,20', '20,2,1,20', '700,50,32,700', '4,1', '', 10, 1.2, 20, 2.6, 8, 0.8, 12, 1.6,
-  '110,0', '320,0', '1000,0', 1200, 1600, '8,0', '160,0', '5,0', '0,0', '0,0', 0, '0,0', 1, 0, 1, 1, 0, 'Role_Shooter', 3,
+  '110,0', '320,0', '1000,0', 1200, 1600, '8,0', '160,0', '5,0', '0,0', '0,0', 0, '0,0', 1, 0, 1, 2, 0, 'Role_Shooter', 3,
   'Head,head_shooter', 1, 0, 0, '5000:1;5000:2;5000:3,5001:1', 3, 'shooter_attack,shooter_death', '0', 1, 1, 0, 'Attacks from afar', 'shooter', 'A hunter of the forest.', 0, '0,0');
 
 -- quality_up_rule (qualityUpRuleCfg.loadConfig): kind 1 role, 2 emblem; a role of quality cur_quality at stage

@@ -62,8 +62,9 @@ public class BattleTests
 	{
 		UnityHost.Reset();
 		UnityHost.Quiet = true;
-		// as the scene data says (player/Scene.cs): a role's AI stands on an object of its own
-		UnityHost.AddedByCode.Add("lgRoleAIMag");
+		// The scene data (player/Scene.cs): a role's AI stands on an object of its own; the prefabs' parts, as
+		// the battle GUI's, which xdBattleUIMgr.Awake picks out by name, and the role models' mount points.
+		Player.Program.SceneData();
 		OpenConfigDb();
 		GameObject mainLogic = GameObject.Find("MainGameLogic");
 		for (int k = 0; k < 4; k++) mainLogic.AddComponent<AudioSource>();
@@ -75,12 +76,6 @@ public class BattleTests
 		L.guiGroup = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/GUI")); L.guiGroup.name = "GUI";
 		L.roleDir = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/roleDir")); L.roleDir.name = "roleDir";
 		L.roleInfoGuiGroup = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/BattleGui")); L.roleInfoGuiGroup.name = "roleInfoGui";
-		// The battle GUI prefab's parts, which xdBattleUIMgr.Awake picks out by name.
-		foreach (string n in "Panel_Dialog IMG_Disable Panel_Block UI_Com_empty BT_Reborn 1BT_Heal 3BT_Focus Panel_Count Panel_GemFight Panel_GameOver Panel_GameResult Panel_Reborn_New Panel_System IMG_AvatarPic BG_Avatar 1Panel_Status HPLine_wanglaoshi Label_ATK Label_DEF Label_ADF Panel_CountTime Panel_LeftWave WaveRewards Label_Lv Label_AmountHP Panel_SkillATMT ShiftTarget ManualDisableTips Label_CurrentHP Label_Dungeon PHero0 PHero1 PHero2 PHero3 PHero4 ExamNpc BT_Skill0 BT_Skill1 BT_Skill2 BT_Skill3 Loading Training".Split(' '))
-			L.roleInfoGuiGroup.transform.Find(n);
-		// The notice prefab's scripts (Loading.Ins instantiates it).
-		((GameObject)Resources.Load("UI/UI_Notice (2D)", typeof(GameObject))).AddComponent<Loading>();
-		GameObject ct = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/chooseTargetInfo")); ct.AddComponent<xd_ui_chooseTargetInfo>();
 	}
 
 	// The player's team: the player (role id, level) and the heroes in the fight team.
@@ -205,6 +200,8 @@ public class BattleTests
 		xdBaseRoleLogic attacker = xdBattleSceneLeader.inst.createRole(0, attackerRole, 10, 1f, campA, 0, false, ref nrb);
 		nrb = new normalRoleBase();
 		xdBaseRoleLogic target = xdBattleSceneLeader.inst.createRole(0, targetRole, 10, 1f, campB, 0, false, ref nrb);
+		// a battle has its player (xdBaseRoleLogic.mainPlayer), whose camp a hit's number is shown by
+		attacker.setRoleToPlayer(true);
 		foreach (xdBaseRoleLogic lg in new[] { attacker, target })
 		{
 			lg.activeSelfDirect();
@@ -249,6 +246,29 @@ public class BattleTests
 
 		// The config DB's fighter (rat 1) strikes without an ammo.
 		Assert.True(foe.propIO.getAgeHealthProp() < full);
+	}
+
+	[Fact]
+	public void A_wizards_blow_flies_as_an_ammo_and_hurts_the_foe_where_it_arrives()
+	{
+		OpenBattleScene();
+		xdBaseRoleLogic[] two = AttackerAndTarget(2, 1);
+		xdBaseRoleLogic wizard = two[0], foe = two[1];
+		wizard.setActionAttack(foe.footMan);
+		double full = foe.propIO.getAgeHealthProp();
+		TestKit.RunUntil(() => xdAmmoMgr.AmmoDir != null, 300, false);
+
+		// The config DB's wizard (rat 2) shoots an ammo from its shoot point; the foe is not hurt yet.
+		Transform ammo = xdAmmoMgr.AmmoDir.transform.GetChild(0);
+		Assert.True(ammo.gameObject.activeSelf);
+		Assert.True(Vector3.Distance(wizard.getFootManShootPoint(0).transform.position, ammo.position) < 0.1f);
+		Assert.Equal(full, foe.propIO.getAgeHealthProp());
+		TestKit.RunUntil(() => foe.propIO.getAgeHealthProp() < full, 300, false);
+
+		// It hurt the foe on reaching its mount point, and was put away.
+		Assert.True(foe.propIO.getAgeHealthProp() < full);
+		Assert.True(Vector3.Distance(foe.getFootManMount(1).transform.position, ammo.position) < 0.2f);
+		Assert.False(ammo.gameObject.activeSelf);
 	}
 
 	[Fact]
