@@ -7,7 +7,7 @@
 //   dump [path]               prints the active objects with their label texts and sprite names
 //   quit
 // A path with spaces goes in double quotes: click "UI Root (2D)/UI_Panle_Login/BT_Login" btLoginEvent;
-// click's "list/row#2" is the second active child named row.
+// click's "list/row#2" is the second active child named row ("list/row#2/button" a part of it).
 // The client's log lines are printed by the engine stand-in as they come. --frame-ms N sets the real
 // time a frame takes (33 by default, about Unity's 30 frames a second).
 using System;
@@ -345,16 +345,22 @@ namespace Player
             return null;
         }
 
-        // The active object at path; a last part "name#n" is the n-th active child of that name (rows of a list).
+        // The active object at path; a part "name#n" is the n-th active child of that name (rows of a list),
+        // the rest of the path a part of that row.
         static GameObject Pick(string path)
         {
-            int at = path.LastIndexOf('#'), slash = path.LastIndexOf('/');
+            int at = path.LastIndexOf('#'), slash = at < 0 ? -1 : path.LastIndexOf('/', at), end = at < 0 ? -1 : path.IndexOf('/', at);
             int n;
-            if (at < slash || !int.TryParse(path.Substring(at + 1), out n)) return GameObject.Find(path);
+            if (at < slash || !int.TryParse(end < 0 ? path.Substring(at + 1) : path.Substring(at + 1, end - at - 1), out n)) return GameObject.Find(path);
             GameObject parent = GameObject.Find(path.Substring(0, slash));
             if (parent == null) return null;
             foreach (Transform c in parent.transform)
-                if (c.name == path.Substring(slash + 1, at - slash - 1) && c.gameObject.activeInHierarchy && --n == 0) return c.gameObject;
+                if (c.name == path.Substring(slash + 1, at - slash - 1) && c.gameObject.activeInHierarchy && --n == 0)
+                {
+                    if (end < 0) return c.gameObject;
+                    Transform part = c.Find(path.Substring(end + 1));
+                    return part != null && part.gameObject.activeInHierarchy ? part.gameObject : null;
+                }
             return null;
         }
 

@@ -242,7 +242,7 @@ namespace Player
             { "UpGradeMag.TweenPosition", "TweenPosition" }, { "UpGradeMag.LeftTweenPosition", "TweenPosition" },
             { "UIMOMOMag.MOMOTween", "TweenPosition" },
             // the pop-up windows open and close with a scale tween
-            { "lgHeroCall.Tween", "TweenScale" }, { "lgSuperCall.Tween", "TweenScale" },
+            { "lgHeroCall.Tween", "TweenScale" }, { "lgSuperCall.Tween", "TweenScale" }, { "lgCombatBabyMag.tween", "TweenScale" },
             { "lgOneMailInfoMag.Teeenscale", "TweenScale" }, { "lgMallMag.showTweener", "TweenScale" },
             { "PopInformationWindow.GoldTween", "TweenScale" }, { "lgPvpLog.Tween", "TweenScale" },
             { "lgUnionMsg.ChangeImgsTween", "TweenScale" },
@@ -267,6 +267,11 @@ namespace Player
             // the equipment screen's slot icon and badge (AssetWarehouse)
             { "Equipment/EquipmentIcon", new[] { "InventoryItemEvent", "UnityEngine.BoxCollider" } },
             { "Equipment/Equipment_Notice", new[] { "NoticeNumber" } },
+            // the team window's places, fight and helper (lgCombatBabyMag), and the hero's head a taken place shows
+            { "lgCombatBabyMag/CombatbabyPrefeb", new[] { "lgCombatBabyItem" } }, { "lgCombatBabyMag/FriendBabyPrefeb", new[] { "lgCombatBabyItem" } },
+            { "lgCombatBabyItem/BabyHeadPrefeb", new[] { "lgHeroCardMag" } },
+            // a card of the exp cards' window (lgLvlUpMag.Train_Item_prab), on the player's panel
+            { "lgLvlUpMag/Train_Item_prab", new[] { "lgInfoItem" } },
             // a crest of the heraldry screen's carousel (lgHeraldryMag.HdPrab)
             { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
         };
@@ -284,6 +289,10 @@ namespace Player
             { "Equipment/Equipment_PropertyChange", "Lab_tit:UILabel Lab_Lnum:UILabel Lab_Rnum:UILabel BG_Line" },
             { "UI/BattleGui", "Panel_Dialog IMG_Disable Panel_Block UI_Com_empty BT_Reborn 1BT_Heal 3BT_Focus Panel_Count Panel_GemFight Panel_GameOver Panel_GameResult Panel_Reborn_New Panel_System PHeroMe/Box_hero/IMG_AvatarPic BG_Avatar 1Panel_Status HPLine_wanglaoshi Label_ATK Label_DEF Label_ADF Panel_CountTime Panel_LeftWave WaveRewards Label_Lv Label_AmountHP Panel_SkillATMT ShiftTarget ManualDisableTips Label_CurrentHP Label_Dungeon PHero0 PHero1 PHero2 PHero3 PHero4 ExamNpc BT_Skill0 BT_Skill1 BT_Skill2 BT_Skill3 Loading Training" +
                 " BT_Skill0/Box_Skill0:xd_ui_skillBtn BT_Skill1/Box_Skill0:xd_ui_skillBtn BT_Skill2/Box_Skill0:xd_ui_skillBtn BT_Skill3/Box_Skill0:xd_ui_skillBtn chooseTargetInfo:xd_ui_chooseTargetInfo" },
+            // its use button, greyed while none is in the bag (lgInfoItem.SetOnGrayState)
+            { "lgLvlUpMag/Train_Item_prab", "ItemButton/Background:UISprite" },
+            // a place's "empty" label blinks (lgCombatBabyItem.SetEmpty)
+            { "lgCombatBabyMag/CombatbabyPrefeb", "LabelEmpty:TweenAlpha" }, { "lgCombatBabyMag/FriendBabyPrefeb", "LabelEmpty:TweenAlpha" },
             // the summon's show: the hero's name stands on a panel of its own, which CloseUI and ShowUI hide and show
             { "SummonHero/SummonPrefab", "NamePanel/showHeroName" },
         };

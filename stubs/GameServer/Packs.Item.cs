@@ -32,6 +32,7 @@ namespace GameServer
                             case 2: p.Diamond += gain; break;   // iut_diamand
                             case 3: p.Coin += gain; break;      // iut_coin
                             case 4: p.Sta += gain; break;       // iut_power
+                            case 5: AddExp(ref p.Level, ref p.Exp, gain); break;   // iut_exp_card
                             case 8: p.Merit += gain; break;     // iut_merit
                         }
                         TakeItem(p, id, count);
@@ -214,7 +215,7 @@ namespace GameServer
                             gain += (int)(def.UsingParam * count);
                         }
                         if (eat.Count == 0) { code = 2; return true; }
-                        AddExp(h, gain);
+                        AddExp(ref h.Level, ref h.Exp, gain);
                         foreach (KeyValuePair<int, int> e in eat) TakeItem(p, e.Key, e.Value);
                         p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray { TroopEntry(h) } });
                         d = new JsonObject { ["lvl"] = h.Level, ["exp"] = h.Exp, ["items"] = P[1] };
@@ -225,17 +226,17 @@ namespace GameServer
         }
 
         // normalRoleBase.addExp's rule: exp carries over level after level until a level needs 0.
-        void AddExp(Hero h, int add)
+        void AddExp(ref int level, ref int exp, int add)
         {
             while (add > 0)
             {
-                int need = LevelExp(h.Level);
+                int need = LevelExp(level);
                 if (need <= 0) break;
-                int dt = need - h.Exp;
-                if (dt > add) { h.Exp += add; break; }
+                int dt = need - exp;
+                if (dt > add) { exp += add; break; }
                 add -= dt;
-                h.Level++;
-                h.Exp = 0;
+                level++;
+                exp = 0;
             }
         }
 

@@ -264,9 +264,14 @@ INSERT INTO config VALUES
 INSERT INTO config VALUES
  (15, 'Stars', '{"soul":[{"star":0,"activate":0,"upgrade":10},{"star":1,"activate":10,"upgrade":20},{"star":2,"activate":20,"upgrade":40},{"star":3,"activate":40,"upgrade":80},{"star":4,"activate":80,"upgrade":160},{"star":5,"activate":160,"upgrade":0}],"growth":[{"star":0,"per":0},{"star":1,"per":10},{"star":2,"per":20},{"star":3,"per":35},{"star":4,"per":50},{"star":5,"per":70}]}');
 
+-- (the team) 11 = the heroes the player leads (zhujueBabyOpenCfg): from each level the fight places open
+-- (qttLimit's qtt), and the helper places (xiaohuoban; none here).
+INSERT INTO config VALUES
+ (11, 'Team places', '{"qttLimit":[{"level":1,"qtt":1},{"level":10,"qtt":2},{"level":20,"qtt":3},{"level":30,"qtt":4}],"xiaohuoban":[]}');
+
 -- ---- The bag (itemDataDB.loadConfig) ----
 -- item: icon "atlas,sprite"; using_type itemDefine.item_using_type (2 diamond card, 3 coin card, 4 stamina,
--- 5 a hero's exp); using_param what one use gives; condition_type itemDefine.item_use_condition (1 the player's level, 2 the hero's),
+-- 5 exp: a hero's, the player's by the exp cards 1040-1044 of its panel, lgLvlUpMag); using_param what one use gives; condition_type itemDefine.item_use_condition (1 the player's level, 2 the hero's),
 -- limit_param its bound; price the coin one sells for; is_can_use 0 usable, 1 not (as the inventory panel
 -- reads it: UIInventoryLeftMag.SetIsCanUse); can_sale 1 for sale, 0 not.
 CREATE TABLE item (id INTEGER PRIMARY KEY, name TEXT, icon TEXT, quality INTEGER, using_type INTEGER, using_param REAL,
@@ -276,7 +281,12 @@ INSERT INTO item VALUES
  (1002, 'Stamina potion', 'Item,item_1002', 2, 4, 30,  1, 5,  'Gives 30 stamina.',        20, 0, 1),
  (1003, 'Diamond shard',  'Item,item_1003', 3, 2, 10,  1, 10, 'Gives 10 diamonds.',       50, 0, 1),
  (1004, 'Old map',        'Item,item_1004', 1, 14, 0,  0, 0,  'A keepsake; it cannot be sold.', 0, 1, 0),
- (1005, 'Exp scroll',     'Item,item_1005', 2, 5, 150, 2, 1,  'A hero gains 150 exp.',    15, 0, 1);
+ (1005, 'Exp scroll',     'Item,item_1005', 2, 5, 150, 2, 1,  'A hero gains 150 exp.',    15, 0, 1),
+ (1040, 'Exp card I',     'Item,item_1040', 1, 5, 50,  1, 1,  'The player gains 50 exp.',   5, 0, 1),
+ (1041, 'Exp card II',    'Item,item_1041', 2, 5, 100, 1, 1,  'The player gains 100 exp.', 10, 0, 1),
+ (1042, 'Exp card III',   'Item,item_1042', 3, 5, 200, 1, 1,  'The player gains 200 exp.', 20, 0, 1),
+ (1043, 'Exp card IV',    'Item,item_1043', 4, 5, 500, 1, 1,  'The player gains 500 exp.', 50, 0, 1),
+ (1044, 'Exp card V',     'Item,item_1044', 5, 5, 1000, 1, 1, 'The player gains 1000 exp.', 100, 0, 1);
 
 -- role_exp (roleDataDB.loadLvlExpConfig): the exp a role needs to leave each level; 0 at the top level.
 CREATE TABLE role_exp (lvl INTEGER PRIMARY KEY, exp INTEGER);

@@ -189,3 +189,54 @@ public class HeroTests : IDisposable
 		Assert.Equal(new[] { 2, 0, 1 }, Server(() => new[] { me.QLevel, me.Coin, me.Resources[5000] }));
 	}
 }
+
+// The team changed on the main screen's hero list and the player's exp cards used on its panel, as a user
+// does it: the player program run with typed commands against the game server stand-in.
+public class HeroListTests : IClassFixture<StartTests.Server>
+{
+	readonly StartTests.Server server;
+	public HeroListTests(StartTests.Server s) { server = s; }
+
+	const string Index = "\"UI Root (2D)/UI_Panle_Index/";
+	const string Card = Index + "ActiveButtonControlObjList6/UpGrid/HeroInfo_prab(Clone)#2";
+
+	// A fighter signed in on the main screen.
+	string Enter(out GameServer.Player me, Action<GameServer.Player> set)
+	{
+		string mail = "t" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+		me = TestKit.Registered(server.Host, mail, "secret1", p => { p.Name = "Lead"; p.Role = 1; p.Skills = GameServer.State.StartSkills[1]; set(p); });
+		return "frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n";
+	}
+
+	// A card's fight button, then the team window's first open place (level 10: two), sends the hero to
+	// fight; its rest button, once it fights, takes it back; the server keeps the team (troop/setTeam).
+	[Fact]
+	public void A_hero_joins_the_team_and_leaves_it_from_the_hero_list()
+	{
+		GameServer.Player me;
+		string enter = Enter(out me, p => { p.Level = 10; p.Heroes.Add(new GameServer.Hero { RealId = 2, RoleId = 2 }); }) +
+			"click " + Index + "ActiveButtonList6\"\nframes 30\n";
+		TestKit.Play(server.Assets, enter + "click " + Card + "/CombatButton\"\nframes 10\n" +
+			"click " + Index + "ActiveButtonControlObjList6/CombatBabyMag/CombatbabysGrid/CombatbabyPrefeb(Clone)/BT_Exchange1\"\nframes 30\n", 120000);
+		Assert.Equal(new[] { 0, 2, -1, -1, -1, 0 }, server.Host.State.Locked(() => me.Teams[1]));
+		TestKit.Play(server.Assets, enter + "click " + Card + "/SleepButton\"\nframes 30\n", 120000);
+		Assert.Equal(new[] { 0, -1, -1, -1, -1, 0 }, server.Host.State.Locked(() => me.Teams[1]));
+	}
+
+	// The player's panel's train button lists the exp cards 1040-1044; the second used raises the player a
+	// level: 180 of level 2's 200 exp and the card's 100, level 3 with 80.
+	[Fact]
+	public void An_exp_card_used_on_the_players_panel_raises_its_level()
+	{
+		GameServer.Player me;
+		string o = TestKit.Play(server.Assets, Enter(out me, p => { p.Level = 2; p.Exp = 180; p.Items[1041] = 2; }) +
+			"click " + Index + "ActiveButtonList4\"\nframes 20\nclick " + Index + "ActiveButtonList0\"\nframes 20\n" +
+			"click " + Index + "ActiveButtonControlObjList0/obj_TrainBt\"\nframes 10\n" +
+			"click " + Index + "ActiveButtonControlObjList0/myLvlUpMag/Obj_Train_root/Train_Item_prab(Clone)#2/ItemButton\"\nframes 30\n" +
+			"dump \"UI_Notice (2D)(Clone)/MsgPrefabPoint\"\n", 120000);
+		Assert.Contains("NoticeMsg label \"Exp card II x1\"", o);
+		Assert.Equal(new[] { 3, 80, 1 }, server.Host.State.Locked(() => new[] { me.Level, me.Exp, me.Items[1041] }));
+	}
+}
