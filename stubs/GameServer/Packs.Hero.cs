@@ -67,6 +67,9 @@ namespace GameServer
                         if (!teams.ContainsKey(cur)) { code = 1; return true; }
                         p.Teams = teams;
                         p.CurTeam = cur;
+                        // the team again (its heroes marked fighting, teamMgr._apple_team_to_roles) before the reply's
+                        // handler redraws their cards (lgHeroListPlanMag.UpdateBabyState)
+                        p.Syncs.Add(TeamSync(p));
                         d = new JsonObject();
                         return true;
                     }

@@ -218,9 +218,12 @@ public class HeroListTests : IClassFixture<StartTests.Server>
 		GameServer.Player me;
 		string enter = Enter(out me, p => { p.Level = 10; p.Heroes.Add(new GameServer.Hero { RealId = 2, RoleId = 2 }); }) +
 			"click " + Index + "ActiveButtonList6\"\nframes 30\n";
-		TestKit.Play(server.Assets, enter + "click " + Card + "/CombatButton\"\nframes 10\n" +
-			"click " + Index + "ActiveButtonControlObjList6/CombatBabyMag/CombatbabysGrid/CombatbabyPrefeb(Clone)/BT_Exchange1\"\nframes 30\n", 120000);
+		string o = TestKit.Play(server.Assets, enter + "click " + Card + "/CombatButton\"\nframes 10\n" +
+			"click " + Index + "ActiveButtonControlObjList6/CombatBabyMag/CombatbabysGrid/CombatbabyPrefeb(Clone)/BT_Exchange1\"\nframes 30\n" +
+			"dump " + Index + "ActiveButtonControlObjList6/UpGrid\"\n", 120000);
 		Assert.Equal(new[] { 0, 2, -1, -1, -1, 0 }, server.Host.State.Locked(() => me.Teams[1]));
+		// its card redrawn with the rest button, as the player's
+		Assert.Equal(2, o.Split("HeroInfo_prab(Clone)/SleepButton\n").Length - 1);
 		TestKit.Play(server.Assets, enter + "click " + Card + "/SleepButton\"\nframes 30\n", 120000);
 		Assert.Equal(new[] { 0, -1, -1, -1, -1, 0 }, server.Host.State.Locked(() => me.Teams[1]));
 	}
