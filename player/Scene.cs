@@ -245,7 +245,7 @@ namespace Player
             { "UpGradeMag.TweenPosition", "TweenPosition" }, { "UpGradeMag.LeftTweenPosition", "TweenPosition" },
             { "UIMOMOMag.MOMOTween", "TweenPosition" },
             // the pop-up windows open and close with a scale tween
-            { "lgHeroCall.Tween", "TweenScale" }, { "lgSuperCall.Tween", "TweenScale" },
+            { "lgHeroCall.Tween", "TweenScale" }, { "lgSuperCall.Tween", "TweenScale" }, { "lgCombatBabyMag.tween", "TweenScale" },
             { "lgOneMailInfoMag.Teeenscale", "TweenScale" }, { "lgMallMag.showTweener", "TweenScale" },
             { "PopInformationWindow.GoldTween", "TweenScale" }, { "lgPvpLog.Tween", "TweenScale" },
             { "lgUnionMsg.ChangeImgsTween", "TweenScale" },
@@ -272,6 +272,11 @@ namespace Player
             // the equipment screen's slot icon and badge (AssetWarehouse)
             { "Equipment/EquipmentIcon", new[] { "InventoryItemEvent", "UnityEngine.BoxCollider" } },
             { "Equipment/Equipment_Notice", new[] { "NoticeNumber" } },
+            // the team window's places, fight and helper (lgCombatBabyMag), and the hero's head a taken place shows
+            { "lgCombatBabyMag/CombatbabyPrefeb", new[] { "lgCombatBabyItem" } }, { "lgCombatBabyMag/FriendBabyPrefeb", new[] { "lgCombatBabyItem" } },
+            { "lgCombatBabyItem/BabyHeadPrefeb", new[] { "lgHeroCardMag" } },
+            // a card of the exp cards' window (lgLvlUpMag.Train_Item_prab), on the player's panel
+            { "lgLvlUpMag/Train_Item_prab", new[] { "lgInfoItem" } },
             // a crest of the heraldry screen's carousel (lgHeraldryMag.HdPrab)
             { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
         };
@@ -292,6 +297,10 @@ namespace Player
             // the role models' mount points (footManLogic.initFxAndWeapon: "mountN", "shootpointN"): an ammo flies from the
             // shooter's shootpoint0 to the target's mount1 (xdAmmo.active, getTargetPos), where the hit effects stand
             { "Role/Role_Fighter", "mount1" }, { "Role/Role_Wizard", "mount1 shootpoint0" }, { "Role/Role_Shooter", "mount1 shootpoint0" },
+            // its use button, greyed while none is in the bag (lgInfoItem.SetOnGrayState)
+            { "lgLvlUpMag/Train_Item_prab", "ItemButton/Background:UISprite" },
+            // a place's "empty" label blinks (lgCombatBabyItem.SetEmpty)
+            { "lgCombatBabyMag/CombatbabyPrefeb", "LabelEmpty:TweenAlpha" }, { "lgCombatBabyMag/FriendBabyPrefeb", "LabelEmpty:TweenAlpha" },
             // the summon's show: the hero's name stands on a panel of its own, which CloseUI and ShowUI hide and show
             { "SummonHero/SummonPrefab", "NamePanel/showHeroName" },
         };
