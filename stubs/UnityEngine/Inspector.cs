@@ -24,9 +24,9 @@ namespace UnityEngine
 		/// A serialized field (public or [SerializeField], shown in the inspector) still null gets what the
 		/// loaded scene or prefab holds: a string is empty, an array or list has no elements; a GameObject,
 		/// Transform or script reference is the child named after the field (its component added as
-		/// GetComponent adds it), or for a script the object or a parent holds, that one (where it is the script's one field
-		/// of its type); an atlas or font
-		/// is a blank placeholder asset. References the scripts' own code sets are run-time ones: they stay null.
+		/// GetComponent adds it), or for a script the object or a parent holds, that one (where it is the
+		/// script's one field of its type); an atlas or font is a blank placeholder asset. References the
+		/// scripts' own code sets are run-time ones: they stay null.
 		/// </summary>
 		internal static void Wire(MonoBehaviour c)
 		{

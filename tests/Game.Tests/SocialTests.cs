@@ -30,9 +30,7 @@ public class SocialTests : IDisposable, IClassFixture<StartTests.Server>
 		qualityUpRuleCfg.Ins.list_role.Clear();
 		qualityUpRuleCfg.Ins.list_heraldry.Clear();
 		qualityUpRuleCfg.Ins.loadConfig(dotaClient.Ins.theDB);
-		// the VIP tiers (nothing in the client loads them yet): the friend places of tier 0
-		if (VIP_pcfg.ins.Vip_Messages.Count == 0)
-			VIP_pcfg.ins.AddMeesage(new VipMessage { Vip_Level = 0, friend_amount = 20 });
+		// a player of VIP tier 0 (its friend places, from the config DB's vip table)
 		Vip_Msg.ins.VipLevel = 0;
 		// as the server list and login left them
 		gameModule.gameUrl = host.BaseUrl + "game/" + Sid + "/index.php/Request/unpack/";
