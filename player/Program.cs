@@ -119,6 +119,7 @@ namespace Player
         {
             foreach (KeyValuePair<string, int> e in Scene.Sizes) Inspector.Sizes[e.Key] = e.Value;
             foreach (KeyValuePair<string, string> e in Scene.Tweens) Inspector.Kinds[e.Key] = e.Value;
+            Inspector.Empty.UnionWith(Scene.Empty);     // (the battlefield's match window's models)
             foreach (KeyValuePair<string, List<Scene.Entry>> l in Scene.Levels)
                 foreach (Scene.Entry e in l.Value) UnityHost.LevelOf[e.Path.Split('/')[0]] = l.Key;
             foreach (string l in Scene.Terrains.Keys) UnityHost.LevelOf["mainMap"] = l;
@@ -153,6 +154,13 @@ namespace Player
                             if (f != null) f.SetValue(prefab.GetComponent(t), f.FieldType == typeof(GameObject) ? (object)at : at.GetComponent(f.FieldType));
                         }
                 }
+            }
+            foreach (KeyValuePair<string, string> m in Scene.PrefabMessages)
+            {
+                GameObject prefab = (GameObject)Resources.Load(m.Key.Substring(0, m.Key.LastIndexOf('/')), typeof(GameObject));
+                UIButtonMessage b = prefab.transform.Find(m.Key.Substring(m.Key.LastIndexOf('/') + 1)).gameObject.AddComponent<UIButtonMessage>();
+                b.target = prefab;
+                b.functionName = m.Value;
             }
         }
 
@@ -277,6 +285,13 @@ namespace Player
                     if (Array.IndexOf(Scene.Empty, t.Name + "." + f.Name) >= 0) continue;
                     Type ft = f.FieldType;
                     object v = f.GetValue(c);
+                    // a number the inspector holds on the script the field refers to ("Script.field.its field", Scene.Values)
+                    foreach (KeyValuePair<string, string> e in Scene.Values)
+                        if (v is Component && e.Key.StartsWith(t.Name + "." + f.Name + "."))
+                        {
+                            FieldInfo sub = v.GetType().GetField(e.Key.Substring(t.Name.Length + f.Name.Length + 2));
+                            sub.SetValue(v, Convert.ChangeType(e.Value, sub.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                        }
                     string value;
                     if (Scene.Values.TryGetValue(t.Name + "." + f.Name, out value)) { f.SetValue(c, Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
                     int size;

@@ -112,6 +112,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP", Scripts = new[] { "UIPVPMag" } },
             // on it the arena's defence line-up (MyInfoPanel.Ins), which the panel's opening and the screen's arena button refresh
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP/MyInfoPanel", Scripts = new[] { "MyInfoPanel" } },
+            // its battlefield (UIDungeonMag.obj_BattleField), whose Awake listens for the battlefield's replies
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_BattleField", Scripts = new[] { "uiBattleFieldMag" } },
             // its expedition panel (UIDungeonMag.MyyuanzhenMag), hidden until its button opens it
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/MyyuanzhenMag", Scripts = new[] { "lgyuanzhenMag" }, Active = false },
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
@@ -223,6 +225,8 @@ namespace Player
         public static readonly Dictionary<string, string> Values = new Dictionary<string, string>
         {
             { "SummonHeroFxMag.LoadingUIDelay", "1" },
+            // the battlefield's match window: the door that closes before a foe is sought (OnDoorFinished's group 1)
+            { "uiBattleFieldPipeiMag.doorUI.tweenGroup", "1" },
         };
 
         // The UIButtonMessage the editor set on a button ("path" -> "target path:functionName"; no target
@@ -236,6 +240,13 @@ namespace Player
             { "UI Root (2D)/UI_Panle_Index/BT_Huodong", "UI Root (2D)/UI_Panle_Index:CB_OpenHuodong" },
             { "UI Root (2D)/Panel_7Day/lingquBtn", "UI Root (2D)/Panel_7Day:lingqu" },
             { "UI Root (2D)/Panel_7Day/BackButtonImg", "UI Root (2D)/Panel_7Day:close7Day" },
+        };
+
+        // The same for a button of a prefab ("prefab path/part" -> functionName), sent to the prefab's root: the battlefield's
+        // match window's quick start (uiBattleFieldPipeiMag.SplitFight).
+        public static readonly Dictionary<string, string> PrefabMessages = new Dictionary<string, string>
+        {
+            { "uiBattleFieldMag/pipeiPreb/splitFightBtn", "SplitFight" },
         };
 
         // The tween a script's UITweener field holds ("Script.field"), as the code plays it.
@@ -255,6 +266,8 @@ namespace Player
             { "lgHaveUnionMsg.ChangeWordTween", "TweenScale" }, { "lgHaveUnionMsg.UnionSetTween", "TweenScale" },
             { "lgHaveUnionMsg.ChangeImgsTween", "TweenScale" }, { "lgHaveUnionMsg.UnionFunbenTween", "TweenScale" },
             { "lgHaveUnionMsg.MemberInfoTween", "TweenScale" },
+            // the battlefield's match window: its fight count's pulse (uiBattleFieldPipeiMag)
+            { "uiBattleFieldPipeiMag.zhancianimation", "TweenScale" },
         };
 
         // Prefabs the code loads with Resources.Load and instantiates, expecting these scripts' Awake
@@ -279,6 +292,8 @@ namespace Player
             { "lgLvlUpMag/Train_Item_prab", new[] { "lgInfoItem" } },
             // a crest of the heraldry screen's carousel (lgHeraldryMag.HdPrab)
             { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
+            // the battlefield's match window (uiBattleFieldMag.pipeiPreb), made when a foe is first matched
+            { "uiBattleFieldMag/pipeiPreb", new[] { "uiBattleFieldPipeiMag" } },
         };
 
         // The parts of a prefab that its scripts pick out by name among the existing children ("path" or
@@ -321,11 +336,13 @@ namespace Player
 
         // Script fields the editor left empty, as the code sets them itself ("Script.field"): the team setting's battlefield
         // window (CampGrid.mainMag, set by uiBattleFieldPipeiEvt once that window is made)
-        public static readonly string[] Empty = { "CampGrid.mainMag" };
+        // and the models the battlefield's match window shows of the foe's team (uiBattleFieldPipeiMag.playerModule: its elements)
+        public static readonly string[] Empty = { "CampGrid.mainMag", "uiBattleFieldPipeiMag.playerModule" };
 
-        // Objects the code makes itself and names (xdBattleSceneLeader.initLoadedMap's "roleInfoGui"): no
+        // Objects the code makes itself and names (xdBattleSceneLeader.initLoadedMap's "roleInfoGui", the battlefield's
+        // match window, uiBattleFieldMag.jinruzhanchangDataGetIt's, looked for before it instantiates its own): no
         // level holds them, so a lookup before they are made finds nothing (xdFxManager.inst).
-        public static readonly string[] Made = { "roleInfoGui" };
+        public static readonly string[] Made = { "roleInfoGui", "UI_BattleField (2D)" };
 
         // Scripts the code adds itself and no scene or prefab object holds: a role's AI stands on an object of its
         // own (lgCreateRoleMag, BattleSceneNpcMag), so the AI actions, finding none on the role, look it up by name.

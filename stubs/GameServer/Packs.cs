@@ -92,7 +92,8 @@ namespace GameServer
                 || SocialPack(p, route, P, out panel, out code) || ArenaPack(p, route, P, out panel, out code)
                 || EquipPack(p, route, P, out panel, out code)
                 || HeraldryPack(p, route, P, out panel, out code)
-                || MapPack(p, route, P, out panel, out code))
+                || MapPack(p, route, P, out panel, out code)
+                || BattlefieldPack(p, route, P, out panel, out code))     // the battlefield (Packs.Battlefield.cs)
                 return panel;
             // Not served by the stand-in: a code no callback treats as done.
             code = 404;
@@ -154,7 +155,7 @@ namespace GameServer
             p.SyncsEnd.Add(SignState(p));           // the month's login days (Packs.Reward.cs)
         }
 
-        static long Today() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; }
+        public static long Today() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; }
 
         // The whole player as Player/init and Player/create return it (handleNatMsg_game).
         static JsonObject Full(Player p)

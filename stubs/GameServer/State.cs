@@ -76,6 +76,12 @@ namespace GameServer
         public Dictionary<int, int> DailyCounts = new Dictionary<int, int>();   // what was done today, by task type
         public List<int> DailyGot = new List<int>();   // ids of the tasks whose reward was taken today
         public int DailyRefreshes;                     // the day's tasks bought again today
+        // battlefield (Packs.Battlefield.cs)
+        public long BfDay = -1;                        // the UTC day the tries and today's counts belong to
+        public int BfTries;                            // free tries left today
+        public int BfWinsToday, BfYesterdayWins;       // won today, and the day before
+        public int BfCombo, BfComboDay, BfComboMax;    // wins in a row: now, today's best, the best of all
+        public int BfFoe, BfFighting;                  // world ids of the foe matched and of the fight begun, 0 when none
         public int ArenaFightsTotal;                   // fights in the arena in all (achievements)
         public List<int> MainlineGot = new List<int>();   // ids of the achievements whose reward was taken
         public System.Text.Json.Nodes.JsonArray SyncsEnd = new System.Text.Json.Nodes.JsonArray();  // the "e" of the next reply (after the callbacks)

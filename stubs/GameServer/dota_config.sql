@@ -366,3 +366,17 @@ INSERT INTO role SELECT 102, 'Ranger', normalAttack, magicAttack, phyDefense, ma
  quality, exp, attack_type, rat, hero_type, fbxName, 102, icon, ai_level, 2, realDefense, upgrageCfg, hero_career,
  music_cfg, health_recvpre, star, race, MagicShield, describe, hujiao, BGdescribe, damage_reduction, teancity FROM
  role WHERE id = 3;
+
+-- (the battlefield, Packs.Battlefield.cs) its fights' map (the level brackets' map_id): the arena's, under its own id
+INSERT INTO map SELECT 10004, 'Battlefield', 'A fight with a player of the bracket.', stamina, area_id, levelType, mapType,
+ exp, 30, dayTimes, sceneName, meAction, friendAction, areaPos, KillThisId, KillThisNum, monsterInfo, time, star_time,
+ reward, small_pic, icon, music, sub_id, icon_before, icon_bg, diaoluoshuoming, MapIntensity FROM map WHERE id = 10002;
+-- 13 = a bracket's rank rewards (soRankjlCfg), 14 = its rewards of wins in a row (soLSjlCfg: comboTimes the wins), by
+-- the brackets' ids; rwdId a reward_content row.
+INSERT INTO config VALUES
+ (13, 'Battlefield ranks', '{"rwdList":[{"area":1,"rwd":[{"icon":"Item,res_diamond","rwdId":203,"name":"First of the bracket"}]},{"area":2,"rwd":[{"icon":"Item,res_diamond","rwdId":203,"name":"First of the bracket"}]}]}'),
+ (14, 'Battlefield streaks', '{"rwdList":[{"area":1,"rwd":[{"icon":"Item,res_coin","rwdId":201,"name":"Two wins","comboTimes":2},{"icon":"Item,res_diamond","rwdId":202,"name":"Five wins","comboTimes":5}]},{"area":2,"rwd":[{"icon":"Item,res_coin","rwdId":201,"name":"Two wins","comboTimes":2},{"icon":"Item,res_diamond","rwdId":202,"name":"Five wins","comboTimes":5}]}]}');
+INSERT INTO reward_content VALUES
+ (201, 'Two wins in a row on the battlefield.', '{"coin":1000}'),
+ (202, 'Five wins in a row on the battlefield.', '{"diamond":20}'),
+ (203, 'First of a battlefield bracket.', '{"diamond":50}');

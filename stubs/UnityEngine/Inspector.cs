@@ -16,6 +16,8 @@ namespace UnityEngine
 		/// </summary>
 		public static readonly Dictionary<string, int> Sizes = new Dictionary<string, int>();
 		public static readonly Dictionary<string, string> Kinds = new Dictionary<string, string>();
+		// fields the editor left empty, as the code sets them itself (an array's elements too)
+		public static readonly HashSet<string> Empty = new HashSet<string>();
 
 		// NGUI's atlases and fonts are components of prefab assets, not children of the scene object.
 		static readonly string[] s_AssetScripts = { "UIAtlas", "UIFont" };
@@ -36,6 +38,7 @@ namespace UnityEngine
 				{
 					if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
 					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(HideInInspector), false)) continue;
+					if (Empty.Contains(t.Name + "." + f.Name)) continue;
 					Type ft = f.FieldType;
 					int size;
 					string kind;
