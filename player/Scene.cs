@@ -53,6 +53,9 @@ namespace Player
             // its login reward button (UIIndexPanelLogic.Login_RewardBtn), which opens the login days' window
             // (uiChongzhijiangliClick, openSort 0), and the activities button (CB_OpenHuodong)
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/Login_RewardBtn", Scripts = new[] { "uiChongzhijiangliClick" } },
+            // its expedition panel (UIDungeonMag.MyyuanzhenMag on obj_Yuanzhen, which CheckYzFinish shows), hidden until its
+            // button opens it; before the dungeon screen, whose reference finds it there
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_Yuanzhen", Scripts = new[] { "lgyuanzhenMag" }, Active = false },
             // the dungeon screen, the index panel's function 1 (ButtonFuncList_.Dungeon) that the main screen opens
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1", Scripts = new[] { "UIDungeonMag" }, Active = false },
             // the hero screen (function 7), whose bottom bar the dungeon screen shows, and the relationship
@@ -114,8 +117,6 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP/MyInfoPanel", Scripts = new[] { "MyInfoPanel" } },
             // its battlefield (UIDungeonMag.obj_BattleField), whose Awake listens for the battlefield's replies
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_BattleField", Scripts = new[] { "uiBattleFieldMag" } },
-            // its expedition panel (UIDungeonMag.MyyuanzhenMag), hidden until its button opens it
-            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/MyyuanzhenMag", Scripts = new[] { "lgyuanzhenMag" }, Active = false },
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
             new Entry { Path = "sdk_fs", Scripts = new[] { "yj_sdk" } },
             // the "loading mail" line mailMgr shows and hides (loadInfo.setInfo / closeInfo)
@@ -227,6 +228,8 @@ namespace Player
             { "SummonHeroFxMag.LoadingUIDelay", "1" },
             // the battlefield's match window: the door that closes before a foe is sought (OnDoorFinished's group 1)
             { "uiBattleFieldPipeiMag.doorUI.tweenGroup", "1" },
+            // the dungeon screen's menu buttons that get their click (UIDungeonMag.ButtonOnClick's 0 .. 7, the expedition last)
+            { "UIDungeonMag.DuTypeNum", "8" },
         };
 
         // The UIButtonMessage the editor set on a button ("path" -> "target path:functionName"; no target

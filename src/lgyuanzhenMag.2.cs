@@ -561,8 +561,8 @@ public class lgyuanzhenMag : MonoBehaviour
 		if (RoleListPlan != null) {
 			YZDataMag.Ins.uirolelistplanpos = RoleListPlan.transform.localPosition;
 		}
-		//进入战斗
-		CampGrid.Ins.OpenYZCamp(MySYZInfo.NowProgress);
+		//进入战斗 (the team window's grid, reached through the window: CampGrid.Ins is set only once it was first shown)
+		PopInformationWindow.ins.Panel_TeamSetting.GetComponent<CampGrid>().OpenYZCamp(MySYZInfo.NowProgress);
 	}
 	private void ClearPkRole()
 	{

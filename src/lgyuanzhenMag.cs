@@ -117,8 +117,9 @@ public class YZDataMag
 			one_info.PassReward.Progress_id = progressid;
 			one_info.PassReward.HasReceive = Convert.ToInt32(reward["has_receive"]);
 
-			// The chest id comes from the table built by Addyuanzhenbaoxiang, so that table must
-			// be filled before the stage list arrives; an unknown stage gets -1.
+			// The chest id comes from the table built by Addyuanzhenbaoxiang from the stages' "box".
+			if (GetThisBoxId(progressid) < 0)
+				Addyuanzhenbaoxiang(progressid, Convert.ToInt32(reward["box"]));
 			one_info.PassReward.baoxiangid = GetThisBoxId(progressid);
 			 string reward_str = Convert.ToString(reward["str"]);
 			one_info.PassReward.ThisReward = new rewardContent();

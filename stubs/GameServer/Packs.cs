@@ -93,7 +93,8 @@ namespace GameServer
                 || EquipPack(p, route, P, out panel, out code)
                 || HeraldryPack(p, route, P, out panel, out code)
                 || MapPack(p, route, P, out panel, out code)
-                || BattlefieldPack(p, route, P, out panel, out code))     // the battlefield (Packs.Battlefield.cs)
+                || BattlefieldPack(p, route, P, out panel, out code)     // the battlefield (Packs.Battlefield.cs)
+                || ExpeditionPack(p, route, P, out panel, out code))     // the expedition (Packs.Expedition.cs)
                 return panel;
             // Not served by the stand-in: a code no callback treats as done.
             code = 404;

@@ -82,6 +82,14 @@ namespace GameServer
         public int BfWinsToday, BfYesterdayWins;       // won today, and the day before
         public int BfCombo, BfComboDay, BfComboMax;    // wins in a row: now, today's best, the best of all
         public int BfFoe, BfFighting;                  // world ids of the foe matched and of the fight begun, 0 when none
+        // expedition (Packs.Expedition.cs)
+        public long ExpDay = -1;                       // the UTC day the refreshes left belong to
+        public int ExpRefreshes;                       // refreshes left today
+        public List<int> ExpFoes = new List<int>();    // world ids of the run's stages' foes, none before the first
+        public int ExpProgress, ExpFighting;           // the stage to fight (past the last: all passed), the stage begun
+        public List<int> ExpGot = new List<int>();     // stages whose reward was taken
+        public Dictionary<int, int> ExpHp = new Dictionary<int, int>();    // the team's health by real id (none: full)
+        public List<Dictionary<int, int>> ExpFoeHp = new List<Dictionary<int, int>>();   // each stage's foes' health
         public int ArenaFightsTotal;                   // fights in the arena in all (achievements)
         public List<int> MainlineGot = new List<int>();   // ids of the achievements whose reward was taken
         public System.Text.Json.Nodes.JsonArray SyncsEnd = new System.Text.Json.Nodes.JsonArray();  // the "e" of the next reply (after the callbacks)

@@ -380,3 +380,8 @@ INSERT INTO reward_content VALUES
  (201, 'Two wins in a row on the battlefield.', '{"coin":1000}'),
  (202, 'Five wins in a row on the battlefield.', '{"diamond":20}'),
  (203, 'First of a battlefield bracket.', '{"diamond":50}');
+
+-- (the expedition, Packs.Expedition.cs) its fights' map (arenaSys.YzmapID): the arena's, under its own id
+INSERT INTO map SELECT 10005, 'Expedition', 'A stage of the expedition.', stamina, area_id, levelType, mapType,
+ exp, 25, dayTimes, sceneName, meAction, friendAction, areaPos, KillThisId, KillThisNum, monsterInfo, time, star_time,
+ reward, small_pic, icon, music, sub_id, icon_before, icon_bg, diaoluoshuoming, MapIntensity FROM map WHERE id = 10002;
