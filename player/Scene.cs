@@ -236,6 +236,16 @@ namespace Player
             { "UI Root (2D)/UI_Panle_Index/BT_Huodong", "UI Root (2D)/UI_Panle_Index:CB_OpenHuodong" },
             { "UI Root (2D)/Panel_7Day/lingquBtn", "UI Root (2D)/Panel_7Day:lingqu" },
             { "UI Root (2D)/Panel_7Day/BackButtonImg", "UI Root (2D)/Panel_7Day:close7Day" },
+            // the union window's dungeon: its challenge and tries buttons (lgHaveUnionMsg.Challenge, AddTime), and the
+            // union dungeon window's (lgClanDungeonMag, PopInformationWindow.ClanDungeon): the boss's fight, its
+            // spoils, a spoil's auction, a bid and the record of those given out
+            { "UI Root (2D)/PopInformationWindow/HaveUnionMsg/ChallengeButton", "UI Root (2D)/PopInformationWindow/HaveUnionMsg:Challenge" },
+            { "UI Root (2D)/PopInformationWindow/HaveUnionMsg/AddTimeButton", "UI Root (2D)/PopInformationWindow/HaveUnionMsg:AddTime" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/FubenPanel/FightButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenBossCamp" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/FubenPanel/RewardButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenReward" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/RewardPanel/AucButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenAuc" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/RewardPanel/RecButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenRec" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/AucPanel/BidButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:Bid" },
         };
 
         // The tween a script's UITweener field holds ("Script.field"), as the code plays it.
@@ -255,6 +265,7 @@ namespace Player
             { "lgHaveUnionMsg.ChangeWordTween", "TweenScale" }, { "lgHaveUnionMsg.UnionSetTween", "TweenScale" },
             { "lgHaveUnionMsg.ChangeImgsTween", "TweenScale" }, { "lgHaveUnionMsg.UnionFunbenTween", "TweenScale" },
             { "lgHaveUnionMsg.MemberInfoTween", "TweenScale" },
+            { "lgHaveUnionMsg.Like_Big_GodTween", "TweenScale" },   // the worship coin's window (the union window's jobs)
         };
 
         // Prefabs the code loads with Resources.Load and instantiates, expecting these scripts' Awake

@@ -533,7 +533,8 @@ public class lgByUseBattleScene : MonoBehaviour
             if (NowDUType == DUType_.Normal ||
                 NowDUType == DUType_.Shilian ||
                 NowDUType == DUType_.Explore_Normal ||
-                NowDUType == DUType_.Train)
+                NowDUType == DUType_.Train ||
+                NowDUType == DUType_.GuildDu)
             {
                 AnalyzeMonster = false;
                 lgBattleSceneDataAnalyze.inst.CreateBatchAll();

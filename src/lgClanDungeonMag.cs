@@ -19,8 +19,10 @@ public class lgClanDungeonMag : MonoBehaviour
 	public UILabel AucLabel;
 	public UILabel RecLabel;
 	public UILabel ScoreLabel;		//工会积分、我的出价和排名
+	public UIInput BidInput;		//出价
 
 	public int ChooseBossIndex = 0;
+	public int ChooseEquipIndex = 0;
 
 	void Awake()
 	{
@@ -34,6 +36,7 @@ public class lgClanDungeonMag : MonoBehaviour
 		if (AucLabel == null) AucLabel = AucPanel.transform.FindChild("Label").GetComponent<UILabel>();
 		if (RecLabel == null) RecLabel = RecPanel.transform.FindChild("Label").GetComponent<UILabel>();
 		if (ScoreLabel == null) ScoreLabel = transform.FindChild("Label_Score").GetComponent<UILabel>();
+		if (BidInput == null) BidInput = AucPanel.transform.FindChild("BidInput").GetComponent<UIInput>();
 	}
 
 	/// <summary>
@@ -82,6 +85,67 @@ public class lgClanDungeonMag : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The team setting for the chosen boss, whose fight button starts the fight (UnionBossFight).
+	/// </summary>
+	public void OpenBossCamp()
+	{
+		PopInformationWindow.ins.Panel_TeamSetting.GetComponent<CampGrid>().OpenUnionBossCamp();
+	}
+
+	/// <summary>
+	/// Asks for the loot of the chosen boss.
+	/// </summary>
+	public void OpenReward()
+	{
+		if (unionSys.Ins.Boss != null)
+		{
+			unionSys.Ins.ask_union_boss_equip_data(unionSys.Ins.Boss.Boss_Id);
+		}
+	}
+
+	/// <summary>
+	/// Asks for the bids on the chosen equip of the loot (ChooseEquipIndex).
+	/// </summary>
+	public void OpenAuc()
+	{
+		BossEquipInfo info = ChosenEquip();
+		if (info != null)
+		{
+			unionSys.Ins.ask_union_equip_Auc_Data(info.Boss_id, info.Equip_Id);
+		}
+	}
+
+	/// <summary>
+	/// Bids the points typed in on the chosen equip.
+	/// </summary>
+	public void Bid()
+	{
+		BossEquipInfo info = ChosenEquip();
+		int score;
+		if (info != null && int.TryParse(BidInput.text, out score))
+		{
+			unionSys.Ins.ask_equip_auc(info.Boss_id, info.Equip_Id, score);
+		}
+	}
+
+	/// <summary>
+	/// Asks who got the chosen boss's loot.
+	/// </summary>
+	public void OpenRec()
+	{
+		if (unionSys.Ins.Boss != null)
+		{
+			unionSys.Ins.ask_DistrRec(unionSys.Ins.Boss.Boss_Id);
+		}
+	}
+
+	private BossEquipInfo ChosenEquip()
+	{
+		List<BossEquipInfo> list = unionSys.Ins.theUinion.UnionBossEquipList;
+		return ChooseEquipIndex >= 0 && ChooseEquipIndex < list.Count ? list[ChooseEquipIndex] : null;
+	}
+
+	/// <summary>
 	/// Loot of the boss: equip, count and highest bid.
 	/// </summary>
 	public void OpenRewardUpdateUI()
@@ -116,6 +180,7 @@ public class lgClanDungeonMag : MonoBehaviour
 	public void Ask_Auc_UpdateUI()
 	{
 		Ask_Auc_Data_UpdateUI();
+		unionSys.Ins.ask_Equip_Rank();
 	}
 
 	/// <summary>

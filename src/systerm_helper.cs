@@ -1245,7 +1245,8 @@ public class helpFunction
         result.data.gain.initList();
 
         List<js_map_over_role_detail> details = new List<js_map_over_role_detail>();
-        List<normalRoleBase> roles = teamMgr.Ins.get_team_by_Unionboss().roles;
+        // the boss's team once its team setting made it; the union window's dungeon fights with the fight team
+        List<normalRoleBase> roles = (teamMgr.Ins.get_team_by_Unionboss() ?? teamMgr.Ins.get_fight_teamr()).roles;
         for ( int i = 0; i < roles.Count; ++ i )
         {
             normalRoleBase role = roles[i];

@@ -118,6 +118,7 @@ namespace GameServer
                     {
                         Union u = MyUnion(p);
                         if (u != null) p.Syncs.Add(Sync("union", UnionSync(u)));
+                        if (u != null) p.Syncs.Add(PlayerUnionSync(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds()));   // the member's worships and tries (Packs.Union.cs)
                         p.Syncs.Add(Sync("worldUnion", new JsonObject { ["canJoin"] = CanJoin(p) }));
                         d = new JsonObject { ["is_join"] = u != null ? 1 : 0 };
                         return true;
@@ -333,7 +334,7 @@ namespace GameServer
                 members.Add(string.Join(",", m.Name, m.WorldId, m.Level, m.Quality, m.Role, Job(u, id), 0));
             }
             o["members"] = members;
-            o["refreshPlayerName"] = "";
+            o["refreshPlayerName"] = TriesBuyer(u);    // who bought the dungeon's tries today (Packs.Union.cs)
             return o;
         }
     }

@@ -89,6 +89,7 @@ namespace GameServer
             if (RewardPack(p, route, P, out panel, out code)) return panel;   // the sign-in rewards (Packs.Reward.cs)
             if (HeroPack(p, route, P, out panel, out code)) return panel;   // before the items: the player's own stage
             if (ItemPack(p, route, P, out panel, out code) || ShopPack(p, route, P, out panel, out code)
+                || UnionPack(p, route, P, out panel, out code)   // before the union's own: the union window's jobs (Packs.Union.cs)
                 || SocialPack(p, route, P, out panel, out code) || ArenaPack(p, route, P, out panel, out code)
                 || EquipPack(p, route, P, out panel, out code)
                 || HeraldryPack(p, route, P, out panel, out code)

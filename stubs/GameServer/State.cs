@@ -53,6 +53,11 @@ namespace GameServer
         public int UnionId;                            // 0 when in no union
         public long LastLogin;                         // unix time of the last init (a union member's last login)
         public int SpeakFree = 5;                      // free world chat messages left today
+        // the union window's jobs (Packs.Union.cs): the UTC day of the worships made and the dungeon's tries left,
+        // the coin worshippers left to take, the union coin and points, the union fight started (its map, 0 none)
+        // and the spoil last bid on
+        public long UnionDay = -1;
+        public int UnionWorships, UnionTries, WorshipCoin, UnionCoin, UnionScore, UnionFight, UnionBidBoss, UnionBidEquip;
         public System.Text.Json.Nodes.JsonArray Syncs = new System.Text.Json.Nodes.JsonArray();  // the "s" of the next reply
         public Dictionary<int, int> Items = new Dictionary<int, int>();   // the bag (Packs.Item.cs): item id -> count
         public List<Hero> Heroes = new List<Hero>();                      // the heroes (troops) the player has (Packs.Item.cs)

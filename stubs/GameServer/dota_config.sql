@@ -59,6 +59,8 @@ INSERT INTO item_resources VALUES (1, '0', 'Coin', 'Item,res_coin', 1, 0, 'Coin.
  (2, '0', 'Repute', 'Item,res_repute', 1, 0, 'Repute.'),
  (3, '0', 'Merit', 'Item,res_merit', 1, 0, 'Merit.'),
  (4, '0', 'Diamond', 'Item,res_diamond', 1, 0, 'Diamonds.'),
+ (8, '0', 'Union coin', 'Item,res_union_coin', 1, 0, 'Coin of the union''s shop.'),
+ (10, '0', 'Union points', 'Item,res_union_score', 1, 0, 'Points to bid on the union boss''s spoils.'),
  (5000, '1', 'Iron ore', 'Item,res_5000', 1, 5, 'Ore for raising heroes.'),
  (5001, '1', 'Silver ore', 'Item,res_5001', 2, 10, 'Ore for raising heroes.'),
  (5005, '2', 'Scroll', 'Item,res_5005', 1, 5, 'A scroll of skills.');
@@ -252,6 +254,16 @@ INSERT INTO map VALUES
  (10002, 'Arena', 'A fight with a player of the ladder.', 0, 0, 1, 3, 0, 15, 99, 'Map_01', 0, 0, 0, 0, 0,
   '{"TriggerEventList":[],"MonsterWaveInfoList":[],"WaveTaInfoList":[],"CreatePos":[]}',
   180, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1);
+-- the union window's maps: its dungeon (unionFB.map_id, unionSys.FunbeBossId), whose reward the server gives a
+-- won fight (union/battleOver), and its boss's (the server stand-in's union boss, Packs.Union.cs), whose monster of
+-- level -1 is the boss at the union's boss level and life (xdBattleSceneLeader.Boss_Lav, Boss_NowHp)
+INSERT INTO map VALUES
+ (10004, 'Union dungeon', 'The union''s raiders in the old keep.', 0, 0, 1, 3, 0, 10, 99, 'Map_01', 0, 0, 0, 0, 0,
+  '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":2,"Level":1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
+  300, 120, '{"coin":300,"unionCoin":20,"unionScore":50}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
+ (10005, 'Union boss', 'The warlord of the old keep.', 0, 0, 1, 3, 0, 20, 99, 'Map_01', 0, 0, 0, 0, 0,
+  '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":1,"Level":-1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
+  300, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1);
 
 -- config: id (configDB.createCfgClass), describe, config JSON. 3 = born points (mapStartPosCfg): 0 the team,
 -- 1 the arena's foe (BattleSceneNpcMag), 2 and 3 the monsters.
