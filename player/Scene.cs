@@ -244,7 +244,7 @@ namespace Player
             { "UI Root (2D)/PopInformationWindow/ClanDungeon/FubenPanel/FightButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenBossCamp" },
             { "UI Root (2D)/PopInformationWindow/ClanDungeon/FubenPanel/RewardButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenReward" },
             { "UI Root (2D)/PopInformationWindow/ClanDungeon/RewardPanel/AucButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenAuc" },
-            { "UI Root (2D)/PopInformationWindow/ClanDungeon/RewardPanel/RecButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenRec" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/FubenPanel/RecButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenRec" },
             { "UI Root (2D)/PopInformationWindow/ClanDungeon/AucPanel/BidButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:Bid" },
         };
 
@@ -261,6 +261,7 @@ namespace Player
             { "lgUnionMsg.ChangeImgsTween", "TweenScale" },
             // the confirm prompt the union's making asks on (NewNoticeMsg.PopNotice8Panel, closed by its tween's end)
             { "NewNoticeMsg.Notice8Tween", "TweenScale" },
+            { "NewNoticeMsg.Notice9Tween", "TweenScale" },      // and the one buying the union dungeon's tries asks on (popNotice9Panel)
             { "lgHaveUnionMsg.UnionManageTween", "TweenScale" }, { "lgHaveUnionMsg.MemberManageTween", "TweenScale" },
             { "lgHaveUnionMsg.ChangeWordTween", "TweenScale" }, { "lgHaveUnionMsg.UnionSetTween", "TweenScale" },
             { "lgHaveUnionMsg.ChangeImgsTween", "TweenScale" }, { "lgHaveUnionMsg.UnionFunbenTween", "TweenScale" },

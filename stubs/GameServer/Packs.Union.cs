@@ -43,12 +43,13 @@ namespace GameServer
         const int UnionDungeonMap = 10004, UnionBossMap = 10005, UnionFightLevel = 20;
         const int BlowPerPoint = 100, AuctionSeconds = 86400;
 
-        readonly Dictionary<int, UnionWar> unionWars = new Dictionary<int, UnionWar>();
+        // each union's boss and spoils, by union id
+        public readonly Dictionary<int, UnionWar> UnionWars = new Dictionary<int, UnionWar>();
 
         UnionWar War(Union u)
         {
             UnionWar w;
-            if (!unionWars.TryGetValue(u.Id, out w)) unionWars[u.Id] = w = new UnionWar();
+            if (!UnionWars.TryGetValue(u.Id, out w)) UnionWars[u.Id] = w = new UnionWar();
             return w;
         }
 
