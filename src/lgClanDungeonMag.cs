@@ -175,7 +175,7 @@ public class lgClanDungeonMag : MonoBehaviour
 	}
 
 	/// <summary>
-	/// After a bid: the bid list and the scores again.
+	/// After a bid: the bid list and the scores again, and where the bid ranks.
 	/// </summary>
 	public void Ask_Auc_UpdateUI()
 	{

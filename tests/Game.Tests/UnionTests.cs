@@ -3,7 +3,6 @@
 // the worship coin taken, the union dungeon's fight and its tries, the union boss's window (lgClanDungeonMag)
 // with its fight, spoils, auction and record.
 using System;
-using System.Collections.Generic;
 using Xunit;
 
 public class UnionTests : IClassFixture<StartTests.Server>
