@@ -266,6 +266,15 @@ namespace Player
         /// </summary>
         public static void Wire(Component c) { Wire(c, 0); }
 
+        // An array the inspector holds, its items listed with commas (Scene.Values).
+        static Array Items(string value, Type et)
+        {
+            string[] w = value.Split(',');
+            Array a = Array.CreateInstance(et, w.Length);
+            for (int i = 0; i < w.Length; i++) a.SetValue(Convert.ChangeType(w[i], et, System.Globalization.CultureInfo.InvariantCulture), i);
+            return a;
+        }
+
         static void Wire(Component c, int depth)
         {
             if (c == null) return;
@@ -278,7 +287,7 @@ namespace Player
                     Type ft = f.FieldType;
                     object v = f.GetValue(c);
                     string value;
-                    if (Scene.Values.TryGetValue(t.Name + "." + f.Name, out value)) { f.SetValue(c, Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
+                    if (Scene.Values.TryGetValue(t.Name + "." + f.Name, out value)) { f.SetValue(c, ft.IsArray ? Items(value, ft.GetElementType()) : Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
                     int size;
                     if (ft.IsArray && Scene.Sizes.TryGetValue(t.Name + "." + f.Name, out size) && (v == null || ((Array)v).Length < size))
                     {

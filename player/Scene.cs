@@ -24,7 +24,10 @@ namespace Player
             // the battle leader the dungeon screen sends loadBattleScene to (UIDUInfoMag.zoneMgr), and the four
             // sound sources of the music player there (lgMusicPlayMag)
             new Entry { Path = "MainGameLogic", Scripts = new[] { "clientTest", "xiaoLaBaShowMgr", "xiaoLaBaSysShow", "xdBattleSceneLeader",
-                "UnityEngine.AudioSource", "UnityEngine.AudioSource", "UnityEngine.AudioSource", "UnityEngine.AudioSource" } },
+                "UnityEngine.AudioSource", "UnityEngine.AudioSource", "UnityEngine.AudioSource", "UnityEngine.AudioSource",
+                // the new player's guide, beside the battle leader it sends its first fight to (lgTrainingMag.StartTrainById,
+                // xdBattleSceneLeader.loadBattleScene and NoticeMsg look for it here)
+                "lgTrainingMag" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_SelAvatar", Scripts = new[] { "selRolePack" } },
             // the job buttons createRoleMgr.initSelUI clicks (selRolePack.bt_fighter, bt_wizard, bt_shooter)
             new Entry { Path = "UI Root (2D)/UI_Panle_SelAvatar/bt_fighter", Scripts = new[] { "btFighterSelClick" } },
@@ -216,6 +219,8 @@ namespace Player
             { "lgOneHeraldryMag.MidHdList", 4 },
             // the stars of a role's info panel (theMeInfo.SetStar: up to five)
             { "theMeInfo.Stars", 5 },
+            // the guide root's anchors, one for each UIAnchor.Side a tip hangs on
+            { "lgTrainingUIRoot.AddAnchorS", 9 },
         };
 
         // Values the inspector holds for scripts' number fields ("Script.field"): the summon's show brings its
@@ -223,6 +228,12 @@ namespace Player
         public static readonly Dictionary<string, string> Values = new Dictionary<string, string>
         {
             { "SummonHeroFxMag.LoadingUIDelay", "1" },
+            // the guide (lgTrainingMag): where its prefabs stand, one guide prefab for each step from 2 (the step less 2
+            // indexes them), its tip box; each guide shows two tips (StepS), whose button leads to the next
+            { "lgTrainingMag.TrainUIRootPath", "UI/Training/" },
+            { "lgTrainingMag.TrainingTypeName", "lgTrain2,lgTrain3,lgTrain4,lgTrain5,lgTrain6,lgTrain7,lgTrain8,lgTrain9,lgTrain10,lgTrain11,lgTrain12,lgTrain13,lgTrain14,lgTrain15,lgTrain16,lgTrain17,lgTrain18,lgTrain19" },
+            { "lgTrainingMag.TipBoxPath", "UI/Training/TipBox/" },
+            { "lgTrainingMag.TipBoxTypeName", "TipBox0" },
         };
 
         // The UIButtonMessage the editor set on a button ("path" -> "target path:functionName"; no target
@@ -279,6 +290,12 @@ namespace Player
             { "lgLvlUpMag/Train_Item_prab", new[] { "lgInfoItem" } },
             // a crest of the heraldry screen's carousel (lgHeraldryMag.HdPrab)
             { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
+            // the guide's root (lgTrainingMag.TrainRootName) with its anchors, by UIAnchor.Side, and its tip box; the first
+            // fight's training (lgBTTrainMag.prab_Path) and its tip (lgBTTrain1.TipPrab)
+            { "UI/Training/UI_Training (2D)", new[] { "lgTrainingUIRoot" } },
+            { "UI/Training/TipBox/TipBox0", new[] { "lgInfoItem" } },
+            { "UI/BattleTrainning/BattleTraining/lgBTTrain1", new[] { "lgBTTrain1" } },
+            { "lgBTTrain1/TipPrab", new[] { "lgInfoItem" } },
         };
 
         // The parts of a prefab that its scripts pick out by name among the existing children ("path" or
@@ -305,6 +322,23 @@ namespace Player
             { "SummonHero/SummonPrefab", "NamePanel/showHeroName" },
         };
 
+        // The guide's prefabs (lgTrainingMag.StartTrainById): each step's guide, named as its script, and its two tips
+        // (the guide's name and the number StepS holds), each with the button that leads on (lgTrainingBt).
+        static Scene()
+        {
+            for (int n = 2; n <= 19; n++)
+            {
+                string guide = "UI/Training/Button/lgTrain" + n + "/lgTrain" + n;
+                Prefabs[guide] = new[] { "lgTrain" + n };
+                Values["lgTrain" + n + ".StepS"] = "1,2";
+                for (int k = 1; k <= 2; k++)
+                {
+                    Prefabs[guide + k] = new[] { "lgTrainingTipPrefabMag" };
+                    PrefabParts[guide + k] = "TrainingBt:lgTrainingBt";
+                }
+            }
+        }
+
         // The role models' parts that carry their role logic, as the editor set it (the engine wires it; lgAtlasMag.creatrole
         // looks it up by name to show the arena's foes): the jobs' models.
         public static readonly Dictionary<string, string> Models = new Dictionary<string, string>
@@ -320,8 +354,9 @@ namespace Player
         };
 
         // Script fields the editor left empty, as the code sets them itself ("Script.field"): the team setting's battlefield
-        // window (CampGrid.mainMag, set by uiBattleFieldPipeiEvt once that window is made)
-        public static readonly string[] Empty = { "CampGrid.mainMag" };
+        // window (CampGrid.mainMag, set by uiBattleFieldPipeiEvt once that window is made), the guide's root (set when
+        // the guide makes it) and a tip button's tip (its parent's, lgTrainingBt.OnClick)
+        public static readonly string[] Empty = { "CampGrid.mainMag", "lgTrainingMag.lgTrainingUIRootCS", "lgTrainingBt.lgTrainingTipPrefabMagCS" };
 
         // Objects the code makes itself and names (xdBattleSceneLeader.initLoadedMap's "roleInfoGui"): no
         // level holds them, so a lookup before they are made finds nothing (xdFxManager.inst).

@@ -244,9 +244,9 @@ public class UIMgr : MonoBehaviour {
 
     public void EnterTraining()
     {
-        // A lgTrainingMag on this object runs training first; without one the state goes straight
-        // to "mainScene".
-        lgTrainingMag training = this.gameObject.GetComponent<lgTrainingMag>();
+        // The lgTrainingMag beside the battle leader runs training first; without one the state goes
+        // straight to "mainScene".
+        lgTrainingMag training = xdBattleSceneLeader.inst.GetComponent<lgTrainingMag>();
         if (training != null)
         {
             training.IniTraining();

@@ -82,9 +82,10 @@ public class dotaClient
 		if (back && mainState.GetCurState() != null)
 		{
 			// the main scene loaded again after a battle: the main screen opens on its new UI, on the
-			// dungeon screen when the fight came from one of its menus (UIDungeonMag reads From2Menu)
-			if (From2Menu != -1) UIMgr.Ins.cur_mainScene_index = (int)ButtonFuncList_.Dungeon;
-			mainState.changeState("mainScene");
+			// dungeon screen (UIDungeonMag reads From2Menu for the menu the fight came from), through the
+			// guide's check as at login (newLeaderState), which a new player's first fight returns to
+			UIMgr.Ins.cur_mainScene_index = (int)ButtonFuncList_.Dungeon;
+			mainState.changeState("newLeaderState");
 			return;
 		}
 		Multiplex_Language_Control.Ins.start();
@@ -127,6 +128,7 @@ public class dotaClient
 		mainState.linkState(newLeader, fight);
 		mainState.linkState(mainScene, fight);
 		mainState.linkState(fight, mainScene);
+		mainState.linkState(fight, newLeader);
 
 		// re_login_game goes back to the login screen from any state after login.
 		stateBase[] inGame = { selAvatar, newLeader, mainScene, fight };

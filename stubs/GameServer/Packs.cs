@@ -66,6 +66,7 @@ namespace GameServer
                         p.Diamond = State.StartDiamond;
                         p.Sta = State.StartSta;
                         p.Skills = State.StartSkills[job];
+                        p.Guide = State.NewGuide;       // the new player's guide, all of its steps to do
                         p.CreateTime = now;
                         p.StaUpdateTime = now;
                         LoginSyncs(p);
@@ -78,6 +79,10 @@ namespace GameServer
                     p.SyncsEnd.Add(MainlineState(p));
                     LoginSyncs(p);
                     return Full(p);
+                case "player/setGuide": // heroBase.ask_save_guide: the steps still to do ("2;5;9", or "Null" when none)
+                    if (P[0] == "") { code = 1; return null; }
+                    p.Guide = P[0];
+                    return new JsonObject();
                 case "player/sync":     // netSyncMgr.handle_send_sync_info: nothing changed meanwhile
                     return new JsonObject();
                 case "package/init":    // itemPackMgr.handle_package_init

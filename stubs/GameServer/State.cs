@@ -38,7 +38,7 @@ namespace GameServer
         public int Vip;
         public long CreateTime;
         public long StaUpdateTime;
-        public string Guide = "0";
+        public string Guide = "0";     // the guide's steps still to do (lgTrainingMag), "0": none but the check
         public int[] Skills = new int[0];
         // the skills' levels and qualities, by place, and the teams (Packs.Hero.cs): team id -> its row
         // (0 the player, -1 an empty place, else a hero's real id) and its captain last; CurTeam 0 until set
@@ -123,6 +123,8 @@ namespace GameServer
             { 3, new[] { 1301, 1302, 1303, 1304 } },
         };
         public const int StartCoin = 1000, StartDiamond = 50, StartSta = 120;
+        // A new role's guide (lgTrainingMag's steps): the first fight (1), then the main screen's guides 2 to 19.
+        public const string NewGuide = "1;2;3;4;5;6;7;8;9;10;11;12;13;14;15;16;17;18;19";
 
         public static string NewToken()
         {

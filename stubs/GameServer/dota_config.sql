@@ -251,11 +251,18 @@ INSERT INTO map VALUES
 -- the arena's map (arenaSys.mapID): no waves, the foe's team is the fight
  (10002, 'Arena', 'A fight with a player of the ladder.', 0, 0, 1, 3, 0, 15, 99, 'Map_01', 0, 0, 0, 0, 0,
   '{"TriggerEventList":[],"MonsterWaveInfoList":[],"WaveTaInfoList":[],"CreatePos":[]}',
-  180, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1);
+  180, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
+-- the new player's first fight (config 8, lgTrainingMag's step 1): the raiders of the gate, outside the areas
+ (10000, 'First fight', 'The hero''s first fight.', 0, 0, 1, 3, 0, 1, 99, 'Map_01', 0, 0, 0, 0, 0,
+  '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":2,"Level":1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
+  300, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1);
 
 -- config: id (configDB.createCfgClass), describe, config JSON. 3 = born points (mapStartPosCfg): 0 the team,
 -- 1 the arena's foe (BattleSceneNpcMag), 2 and 3 the monsters.
 CREATE TABLE config (id INTEGER PRIMARY KEY, describe TEXT, config TEXT);
+-- 8 = the new player's first fight (NewLeaderCfg): its map, the player's level and quality there, the foes.
+INSERT INTO config VALUES
+ (8, 'First fight', '{"mapId":10000,"level":1,"quality":1,"enemy":[]}');
 INSERT INTO config VALUES
  (3, 'Born points', '{"points":[{"id":0,"po":"12,0,20"},{"id":1,"po":"18,0,20"},{"id":2,"po":"18,0,20"},{"id":3,"po":"30,0,20"}]}');
 

@@ -96,6 +96,7 @@ namespace UnityEngine
 			foreach (GameObject go in GameObject.AllSceneObjects())
 			{
 				if (!go.activeInHierarchy) continue;
+				if (type == typeof(GameObject) || type == typeof(Object)) found.Add(go);
 				foreach (Component c in go.m_Components)
 					if (type.IsInstanceOfType(c) && IsAlive(c)) found.Add(c);
 			}
