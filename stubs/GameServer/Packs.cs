@@ -60,7 +60,7 @@ namespace GameServer
                         long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                         p.Name = name;
                         p.Role = job;
-                        p.Level = 1;
+                        p.Level = State.StartLevel;
                         p.Exp = 0;
                         p.Coin = State.StartCoin;
                         p.Diamond = State.StartDiamond;

@@ -123,6 +123,9 @@ namespace GameServer
             { 3, new[] { 1301, 1302, 1303, 1304 } },
         };
         public const int StartCoin = 1000, StartDiamond = 50, StartSta = 120;
+        // The level a new role starts at (the server's command line; 1 unless given), so the screens the
+        // client opens at higher levels can be reached.
+        public int StartLevel = 1;
 
         public static string NewToken()
         {

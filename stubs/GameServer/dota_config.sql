@@ -288,9 +288,10 @@ INSERT INTO item VALUES
  (1043, 'Exp card IV',    'Item,item_1043', 4, 5, 500, 1, 1,  'The player gains 500 exp.', 50, 0, 1),
  (1044, 'Exp card V',     'Item,item_1044', 5, 5, 1000, 1, 1, 'The player gains 1000 exp.', 100, 0, 1);
 
--- role_exp (roleDataDB.loadLvlExpConfig): the exp a role needs to leave each level; 0 at the top level.
+-- role_exp (roleDataDB.loadLvlExpConfig): the exp a role needs to leave each level; 0 at the top level, 32, the
+-- highest the client gates on (the guide opens the team there, lgTrainingMag; unions and the arena from 10 and 15).
 CREATE TABLE role_exp (lvl INTEGER PRIMARY KEY, exp INTEGER);
-INSERT INTO role_exp VALUES (1, 100), (2, 200), (3, 300), (4, 400), (5, 500), (6, 600), (7, 700), (8, 800), (9, 900), (10, 0);
+INSERT INTO role_exp VALUES (1, 100), (2, 200), (3, 300), (4, 400), (5, 500), (6, 600), (7, 700), (8, 800), (9, 900), (10, 1000), (11, 1100), (12, 1200), (13, 1300), (14, 1400), (15, 1500), (16, 1600), (17, 1700), (18, 1800), (19, 1900), (20, 2000), (21, 2100), (22, 2200), (23, 2300), (24, 2400), (25, 2500), (26, 2600), (27, 2700), (28, 2800), (29, 2900), (30, 3000), (31, 3100), (32, 0);
 
 -- (the arena) 7 = prices of what diamonds buy (buyCfg.init reads every section): the arena's challenge
 -- refill costs base + delta x (times bought, up to increaseLimit), ending its cooldown arenaRefreshTime's base;
