@@ -223,7 +223,8 @@ namespace Player
                         if (go == null) { Console.WriteLine("no active object " + path); return true; }
                         // the input field there, shown by its own label when the object has one
                         UIInput input = Array.Find(go.GetComponents<UIInput>(), x => x != null);
-                        if (input == null) input = go.AddComponent<UIInput>();
+                        // a bare field is the label its script reads (account jobs: btClickBind's fields), then its input
+                        if (input == null) { go.GetComponent<UILabel>(); input = go.AddComponent<UIInput>(); }
                         if (input.label == null)
                         {
                             UILabel own = Array.Find(go.GetComponents<UILabel>(), x => x != null);
@@ -277,6 +278,13 @@ namespace Player
                     if (Array.IndexOf(Scene.Empty, t.Name + "." + f.Name) >= 0) continue;
                     Type ft = f.FieldType;
                     object v = f.GetValue(c);
+                    // an object the editor linked elsewhere in the scene (see Scene.Refs)
+                    string linked;
+                    if (Scene.Refs.TryGetValue(t.Name + "." + f.Name, out linked) && (v as UnityEngine.Object) == null)
+                    {
+                        f.SetValue(c, ft == typeof(GameObject) ? (object)Find(linked) : Find(linked).GetComponent(ft));
+                        continue;
+                    }
                     string value;
                     if (Scene.Values.TryGetValue(t.Name + "." + f.Name, out value)) { f.SetValue(c, Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
                     int size;

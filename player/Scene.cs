@@ -319,6 +319,13 @@ namespace Player
             { "loadingScene", new List<Entry> { new Entry { Path = "LoadingCamera", Scripts = new[] { "lgLoadingCB" } } } },
         };
 
+        // Script fields the editor linked to an object elsewhere in the scene ("Script.field" -> its path): the login
+        // screen's password window, whose e-mail field its opening button fills (account jobs)
+        public static readonly Dictionary<string, string> Refs = new Dictionary<string, string>
+        {
+            { "btGoModifyPW.obj_email", "UI Root (2D)/UI_Panle_Login/BT_Modify/obj_email" },
+        };
+
         // Script fields the editor left empty, as the code sets them itself ("Script.field"): the team setting's battlefield
         // window (CampGrid.mainMag, set by uiBattleFieldPipeiEvt once that window is made)
         public static readonly string[] Empty = { "CampGrid.mainMag" };
