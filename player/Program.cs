@@ -72,6 +72,7 @@ namespace Player
                 if (at > 0) b.target = Find(m.Value.Substring(0, at));
                 b.functionName = m.Value.Substring(at + 1);
             }
+            foreach (KeyValuePair<string, string> a in Scene.Activates) Find(a.Key).AddComponent<UIButtonActivate>().target = Find(a.Value);
         }
 
         // A scene object by its path, active or not.
@@ -286,7 +287,7 @@ namespace Player
                         continue;
                     }
                     string value;
-                    if (Scene.Values.TryGetValue(t.Name + "." + f.Name, out value)) { f.SetValue(c, Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
+                    if (Scene.Values.TryGetValue(t.Name + "." + f.Name, out value) || Scene.Values.TryGetValue(Parent(c.transform) + c.name + ":" + t.Name + "." + f.Name, out value)) { f.SetValue(c, Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
                     int size;
                     if (ft.IsArray && Scene.Sizes.TryGetValue(t.Name + "." + f.Name, out size) && (v == null || ((Array)v).Length < size))
                     {

@@ -116,6 +116,10 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/MyyuanzhenMag", Scripts = new[] { "lgyuanzhenMag" }, Active = false },
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
             new Entry { Path = "sdk_fs", Scripts = new[] { "yj_sdk" } },
+            // the login screen's server list (server choice): its button fills it (btClickSelServer), the list window
+            // holds the servers' rows (ServerList) and sounds as it closes
+            new Entry { Path = "UI Root (2D)/UI_Panle_Login/BT_SelServer", Scripts = new[] { "btClickSelServer" } },
+            new Entry { Path = "UI Root (2D)/Panel_SelServer", Scripts = new[] { "ServerList", "btSelectServerCloseSound" }, Active = false },
             // the "loading mail" line mailMgr shows and hides (loadInfo.setInfo / closeInfo)
             new Entry { Path = "UI Root (2D)/loadInfo", Scripts = new[] { "loadInfo" } },
             // the pop-up windows of the main screen (coin bought, unions, the arena's fight log) and its notices
@@ -222,6 +226,8 @@ namespace Player
         // buttons a second after the hero's model (SummonHeroFxMag.OnFXBegin, then LoadingModel's CloseUI).
         public static readonly Dictionary<string, string> Values = new Dictionary<string, string>
         {
+            // ("path:Script.field" for one object's) the server list's rows, two a line (ServerList.setData)
+            { "UI Root (2D)/Panel_SelServer/grid:UIGrid.maxPerLine", "2" },
             { "SummonHeroFxMag.LoadingUIDelay", "1" },
         };
 
@@ -236,6 +242,12 @@ namespace Player
             { "UI Root (2D)/UI_Panle_Index/BT_Huodong", "UI Root (2D)/UI_Panle_Index:CB_OpenHuodong" },
             { "UI Root (2D)/Panel_7Day/lingquBtn", "UI Root (2D)/Panel_7Day:lingqu" },
             { "UI Root (2D)/Panel_7Day/BackButtonImg", "UI Root (2D)/Panel_7Day:close7Day" },
+        };
+
+        // The windows a button shows when clicked (NGUI's UIButtonActivate): the login screen's server list.
+        public static readonly Dictionary<string, string> Activates = new Dictionary<string, string>
+        {
+            { "UI Root (2D)/UI_Panle_Login/BT_SelServer", "UI Root (2D)/Panel_SelServer" },
         };
 
         // The tween a script's UITweener field holds ("Script.field"), as the code plays it.
@@ -279,6 +291,8 @@ namespace Player
             { "lgLvlUpMag/Train_Item_prab", new[] { "lgInfoItem" } },
             // a crest of the heraldry screen's carousel (lgHeraldryMag.HdPrab)
             { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
+            // the server list's row and page (ServerList.server_ui, btClickSelServer.serverLeft_ui)
+            { "ServerList/server_ui", new[] { "bt_server_info" } }, { "btClickSelServer/serverLeft_ui", new[] { "ServerPage" } },
         };
 
         // The parts of a prefab that its scripts pick out by name among the existing children ("path" or
@@ -320,10 +334,13 @@ namespace Player
         };
 
         // Script fields the editor linked to an object elsewhere in the scene ("Script.field" -> its path): the login
-        // screen's password window, whose e-mail field its opening button fills (account jobs)
+        // screen's password window, whose e-mail field its opening button fills (account jobs),
         public static readonly Dictionary<string, string> Refs = new Dictionary<string, string>
         {
             { "btGoModifyPW.obj_email", "UI Root (2D)/UI_Panle_Login/BT_Modify/obj_email" },
+            // and its server list window, with the grid of its pages
+            { "btClickSelServer.serverListUI", "UI Root (2D)/Panel_SelServer" },
+            { "btClickSelServer.serverLeftPages", "UI Root (2D)/Panel_SelServer/LeftPages/grid" },
         };
 
         // Script fields the editor left empty, as the code sets them itself ("Script.field"): the team setting's battlefield

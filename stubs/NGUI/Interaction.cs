@@ -1,4 +1,4 @@
-// Stands in for NGUI (UIButtonMessage, UIEventListener, UICamera, UIInput, UISlider, UIScrollBar, UICheckbox).
+// Stands in for NGUI (UIButtonMessage, UIButtonActivate, UIEventListener, UICamera, UIInput, UISlider, UIScrollBar, UICheckbox).
 // Written from the callers in src/. Input reaches these as the engine's messages (OnClick, OnPress(bool),
 // OnSelect(bool), OnInput(string)) sent with SendMessage; they pass it on as the callers expect.
 using UnityEngine;
@@ -36,6 +36,18 @@ public class UIButtonMessage : MonoBehaviour
 		if (string.IsNullOrEmpty(functionName)) return;
 		GameObject go = target != null ? target : gameObject;
 		go.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+/// <summary>Shows (or hides) its target on a click: a button the scene set to open a window (the login screen's server list).</summary>
+public class UIButtonActivate : MonoBehaviour
+{
+	public GameObject target;
+	public bool state = true;
+
+	void OnClick()
+	{
+		if (target != null) target.SetActive(state);
 	}
 }
 
