@@ -65,6 +65,7 @@ namespace Player
                 go.SetActive(e.Active);
             }
             if (objects != Scene.Objects) return;
+            foreach (KeyValuePair<string, string> a in Scene.Activates) Find(a.Key).AddComponent<UIButtonActivate>().target = Find(a.Value);
             foreach (KeyValuePair<string, string> m in Scene.Messages)
             {
                 UIButtonMessage b = Find(m.Key).AddComponent<UIButtonMessage>();
@@ -72,7 +73,6 @@ namespace Player
                 if (at > 0) b.target = Find(m.Value.Substring(0, at));
                 b.functionName = m.Value.Substring(at + 1);
             }
-            foreach (KeyValuePair<string, string> a in Scene.Activates) Find(a.Key).AddComponent<UIButtonActivate>().target = Find(a.Value);
         }
 
         // A scene object by its path, active or not.

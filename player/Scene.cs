@@ -120,6 +120,8 @@ namespace Player
             // holds the servers' rows (ServerList) and sounds as it closes
             new Entry { Path = "UI Root (2D)/UI_Panle_Login/BT_SelServer", Scripts = new[] { "btClickSelServer" } },
             new Entry { Path = "UI Root (2D)/Panel_SelServer", Scripts = new[] { "ServerList", "btSelectServerCloseSound" }, Active = false },
+            // the settings panel the main screen's settings button opens (UISettingMag: the music and sound toggles)
+            new Entry { Path = "UI Root (2D)/Panel_Setting", Scripts = new[] { "UISettingMag" }, Active = false },
             // the "loading mail" line mailMgr shows and hides (loadInfo.setInfo / closeInfo)
             new Entry { Path = "UI Root (2D)/loadInfo", Scripts = new[] { "loadInfo" } },
             // the pop-up windows of the main screen (coin bought, unions, the arena's fight log) and its notices
@@ -242,12 +244,16 @@ namespace Player
             { "UI Root (2D)/UI_Panle_Index/BT_Huodong", "UI Root (2D)/UI_Panle_Index:CB_OpenHuodong" },
             { "UI Root (2D)/Panel_7Day/lingquBtn", "UI Root (2D)/Panel_7Day:lingqu" },
             { "UI Root (2D)/Panel_7Day/BackButtonImg", "UI Root (2D)/Panel_7Day:close7Day" },
+            // the main screen's settings button opens the settings (UISettingMag.OpenUI, after Activates shows the panel)
+            { "UI Root (2D)/UI_Panle_Index/BT_Setting", "UI Root (2D)/Panel_Setting:OpenUI" },
         };
 
-        // The windows a button shows when clicked (NGUI's UIButtonActivate): the login screen's server list.
+        // The windows a button shows when clicked (NGUI's UIButtonActivate): the login screen's server list, the main
+        // screen's settings.
         public static readonly Dictionary<string, string> Activates = new Dictionary<string, string>
         {
             { "UI Root (2D)/UI_Panle_Login/BT_SelServer", "UI Root (2D)/Panel_SelServer" },
+            { "UI Root (2D)/UI_Panle_Index/BT_Setting", "UI Root (2D)/Panel_Setting" },
         };
 
         // The tween a script's UITweener field holds ("Script.field"), as the code plays it.
