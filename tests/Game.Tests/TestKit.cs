@@ -109,8 +109,8 @@ public static class TestKit
 	}
 
 	// Runs the player, a fresh install (new player prefs and cache), with the commands typed in, the
-	// Assets folder given; returns what it printed.
-	public static string Play(string assets, string commands, int waitMs)
+	// Assets folder given; returns what it printed. With keep, the install of that folder is used and kept.
+	public static string Play(string assets, string commands, int waitMs, string keep = null)
 	{
 		ProcessStartInfo psi = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --frame-ms 5")
 		{
@@ -120,7 +120,7 @@ public static class TestKit
 			UseShellExecute = false,
 		};
 		psi.Environment["UNITY_ASSETS_DIR"] = assets;
-		string data = Path.Combine(Path.GetTempPath(), "player-data-" + Guid.NewGuid().ToString("N"));
+		string data = keep ?? Path.Combine(Path.GetTempPath(), "player-data-" + Guid.NewGuid().ToString("N"));
 		psi.Environment["UNITY_STANDIN_DATA"] = data;
 		try
 		{
@@ -136,7 +136,7 @@ public static class TestKit
 		}
 		finally
 		{
-			if (Directory.Exists(data)) Directory.Delete(data, true);
+			if (keep == null && Directory.Exists(data)) Directory.Delete(data, true);
 		}
 	}
 }
