@@ -68,6 +68,16 @@ public class AccountTests : IClassFixture<StartTests.Server>
 	}
 
 	[Fact]
+	public void The_notice_board_shows_the_servers_notices_and_closes()
+	{
+		const string Board = "\"UI_Notice (2D)(Clone)/MyBulletinMag";
+		string o = Play(Launch + "dump " + Board + "\"\nclick " + Board + "/QuitBt\"\nframes 5\ndump " + Board + "\"\n");
+		Assert.Contains("bulletinOnePrab(Clone)/Name label \"Welcome\"", o);
+		Assert.Contains("bulletinOnePrab(Clone)/Data label \"Servers S1 and S2 are open.\"", o);
+		Assert.Contains("no active object UI_Notice (2D)(Clone)/MyBulletinMag", o);
+	}
+
+	[Fact]
 	public void Settings_toggles_are_kept_over_a_restart()
 	{
 		string mail = NewMail();
