@@ -125,6 +125,9 @@ namespace GameServer
         public const int StartCoin = 1000, StartDiamond = 50, StartSta = 120;
         // A new role's guide (lgTrainingMag's steps): the first fight (1), then the main screen's guides 2 to 19.
         public const string NewGuide = "1;2;3;4;5;6;7;8;9;10;11;12;13;14;15;16;17;18;19";
+        // The level a new role starts at (the server's command line; 1 unless given), so the screens the
+        // client opens at higher levels can be reached.
+        public int StartLevel = 1;
 
         public static string NewToken()
         {
