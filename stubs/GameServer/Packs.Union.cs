@@ -33,12 +33,11 @@ namespace GameServer
 
     public partial class GameHost
     {
-        // The stand-in's own numbers, no client file giving them: worships a day, the stamina a worship
-        // gives the one who worships and the coin it leaves the one worshipped; the tries a purchase adds to
-        // each member; the union boss's map in the config DB (its boss id the same, as unionSys.FunbeBossId
-        // names the dungeon's map), whose fight opens at the level CampGrid takes heroes from (20); the
-        // union points a ten-thousandth of the boss's life struck gives (one per hundred) and how long an
-        // auction runs after a kill.
+        // The stand-in's own numbers, no client file giving them: worships a day, the stamina a worship gives
+        // the one who worships and the coin it leaves the one worshipped; the tries a purchase adds to each
+        // member; the union boss's map in the config DB (its boss id the same, as unionSys.FunbeBossId names the
+        // dungeon's map, the client's unionFB.map_id), whose fight opens at the level CampGrid takes heroes from;
+        // a union point for each hundredth of the boss's life struck; how long an auction runs after a kill.
         const int UnionWorshipsADay = 1, WorshipSta = 2, WorshipCoin = 100, TriesBought = 1;
         const int UnionDungeonMap = 10004, UnionBossMap = 10005, UnionFightLevel = 20;
         const int BlowPerPoint = 100, AuctionSeconds = 86400;
