@@ -65,6 +65,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7/lg3HeroButtonMagCS", Scripts = new[] { "lg3HeroButtonMag" }, Active = false },
             // the hero screen's break-down prompt (HeroDecomposeMsg.Ins: set in its Start, which hides it)
             new Entry { Path = "UI Root (2D)/Panel_HeroDecompose", Scripts = new[] { "HeroDecomposeMsg" } },
+            // the hero screen's star-up window (UpStarMag.Ins, set in its Awake; lgHeroMag.CB_Upstar opens it)
+            new Entry { Path = "UI Root (2D)/Panel_UpStar", Scripts = new[] { "UpStarMag" } },
             // the equipment screen (function 20) its equipment button opens beside the hero (Panel_Equipment): the slot
             // list, the worn piece's panel, the bag's pieces for a slot, the level and star windows, which reach each other
             // by class name once their Start ran (BaseItem), with the parts they open and close by and their buttons
@@ -245,6 +247,7 @@ namespace Player
             { "UpGradeMag.TweenPosition", "TweenPosition" }, { "UpGradeMag.LeftTweenPosition", "TweenPosition" },
             { "UIMOMOMag.MOMOTween", "TweenPosition" },
             // the pop-up windows open and close with a scale tween
+            { "UpStarMag.TweenScale", "TweenScale" },   // the hero's star-up window
             { "lgHeroCall.Tween", "TweenScale" }, { "lgSuperCall.Tween", "TweenScale" }, { "lgCombatBabyMag.tween", "TweenScale" },
             { "lgOneMailInfoMag.Teeenscale", "TweenScale" }, { "lgMallMag.showTweener", "TweenScale" },
             { "PopInformationWindow.GoldTween", "TweenScale" }, { "lgPvpLog.Tween", "TweenScale" },

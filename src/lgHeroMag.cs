@@ -556,6 +556,23 @@ public class lgHeroMag : BaseItem
 		
 	}
 	
+	//	出战和休息按钮：the hero list's, for the hero shown (its cards send the same, lgHeroListPlanMag.AddOneHeroToListPlan):
+	//	to fight, back on the list, whose team window takes it; to rest, here, whose buttons the reply redraws (the list
+	//	is hidden under this screen)
+	public void CB_Combat() { UIIndexPanelLogic.Ins.SetCurState(6); lgHeroListPlanMag.Ins.CB_Combat(ShowHeroMsg); }
+	public void CB_Sleep()
+	{
+		lgHeroListPlanMag.Ins.CB_Sleep(ShowHeroMsg);
+		babyPackMgr.Ins.BabyObj = gameObject;
+		babyPackMgr.Ins.BabyFun = "UpdateSleepState";
+	}
+	void UpdateSleepState(int real_Id)
+	{
+		ShowHeroMsg.thisState = HeroState_.Sleep;
+		SetConbatAndSleepButton();
+		UpdataDecomposeBt();
+	}
+
 	//	检查出战面板中是否有空
 	int CheckHasNullInHeroCombatList()
 	{

@@ -89,6 +89,37 @@ namespace GameServer
                         };
                         return true;
                     }
+                case "troop/starUp":    // babyPackMgr.ask_role_up_star (lgHeroMag's star button, UpStarMag) -> do_role_up_star; P = the hero's real id
+                    {
+                        // 1 no such hero (DT135), 2 too few of its souls (DT136), 4 at the top star (DT134): the souls of
+                        // config 15's rule of its star (normalRoleBase.get_star_up_need, Is_Max_stat)
+                        int realId;
+                        Hero h = int.TryParse(P[0], out realId) ? p.Heroes.Find(x => x.RealId == realId && !x.Inactive) : null;
+                        if (h == null) { code = 1; return true; }
+                        int need = StarRule(h.Star, "upgrade");
+                        if (need <= 0) { code = 4; return true; }
+                        if (h.Soul < need) { code = 2; return true; }
+                        h.Soul -= need;
+                        h.Star++;
+                        p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray { TroopEntry(h) } });
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "troop/activate":  // babyPackMgr.ask_baby_duihuan (the hero list's call button, lgHeroListPlanMag.CB_Call)
+                    {                   // -> do_baby_duihuan; P = the real id of a hero the player holds the souls of
+                        // 1 no such hero held as souls, 2 too few of them: config 15's "activate" of its star
+                        // (normalRoleBase.get_call_need_star)
+                        int realId;
+                        Hero h = int.TryParse(P[0], out realId) ? p.Heroes.Find(x => x.RealId == realId && x.Inactive) : null;
+                        if (h == null) { code = 1; return true; }
+                        int need = StarRule(h.Star, "activate");
+                        if (h.Soul < need) { code = 2; return true; }
+                        h.Soul -= need;
+                        h.Inactive = false;
+                        p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray { TroopEntry(h) } });
+                        d = new JsonObject();
+                        return true;
+                    }
                 case "troop/qualityUp": // the player's stage (EvolutionMag, UpGradeMag: real id 0) as a hero's (Packs.Item.cs);
                     {                   // its info back, not a troop
                         if (P[0] != "0") return false;
@@ -105,6 +136,14 @@ namespace GameServer
                     }
             }
             return false;
+        }
+
+        // A star's souls in config 15 (starCfg.get_rule): "activate" or "upgrade"; 0 past the last star.
+        int StarRule(int star, string what)
+        {
+            foreach (JsonNode r in Config(15)["soul"].AsArray())
+                if (r["star"].GetValue<int>() == star) return r[what].GetValue<int>();
+            return 0;
         }
 
         static bool InTeam(Player p, int realId)

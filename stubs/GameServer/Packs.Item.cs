@@ -425,7 +425,7 @@ namespace GameServer
             return new JsonObject
             {
                 ["realId"] = h.RealId, ["id"] = h.RoleId, ["level"] = h.Level, ["qlevel"] = h.QLevel, ["exp"] = h.Exp,
-                ["star"] = h.Star, ["soul"] = h.Soul, ["isActivated"] = true, ["skill"] = new JsonArray(),
+                ["star"] = h.Star, ["soul"] = h.Soul, ["isActivated"] = !h.Inactive, ["skill"] = new JsonArray(),
             };
         }
 
@@ -443,5 +443,6 @@ namespace GameServer
     public class Hero
     {
         public int RealId, RoleId, Level = 1, QLevel, Exp, Star = 1, Soul;
+        public bool Inactive;   // held as its souls alone until made (troop/activate, Packs.Hero.cs)
     }
 }

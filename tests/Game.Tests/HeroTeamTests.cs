@@ -1,0 +1,65 @@
+// The hero screen's and the hero list's jobs as a user does them: the player program run with typed commands
+// against the game server stand-in: a hero's star raised for its souls (troop/starUp), the hero sent to fight and
+// to rest from its own screen (troop/setTeam), a hero made from its souls (troop/activate).
+using System;
+using Xunit;
+
+public class HeroTeamTests : IClassFixture<StartTests.Server>
+{
+	readonly StartTests.Server server;
+	public HeroTeamTests(StartTests.Server s) { server = s; }
+
+	const string Index = "\"UI Root (2D)/UI_Panle_Index/";
+	const string Card = Index + "ActiveButtonControlObjList6/UpGrid/HeroInfo_prab(Clone)#2";
+	const string Screen = Index + "ActiveButtonControlObjList7/";
+
+	// A fighter of level 10 with a hero (the wizard's role, real id 2) set as the test wants it, signed in on the
+	// main screen, the hero list opened.
+	string Enter(out GameServer.Player me, out GameServer.Hero hero, Action<GameServer.Hero> set)
+	{
+		string mail = "h" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+		GameServer.Hero h = new GameServer.Hero { RealId = 2, RoleId = 2 };
+		set(h);
+		hero = h;
+		me = TestKit.Registered(server.Host, mail, "secret1", p => { p.Name = "Lead"; p.Role = 1; p.Level = 10; p.Skills = GameServer.State.StartSkills[1]; p.Heroes.Add(h); });
+		return Login(mail);
+	}
+
+	static string Login(string mail)
+	{
+		return "frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
+			"click " + Index + "ActiveButtonList6\"\nframes 30\n";
+	}
+
+	T Server<T>(Func<T> f) { return server.Host.State.Locked(f); }
+
+	// The hero's screen from its card: the star button's window raises its star for its souls (star 1 to 2: 20 of
+	// its 25); then its fight button leads back to the list's team window, whose first place takes it, and its
+	// rest button, on its screen again, takes it out of the team.
+	[Fact]
+	public void A_heros_star_goes_up_and_it_fights_and_rests_from_its_screen()
+	{
+		GameServer.Player me;
+		GameServer.Hero h;
+		string o = TestKit.Play(server.Assets, Enter(out me, out h, x => x.Soul = 25) +
+			"click " + Card + "/ShowHeroInfo\"\nframes 30\n" +
+			"click " + Screen + "UpStar\"\nframes 10\nclick \"UI Root (2D)/Panel_UpStar/UpStarButton\"\nframes 60\n" +
+			"dump " + Screen + "obj_HeroPlanLeft\"\n" +
+			"click " + Screen + "ConbatButton\"\nframes 30\n" +
+			"click " + Index + "ActiveButtonControlObjList6/CombatBabyMag/CombatbabysGrid/CombatbabyPrefeb(Clone)/BT_Exchange1\"\nframes 30\n" +
+			"quit\n", 120000);
+		Assert.Contains("obj_HeroPlanLeft/SoulNum label \"5/40\"", o);
+		Assert.Contains("obj_HeroPlanLeft/Stars1 sprite UI_JM_Index_IMG_YellowStar", o);
+		Assert.Equal(new[] { 2, 5 }, Server(() => new[] { h.Star, h.Soul }));
+		Assert.Equal(new[] { 0, 2, -1, -1, -1, 0 }, Server(() => me.Teams[1]));
+		o = TestKit.Play(server.Assets, Login(Server(() => server.Host.State.AccountById(me.AccountId.ToString()).Email)) +
+			"click " + Card + "/ShowHeroInfo\"\nframes 30\nclick " + Screen + "SleepButton\"\nframes 30\n" +
+			"dump " + Index + "ActiveButtonControlObjList7\"\n", 120000);
+		Assert.Equal(new[] { 0, -1, -1, -1, -1, 0 }, Server(() => me.Teams[1]));
+		// the screen then offers the fight button
+		Assert.Contains("ActiveButtonControlObjList7/ConbatButton\n", o);
+		Assert.DoesNotContain("ActiveButtonControlObjList7/SleepButton\n", o);
+	}
+}
