@@ -62,4 +62,35 @@ public class HeroTeamTests : IClassFixture<StartTests.Server>
 		Assert.Contains("ActiveButtonControlObjList7/ConbatButton\n", o);
 		Assert.DoesNotContain("ActiveButtonControlObjList7/SleepButton\n", o);
 	}
+
+	// Too few souls for the next star (10 of 20): the window refuses, and nothing goes to the server.
+	[Fact]
+	public void A_star_is_refused_short_of_souls()
+	{
+		GameServer.Player me;
+		GameServer.Hero h;
+		string o = TestKit.Play(server.Assets, Enter(out me, out h, x => x.Soul = 10) +
+			"click " + Card + "/ShowHeroInfo\"\nframes 30\n" +
+			"click " + Screen + "UpStar\"\nframes 10\nclick \"UI Root (2D)/Panel_UpStar/UpStarButton\"\nframes 10\n" +
+			"dump \"UI_Notice (2D)(Clone)/MsgPrefabPoint\"\n", 120000);
+		Assert.Contains("NoticeMsg label \"Not enough souls for the next star.\"", o);
+		Assert.Equal(new[] { 1, 10 }, Server(() => new[] { h.Star, h.Soul }));
+	}
+
+	// A hero held as its souls alone shows on the list with its call button (greyed and after the player's card while
+	// too few); with fewer souls than its star asks (10 at star 1) the list refuses, with them the server makes it
+	// (troop/activate).
+	[Fact]
+	public void A_hero_is_made_from_its_souls_on_the_hero_list()
+	{
+		const string Call = Index + "ActiveButtonControlObjList6/UpGrid/HeroInfo_prab(Clone)";
+		GameServer.Player me;
+		GameServer.Hero h;
+		string o = TestKit.Play(server.Assets, Enter(out me, out h, x => { x.Soul = 8; x.Inactive = true; }) +
+			"click " + Call + "#2/CallButton\"\nframes 30\ndump \"UI_Notice (2D)(Clone)/MsgPrefabPoint\"\n", 120000);
+		Assert.Contains("NoticeMsg label \"Not enough souls to call this hero.\"", o);
+		Assert.Equal(8, Server(() => h.Soul));
+		TestKit.Play(server.Assets, Enter(out me, out h, x => { x.Soul = 12; x.Inactive = true; }) + "click " + Call + "/CallButton\"\nframes 60\n", 120000);
+		Assert.Equal(new[] { 0, 2 }, Server(() => new[] { h.Inactive ? 1 : 0, h.Soul }));
+	}
 }
