@@ -73,6 +73,34 @@ namespace GameServer
                         d = new JsonObject();
                         return true;
                     }
+                case "troop/setPartner":    // SMSys.ask_save_xhb (the hero list's team window, its helper places: lgHeroListPlanMag.CB_FriendCombat,
+                                            // CB_Sleep) -> do_save_xhb; P = the places' real ids, "_" between, 0 an empty one
+                    {
+                        // 1 a place not open at the player's level (config 11's xiaohuoban), a hero the player has not made,
+                        // one twice or one in a team
+                        int open = 0, places = 0;
+                        foreach (JsonNode x in Config(11)["xiaohuoban"].AsArray())
+                        {
+                            places = Math.Max(places, x["pos"].GetValue<int>());
+                            if (x["minLv"].GetValue<int>() <= p.Level) open = Math.Max(open, x["pos"].GetValue<int>());
+                        }
+                        string[] f = P[0].Split('_');
+                        int[] partners = new int[places];   // kept as many as there are places (SMSys.sync_xhb_info)
+                        for (int i = 0; i < f.Length; i++)
+                        {
+                            int r;
+                            if (!int.TryParse(f[i], out r)) { code = 1; return true; }
+                            if (r != 0 && (i >= open || Array.IndexOf(partners, r) >= 0 || InTeam(p, r)
+                                || !p.Heroes.Exists(h => h.RealId == r && !h.Inactive))) { code = 1; return true; }
+                            if (i < places) partners[i] = r;
+                        }
+                        p.Partners = partners;
+                        // kept with a team: the client reads the helpers of a current team only (teamMgr.net_init_team_SB), so
+                        // a player with none gets the one it holds, the player alone (teamMgr._init_zero_team)
+                        if (p.CurTeam == 0) { p.Teams[1] = new[] { 0, -1, -1, -1, -1, 0 }; p.CurTeam = 1; }
+                        d = new JsonObject();
+                        return true;
+                    }
                 case "hero/dismember":  // babyPackMgr.ask_baby_immo (lgHeroMag's decompose) -> do_baby_immo; P = the hero's real id
                     {
                         // 1 no such hero, or one in a team (HE1); it gives its souls and those of its stars
@@ -167,7 +195,7 @@ namespace GameServer
             return new JsonObject
             {
                 ["t"] = "troopStatus",
-                ["i"] = new JsonObject { ["current"] = p.CurTeam, ["table"] = table, ["partner"] = new JsonArray() },
+                ["i"] = new JsonObject { ["current"] = p.CurTeam, ["table"] = table, ["partner"] = new JsonArray(Array.ConvertAll(p.Partners, r => (JsonNode)r)) },
             };
         }
 

@@ -45,6 +45,7 @@ namespace GameServer
         public int[] SkillLvl = { 1, 1, 1, 1 }, SkillQlt = { 1, 1, 1, 1 };
         public Dictionary<int, int[]> Teams = new Dictionary<int, int[]>();
         public int CurTeam;
+        public int[] Partners = new int[0];   // the team's helper places (troop/setPartner, Packs.Hero.cs): real ids, 0 an empty one
         public int PackageCount = 50;  // cells of the bag
         // friends and union (Packs.Social.cs): players by PlayerId
         public List<int> Friends = new List<int>();

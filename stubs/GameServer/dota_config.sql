@@ -265,9 +265,9 @@ INSERT INTO config VALUES
  (15, 'Stars', '{"soul":[{"star":0,"activate":0,"upgrade":10},{"star":1,"activate":10,"upgrade":20},{"star":2,"activate":20,"upgrade":40},{"star":3,"activate":40,"upgrade":80},{"star":4,"activate":80,"upgrade":160},{"star":5,"activate":160,"upgrade":0}],"growth":[{"star":0,"per":0},{"star":1,"per":10},{"star":2,"per":20},{"star":3,"per":35},{"star":4,"per":50},{"star":5,"per":70}]}');
 
 -- (the team) 11 = the heroes the player leads (zhujueBabyOpenCfg): from each level the fight places open
--- (qttLimit's qtt), and the helper places (xiaohuoban; none here).
+-- (qttLimit's qtt), and the helper places from their levels (xiaohuoban: place, minLv; troop/setPartner).
 INSERT INTO config VALUES
- (11, 'Team places', '{"qttLimit":[{"level":1,"qtt":1},{"level":10,"qtt":2},{"level":20,"qtt":3},{"level":30,"qtt":4}],"xiaohuoban":[]}');
+ (11, 'Team places', '{"qttLimit":[{"level":1,"qtt":1},{"level":10,"qtt":2},{"level":20,"qtt":3},{"level":30,"qtt":4}],"xiaohuoban":[{"pos":1,"minLv":10},{"pos":2,"minLv":20}]}');
 
 -- ---- The bag (itemDataDB.loadConfig) ----
 -- item: icon "atlas,sprite"; using_type itemDefine.item_using_type (2 diamond card, 3 coin card, 4 stamina,

@@ -93,4 +93,23 @@ public class HeroTeamTests : IClassFixture<StartTests.Server>
 		TestKit.Play(server.Assets, Enter(out me, out h, x => { x.Soul = 12; x.Inactive = true; }) + "click " + Call + "/CallButton\"\nframes 60\n", 120000);
 		Assert.Equal(new[] { 0, 2 }, Server(() => new[] { h.Inactive ? 1 : 0, h.Soul }));
 	}
+
+	// A resting hero in the team window's first helper place (config 11: open from level 10; the second, from 20,
+	// stays locked) is kept by the server (troop/setPartner) and comes back at login, where its card's rest button
+	// takes it out again.
+	[Fact]
+	public void A_hero_helps_the_team_from_the_hero_list()
+	{
+		const string Place = Index + "ActiveButtonControlObjList6/CombatBabyMag/FriendBabysGrid/FriendBabyPrefeb(Clone)";
+		GameServer.Player me;
+		GameServer.Hero h;
+		string o = TestKit.Play(server.Assets, Enter(out me, out h, x => { }) + "click " + Card + "/CombatButton\"\nframes 10\n" +
+			"click " + Place + "#2/BT_Exchange1\"\nframes 30\nclick " + Place + "/BT_Exchange1\"\nframes 30\n" +
+			"dump " + Index + "ActiveButtonControlObjList6/UpGrid\"\n", 120000);
+		Assert.Equal(new[] { 2, 0 }, Server(() => me.Partners));
+		Assert.Contains("HeroInfo_prab(Clone)/JoinFlag/Label label \"伙 伴\"", o);
+		TestKit.Play(server.Assets, Login(Server(() => server.Host.State.AccountById(me.AccountId.ToString()).Email)) +
+			"click " + Card + "/SleepButton\"\nframes 30\n", 120000);
+		Assert.Equal(new[] { 0, 0 }, Server(() => me.Partners));
+	}
 }
