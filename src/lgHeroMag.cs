@@ -556,7 +556,7 @@ public class lgHeroMag : BaseItem
 		
 	}
 	
-	//	出战和休息按钮：the hero list's, for the hero shown (its cards send the same, lgHeroListPlanMag.AddOneHeroToListPlan):
+	//	The fight and rest buttons: the hero list's, for the hero shown (its cards send the same, lgHeroListPlanMag.AddOneHeroToListPlan):
 	//	to fight, back on the list, whose team window takes it; to rest, here, whose buttons the reply redraws (the list
 	//	is hidden under this screen)
 	public void CB_Combat() { UIIndexPanelLogic.Ins.SetCurState(6); lgHeroListPlanMag.Ins.CB_Combat(ShowHeroMsg); }

@@ -77,7 +77,7 @@ namespace GameServer
                                             // CB_Sleep) -> do_save_xhb; P = the places' real ids, "_" between, 0 an empty one
                     {
                         // 1 a place not open at the player's level (config 11's xiaohuoban), a hero the player has not made,
-                        // one twice or one in a team
+                        // one twice or one in the fight team (SMSys.c_ask_xhb_on)
                         int open = 0, places = 0;
                         foreach (JsonNode x in Config(11)["xiaohuoban"].AsArray())
                         {
@@ -90,7 +90,8 @@ namespace GameServer
                         {
                             int r;
                             if (!int.TryParse(f[i], out r)) { code = 1; return true; }
-                            if (r != 0 && (i >= open || Array.IndexOf(partners, r) >= 0 || InTeam(p, r)
+                            if (r != 0 && (i >= open || Array.IndexOf(partners, r) >= 0
+                                || (p.Teams.ContainsKey(p.CurTeam) && Array.IndexOf(p.Teams[p.CurTeam], r, 0, p.Teams[p.CurTeam].Length - 1) >= 0)
                                 || !p.Heroes.Exists(h => h.RealId == r && !h.Inactive))) { code = 1; return true; }
                             if (i < places) partners[i] = r;
                         }
