@@ -114,6 +114,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP/MyInfoPanel", Scripts = new[] { "MyInfoPanel" } },
             // its expedition panel (UIDungeonMag.MyyuanzhenMag), hidden until its button opens it
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/MyyuanzhenMag", Scripts = new[] { "lgyuanzhenMag" }, Active = false },
+            // its trial panel (UIDungeonMag.obj_Exam: the trial), hidden until its button opens it
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_Exam", Scripts = new[] { "lgUIExamMag" }, Active = false },
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
             new Entry { Path = "sdk_fs", Scripts = new[] { "yj_sdk" } },
             // the "loading mail" line mailMgr shows and hides (loadInfo.setInfo / closeInfo)
@@ -216,6 +218,8 @@ namespace Player
             { "lgOneHeraldryMag.MidHdList", 4 },
             // the stars of a role's info panel (theMeInfo.SetStar: up to five)
             { "theMeInfo.Stars", 5 },
+            // the trial's cooldown, six digits (lgUIExamMag.UpdateCD)
+            { "lgUIExamMag.LeftTimes", 6 },
         };
 
         // Values the inspector holds for scripts' number fields ("Script.field"): the summon's show brings its
@@ -223,6 +227,11 @@ namespace Player
         public static readonly Dictionary<string, string> Values = new Dictionary<string, string>
         {
             { "SummonHeroFxMag.LoadingUIDelay", "1" },
+            // the trial: the dungeon screen's menu buttons up to the trial's (BigDuPosId 6, UIDungeonMag.AddCSToDuButton),
+            // the prefabs of a campaign and of a trial in the trial panel's lists (lgUIExamMag: path + name)
+            { "UIDungeonMag.DuTypeNum", "9" },
+            { "lgUIExamMag.ItemPrefabpath", "UI/Exam/" }, { "lgUIExamMag.UI1ItemPrefabName", "ExamModItem" },
+            { "lgUIExamMag.ItemPrefabName", "ExamItem" },
         };
 
         // The UIButtonMessage the editor set on a button ("path" -> "target path:functionName"; no target
@@ -255,6 +264,8 @@ namespace Player
             { "lgHaveUnionMsg.ChangeWordTween", "TweenScale" }, { "lgHaveUnionMsg.UnionSetTween", "TweenScale" },
             { "lgHaveUnionMsg.ChangeImgsTween", "TweenScale" }, { "lgHaveUnionMsg.UnionFunbenTween", "TweenScale" },
             { "lgHaveUnionMsg.MemberInfoTween", "TweenScale" },
+            // the trial panel's campaign info and trial list (lgUIExamMag)
+            { "lgUIExamMag.UI2BattleInfoUITweener", "TweenScale" }, { "lgUIExamMag.UI2RootUITweener", "TweenScale" },
         };
 
         // Prefabs the code loads with Resources.Load and instantiates, expecting these scripts' Awake
@@ -279,6 +290,9 @@ namespace Player
             { "lgLvlUpMag/Train_Item_prab", new[] { "lgInfoItem" } },
             // a crest of the heraldry screen's carousel (lgHeraldryMag.HdPrab)
             { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
+            // the trial panel's campaign and trial rows, its team's hero cards and its reward pool's items (lgUIExamMag)
+            { "UI/Exam/ExamModItem", new[] { "lgInfoItem" } }, { "UI/Exam/ExamItem", new[] { "lgUIExamItem" } },
+            { "lgUIExamMag/HeroCardItem", new[] { "lgHeroCardMag" } }, { "lgUIExamMag/RwardPrefab", new[] { "InventoryItemEvent" } },
         };
 
         // The parts of a prefab that its scripts pick out by name among the existing children ("path" or

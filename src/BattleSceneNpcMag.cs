@@ -431,6 +431,11 @@ public class BattleSceneNpcMag
 		if(liveEnemy == 0 && !b_EnemyAllDownSent && !HasEnemyToCome())
 		{
 			lgBattleSceneDataAnalyze analyze = lgBattleSceneDataAnalyze.inst;
+			// 试炼: 打完的这一波是结算波次 (jiesuanpici), 向服务器领这一波的奖励
+			if(lgByUseBattleScene.inst.NowDUType == DUType_.Shilian && analyze.jiesuanpici.Contains(NowInWaveNum))
+			{
+				lgByUseBattleScene.inst.SendPKWave(NowInWaveNum);
+			}
 			bool nextWave = false;
 			for(int i = 0; i < analyze.thisCreaterByNoMonster.Count; i++)
 			{
@@ -934,6 +939,11 @@ public class BattleSceneNpcMag
 					lgTimerMag.inst.BatchInTimer--;
 					BattleSceneNpcMag.inst.NowInWaveNum++;
 					BattleSceneNpcMag.inst.b_EnemyAllDownSent = false;
+					// 试炼的波数 "第几波/共几波" (lgByUseBattleScene.IniFighting 显示的 0/共几波)
+					if(lgByUseBattleScene.inst.NowDUType == DUType_.Shilian)
+					{
+						xdBattleUIMgr.Inst.showWaveCount(true, BattleSceneNpcMag.inst.NowInWaveNum, analyze.GetWaveNum(CreateMonsterTriggerEvent_.eve_NoMonsterNow, -1));
+					}
 					lgCreateRoleMag.inst.CreateNewWaveMonster(msg.str_data, id, CreateMonsterTriggerEvent_.eve_NoMonsterNow);
 					break;
 				case BattleLogicMessage.msg_CreateEnemyNoMonsterNowLimitTime:

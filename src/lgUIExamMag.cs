@@ -836,14 +836,14 @@ public class lgUIExamMag : MonoBehaviour {
 		}
 
 		// The formation data must be filled in before ShowInitCamp, because team selection reads
-		// these shared fields and calls back into this screen.
+		// these shared fields; the team window, once shown (CampGrid.Ins), calls back into this screen.
 		CampInfoList.Ins.formation = CampInfoList.Formation.kZY;
 		CampInfoList.Ins.ZY_id = _shilianCfg.nZYType;
+		CampInfoList.Ins.GetCampList(_shilianCfg.nZYType);
+		PopInformationWindow.ins.ShowInitCamp();
 		CampGrid.Ins.ExamMagid = temid;
 		CampGrid.Ins.Exammag = this;
 		CampGrid.Ins.modcfg = _shilianCfg;
-		CampInfoList.Ins.GetCampList(_shilianCfg.nZYType);
-		PopInformationWindow.ins.ShowInitCamp();
 
 		tiaozhanItems[temid].setItemCanUse(true);
 	}

@@ -35,7 +35,7 @@ public enum zy_type
 /// Singleton module for trials and campaigns. The trial and campaign lists and the CD values it
 /// stores persist across re-login; only is_init is reset.
 /// </summary>
-public class shilianSys : gameModulebase
+public partial class shilianSys : gameModulebase
 {
     public int boss_id;                       //boss的id
     public bool is_init;                    //是否初始化了

@@ -92,7 +92,8 @@ namespace GameServer
                 || SocialPack(p, route, P, out panel, out code) || ArenaPack(p, route, P, out panel, out code)
                 || EquipPack(p, route, P, out panel, out code)
                 || HeraldryPack(p, route, P, out panel, out code)
-                || MapPack(p, route, P, out panel, out code))
+                || MapPack(p, route, P, out panel, out code)
+                || TrialPack(p, route, P, out panel, out code))    // the trial (Packs.Trial.cs)
                 return panel;
             // Not served by the stand-in: a code no callback treats as done.
             code = 404;

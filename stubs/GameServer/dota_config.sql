@@ -366,3 +366,21 @@ INSERT INTO role SELECT 102, 'Ranger', normalAttack, magicAttack, phyDefense, ma
  quality, exp, attack_type, rat, hero_type, fbxName, 102, icon, ai_level, 2, realDefense, upgrageCfg, hero_career,
  music_cfg, health_recvpre, star, race, MagicShield, describe, hujiao, BGdescribe, damage_reduction, teancity FROM
  role WHERE id = 3;
+
+-- (the trial, shilianSys.loadConfig) shilian_mod: a campaign (zyType, zy_type) with its texts, reward_content of its
+-- end (rewardID), tries a day (allTimes), icons "atlas,sprite", races allowed (100 any team) and the weekdays it is
+-- open (0 Sunday); shilian: a trial of it (type) with its stamina, map, level and icon. Map 20001 (of no area, as
+-- the arena's): two waves, one after the other (TriggerEvent 4), the second the boss (monster 500, the bossId trial/startSB gives).
+CREATE TABLE shilian_mod (zyType INTEGER PRIMARY KEY, zyName TEXT, describe1 TEXT, describe2 TEXT, describe3 TEXT,
+ describe4 TEXT, describe5 TEXT, rewardID INTEGER, allTimes INTEGER, icon TEXT, slname_icon TEXT, race TEXT, open TEXT);
+INSERT INTO shilian_mod VALUES
+ (1, 'Misty Woods', 'Any team.', 'Two tries a day.', 'A rest of ten minutes after each.', 'Coin.', 'Your team fights.',
+  201, 2, 'Exam,zy_1', 'Exam,zy_name_1', '100', '0,1,2,3,4,5,6');
+CREATE TABLE shilian (type INTEGER PRIMARY KEY, zyType INTEGER, name TEXT, describe TEXT, allTimes INTEGER,
+ staNeed INTEGER, mapID INTEGER, openLvl INTEGER, icon TEXT);
+INSERT INTO shilian VALUES (1, 1, 'Woods edge', 'Raiders and their chief.', 2, 6, 20001, 20, 'Exam,level_1');
+INSERT INTO reward_content VALUES (201, 'A trial of the Misty Woods won.', '{"coin":300}');
+INSERT INTO map VALUES
+ (20001, 'Woods edge', 'Raiders and their chief.', 0, 0, 1, 3, 0, 20, 99, 'Map_01', 0, 0, 1, 0, 0,
+  '{"TriggerEventList":[{"TriggerEvent":4,"StationaryTime":1.0,"WaveList":["1","2"],"WallList":[],"StartTime":0,"CreateTime":[]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":2,"Level":1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]},{"WaveId":2,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":500,"MonsterType":1,"Amount":1,"Level":1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
+  300, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1);
