@@ -29,8 +29,9 @@ namespace GameServer
         }
         readonly Dictionary<int, Trial> trials = new Dictionary<int, Trial>();
 
-        // The player's trial state, its tries counted again on a new day.
+        // The tries of a campaign the player has left today.
         public int TrialTriesLeft(Player p, int mod) { int[] m = TrialMod(mod); return m == null ? 0 : m[0] - TrialOf(p).Used.GetValueOrDefault(mod); }
+        // The player's trial state, its tries counted again on a new day.
         Trial TrialOf(Player p)
         {
             Trial t;
@@ -46,6 +47,7 @@ namespace GameServer
         {
             d = null;
             code = 0;
+            if (!route.StartsWith("trial/")) return false;
             long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             Trial t = TrialOf(p);
             switch (route)
@@ -53,7 +55,7 @@ namespace GameServer
                 case "trial/init":      // shilianSys.handle_init_shilianSys: the tries left; the server's time (the "configs"
                                         // sync: the campaigns open today) and the campaigns' rests ("trial" sync) before it
                     p.Syncs.Add(new JsonObject { ["t"] = "configs", ["i"] = new JsonObject { ["world_time"] = now } });
-                    p.Syncs.Add(TrialCdSync(p, t));
+                    p.Syncs.Add(TrialCdSync(t));
                     d = new JsonObject { ["tickets"] = Tickets(p) };
                     return true;
                 case "trial/start":     // P: trial -> handle_shilian_start
@@ -103,7 +105,7 @@ namespace GameServer
                             p.Repute += (int?)reward["repute"] ?? 0;
                             p.Merit += (int?)reward["merit"] ?? 0;
                         }
-                        p.Syncs.Add(TrialCdSync(p, t));
+                        p.Syncs.Add(TrialCdSync(t));
                         d = new JsonObject { ["tickets"] = Tickets(p), ["reward"] = reward };
                         return true;
                     }
@@ -120,7 +122,7 @@ namespace GameServer
         }
 
         // The "trial" sync (shilianSys.param_cd_data): each campaign's rest end, 0 for none.
-        JsonObject TrialCdSync(Player p, Trial t)
+        JsonObject TrialCdSync(Trial t)
         {
             JsonArray cds = new JsonArray();
             foreach (int m in TrialMods()) cds.Add(new JsonObject { ["area"] = m, ["cd"] = t.Cd.GetValueOrDefault(m) });
