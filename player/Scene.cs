@@ -266,6 +266,16 @@ namespace Player
             { "UI Root (2D)/Panel_7Day/BackButtonImg", "UI Root (2D)/Panel_7Day:close7Day" },
             // the main screen's settings button opens the settings (UISettingMag.OpenUI, after Activates shows the panel)
             { "UI Root (2D)/UI_Panle_Index/BT_Setting", "UI Root (2D)/Panel_Setting:OpenUI" },
+            // the union window's dungeon: its challenge and tries buttons (lgHaveUnionMsg.Challenge, AddTime), and the
+            // union dungeon window's (lgClanDungeonMag, PopInformationWindow.ClanDungeon): the boss's fight, its
+            // spoils, a spoil's auction, a bid and the record of those given out
+            { "UI Root (2D)/PopInformationWindow/HaveUnionMsg/ChallengeButton", "UI Root (2D)/PopInformationWindow/HaveUnionMsg:Challenge" },
+            { "UI Root (2D)/PopInformationWindow/HaveUnionMsg/AddTimeButton", "UI Root (2D)/PopInformationWindow/HaveUnionMsg:AddTime" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/FubenPanel/FightButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenBossCamp" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/FubenPanel/RewardButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenReward" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/RewardPanel/AucButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenAuc" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/FubenPanel/RecButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenRec" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/AucPanel/BidButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:Bid" },
         };
 
         // The windows a button shows when clicked (NGUI's UIButtonActivate): the login screen's server list, the main
@@ -289,10 +299,12 @@ namespace Player
             { "lgUnionMsg.ChangeImgsTween", "TweenScale" },
             // the confirm prompt the union's making asks on (NewNoticeMsg.PopNotice8Panel, closed by its tween's end)
             { "NewNoticeMsg.Notice8Tween", "TweenScale" },
+            { "NewNoticeMsg.Notice9Tween", "TweenScale" },      // and the one buying the union dungeon's tries asks on (popNotice9Panel)
             { "lgHaveUnionMsg.UnionManageTween", "TweenScale" }, { "lgHaveUnionMsg.MemberManageTween", "TweenScale" },
             { "lgHaveUnionMsg.ChangeWordTween", "TweenScale" }, { "lgHaveUnionMsg.UnionSetTween", "TweenScale" },
             { "lgHaveUnionMsg.ChangeImgsTween", "TweenScale" }, { "lgHaveUnionMsg.UnionFunbenTween", "TweenScale" },
             { "lgHaveUnionMsg.MemberInfoTween", "TweenScale" },
+            { "lgHaveUnionMsg.Like_Big_GodTween", "TweenScale" },   // the worship coin's window (the union window's jobs)
             // the trial panel's campaign info and trial list (lgUIExamMag)
             { "lgUIExamMag.UI2BattleInfoUITweener", "TweenScale" }, { "lgUIExamMag.UI2RootUITweener", "TweenScale" },
         };
