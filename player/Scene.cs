@@ -119,6 +119,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP/MyInfoPanel", Scripts = new[] { "MyInfoPanel" } },
             // its expedition panel (UIDungeonMag.MyyuanzhenMag), hidden until its button opens it
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/MyyuanzhenMag", Scripts = new[] { "lgyuanzhenMag" }, Active = false },
+            // its trial panel (UIDungeonMag.obj_Exam: the trial), hidden until its button opens it
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_Exam", Scripts = new[] { "lgUIExamMag" }, Active = false },
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
             new Entry { Path = "sdk_fs", Scripts = new[] { "yj_sdk" } },
             // the login screen's server list (server choice): its button fills it (btClickSelServer), the list window
@@ -227,6 +229,8 @@ namespace Player
             { "lgOneHeraldryMag.MidHdList", 4 },
             // the stars of a role's info panel (theMeInfo.SetStar: up to five)
             { "theMeInfo.Stars", 5 },
+            // the trial's cooldown, six digits (lgUIExamMag.UpdateCD)
+            { "lgUIExamMag.LeftTimes", 6 },
             // the guide root's anchors, one for each UIAnchor.Side a tip hangs on
             { "lgTrainingUIRoot.AddAnchorS", 9 },
         };
@@ -238,6 +242,11 @@ namespace Player
             // ("path:Script.field" for one object's) the server list's rows, two a line (ServerList.setData)
             { "UI Root (2D)/Panel_SelServer/grid:UIGrid.maxPerLine", "2" },
             { "SummonHeroFxMag.LoadingUIDelay", "1" },
+            // the trial: the dungeon screen's menu buttons up to the trial's (BigDuPosId 6, UIDungeonMag.AddCSToDuButton),
+            // the prefabs of a campaign and of a trial in the trial panel's lists (lgUIExamMag: path + name)
+            { "UIDungeonMag.DuTypeNum", "9" },
+            { "lgUIExamMag.ItemPrefabpath", "UI/Exam/" }, { "lgUIExamMag.UI1ItemPrefabName", "ExamModItem" },
+            { "lgUIExamMag.ItemPrefabName", "ExamItem" },
             // the guide (lgTrainingMag): where its prefabs stand, one guide prefab for each step from 2 (the step less 2
             // indexes them), its tip box; each guide shows two tips (StepS), whose button leads to the next
             { "lgTrainingMag.TrainUIRootPath", "UI/Training/" },
@@ -299,6 +308,8 @@ namespace Player
             { "lgHaveUnionMsg.ChangeImgsTween", "TweenScale" }, { "lgHaveUnionMsg.UnionFunbenTween", "TweenScale" },
             { "lgHaveUnionMsg.MemberInfoTween", "TweenScale" },
             { "lgHaveUnionMsg.Like_Big_GodTween", "TweenScale" },   // the worship coin's window (the union window's jobs)
+            // the trial panel's campaign info and trial list (lgUIExamMag)
+            { "lgUIExamMag.UI2BattleInfoUITweener", "TweenScale" }, { "lgUIExamMag.UI2RootUITweener", "TweenScale" },
         };
 
         // Prefabs the code loads with Resources.Load and instantiates, expecting these scripts' Awake
@@ -323,6 +334,9 @@ namespace Player
             { "lgLvlUpMag/Train_Item_prab", new[] { "lgInfoItem" } },
             // a crest of the heraldry screen's carousel (lgHeraldryMag.HdPrab)
             { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
+            // the trial panel's campaign and trial rows, its team's hero cards and its reward pool's items (lgUIExamMag)
+            { "UI/Exam/ExamModItem", new[] { "lgInfoItem" } }, { "UI/Exam/ExamItem", new[] { "lgUIExamItem" } },
+            { "lgUIExamMag/HeroCardItem", new[] { "lgHeroCardMag" } }, { "lgUIExamMag/RwardPrefab", new[] { "InventoryItemEvent" } },
             // the guide's root (lgTrainingMag.TrainRootName) with its anchors, by UIAnchor.Side, and its tip box; the first
             // fight's training (lgBTTrainMag.prab_Path) and its tip (lgBTTrain1.TipPrab)
             { "UI/Training/UI_Training (2D)", new[] { "lgTrainingUIRoot" } },
