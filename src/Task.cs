@@ -358,8 +358,8 @@ public class TaskEvent : MonoBehaviour
     //设置按键逻辑
     public void SetButton(UITaskMag logic, int nClickId, int nCost)
     {
-        // Plain ids (<1000) attach a click handler to Button[0]. The +1000 id only records the
-        // cost and id for the paid path.
+        // Plain ids (<1000) attach a click handler to Button[0]; the +1000 id records the cost and
+        // id for the paid path and attaches its handler to Button[2], the button an unfinished task shows.
         if (nClickId < 1000)
         {
             btTaskEvent tempButtonBTC = Button[0].AddComponent<btTaskEvent>();
@@ -372,6 +372,9 @@ public class TaskEvent : MonoBehaviour
         {
             nCostMoney = nCost;
             ButtonNeedMoneyClickId = nClickId;
+            btTaskEvent tempButtonMoney = Button[2].AddComponent<btTaskEvent>();
+            tempButtonMoney.nClickId = nClickId;
+            tempButtonMoney.TaskLogic = logic;
             // GrayAtlas is normally created in Start. It is created here as well because SetButton
             // can run on a freshly instantiated row before its Start has run.
             if (GrayAtlas != null)
@@ -788,8 +791,8 @@ public class UITaskMag : MonoBehaviour
                     // SetButton tells them apart by the 1000 threshold, so the list must stay
                     // under 1000 tasks or the two ranges overlap.
                     newObj.GetComponent<TaskEvent>().SetButton(this, i, TempRef.refData.finish_need);
-                    // This second call takes the >=1000 branch. It stores the cost and greys the
-                    // button background; it adds no click handler.
+                    // This second call takes the >=1000 branch. It stores the cost, greys the
+                    // button background and gives Button[2] the paid path's click.
                     newObj.GetComponent<TaskEvent>().SetButton(this, i + 1000, TempRef.refData.finish_need);
                 }
             }

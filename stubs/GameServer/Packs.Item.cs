@@ -134,52 +134,133 @@ namespace GameServer
                         ["weeklySumnCfg"] = Config(17)["weekly"].DeepClone(),
                     };
                     return true;
-                case "shop/summon":     // babyCallSys.ask_baby_call_SB -> do_baby_call_SB; P = call type (1 coin, 2 diamonds), 1 free / 0 paid
-                    {
+                case "shop/summon":     // babyCallSys.ask_baby_call_SB -> do_baby_call_SB; P = call type (1 coin, 2 diamonds,
+                    {                    // the ten-calls of SummonHero's cards: 3 diamonds, 5 coin), 1 free / 0 paid
                         int type, free;
-                        if (!int.TryParse(P[0], out type) || (type != 1 && type != 2) || P.Length < 2 || !int.TryParse(P[1], out free))
+                        if (!int.TryParse(P[0], out type) || (type != 1 && type != 2 && type != 3 && type != 5) || P.Length < 2 || !int.TryParse(P[1], out free))
                         {
                             code = 1;
                             return true;
                         }
                         long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                         long back;
-                        bool isFree = free == 1 && (!p.FreeCallAt.TryGetValue(type, out back) || back <= now);
+                        bool isFree = type < 3 && free == 1 && (!p.FreeCallAt.TryGetValue(type, out back) || back <= now);
                         if (isFree)
                             p.FreeCallAt[type] = now + FreeCallCd[type];
-                        else
+                        else if (!PayCall(p, type)) { code = 2; return true; }   // cannot pay
+                        // the heroes drawn: each new to the player, or souls of one it has
+                        JsonArray troop = new JsonArray(), result = new JsonArray();
+                        for (int i = 0; i < (type < 3 ? 1 : TenCall); i++)
                         {
-                            // the call's price, callCfg's "need" ("item id,count")
-                            string[] need = Config(1)[type == 1 ? "normal" : "excellent"]["need"].GetValue<string>().Split(',');
-                            int cost = int.Parse(need[1]);
-                            if (need[0] == "1" && p.Coin >= cost) p.Coin -= cost;
-                            else if (need[0] == "4" && p.Diamond >= cost) p.Diamond -= cost;
-                            else { code = 2; return true; }   // cannot pay
+                            int soul;
+                            Hero h = DrawHero(p, out soul);
+                            troop.Add(TroopEntry(h));
+                            result.Add(new JsonObject { ["id"] = h.RoleId, ["star"] = h.Star, ["soul"] = soul, ["starUp"] = 0 });
                         }
-                        // a hero drawn: new to the player, or souls of one it has
-                        List<int> roles = RoleIds();
-                        int roleId = roles[System.Random.Shared.Next(roles.Count)];
-                        Hero h = p.Heroes.Find(x => x.RoleId == roleId);
-                        int soul = 0;
-                        if (h == null)
-                        {
-                            h = new Hero { RealId = RoleRealId(roleId), RoleId = roleId };
-                            p.Heroes.Add(h);
-                        }
-                        else
-                        {
-                            soul = CallSoul;
-                            h.Soul += soul;
-                        }
-                        p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray { TroopEntry(h) } });
+                        p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = troop });
                         p.Syncs.Add(new JsonObject { ["t"] = "freeTicket", ["i"] = Tickets(p) });
                         p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
                         d = new JsonObject
                         {
                             ["bonus"] = new JsonObject(),
-                            ["result"] = new JsonObject { ["troop"] = new JsonArray { new JsonObject { ["id"] = roleId, ["star"] = h.Star, ["soul"] = soul, ["starUp"] = 0 } } },
+                            ["result"] = new JsonObject { ["troop"] = result },
                             ["sresult"] = new JsonObject(),
                         };
+                        return true;
+                    }
+                case "shop/summonTroops":   // babyCallSys.ask_babycall -> do_babycall, ask_ten_baby_call -> do_ten_baby_call (uiTenSummonHero):
+                    {                        // P = call type (1 coin, 2 diamonds, 3 ten heroes), 1, 1 free / 0 paid; 1 no such call, 2 cannot pay
+                        int type, free;
+                        if (!int.TryParse(P[0], out type) || type < 1 || type > 3 || P.Length < 3 || !int.TryParse(P[2], out free))
+                        {
+                            code = 1;
+                            return true;
+                        }
+                        long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                        long back;
+                        if (type != 3 && free == 1 && (!p.FreeCallAt.TryGetValue(type, out back) || back <= now))
+                            p.FreeCallAt[type] = now + FreeCallCd[type];
+                        else if (!PayCall(p, type)) { code = 2; return true; }
+                        // the heroes new to the player come in "heros"; one drawn again gives souls to the one it has
+                        JsonArray heros = new JsonArray(), troop = new JsonArray();
+                        for (int i = 0; i < (type == 3 ? TenCall : 1); i++)
+                        {
+                            int soul;
+                            Hero h = DrawHero(p, out soul);
+                            if (soul == 0)
+                                heros.Add(new JsonObject
+                                {
+                                    ["id"] = h.RoleId, ["level"] = h.Level, ["exp"] = h.Exp, ["qlevel"] = h.QLevel, ["uuid"] = h.RealId.ToString(),
+                                    ["create_time"] = now, ["skill"] = new JsonArray(),
+                                });
+                            troop.Add(TroopEntry(h));
+                        }
+                        p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = troop });
+                        p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
+                        d = new JsonObject { ["freeTicket"] = Tickets(p), ["heros"] = heros, ["bonus"] = new JsonObject() };
+                        return true;
+                    }
+                case "shop/buyTroop":       // babyCallSys.ask_exchange_goddess -> do_exchange_goddess (callBabyConfirm): P = role id, 1
+                case "shop/buyTroops":      // and its "use the common souls first" form: P = role id, 1 or 0
+                    {
+                        // a hero of the call's (the role table's role_type 2) not yet held, for the souls of its first star
+                        // (the star config's activate): its own souls the player does not keep here, so the common souls
+                        // (fightSoul); 1 no such hero or held, 2 too few souls
+                        int roleId;
+                        if (!int.TryParse(P[0], out roleId) || !RoleIds().Contains(roleId) || p.Heroes.Exists(x => x.RoleId == roleId))
+                        {
+                            code = 1;
+                            return true;
+                        }
+                        int price = 0;
+                        foreach (JsonNode n in Config(15)["soul"].AsArray())
+                            if (n["star"].GetValue<int>() == 1) price = n["activate"].GetValue<int>();
+                        if (p.Soul < price) { code = 2; return true; }
+                        p.Soul -= price;
+                        Hero h = new Hero { RealId = RoleRealId(roleId), RoleId = roleId };
+                        p.Heroes.Add(h);
+                        p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray { TroopEntry(h) } });
+                        p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
+                        d = new JsonObject
+                        {
+                            ["heros"] = new JsonArray { new JsonObject
+                            {
+                                ["id"] = h.RoleId, ["level"] = h.Level, ["exp"] = h.Exp, ["qlevel"] = h.QLevel, ["uuid"] = h.RealId.ToString(),
+                                ["create_time"] = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds(), ["skill"] = new JsonArray(),
+                            } },
+                        };
+                        return true;
+                    }
+                case "shop/buyOre":         // ShopSys.ask_buy_ore -> do_buy_ore (EquipmentUpStar, the ore a star up lacks): P = ore, count;
+                    {                        // 1 not an ore, 2 too few diamonds
+                        int id, count;
+                        if (!int.TryParse(P[0], out id) || System.Array.IndexOf(Ores, id) < 0 || P.Length < 2 || !int.TryParse(P[1], out count) || count <= 0)
+                        {
+                            code = 1;
+                            return true;
+                        }
+                        if (p.Diamond < OreDiamonds * count) { code = 2; return true; }
+                        p.Diamond -= OreDiamonds * count;
+                        p.Resources[id] = Resource(p, id) + count;
+                        p.Syncs.Add(OreSync(p));
+                        p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "package/sellResource":    // itemPackMgr.ask_sell_resource -> do_sellI_resource (UIInventoryLeftMag): P = id, count;
+                    {                            // 1 not so many held; the coin of the config DB's item_resources price
+                        int id, count, price;
+                        if (!int.TryParse(P[0], out id) || P.Length < 2 || !int.TryParse(P[1], out count) || count <= 0
+                            || Resource(p, id) < count || (price = ResourcePrice(id)) < 0)
+                        {
+                            code = 1;
+                            return true;
+                        }
+                        p.Resources[id] = Resource(p, id) - count;
+                        p.Coin += price * count;
+                        p.Syncs.Add(new JsonObject { ["t"] = "resource", ["i"] = new JsonArray { new JsonObject { ["id"] = id, ["qtt"] = p.Resources[id] } } });
+                        p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
+                        d = new JsonObject();
                         return true;
                     }
                 case "troop/useExpItem":    // EatExpProxy.ask_all_eat_exp -> handle_all_eat_exp; P = realId,id_count_id_count...
@@ -243,6 +324,57 @@ namespace GameServer
         // The seconds until a call type's next free call, and the souls a hero drawn again gives.
         static readonly Dictionary<int, long> FreeCallCd = new Dictionary<int, long> { { 1, 600 }, { 2, 86400 } };
         const int CallSoul = 10;
+        const int TenCall = 10;             // the heroes of a ten-call
+        const int OreDiamonds = 2;          // an ore's price in diamonds, the stand-in's own (the client's priceInDiamond is not set)
+        static readonly int[] Ores = { 5000, 5001, 5002, 5003, 5004, 5085 };
+
+        // Takes a call type's price (callCfg's "need", "item id,count": 1 coin, 4 diamonds; the ten-calls: 3 the goddess',
+        // 5 the normal's nine times, as callCfg.init lists them); false if the player cannot pay.
+        bool PayCall(Player p, int type)
+        {
+            string[] need = Config(1)[type == 2 ? "excellent" : type == 3 ? "goddess" : "normal"]["need"].GetValue<string>().Split(',');
+            int cost = int.Parse(need[1]) * (type == 5 ? 9 : 1);
+            if (need[0] == "1" && p.Coin >= cost) p.Coin -= cost;
+            else if (need[0] == "4" && p.Diamond >= cost) p.Diamond -= cost;
+            else return false;
+            return true;
+        }
+
+        // A hero drawn: new to the player (soul 0), or CallSoul souls to the one it has.
+        Hero DrawHero(Player p, out int soul)
+        {
+            List<int> roles = RoleIds();
+            int roleId = roles[System.Random.Shared.Next(roles.Count)];
+            Hero h = p.Heroes.Find(x => x.RoleId == roleId);
+            soul = 0;
+            if (h == null)
+            {
+                h = new Hero { RealId = RoleRealId(roleId), RoleId = roleId };
+                p.Heroes.Add(h);
+            }
+            else
+            {
+                soul = CallSoul;
+                h.Soul += soul;
+            }
+            return h;
+        }
+
+        // The coin a resource sells for (the config DB's item_resources price), -1 for none.
+        int ResourcePrice(int id)
+        {
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
+            {
+                c.Open();
+                using (SqliteCommand cmd = c.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT price FROM item_resources WHERE id = $id";
+                    cmd.Parameters.AddWithValue("$id", id);
+                    object v = cmd.ExecuteScalar();
+                    return v == null ? -1 : System.Convert.ToInt32(v);
+                }
+            }
+        }
 
         // The heroes a call draws from (the role table's role_type 2, roleType.RT_BABY), and a role's real id.
         List<int> RoleIds()

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
+using Microsoft.Data.Sqlite;
 
 namespace GameServer
 {
@@ -59,6 +60,7 @@ namespace GameServer
         {
             d = null;
             code = 0;
+            if (route == "reward/finishImmediately") return FinishDaily(p, P, out d, out code);
             if (route != "reward/receiveSign") return false;
             // rewardMgr.handle_lingqu_login_reward -> ui7DayMag: P = the day's reward_id
             int id;
@@ -69,6 +71,39 @@ namespace GameServer
             if (s.Days < SignDays[i]) { code = 1; return true; }
             s.Got.Add(id);
             TaskReward(p, DailyTasks(SignRewardSql).Find(t => t.Id == id));
+            d = new JsonObject();
+            return true;
+        }
+
+        // rewardMgr.cost_complete_daily_reward -> UITaskMag's paid path: a daily task of this batch (P = task id, batch)
+        // finished at once for its finish_need coin, its reward given; 1 too little coin, 2 taken, 3 no such task.
+        bool FinishDaily(Player p, string[] P, out JsonObject d, out int code)
+        {
+            d = null;
+            code = 0;
+            DailyNewDay(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+            int id, batch;
+            DailyTask t = int.TryParse(P[0], out id) && P.Length > 1 && int.TryParse(P[1], out batch) && batch == DailyBatch(p)
+                ? DailyTasks(DailySql).Find(x => x.Id == id) : null;
+            if (t == null) { code = 3; return true; }
+            if (p.DailyGot.Contains(id)) { code = 2; return true; }
+            int price;
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
+            {
+                c.Open();
+                using (SqliteCommand cmd = c.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT finish_need FROM daily_reward WHERE id = $id";
+                    cmd.Parameters.AddWithValue("$id", id);
+                    price = Convert.ToInt32(cmd.ExecuteScalar());
+                }
+            }
+            if (p.Coin < price) { code = 1; return true; }
+            p.Coin -= price;
+            p.DailyGot.Add(id);
+            TaskReward(p, t);
+            p.Syncs.Add(DailyState(p));
+            p.SyncsEnd.Add(ShopInfo(p));    // after the client took its own price off (rewardMgr.cost_complete_coin)
             d = new JsonObject();
             return true;
         }

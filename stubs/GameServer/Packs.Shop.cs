@@ -60,6 +60,13 @@ namespace GameServer
 
         static readonly Random shopRandom = new Random();
 
+        // The coupon codes the stand-in takes (its own, none the client holds), each once a player, and what each gives.
+        static readonly System.Collections.Generic.Dictionary<string, JsonObject> Coupons = new System.Collections.Generic.Dictionary<string, JsonObject>
+        {
+            { "WELCOME", new JsonObject { ["diamond"] = 50, ["coin"] = 1000 } },
+            { "STAMINA", new JsonObject { ["sta"] = 60 } },
+        };
+
         // Returns false for a route this file does not serve.
         bool ShopPack(Player p, string route, string[] P, out JsonObject d, out int code)
         {
@@ -160,6 +167,55 @@ namespace GameServer
                         d = new JsonObject();
                         return true;
                     }
+                case "shop/buyGoods":   // ShopSys.ask_buy_local_goods -> do_buy_local_goods: P = goods (the store's), count;
+                    {                    // 1 too little to pay, 3 sold out, 4 below the shop's level, 5 no such goods
+                        NewBuyDay(p, now);
+                        int id, count;
+                        StoreGoods g = int.TryParse(P[0], out id) ? Array.Find(Stock, x => x.Id == id) : null;
+                        if (g == null || P.Length < 2 || !int.TryParse(P[1], out count) || count <= 0) { code = 5; return true; }
+                        int bought;
+                        p.StoreBought.TryGetValue(g.Id, out bought);
+                        if (bought + count > g.CanBuy) { code = 3; return true; }
+                        if (p.Level < StoreShop(g.Shop)["minLv"].GetValue<int>()) { code = 4; return true; }
+                        if (!Pay(p, g.NeedId, g.NeedQtt * count)) { code = 1; return true; }
+                        p.StoreBought[g.Id] = bought + count;
+                        p.Items[g.ContentId] = ItemCount(p, g.ContentId) + g.Count * count;
+                        p.Syncs.Add(new JsonObject { ["t"] = "item", ["i"] = new JsonArray { new JsonObject { ["id"] = g.ContentId, ["qtt"] = p.Items[g.ContentId] } } });
+                        p.Syncs.Add(ShopInfo(p));
+                        p.Syncs.Add(StoreSync(p));
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "shop/buySP":      // ShopSys.ask_buy_jnd -> do_buy_jnd: 2 too few diamonds, 3 the skill points full
+                    {
+                        // the n-th buy of the day costs vip_price's skill_price of row n (ShopSys.get_buy_jnd_price) and
+                        // gives the buy config's sp recover_num, while the points are below its recover_max
+                        NewBuyDay(p, now);
+                        JsonNode sp = Config(7)["sp"];
+                        int price = VipCfg("vip_price", Math.Min(p.SpBuys, LastPriceRow), "skill_price");
+                        if (p.Sp >= sp["general"]["recover_max"].GetValue<int>()) { code = 3; return true; }
+                        if (p.Diamond < price) { code = 2; return true; }
+                        p.Diamond -= price;
+                        p.Sp += sp["buy"]["recover_num"].GetValue<int>();
+                        p.SpBuys++;
+                        p.Syncs.Add(ShopInfo(p));
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "shop/coupon":     // ShopSys.ask_duihuan_ma -> do_duihuan_ma, which shows a refusal's "msg": P = the code
+                    {
+                        string key = string.Join(",", P).Trim().ToUpperInvariant();
+                        JsonObject r;
+                        if (!Coupons.TryGetValue(key, out r)) { code = 1; d = new JsonObject { ["msg"] = "No such code." }; return true; }
+                        if (p.Coupons.Contains(key)) { code = 2; d = new JsonObject { ["msg"] = "This code was used." }; return true; }
+                        p.Coupons.Add(key);
+                        p.Coin += RewardOf(r, "coin");
+                        p.Diamond += RewardOf(r, "diamond");
+                        p.Sta += RewardOf(r, "sta");
+                        p.Syncs.Add(ShopInfo(p));
+                        d = new JsonObject();
+                        return true;
+                    }
                 case "mail/mailBox":   // mailMgr.do_mail_init: P = the newest system, reward and player mail ids the client has
                     {
                         int[] after = new int[3];
@@ -218,6 +274,7 @@ namespace GameServer
             p.BuyStaTimes = 0;
             p.StoreBought.Clear();
             p.StoreRefreshed.Clear();
+            p.SpBuys = 0;
         }
 
         // Takes qtt of a resource (heroBase.ask_item_count_by_id's ids); false if the player has less.

@@ -128,7 +128,8 @@ namespace GameServer
                 ["hero_max_add"] = "0",
                 ["expe_coin"] = "0",
                 ["union_score"] = "0",
-                ["sp"] = "0",
+                ["sp"] = p.Sp.ToString(),           // skill points and their buys today (Packs.Shop.cs)
+                ["vip_sp"] = p.BuyDay == Today() ? p.SpBuys : 0,
                 ["sp_update_time"] = p.StaUpdateTime.ToString(),
                 ["star"] = "0",
                 ["chat"] = p.SpeakFree.ToString(),   // free world chat messages left today (Packs.Social.cs)

@@ -86,6 +86,9 @@ namespace GameServer
         public Dictionary<int, int> StoreBought = new Dictionary<int, int>();     // mall goods id -> bought today
         public Dictionary<int, int> StoreRefreshed = new Dictionary<int, int>();  // mall id -> refreshes today
         public int Renames;                            // names changed (the first change is free)
+        // the shop's other buys (Packs.Shop.cs): skill points and their buys today (reset with BuyDay), the coupon codes used
+        public int Sp, SpBuys;
+        public List<string> Coupons = new List<string>();
     }
 
     // One mail of a player's box (mailMgr's mailSystem / mailReward / mailPlayer).
