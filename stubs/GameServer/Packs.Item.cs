@@ -220,7 +220,7 @@ namespace GameServer
                         Hero h = new Hero { RealId = RoleRealId(roleId), RoleId = roleId };
                         p.Heroes.Add(h);
                         p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray { TroopEntry(h) } });
-                        p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
+                        p.SyncsEnd.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });   // after the client took its own count off
                         d = new JsonObject
                         {
                             ["heros"] = new JsonArray { new JsonObject
