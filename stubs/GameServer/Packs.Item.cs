@@ -1,4 +1,4 @@
-// Stands in for the game server's packs of the items, heroes and equipment panels.
+// Stands in for the game server's packs of the items, heroes and equipment panels: the bag, the summons, ore bought.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 using Microsoft.Data.Sqlite;

@@ -1,6 +1,6 @@
 // Stands in for the game server's sign-in rewards: the days a player came in this month, sent as the
 // "login" sync (rewardMgr.sysn_net_login_reward, shown by the login-days window ui7DayMag), and a day's
-// reward taken once (reward/receiveSign).
+// reward taken once (reward/receiveSign); and a daily task finished at once (reward/finishImmediately).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;

@@ -1,6 +1,6 @@
 // Stands in for the game server's packs of the shop and mail panels: coin and stamina bought with
-// diamonds and the mall's goods (ShopSys), and the mail box (mailMgr). Real-money goods never pass
-// here: they go to the payment SDK, which answers unpaid.
+// diamonds, the mall's goods, skill points and coupon codes (ShopSys), and the mail box (mailMgr).
+// Real-money goods never pass here: they go to the payment SDK, which answers unpaid.
 using System;
 using System.Text;
 using System.Text.Json.Nodes;
