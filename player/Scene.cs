@@ -328,8 +328,9 @@ namespace Player
         public static readonly string[] Made = { "roleInfoGui" };
 
         // Scripts the code adds itself and no scene or prefab object holds: a role's AI stands on an object of its
-        // own (lgCreateRoleMag, BattleSceneNpcMag), so the AI actions, finding none on the role, look it up by name.
-        public static readonly string[] AddedByCode = { "lgRoleAIMag" };
+        // own (lgCreateRoleMag, BattleSceneNpcMag), so the AI actions, finding none on the role, look it up by name;
+        // the summon windows' call buttons get theirs when a card opens them (lgSuperCall.InitSuperCallButton adds one where none is).
+        public static readonly string[] AddedByCode = { "lgRoleAIMag", "btSummonHeroEvent" };
 
         // The terrain size ("x,y,z") of a battle level's map object "mainMap" (mapBaseInfo.sceneName).
         public static readonly Dictionary<string, string> Terrains = new Dictionary<string, string>

@@ -135,9 +135,9 @@ namespace GameServer
                     };
                     return true;
                 case "shop/summon":     // babyCallSys.ask_baby_call_SB -> do_baby_call_SB; P = call type (1 coin, 2 diamonds,
-                    {                    // the ten-calls of SummonHero's cards: 3 diamonds, 5 coin), 1 free / 0 paid
+                    {                    // the ten-calls of SummonHero's cards: 3 diamonds, 5 coin; 4 the sacred call), 1 free / 0 paid
                         int type, free;
-                        if (!int.TryParse(P[0], out type) || (type != 1 && type != 2 && type != 3 && type != 5) || P.Length < 2 || !int.TryParse(P[1], out free))
+                        if (!int.TryParse(P[0], out type) || type < 1 || type > 5 || P.Length < 2 || !int.TryParse(P[1], out free))
                         {
                             code = 1;
                             return true;
@@ -150,7 +150,7 @@ namespace GameServer
                         else if (!PayCall(p, type)) { code = 2; return true; }   // cannot pay
                         // the heroes drawn: each new to the player, or souls of one it has
                         JsonArray troop = new JsonArray(), result = new JsonArray();
-                        for (int i = 0; i < (type < 3 ? 1 : TenCall); i++)
+                        for (int i = 0; i < (type == 3 || type == 5 ? TenCall : 1); i++)
                         {
                             int soul;
                             Hero h = DrawHero(p, out soul);
@@ -163,8 +163,8 @@ namespace GameServer
                         d = new JsonObject
                         {
                             ["bonus"] = new JsonObject(),
-                            ["result"] = new JsonObject { ["troop"] = result },
-                            ["sresult"] = new JsonObject(),
+                            ["result"] = type == 4 ? new JsonObject() : new JsonObject { ["troop"] = result },
+                            ["sresult"] = type == 4 ? new JsonObject { ["troop"] = result } : new JsonObject(),   // the sacred call's hero
                         };
                         return true;
                     }
@@ -332,12 +332,29 @@ namespace GameServer
         // 5 the normal's nine times, as callCfg.init lists them); false if the player cannot pay.
         bool PayCall(Player p, int type)
         {
+            if (type == 4)
+            {
+                // the sacred call (lgSuperCall): config 17's weekly price, base + delta x the day's calls (up to
+                // increaseLimit), in diamonds
+                NewBuyDay(p, System.DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+                JsonNode pr = Config(17)["weekly"]["price"];
+                if (!Pay(p, 4, (int)pr["base"] + (int)pr["delta"] * System.Math.Min(p.SuperCalls, (int)pr["increaseLimit"]))) return false;
+                p.SuperCalls++;
+                p.Syncs.Add(SuperCallSync(p));
+                return true;
+            }
             string[] need = Config(1)[type == 2 ? "excellent" : type == 3 ? "goddess" : "normal"]["need"].GetValue<string>().Split(',');
             int cost = int.Parse(need[1]) * (type == 5 ? 9 : 1);
             if (need[0] == "1" && p.Coin >= cost) p.Coin -= cost;
             else if (need[0] == "4" && p.Diamond >= cost) p.Diamond -= cost;
             else return false;
             return true;
+        }
+
+        // The day's sacred calls, as the "dailyLog" sync holds them (dailyLog.SuperCallNum, the price lgSuperCall shows).
+        static JsonObject SuperCallSync(Player p)
+        {
+            return new JsonObject { ["t"] = "dailyLog", ["i"] = new JsonObject { ["SuperCallNum"] = p.BuyDay == Today() ? p.SuperCalls : 0 } };
         }
 
         // A hero drawn: new to the player (soul 0), or CallSoul souls to the one it has.

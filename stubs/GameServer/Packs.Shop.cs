@@ -275,6 +275,7 @@ namespace GameServer
             p.StoreBought.Clear();
             p.StoreRefreshed.Clear();
             p.SpBuys = 0;
+            p.SuperCalls = 0;
         }
 
         // Takes qtt of a resource (heroBase.ask_item_count_by_id's ids); false if the player has less.

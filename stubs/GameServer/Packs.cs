@@ -152,6 +152,7 @@ namespace GameServer
             NormalEquipSyncs(p);    // the heroes' equipment (Packs.Equip.cs), after the heroes
             NewBuyDay(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             p.SyncsEnd.Add(StoreSync(p));
+            p.SyncsEnd.Add(SuperCallSync(p));       // the day's sacred calls (Packs.Item.cs)
             p.SyncsEnd.Add(SignState(p));           // the month's login days (Packs.Reward.cs)
         }
 

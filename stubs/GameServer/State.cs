@@ -88,6 +88,7 @@ namespace GameServer
         public int Renames;                            // names changed (the first change is free)
         // the shop's other buys (Packs.Shop.cs): skill points and their buys today (reset with BuyDay), the coupon codes used
         public int Sp, SpBuys;
+        public int SuperCalls;                         // sacred calls today (Packs.Item.cs), reset with BuyDay
         public List<string> Coupons = new List<string>();
     }
 

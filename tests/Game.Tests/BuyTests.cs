@@ -93,6 +93,20 @@ public class BuyScreenTests : IClassFixture<StartTests.Server>
 		Assert.Contains("NoticeMsg label \"Not enough diamonds.\"", o);
 		Assert.Equal(new[] { 100, 0 }, Server(() => new[] { me.Diamond, me.Heroes.Count }));
 	}
+	// The summon screen's sacred card, its call (lgSuperCall): the week's hero for the weekly price, 300 diamonds, then
+	// 350 for the day's next (the "dailyLog" count the show's repeat button prices).
+	[Fact]
+	public void The_sacred_call_draws_a_hero_at_the_days_rising_price()
+	{
+		GameServer.Player me;
+		string o = TestKit.Play(server.Assets, Enter(out me, p => p.Diamond = 500) + "click " + Index + "ActiveButtonList13\"\nframes 30\n" +
+			"click " + Index + "ActiveButtonControlObjList13/CardRoot/CardPrefb(Clone)#3/SummonButton\"\nframes 20\n" +
+			"click \"UI Root (2D)/Panel_SuperCall/SuperCallButton\"\nframes 600\n" +
+			"dump " + Index + "ActiveButtonControlObjList13/SummonPoint/SummonPrefab(Clone)\"\n", 120000);
+		Assert.Contains("SummonPrefab(Clone)/RoleLevel label \"Lv.1\"", o);
+		Assert.Contains("SummonPrefab(Clone)/RepeatBTLb label \"350\"", o);
+		Assert.Equal(new[] { 200, 1, 1 }, Server(() => new[] { me.Diamond, me.Heroes.Count, me.SuperCalls }));
+	}
 }
 
 public class BuyTests : IDisposable
