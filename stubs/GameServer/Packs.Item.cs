@@ -187,12 +187,7 @@ namespace GameServer
                         {
                             int soul;
                             Hero h = DrawHero(p, out soul);
-                            if (soul == 0)
-                                heros.Add(new JsonObject
-                                {
-                                    ["id"] = h.RoleId, ["level"] = h.Level, ["exp"] = h.Exp, ["qlevel"] = h.QLevel, ["uuid"] = h.RealId.ToString(),
-                                    ["create_time"] = now, ["skill"] = new JsonArray(),
-                                });
+                            if (soul == 0) heros.Add(HerosEntry(h, now));
                             troop.Add(TroopEntry(h));
                         }
                         p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = troop });
@@ -221,14 +216,7 @@ namespace GameServer
                         p.Heroes.Add(h);
                         p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray { TroopEntry(h) } });
                         p.SyncsEnd.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });   // after the client took its own count off
-                        d = new JsonObject
-                        {
-                            ["heros"] = new JsonArray { new JsonObject
-                            {
-                                ["id"] = h.RoleId, ["level"] = h.Level, ["exp"] = h.Exp, ["qlevel"] = h.QLevel, ["uuid"] = h.RealId.ToString(),
-                                ["create_time"] = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds(), ["skill"] = new JsonArray(),
-                            } },
-                        };
+                        d = new JsonObject { ["heros"] = new JsonArray { HerosEntry(h, System.DateTimeOffset.UtcNow.ToUnixTimeSeconds()) } };
                         return true;
                     }
                 case "shop/buyOre":         // ShopSys.ask_buy_ore -> do_buy_ore (EquipmentUpStar, the ore a star up lacks): P = ore, count;
@@ -349,6 +337,16 @@ namespace GameServer
             else if (need[0] == "4" && p.Diamond >= cost) p.Diamond -= cost;
             else return false;
             return true;
+        }
+
+        // A hero as a call's "heros" carries it (babyPackMgr.net_baby_to_packet, helpFunction.create_baby_form_net_msg).
+        static JsonObject HerosEntry(Hero h, long now)
+        {
+            return new JsonObject
+            {
+                ["id"] = h.RoleId, ["level"] = h.Level, ["exp"] = h.Exp, ["qlevel"] = h.QLevel, ["uuid"] = h.RealId.ToString(),
+                ["create_time"] = now, ["skill"] = new JsonArray(),
+            };
         }
 
         // The day's sacred calls, as the "dailyLog" sync holds them (dailyLog.SuperCallNum, the price lgSuperCall shows).

@@ -93,6 +93,7 @@ public class BuyScreenTests : IClassFixture<StartTests.Server>
 		Assert.Contains("NoticeMsg label \"Not enough diamonds.\"", o);
 		Assert.Equal(new[] { 100, 0 }, Server(() => new[] { me.Diamond, me.Heroes.Count }));
 	}
+
 	// The summon screen's sacred card, its call (lgSuperCall): the week's hero for the weekly price, 300 diamonds, then
 	// 350 for the day's next (the "dailyLog" count the show's repeat button prices).
 	[Fact]
