@@ -69,6 +69,8 @@ namespace GameServer
                         p.Guide = State.NewGuide;       // the new player's guide, all of its steps to do
                         p.CreateTime = now;
                         p.StaUpdateTime = now;
+                        p.SyncsEnd.Add(DailyState(p));      // the day's tasks and the achievements, as init gives them (a task finished at once)
+                        p.SyncsEnd.Add(MainlineState(p));
                         LoginSyncs(p);
                         return Full(p);
                     }
