@@ -68,6 +68,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7/lg3HeroButtonMagCS", Scripts = new[] { "lg3HeroButtonMag" }, Active = false },
             // the hero screen's break-down prompt (HeroDecomposeMsg.Ins: set in its Start, which hides it)
             new Entry { Path = "UI Root (2D)/Panel_HeroDecompose", Scripts = new[] { "HeroDecomposeMsg" } },
+            // the hero screen's star-up window (UpStarMag.Ins, set in its Awake; lgHeroMag.CB_Upstar opens it)
+            new Entry { Path = "UI Root (2D)/Panel_UpStar", Scripts = new[] { "UpStarMag" } },
             // the equipment screen (function 20) its equipment button opens beside the hero (Panel_Equipment): the slot
             // list, the worn piece's panel, the bag's pieces for a slot, the level and star windows, which reach each other
             // by class name once their Start ran (BaseItem), with the parts they open and close by and their buttons
@@ -119,6 +121,12 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/MyyuanzhenMag", Scripts = new[] { "lgyuanzhenMag" }, Active = false },
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
             new Entry { Path = "sdk_fs", Scripts = new[] { "yj_sdk" } },
+            // the login screen's server list (server choice): its button fills it (btClickSelServer), the list window
+            // holds the servers' rows (ServerList) and sounds as it closes
+            new Entry { Path = "UI Root (2D)/UI_Panle_Login/BT_SelServer", Scripts = new[] { "btClickSelServer" } },
+            new Entry { Path = "UI Root (2D)/Panel_SelServer", Scripts = new[] { "ServerList", "btSelectServerCloseSound" }, Active = false },
+            // the settings panel the main screen's settings button opens (UISettingMag: the music and sound toggles)
+            new Entry { Path = "UI Root (2D)/Panel_Setting", Scripts = new[] { "UISettingMag" }, Active = false },
             // the "loading mail" line mailMgr shows and hides (loadInfo.setInfo / closeInfo)
             new Entry { Path = "UI Root (2D)/loadInfo", Scripts = new[] { "loadInfo" } },
             // the pop-up windows of the main screen (coin bought, unions, the arena's fight log) and its notices
@@ -227,6 +235,8 @@ namespace Player
         // buttons a second after the hero's model (SummonHeroFxMag.OnFXBegin, then LoadingModel's CloseUI).
         public static readonly Dictionary<string, string> Values = new Dictionary<string, string>
         {
+            // ("path:Script.field" for one object's) the server list's rows, two a line (ServerList.setData)
+            { "UI Root (2D)/Panel_SelServer/grid:UIGrid.maxPerLine", "2" },
             { "SummonHeroFxMag.LoadingUIDelay", "1" },
             // the guide (lgTrainingMag): where its prefabs stand, one guide prefab for each step from 2 (the step less 2
             // indexes them), its tip box; each guide shows two tips (StepS), whose button leads to the next
@@ -247,6 +257,26 @@ namespace Player
             { "UI Root (2D)/UI_Panle_Index/BT_Huodong", "UI Root (2D)/UI_Panle_Index:CB_OpenHuodong" },
             { "UI Root (2D)/Panel_7Day/lingquBtn", "UI Root (2D)/Panel_7Day:lingqu" },
             { "UI Root (2D)/Panel_7Day/BackButtonImg", "UI Root (2D)/Panel_7Day:close7Day" },
+            // the main screen's settings button opens the settings (UISettingMag.OpenUI, after Activates shows the panel)
+            { "UI Root (2D)/UI_Panle_Index/BT_Setting", "UI Root (2D)/Panel_Setting:OpenUI" },
+            // the union window's dungeon: its challenge and tries buttons (lgHaveUnionMsg.Challenge, AddTime), and the
+            // union dungeon window's (lgClanDungeonMag, PopInformationWindow.ClanDungeon): the boss's fight, its
+            // spoils, a spoil's auction, a bid and the record of those given out
+            { "UI Root (2D)/PopInformationWindow/HaveUnionMsg/ChallengeButton", "UI Root (2D)/PopInformationWindow/HaveUnionMsg:Challenge" },
+            { "UI Root (2D)/PopInformationWindow/HaveUnionMsg/AddTimeButton", "UI Root (2D)/PopInformationWindow/HaveUnionMsg:AddTime" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/FubenPanel/FightButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenBossCamp" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/FubenPanel/RewardButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenReward" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/RewardPanel/AucButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenAuc" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/FubenPanel/RecButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenRec" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/AucPanel/BidButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:Bid" },
+        };
+
+        // The windows a button shows when clicked (NGUI's UIButtonActivate): the login screen's server list, the main
+        // screen's settings.
+        public static readonly Dictionary<string, string> Activates = new Dictionary<string, string>
+        {
+            { "UI Root (2D)/UI_Panle_Login/BT_SelServer", "UI Root (2D)/Panel_SelServer" },
+            { "UI Root (2D)/UI_Panle_Index/BT_Setting", "UI Root (2D)/Panel_Setting" },
         };
 
         // The tween a script's UITweener field holds ("Script.field"), as the code plays it.
@@ -256,16 +286,19 @@ namespace Player
             { "UpGradeMag.TweenPosition", "TweenPosition" }, { "UpGradeMag.LeftTweenPosition", "TweenPosition" },
             { "UIMOMOMag.MOMOTween", "TweenPosition" },
             // the pop-up windows open and close with a scale tween
+            { "UpStarMag.TweenScale", "TweenScale" },   // the hero's star-up window
             { "lgHeroCall.Tween", "TweenScale" }, { "lgSuperCall.Tween", "TweenScale" }, { "lgCombatBabyMag.tween", "TweenScale" },
             { "lgOneMailInfoMag.Teeenscale", "TweenScale" }, { "lgMallMag.showTweener", "TweenScale" },
             { "PopInformationWindow.GoldTween", "TweenScale" }, { "lgPvpLog.Tween", "TweenScale" },
             { "lgUnionMsg.ChangeImgsTween", "TweenScale" },
             // the confirm prompt the union's making asks on (NewNoticeMsg.PopNotice8Panel, closed by its tween's end)
             { "NewNoticeMsg.Notice8Tween", "TweenScale" },
+            { "NewNoticeMsg.Notice9Tween", "TweenScale" },      // and the one buying the union dungeon's tries asks on (popNotice9Panel)
             { "lgHaveUnionMsg.UnionManageTween", "TweenScale" }, { "lgHaveUnionMsg.MemberManageTween", "TweenScale" },
             { "lgHaveUnionMsg.ChangeWordTween", "TweenScale" }, { "lgHaveUnionMsg.UnionSetTween", "TweenScale" },
             { "lgHaveUnionMsg.ChangeImgsTween", "TweenScale" }, { "lgHaveUnionMsg.UnionFunbenTween", "TweenScale" },
             { "lgHaveUnionMsg.MemberInfoTween", "TweenScale" },
+            { "lgHaveUnionMsg.Like_Big_GodTween", "TweenScale" },   // the worship coin's window (the union window's jobs)
         };
 
         // Prefabs the code loads with Resources.Load and instantiates, expecting these scripts' Awake
@@ -296,6 +329,8 @@ namespace Player
             { "UI/Training/TipBox/TipBox0", new[] { "lgInfoItem" } },
             { "UI/BattleTrainning/BattleTraining/lgBTTrain1", new[] { "lgBTTrain1" } },
             { "lgBTTrain1/TipPrab", new[] { "lgInfoItem" } },
+            // the server list's row and page (ServerList.server_ui, btClickSelServer.serverLeft_ui)
+            { "ServerList/server_ui", new[] { "bt_server_info" } }, { "btClickSelServer/serverLeft_ui", new[] { "ServerPage" } },
         };
 
         // The parts of a prefab that its scripts pick out by name among the existing children ("path" or
@@ -351,6 +386,16 @@ namespace Player
         public static readonly Dictionary<string, List<Entry>> Levels = new Dictionary<string, List<Entry>>
         {
             { "loadingScene", new List<Entry> { new Entry { Path = "LoadingCamera", Scripts = new[] { "lgLoadingCB" } } } },
+        };
+
+        // Script fields the editor linked to an object elsewhere in the scene ("Script.field" -> its path): the login
+        // screen's password window, whose e-mail field its opening button fills (account jobs),
+        public static readonly Dictionary<string, string> Refs = new Dictionary<string, string>
+        {
+            { "btGoModifyPW.obj_email", "UI Root (2D)/UI_Panle_Login/BT_Modify/obj_email" },
+            // and its server list window, with the grid of its pages
+            { "btClickSelServer.serverListUI", "UI Root (2D)/Panel_SelServer" },
+            { "btClickSelServer.serverLeftPages", "UI Root (2D)/Panel_SelServer/LeftPages/grid" },
         };
 
         // Script fields the editor left empty, as the code sets them itself ("Script.field"): the team setting's battlefield

@@ -45,6 +45,7 @@ namespace GameServer
         public int[] SkillLvl = { 1, 1, 1, 1 }, SkillQlt = { 1, 1, 1, 1 };
         public Dictionary<int, int[]> Teams = new Dictionary<int, int[]>();
         public int CurTeam;
+        public int[] Partners = new int[0];   // the team's helper places (troop/setPartner, Packs.Hero.cs): real ids, 0 an empty one
         public int PackageCount = 50;  // cells of the bag
         // friends and union (Packs.Social.cs): players by PlayerId
         public List<int> Friends = new List<int>();
@@ -53,6 +54,11 @@ namespace GameServer
         public int UnionId;                            // 0 when in no union
         public long LastLogin;                         // unix time of the last init (a union member's last login)
         public int SpeakFree = 5;                      // free world chat messages left today
+        // the union window's jobs (Packs.Union.cs): the UTC day of the worships made and the dungeon's tries left,
+        // the coin worshippers left to take, the union coin and points, the union fight started (its map, 0 none)
+        // and the spoil last bid on
+        public long UnionDay = -1;
+        public int UnionWorships, UnionTries, WorshipCoin, UnionCoin, UnionScore, UnionFight, UnionBidBoss, UnionBidEquip;
         public System.Text.Json.Nodes.JsonArray Syncs = new System.Text.Json.Nodes.JsonArray();  // the "s" of the next reply
         public Dictionary<int, int> Items = new Dictionary<int, int>();   // the bag (Packs.Item.cs): item id -> count
         public List<Hero> Heroes = new List<Hero>();                      // the heroes (troops) the player has (Packs.Item.cs)
@@ -129,6 +135,9 @@ namespace GameServer
         public const int StartCoin = 1000, StartDiamond = 50, StartSta = 120;
         // A new role's guide (lgTrainingMag's steps): the first fight (1), then the main screen's guides 2 to 19.
         public const string NewGuide = "1;2;3;4;5;6;7;8;9;10;11;12;13;14;15;16;17;18;19";
+        // The level a new role starts at (the server's command line; 1 unless given), so the screens the
+        // client opens at higher levels can be reached.
+        public int StartLevel = 1;
 
         public static string NewToken()
         {

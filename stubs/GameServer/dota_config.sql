@@ -59,6 +59,8 @@ INSERT INTO item_resources VALUES (1, '0', 'Coin', 'Item,res_coin', 1, 0, 'Coin.
  (2, '0', 'Repute', 'Item,res_repute', 1, 0, 'Repute.'),
  (3, '0', 'Merit', 'Item,res_merit', 1, 0, 'Merit.'),
  (4, '0', 'Diamond', 'Item,res_diamond', 1, 0, 'Diamonds.'),
+ (8, '0', 'Union coin', 'Item,res_union_coin', 1, 0, 'Coin of the union''s shop.'),
+ (10, '0', 'Union points', 'Item,res_union_score', 1, 0, 'Points to bid on the union boss''s spoils.'),
  (5000, '1', 'Iron ore', 'Item,res_5000', 1, 5, 'Ore for raising heroes.'),
  (5001, '1', 'Silver ore', 'Item,res_5001', 2, 10, 'Ore for raising heroes.'),
  (5005, '2', 'Scroll', 'Item,res_5005', 1, 5, 'A scroll of skills.');
@@ -256,6 +258,16 @@ INSERT INTO map VALUES
  (10000, 'First fight', 'The hero''s first fight.', 0, 0, 1, 3, 0, 1, 99, 'Map_01', 0, 0, 0, 0, 0,
   '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":2,"Level":1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
   300, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1);
+-- the union window's maps: its dungeon (unionFB.map_id, unionSys.FunbeBossId), whose reward the server gives a
+-- won fight (union/battleOver), and its boss's (the server stand-in's union boss, Packs.Union.cs), whose monster of
+-- level -1 is the boss at the union's boss level and life (xdBattleSceneLeader.Boss_Lav, Boss_NowHp)
+INSERT INTO map VALUES
+ (10004, 'Union dungeon', 'The union''s raiders in the old keep.', 0, 0, 1, 3, 0, 10, 99, 'Map_01', 0, 0, 0, 0, 0,
+  '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":2,"Level":1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
+  300, 120, '{"coin":300,"unionCoin":20,"unionScore":50}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
+ (10005, 'Union boss', 'The warlord of the old keep.', 0, 0, 1, 3, 0, 20, 99, 'Map_01', 0, 0, 0, 0, 0,
+  '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":1,"Level":-1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
+  300, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1);
 
 -- config: id (configDB.createCfgClass), describe, config JSON. 3 = born points (mapStartPosCfg): 0 the team,
 -- 1 the arena's foe (BattleSceneNpcMag), 2 and 3 the monsters.
@@ -272,9 +284,9 @@ INSERT INTO config VALUES
  (15, 'Stars', '{"soul":[{"star":0,"activate":0,"upgrade":10},{"star":1,"activate":10,"upgrade":20},{"star":2,"activate":20,"upgrade":40},{"star":3,"activate":40,"upgrade":80},{"star":4,"activate":80,"upgrade":160},{"star":5,"activate":160,"upgrade":0}],"growth":[{"star":0,"per":0},{"star":1,"per":10},{"star":2,"per":20},{"star":3,"per":35},{"star":4,"per":50},{"star":5,"per":70}]}');
 
 -- (the team) 11 = the heroes the player leads (zhujueBabyOpenCfg): from each level the fight places open
--- (qttLimit's qtt), and the helper places (xiaohuoban; none here).
+-- (qttLimit's qtt), and the helper places from their levels (xiaohuoban: place, minLv; troop/setPartner).
 INSERT INTO config VALUES
- (11, 'Team places', '{"qttLimit":[{"level":1,"qtt":1},{"level":10,"qtt":2},{"level":20,"qtt":3},{"level":30,"qtt":4}],"xiaohuoban":[]}');
+ (11, 'Team places', '{"qttLimit":[{"level":1,"qtt":1},{"level":10,"qtt":2},{"level":20,"qtt":3},{"level":30,"qtt":4}],"xiaohuoban":[{"pos":1,"minLv":10},{"pos":2,"minLv":20}]}');
 
 -- ---- The bag (itemDataDB.loadConfig) ----
 -- item: icon "atlas,sprite"; using_type itemDefine.item_using_type (2 diamond card, 3 coin card, 4 stamina,
@@ -295,9 +307,10 @@ INSERT INTO item VALUES
  (1043, 'Exp card IV',    'Item,item_1043', 4, 5, 500, 1, 1,  'The player gains 500 exp.', 50, 0, 1),
  (1044, 'Exp card V',     'Item,item_1044', 5, 5, 1000, 1, 1, 'The player gains 1000 exp.', 100, 0, 1);
 
--- role_exp (roleDataDB.loadLvlExpConfig): the exp a role needs to leave each level; 0 at the top level.
+-- role_exp (roleDataDB.loadLvlExpConfig): the exp a role needs to leave each level; 0 at the top level, 32, the
+-- highest the client gates on (the guide opens the team there, lgTrainingMag; unions and the arena from 10 and 15).
 CREATE TABLE role_exp (lvl INTEGER PRIMARY KEY, exp INTEGER);
-INSERT INTO role_exp VALUES (1, 100), (2, 200), (3, 300), (4, 400), (5, 500), (6, 600), (7, 700), (8, 800), (9, 900), (10, 0);
+INSERT INTO role_exp VALUES (1, 100), (2, 200), (3, 300), (4, 400), (5, 500), (6, 600), (7, 700), (8, 800), (9, 900), (10, 1000), (11, 1100), (12, 1200), (13, 1300), (14, 1400), (15, 1500), (16, 1600), (17, 1700), (18, 1800), (19, 1900), (20, 2000), (21, 2100), (22, 2200), (23, 2300), (24, 2400), (25, 2500), (26, 2600), (27, 2700), (28, 2800), (29, 2900), (30, 3000), (31, 3100), (32, 0);
 
 -- (the arena) 7 = prices of what diamonds buy (buyCfg.init reads every section): the arena's challenge
 -- refill costs base + delta x (times bought, up to increaseLimit), ending its cooldown arenaRefreshTime's base;
