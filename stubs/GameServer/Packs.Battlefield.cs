@@ -15,7 +15,7 @@ namespace GameServer
         // rank board (uiBattleFieldMag.dataDoneShowRank shows ten), and a win's coin and repute by the level.
         const int BattlefieldOpenLevel = 30, BattlefieldTries = 5, BattlefieldToken = 1091, BattlefieldRankShown = 10;
         const int BattlefieldWinCoin = 10, BattlefieldWinRepute = 5;
-        const int BattlefieldMap = 10004;   // the config DB's map of its fights
+        const int BattlefieldMap = 10010;   // the config DB's map of its fights
         // The level brackets (id, first level, last level): the stand-in's own.
         static readonly int[][] BattlefieldAreas = { new[] { 1, 30, 44 }, new[] { 2, 45, 60 } };
 

@@ -59,6 +59,8 @@ INSERT INTO item_resources VALUES (1, '0', 'Coin', 'Item,res_coin', 1, 0, 'Coin.
  (2, '0', 'Repute', 'Item,res_repute', 1, 0, 'Repute.'),
  (3, '0', 'Merit', 'Item,res_merit', 1, 0, 'Merit.'),
  (4, '0', 'Diamond', 'Item,res_diamond', 1, 0, 'Diamonds.'),
+ (8, '0', 'Union coin', 'Item,res_union_coin', 1, 0, 'Coin of the union''s shop.'),
+ (10, '0', 'Union points', 'Item,res_union_score', 1, 0, 'Points to bid on the union boss''s spoils.'),
  (5000, '1', 'Iron ore', 'Item,res_5000', 1, 5, 'Ore for raising heroes.'),
  (5001, '1', 'Silver ore', 'Item,res_5001', 2, 10, 'Ore for raising heroes.'),
  (5005, '2', 'Scroll', 'Item,res_5005', 1, 5, 'A scroll of skills.');
@@ -251,11 +253,28 @@ INSERT INTO map VALUES
 -- the arena's map (arenaSys.mapID): no waves, the foe's team is the fight
  (10002, 'Arena', 'A fight with a player of the ladder.', 0, 0, 1, 3, 0, 15, 99, 'Map_01', 0, 0, 0, 0, 0,
   '{"TriggerEventList":[],"MonsterWaveInfoList":[],"WaveTaInfoList":[],"CreatePos":[]}',
-  180, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1);
+  180, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
+-- the new player's first fight (config 8, lgTrainingMag's step 1): the raiders of the gate, outside the areas
+ (10000, 'First fight', 'The hero''s first fight.', 0, 0, 1, 3, 0, 1, 99, 'Map_01', 0, 0, 0, 0, 0,
+  '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":2,"Level":1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
+  300, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1);
+-- the union window's maps: its dungeon (unionFB.map_id, unionSys.FunbeBossId), whose reward the server gives a
+-- won fight (union/battleOver), and its boss's (the server stand-in's union boss, Packs.Union.cs), whose monster of
+-- level -1 is the boss at the union's boss level and life (xdBattleSceneLeader.Boss_Lav, Boss_NowHp)
+INSERT INTO map VALUES
+ (10004, 'Union dungeon', 'The union''s raiders in the old keep.', 0, 0, 1, 3, 0, 10, 99, 'Map_01', 0, 0, 0, 0, 0,
+  '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":2,"Level":1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
+  300, 120, '{"coin":300,"unionCoin":20,"unionScore":50}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
+ (10005, 'Union boss', 'The warlord of the old keep.', 0, 0, 1, 3, 0, 20, 99, 'Map_01', 0, 0, 0, 0, 0,
+  '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":1,"Level":-1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
+  300, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1);
 
 -- config: id (configDB.createCfgClass), describe, config JSON. 3 = born points (mapStartPosCfg): 0 the team,
 -- 1 the arena's foe (BattleSceneNpcMag), 2 and 3 the monsters.
 CREATE TABLE config (id INTEGER PRIMARY KEY, describe TEXT, config TEXT);
+-- 8 = the new player's first fight (NewLeaderCfg): its map, the player's level and quality there, the foes.
+INSERT INTO config VALUES
+ (8, 'First fight', '{"mapId":10000,"level":1,"quality":1,"enemy":[]}');
 INSERT INTO config VALUES
  (3, 'Born points', '{"points":[{"id":0,"po":"12,0,20"},{"id":1,"po":"18,0,20"},{"id":2,"po":"18,0,20"},{"id":3,"po":"30,0,20"}]}');
 
@@ -265,9 +284,9 @@ INSERT INTO config VALUES
  (15, 'Stars', '{"soul":[{"star":0,"activate":0,"upgrade":10},{"star":1,"activate":10,"upgrade":20},{"star":2,"activate":20,"upgrade":40},{"star":3,"activate":40,"upgrade":80},{"star":4,"activate":80,"upgrade":160},{"star":5,"activate":160,"upgrade":0}],"growth":[{"star":0,"per":0},{"star":1,"per":10},{"star":2,"per":20},{"star":3,"per":35},{"star":4,"per":50},{"star":5,"per":70}]}');
 
 -- (the team) 11 = the heroes the player leads (zhujueBabyOpenCfg): from each level the fight places open
--- (qttLimit's qtt), and the helper places (xiaohuoban; none here).
+-- (qttLimit's qtt), and the helper places from their levels (xiaohuoban: place, minLv; troop/setPartner).
 INSERT INTO config VALUES
- (11, 'Team places', '{"qttLimit":[{"level":1,"qtt":1},{"level":10,"qtt":2},{"level":20,"qtt":3},{"level":30,"qtt":4}],"xiaohuoban":[]}');
+ (11, 'Team places', '{"qttLimit":[{"level":1,"qtt":1},{"level":10,"qtt":2},{"level":20,"qtt":3},{"level":30,"qtt":4}],"xiaohuoban":[{"pos":1,"minLv":10},{"pos":2,"minLv":20}]}');
 
 -- ---- The bag (itemDataDB.loadConfig) ----
 -- item: icon "atlas,sprite"; using_type itemDefine.item_using_type (2 diamond card, 3 coin card, 4 stamina,
@@ -288,9 +307,10 @@ INSERT INTO item VALUES
  (1043, 'Exp card IV',    'Item,item_1043', 4, 5, 500, 1, 1,  'The player gains 500 exp.', 50, 0, 1),
  (1044, 'Exp card V',     'Item,item_1044', 5, 5, 1000, 1, 1, 'The player gains 1000 exp.', 100, 0, 1);
 
--- role_exp (roleDataDB.loadLvlExpConfig): the exp a role needs to leave each level; 0 at the top level.
+-- role_exp (roleDataDB.loadLvlExpConfig): the exp a role needs to leave each level; 0 at the top level, 32, the
+-- highest the client gates on (the guide opens the team there, lgTrainingMag; unions and the arena from 10 and 15).
 CREATE TABLE role_exp (lvl INTEGER PRIMARY KEY, exp INTEGER);
-INSERT INTO role_exp VALUES (1, 100), (2, 200), (3, 300), (4, 400), (5, 500), (6, 600), (7, 700), (8, 800), (9, 900), (10, 0);
+INSERT INTO role_exp VALUES (1, 100), (2, 200), (3, 300), (4, 400), (5, 500), (6, 600), (7, 700), (8, 800), (9, 900), (10, 1000), (11, 1100), (12, 1200), (13, 1300), (14, 1400), (15, 1500), (16, 1600), (17, 1700), (18, 1800), (19, 1900), (20, 2000), (21, 2100), (22, 2200), (23, 2300), (24, 2400), (25, 2500), (26, 2600), (27, 2700), (28, 2800), (29, 2900), (30, 3000), (31, 3100), (32, 0);
 
 -- (the arena) 7 = prices of what diamonds buy (buyCfg.init reads every section): the arena's challenge
 -- refill costs base + delta x (times bought, up to increaseLimit), ending its cooldown arenaRefreshTime's base;
@@ -368,20 +388,33 @@ INSERT INTO role SELECT 102, 'Ranger', normalAttack, magicAttack, phyDefense, ma
  role WHERE id = 3;
 
 -- (the battlefield, Packs.Battlefield.cs) its fights' map (the level brackets' map_id): the arena's, under its own id
-INSERT INTO map SELECT 10004, 'Battlefield', 'A fight with a player of the bracket.', stamina, area_id, levelType, mapType,
+INSERT INTO map SELECT 10010, 'Battlefield', 'A fight with a player of the bracket.', stamina, area_id, levelType, mapType,
  exp, 30, dayTimes, sceneName, meAction, friendAction, areaPos, KillThisId, KillThisNum, monsterInfo, time, star_time,
  reward, small_pic, icon, music, sub_id, icon_before, icon_bg, diaoluoshuoming, MapIntensity FROM map WHERE id = 10002;
 -- 13 = a bracket's rank rewards (soRankjlCfg), 14 = its rewards of wins in a row (soLSjlCfg: comboTimes the wins), by
 -- the brackets' ids; rwdId a reward_content row.
 INSERT INTO config VALUES
- (13, 'Battlefield ranks', '{"rwdList":[{"area":1,"rwd":[{"icon":"Item,res_diamond","rwdId":203,"name":"First of the bracket"}]},{"area":2,"rwd":[{"icon":"Item,res_diamond","rwdId":203,"name":"First of the bracket"}]}]}'),
- (14, 'Battlefield streaks', '{"rwdList":[{"area":1,"rwd":[{"icon":"Item,res_coin","rwdId":201,"name":"Two wins","comboTimes":2},{"icon":"Item,res_diamond","rwdId":202,"name":"Five wins","comboTimes":5}]},{"area":2,"rwd":[{"icon":"Item,res_coin","rwdId":201,"name":"Two wins","comboTimes":2},{"icon":"Item,res_diamond","rwdId":202,"name":"Five wins","comboTimes":5}]}]}');
+ (13, 'Battlefield ranks', '{"rwdList":[{"area":1,"rwd":[{"icon":"Item,res_diamond","rwdId":303,"name":"First of the bracket"}]},{"area":2,"rwd":[{"icon":"Item,res_diamond","rwdId":303,"name":"First of the bracket"}]}]}'),
+ (14, 'Battlefield streaks', '{"rwdList":[{"area":1,"rwd":[{"icon":"Item,res_coin","rwdId":301,"name":"Two wins","comboTimes":2},{"icon":"Item,res_diamond","rwdId":302,"name":"Five wins","comboTimes":5}]},{"area":2,"rwd":[{"icon":"Item,res_coin","rwdId":301,"name":"Two wins","comboTimes":2},{"icon":"Item,res_diamond","rwdId":302,"name":"Five wins","comboTimes":5}]}]}');
 INSERT INTO reward_content VALUES
- (201, 'Two wins in a row on the battlefield.', '{"coin":1000}'),
- (202, 'Five wins in a row on the battlefield.', '{"diamond":20}'),
- (203, 'First of a battlefield bracket.', '{"diamond":50}');
+ (301, 'Two wins in a row on the battlefield.', '{"coin":1000}'),
+ (302, 'Five wins in a row on the battlefield.', '{"diamond":20}'),
+ (303, 'First of a battlefield bracket.', '{"diamond":50}');
 
--- (the expedition, Packs.Expedition.cs) its fights' map (arenaSys.YzmapID): the arena's, under its own id
-INSERT INTO map SELECT 10005, 'Expedition', 'A stage of the expedition.', stamina, area_id, levelType, mapType,
- exp, 25, dayTimes, sceneName, meAction, friendAction, areaPos, KillThisId, KillThisNum, monsterInfo, time, star_time,
- reward, small_pic, icon, music, sub_id, icon_before, icon_bg, diaoluoshuoming, MapIntensity FROM map WHERE id = 10002;
+-- (the trial, shilianSys.loadConfig) shilian_mod: a campaign (zyType, zy_type) with its texts, reward_content of its
+-- end (rewardID), tries a day (allTimes), icons "atlas,sprite", races allowed (100 any team) and the weekdays it is
+-- open (0 Sunday); shilian: a trial of it (type) with its stamina, map, level and icon. Map 20001 (of no area, as
+-- the arena's): two waves, one after the other (TriggerEvent 4), the second the boss (monster 500, the bossId trial/startSB gives).
+CREATE TABLE shilian_mod (zyType INTEGER PRIMARY KEY, zyName TEXT, describe1 TEXT, describe2 TEXT, describe3 TEXT,
+ describe4 TEXT, describe5 TEXT, rewardID INTEGER, allTimes INTEGER, icon TEXT, slname_icon TEXT, race TEXT, open TEXT);
+INSERT INTO shilian_mod VALUES
+ (1, 'Misty Woods', 'Any team.', 'Two tries a day.', 'A rest of ten minutes after each.', 'Coin.', 'Your team fights.',
+  201, 2, 'Exam,zy_1', 'Exam,zy_name_1', '100', '0,1,2,3,4,5,6');
+CREATE TABLE shilian (type INTEGER PRIMARY KEY, zyType INTEGER, name TEXT, describe TEXT, allTimes INTEGER,
+ staNeed INTEGER, mapID INTEGER, openLvl INTEGER, icon TEXT);
+INSERT INTO shilian VALUES (1, 1, 'Woods edge', 'Raiders and their chief.', 2, 6, 20001, 20, 'Exam,level_1');
+INSERT INTO reward_content VALUES (201, 'A trial of the Misty Woods won.', '{"coin":300}');
+INSERT INTO map VALUES
+ (20001, 'Woods edge', 'Raiders and their chief.', 0, 0, 1, 3, 0, 20, 99, 'Map_01', 0, 0, 1, 0, 0,
+  '{"TriggerEventList":[{"TriggerEvent":4,"StationaryTime":1.0,"WaveList":["1","2"],"WallList":[],"StartTime":0,"CreateTime":[]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":2,"Level":1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]},{"WaveId":2,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":500,"MonsterType":1,"Amount":1,"Level":1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
+  300, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1);
