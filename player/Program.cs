@@ -278,6 +278,8 @@ namespace Player
                     Type ft = f.FieldType;
                     object v = f.GetValue(c);
                     string value;
+                    if (Scene.Values.TryGetValue(t.Name + "." + f.Name, out value) && ft.IsArray)   // an array of numbers, "a,b" (the sweep's counts)
+                    { f.SetValue(c, Array.ConvertAll(value.Split(','), x => int.Parse(x))); continue; }
                     if (Scene.Values.TryGetValue(t.Name + "." + f.Name, out value)) { f.SetValue(c, Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
                     int size;
                     if (ft.IsArray && Scene.Sizes.TryGetValue(t.Name + "." + f.Name, out size) && (v == null || ((Array)v).Length < size))

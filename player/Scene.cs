@@ -216,6 +216,9 @@ namespace Player
             { "lgOneHeraldryMag.MidHdList", 4 },
             // the stars of a role's info panel (theMeInfo.SetStar: up to five)
             { "theMeInfo.Stars", 5 },
+            // the sweep window's two choices (one, ten), their buttons and labels
+            { "UIDuHarvestMag.HarvestCheckBox", 2 }, { "UIDuHarvestMag.optionname", 2 },
+            { "UIDuHarvestMag.Tiaozhancishu", 2 }, { "UIDuHarvestMag.TiaozhanNameLb", 2 }, { "UIDuHarvestMag.TiaozhancishuLb", 2 },
         };
 
         // Values the inspector holds for scripts' number fields ("Script.field"): the summon's show brings its
@@ -223,6 +226,8 @@ namespace Player
         public static readonly Dictionary<string, string> Values = new Dictionary<string, string>
         {
             { "SummonHeroFxMag.LoadingUIDelay", "1" },
+            // the sweep window's counts, one sweep and ten (UIDuHarvestMag.HarvestNum, by its two buttons Tiaozhancishu)
+            { "UIDuHarvestMag.HarvestNum", "1,10" },
         };
 
         // The UIButtonMessage the editor set on a button ("path" -> "target path:functionName"; no target
@@ -279,6 +284,8 @@ namespace Player
             { "lgLvlUpMag/Train_Item_prab", new[] { "lgInfoItem" } },
             // a crest of the heraldry screen's carousel (lgHeraldryMag.HdPrab)
             { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
+            // the sweep window's log line of one sweep and an item shown in it (UIDuHarvestMag.rizhiPrefeb, ItemPrefeb)
+            { "UIDuHarvestMag/rizhiPrefeb", new[] { "UIHavestItem" } }, { "UIDuHarvestMag/ItemPrefeb", new[] { "InventoryItemEvent" } },
         };
 
         // The parts of a prefab that its scripts pick out by name among the existing children ("path" or

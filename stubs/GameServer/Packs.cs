@@ -136,6 +136,9 @@ namespace GameServer
                 ["vip_buy_coin"] = p.BuyDay == Today() ? p.BuyCoinTimes : 0,
                 ["vip_buy_sta"] = p.BuyDay == Today() ? p.BuyStaTimes : 0,
                 ["vip_refresh_arena"] = p.ArenaDay == Today() ? p.ArenaBuys : 0,
+                // the day's sweeps and revives (Packs.Map.cs)
+                ["vip_map_over"] = p.Maps.Day == Today() ? p.Maps.Sweeps : 0,
+                ["vip_reborn"] = p.Maps.Day == Today() ? p.Maps.Revives : 0,
             };
         }
 
@@ -166,12 +169,7 @@ namespace GameServer
             {
                 ["info"] = Info(p),
                 ["data"] = new JsonObject { ["skill"] = skill, ["item"] = ItemList(p), ["soul"] = new JsonObject() },
-                ["map"] = new JsonObject
-                {
-                    ["last"] = new JsonObject { ["area_id"] = 1, ["map_pos"] = 0, ["area_id2"] = 1, ["map_pos2"] = 0 },
-                    ["star"] = new JsonArray(),
-                    ["epic"] = new JsonArray(),
-                },
+                ["map"] = MapInit(p),           // the stages' stars and elite tries (Packs.Map.cs)
                 ["hallow"] = HallowInit(p),     // the heraldry (Packs.Heraldry.cs)
                 ["hero"] = new JsonArray(),
                 ["heroStatus"] = new JsonArray(),

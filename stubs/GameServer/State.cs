@@ -59,6 +59,7 @@ namespace GameServer
         public Dictionary<int, int> Resources = new Dictionary<int, int>();   // ores and other materials: id -> count (Packs.Item.cs)
         public Dictionary<int, long> FreeCallAt = new Dictionary<int, long>(); // summons (Packs.Item.cs): call type -> when its free call is back
         public Hallow Hallow = new Hallow();                                  // the crests' parts, a new player none (Packs.Heraldry.cs)
+        public MapState Maps = new MapState();                                // stages won, elite tries, sweeps, revives (Packs.Map.cs)
         // arena (Packs.Arena.cs)
         public int ArenaRank;                          // 0 until the player first opens the arena
         public int ArenaFights;                        // challenges left today

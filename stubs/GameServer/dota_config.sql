@@ -239,7 +239,7 @@ INSERT INTO area VALUES (1, 'Border', 'The border villages.', 1, 1, 1);
 
 -- map: read by position (mapBaseDB._init_map). levelType 1 = kill the monsters in time, mapType 1 = normal;
 -- monsterInfo holds the waves (monsters are role ids, CreatePos a born point id); reward a rewardContent JSON
--- object (none here); pictures "atlas,sprite".
+-- object (map 1: coin and a heraldry part, Packs.Map.cs gives them on a win); pictures "atlas,sprite".
 CREATE TABLE map (id INTEGER PRIMARY KEY, name TEXT, describe TEXT, stamina INTEGER, area_id INTEGER, levelType INTEGER,
  mapType INTEGER, exp INTEGER, lvl_need INTEGER, dayTimes INTEGER, sceneName TEXT, meAction INTEGER, friendAction INTEGER,
  areaPos INTEGER, KillThisId INTEGER, KillThisNum INTEGER, monsterInfo TEXT, time INTEGER, star_time INTEGER, reward TEXT,
@@ -247,7 +247,11 @@ CREATE TABLE map (id INTEGER PRIMARY KEY, name TEXT, describe TEXT, stamina INTE
 INSERT INTO map VALUES
  (1, 'Village gate', 'Drive the raiders from the gate.', 6, 1, 1, 1, 60, 1, 99, 'Map_01', 0, 0, 1, 0, 0,
   '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":2,"Level":1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
-  300, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
+  300, 120, '{"coin":50,"hallow":[{"id":1011}]}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
+-- the elite stage of the same place (mapType 2), tried dayTimes 2 a day (Packs.Map.cs)
+ (2, 'Gate tower', 'Take the tower over the gate.', 12, 1, 1, 2, 120, 1, 2, 'Map_01', 0, 0, 1, 0, 0,
+  '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":3,"Level":2,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
+  300, 120, '{"coin":100}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
 -- the arena's map (arenaSys.mapID): no waves, the foe's team is the fight
  (10002, 'Arena', 'A fight with a player of the ladder.', 0, 0, 1, 3, 0, 15, 99, 'Map_01', 0, 0, 0, 0, 0,
   '{"TriggerEventList":[],"MonsterWaveInfoList":[],"WaveTaInfoList":[],"CreatePos":[]}',
@@ -297,6 +301,11 @@ INSERT INTO role_exp VALUES (1, 100), (2, 200), (3, 300), (4, 400), (5, 500), (6
 -- the stamina a shop buy gives (diamondToSta's amount; its prices stand in vip_price).
 INSERT INTO config VALUES
  (7, 'Buy', '{"diamondToSta":{"price":{"base":20,"delta":10,"increaseLimit":15},"amount":120},"diamondToCoin":{"price":{"base":10,"delta":5,"increaseLimit":15},"amount":{"base":1000,"delta":100}},"friendMax":{"general":{"init":20},"buy":{"max":10,"price":{"base":10,"delta":5}}},"packageMax":{"general":{"init":50,"giveaway":0},"buy":[{"page":3,"price":20},{"page":4,"price":40},{"page":5,"price":80}]},"heroMax":{"general":{"init":10,"incBeginLv":10,"incEndLv":60,"delta":1},"buy":{"max":20,"price":{"base":20,"delta":10}}},"revivePrice":{"base":20,"delta":10,"increaseLimit":5,"maxTime":3},"refreshDaily":{"base":100,"delta":0},"refreshEpic":{"base":20,"delta":10,"increaseLimit":5},"battlefieldSuperAtk":{"base":10,"delta":5},"sp":{"general":{"recover_max":10,"recover_cd":300},"buy":{"recover_num":10,"price":{"base":10,"delta":10,"increaseLimit":10}}},"arenaRefresh":{"base":10,"delta":5,"increaseLimit":3},"arenaRefreshTime":{"base":50,"delta":0}}');
+
+-- (the maps) 16 = the sweep (saodanCfg): past the VIP tier's free sweeps a day (vip.saodangcishu) a sweep costs
+-- price's base diamonds (Packs.Map.cs).
+INSERT INTO config VALUES
+ (16, 'Sweep', '{"hangingOver":{"normal":{"freeTimes":0},"yk":{"freeTimes":0},"price":{"base":2,"delta":0,"increaseLimit":0}}}');
 
 -- (the shop) 20 = the mall's shops (storeCfg): id (MallType_), name, the resource a refresh costs
 -- (flashneed_id: 1 coin, 2 repute, 3 merit, 4 diamond) and the level the shop opens at; Packs.Shop.cs
