@@ -53,6 +53,9 @@ namespace Player
             // its login reward button (UIIndexPanelLogic.Login_RewardBtn), which opens the login days' window
             // (uiChongzhijiangliClick, openSort 0), and the activities button (CB_OpenHuodong)
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/Login_RewardBtn", Scripts = new[] { "uiChongzhijiangliClick" } },
+            // the dungeon screen's normal and elite tabs (UIDungeonMag.DuTypeBt), whose ItemButton switches them
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/DuTypeBt0", Scripts = new[] { "lgInfoItem" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/DuTypeBt1", Scripts = new[] { "lgInfoItem" } },
             // the dungeon screen, the index panel's function 1 (ButtonFuncList_.Dungeon) that the main screen opens
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1", Scripts = new[] { "UIDungeonMag" }, Active = false },
             // the hero screen (function 7), whose bottom bar the dungeon screen shows, and the relationship

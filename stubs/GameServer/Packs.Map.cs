@@ -32,7 +32,7 @@ namespace GameServer
                         if (p.Sta < map[0]) { code = 3; return true; }
                         if (TriesLeft(s, map) == 0) { code = 4; return true; }
                         p.Sta -= map[0];
-                        if (map[5] == 2) s.EpicTimes[map[4]] = Tries(s.EpicTimes, map[4]) + 1;
+                        if (map[5] == 2) { s.EpicTimes[map[4]] = Tries(s.EpicTimes, map[4]) + 1; p.Syncs.Add(EpicSync(s, map[4])); }
                         missions[p.PlayerId] = P[0] + "," + P[1] + "," + P[2];
                         d = new JsonObject();
                         return true;
@@ -124,15 +124,24 @@ namespace GameServer
         {
             return new JsonObject { ["id"] = id, ["times"] = Tries(s.EpicTimes, id), ["buytimes"] = Tries(s.EpicBuys, id) };
         }
-        static JsonObject MapInit(Player p)
+        JsonObject MapInit(Player p)
         {
             MapState s = p.Maps;
             JsonArray star = new JsonArray(), epic = new JsonArray();
             foreach (KeyValuePair<int, int> e in s.Stars) star.Add(new JsonObject { ["id"] = e.Key, ["value"] = e.Value });
             if (s.Day == Today()) foreach (int id in s.EpicTimes.Keys) epic.Add(EpicEntry(s, id));
+            // the furthest normal and elite stage won (area, pos), area 1 pos 0 before any (mapLogic.initMapProgress)
+            JsonObject last = new JsonObject { ["area_id"] = 1, ["map_pos"] = 0, ["area_id2"] = 1, ["map_pos2"] = 0 };
+            foreach (int id in s.Stars.Keys)
+                foreach (object[] m in EquipRows("SELECT area_id, areaPos, mapType FROM map WHERE id = $0", id))
+                {
+                    string n = (long)m[2] == 2 ? "2" : "";
+                    int area = Convert.ToInt32(m[0]), pos = Convert.ToInt32(m[1]);
+                    if (area * 1000 + pos > last["area_id" + n].GetValue<int>() * 1000 + last["map_pos" + n].GetValue<int>()) { last["area_id" + n] = area; last["map_pos" + n] = pos; }
+                }
             return new JsonObject
             {
-                ["last"] = new JsonObject { ["area_id"] = 1, ["map_pos"] = 0, ["area_id2"] = 1, ["map_pos2"] = 0 },
+                ["last"] = last,
                 ["star"] = star,
                 ["epic"] = epic,
             };

@@ -159,8 +159,9 @@ namespace GameServer
 
         static long Today() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; }
 
-        // The whole player as Player/init and Player/create return it (handleNatMsg_game).
-        static JsonObject Full(Player p)
+        // The whole player as Player/init and Player/create return it (handleNatMsg_game); not static: the map
+        // progress reads the config DB (Packs.Map.cs).
+        JsonObject Full(Player p)
         {
             JsonObject skill = new JsonObject();
             for (int i = 0; i < 4; i++)

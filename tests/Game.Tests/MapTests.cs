@@ -1,7 +1,9 @@
 // The maps as a user plays them: the player program (player/) run with typed commands against the game server
 // stand-in, from the dungeon screen's stage to its sweep window (a stage won with three stars swept for its exp
-// and drops, stamina paid; from VIP 2 the VIP sweep), and the elite stage's tries a day bought again.
+// and drops, stamina paid; from VIP 2 the VIP sweep), the elite stage's tries a day bought again, and a lost
+// battle revived for diamonds.
 using System;
+using UnityEngine;
 using Xunit;
 
 public class MapTests : IClassFixture<StartTests.Server>
@@ -11,22 +13,31 @@ public class MapTests : IClassFixture<StartTests.Server>
 
 	const string Du = "\"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1";
 
-	// A wizard of level 10 who won map 1 with the stars given; returns the typed commands that bring him to
-	// the sweep window of map 1 (the stage's panel, its sweep button).
-	string Sweep(int stars, int vip, out GameServer.Player me)
+	// A wizard of level 10 who won map 1 with three stars, set further as the test wants; returns the typed
+	// commands that bring him to the dungeon screen.
+	string Enter(Action<GameServer.Player> set, out GameServer.Player me)
 	{
 		string mail = "m" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
 		me = TestKit.Registered(server.Host, mail, "secret1", p =>
 		{
-			p.Name = "Sweeper"; p.Role = 2; p.Level = 10; p.Sta = 120; p.Coin = 1000; p.Diamond = 50; p.Vip = vip;
+			p.Name = "Mapper"; p.Role = 2; p.Level = 10; p.Sta = 120; p.Coin = 1000; p.Diamond = 50;
 			p.Skills = GameServer.State.StartSkills[2];
-			p.Maps.Stars[1] = stars;
+			p.Maps.Stars[1] = 3;
+			set(p);
 		});
 		return "frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
 			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\n" +
 			"click \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
-			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList1\"\nframes 10\n" +
-			"click " + Du + "/obj_SmallDuRoot0/SmallDuPrefabNormal0/CS_UIDuButton\"\nframes 10\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList1\"\nframes 10\n";
+	}
+
+	// Map 3 (the second chapter's, whose drops are coin and a heraldry part) won with the stars given: the commands
+	// bring him to its sweep window (the chapter chosen, the stage's panel, its sweep button).
+	string Sweep(int stars, int vip, out GameServer.Player me)
+	{
+		return Enter(p => { p.Vip = vip; p.Maps.Stars[3] = stars; }, out me) +
+			"click " + Du + "/BigDuButtonFather/prab_BigDuButton(Clone)#2\"\nframes 10\n" +
+			"click " + Du + "/obj_SmallDuRoot0/SmallDuPrefabNormal0/CS_UIDuButton\"\nframes 10\ndump " + Du + "/NormalDuInfo/NameLabel\"\n" +
 			"click " + Du + "/NormalDuInfo/obj_Harvest\"\nframes 20\n";
 	}
 
@@ -38,13 +49,14 @@ public class MapTests : IClassFixture<StartTests.Server>
 		GameServer.Player me;
 		string o = TestKit.Play(server.Assets, Sweep(3, 0, out me) + "click " + Du + "/UIDuHarvestMagCS/Tiaozhancishu0\"\nframes 150\n" +
 			"dump " + Du + "/UIDuHarvestMagCS/rizhiUIGrid\"\n", 120000);
-		Assert.Contains("rizhiPrefeb(Clone)/Exp_Label label \"+60\"", o);
+		Assert.Contains("NameLabel label \"Hills(Hill road)\"", o);
+		Assert.Contains("rizhiPrefeb(Clone)/Exp_Label label \"+80\"", o);
 		Assert.Contains("rizhiPrefeb(Clone)/Gold_Label label \"+50\"", o);
 		Assert.Contains("ItemPrefeb(Clone)/EqupItem sprite hp_claw", o);
 		server.Host.State.Locked(() =>
 		{
 			Assert.Equal(114, me.Sta);
-			Assert.Equal(60, me.Exp);
+			Assert.Equal(80, me.Exp);
 			Assert.Equal(1050, me.Coin);
 			Assert.Equal(48, me.Diamond);
 			Assert.Equal(1011, me.Hallow.Items[0].Id);
@@ -62,7 +74,7 @@ public class MapTests : IClassFixture<StartTests.Server>
 		GameServer.Player me;
 		string o = TestKit.Play(server.Assets, Sweep(3, 2, out me) + "click " + Du + "/UIDuHarvestMagCS/Tiaozhancishu0\"\nframes 150\n" +
 			"dump " + Du + "/UIDuHarvestMagCS/rizhiUIGrid\"\n", 120000);
-		Assert.Contains("rizhiPrefeb(Clone)/Exp_Label label \"+60\"", o);
+		Assert.Contains("rizhiPrefeb(Clone)/Exp_Label label \"+80\"", o);
 		server.Host.State.Locked(() =>
 		{
 			Assert.Equal(114, me.Sta);
@@ -70,5 +82,80 @@ public class MapTests : IClassFixture<StartTests.Server>
 			Assert.Equal(1, me.Maps.Sweeps);
 			return 0;
 		});
+	}
+
+	// The elite tab opens from the third chapter: with the stages of the first two won, the elite stage's two tries
+	// of the day used and the tries bought the given times, the commands bring him to its panel and to its challenge
+	// button's offer to buy the tries again, taken.
+	string Elite(int bought, out GameServer.Player me)
+	{
+		return Enter(p =>
+		{
+			p.Maps.Stars[3] = 3;
+			p.Maps.Day = DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; p.Maps.EpicTimes[2] = 2; p.Maps.EpicBuys[2] = bought;
+		}, out me) +
+			"click " + Du + "/DuTypeBt1/ItemButton\"\nframes 30\n" +
+			"click " + Du + "/obj_SmallDuRoot0/SmallDuPrefabNormal0/CS_UIDuButton\"\nframes 10\n" +
+			"dump " + Du + "/NormalDuInfo/EliteNum\"\n" +
+			"click " + Du + "/NormalDuInfo/obj_Challenge\"\nframes 20\nclick \"UI_Notice (2D)(Clone)/TimesOKButton\"\nframes 60\n";
+	}
+
+	// Bought again (map/refreshEpic) for vip_price's epic_price, 20 diamonds, the panel shows the two tries, and
+	// the challenge then starts the stage, a try of the day taken; VIP 0 buys them once a day (vip.refresh_epic).
+	[Fact]
+	public void An_elite_stages_tries_are_bought_again_once_used()
+	{
+		GameServer.Player me;
+		string o = TestKit.Play(server.Assets, Elite(0, out me) + "dump " + Du + "/NormalDuInfo/EliteNum\"\n" +
+			"click " + Du + "/NormalDuInfo/obj_Challenge\"\nframes 30\n", 120000);
+		Assert.Contains("EliteNum label \"刷新\"", o);
+		Assert.Contains("EliteNum label \"( 2 / 2 )\"", o);
+		Assert.Contains("changeState:fightState", o);
+		server.Host.State.Locked(() =>
+		{
+			Assert.Equal(30, me.Diamond);
+			Assert.Equal(1, me.Maps.EpicBuys[2]);
+			Assert.Equal(1, me.Maps.EpicTimes[2]);
+			Assert.Equal(108, me.Sta);
+			return 0;
+		});
+		o = TestKit.Play(server.Assets, Elite(1, out me) + "dump \"UI_Notice (2D)(Clone)/MsgPrefabPoint\"\n", 120000);
+		Assert.Contains("No more buys today.", o);
+		Assert.Equal(50, server.Host.State.Locked(() => me.Diamond));
+	}
+
+	// A lost battle's revive button (xd_ui_reborn, lgByUseBattleScene.CB_UITip) asks it through ShopSys.ask_re_life,
+	// the bag holding no revive card: the day's first costs vip_price's revice_price, 20 diamonds, the second 30,
+	// refused when short (shop/revive).
+	[Fact]
+	public void A_lost_battle_is_revived_for_diamonds()
+	{
+		UnityHost.Reset();
+		UnityHost.Quiet = true;
+		Player.Program.SceneData();     // the notice prefab its refusal shows
+		GameServer.GameHost host = TestKit.StartHost();
+		try
+		{
+			GameServer.Player me = TestKit.NewPlayer(host, GameServer.GameHost.ServerIds[0], p => { p.Name = "me"; p.Role = 2; p.Diamond = 40; });
+			gameModule.gameUrl = host.BaseUrl + "game/" + GameServer.GameHost.ServerIds[0] + "/index.php/Request/unpack/";
+			packMgr.Ins.clear();
+			ShopSys.Ins.ask_re_life();
+			TestKit.Settle();
+			Assert.Equal(20, host.State.Locked(() => me.Diamond));
+			ShopSys.Ins.ask_re_life();
+			TestKit.Settle();
+			host.State.Locked(() =>
+			{
+				Assert.Equal(20, me.Diamond);
+				Assert.Equal(1, me.Maps.Revives);
+				return 0;
+			});
+		}
+		finally
+		{
+			packMgr.Ins.clear();
+			host.Stop();
+			UnityHost.Reset();
+		}
 	}
 }
