@@ -2,7 +2,7 @@
 // -> handleNatMsg_game.handle_me_equip_info) and its level and quality ups (Equip/lvlUp, Equip/qltUp packs,
 // heroBase.ask_equip_lvl_up), priced from the config DB's equip tables as equipBase prices them; and the heroes'
 // equipment of the bag (NormalEquipSys: the login syncs equip_items and equip_table, the Equip packs equip, levelUp,
-// starUp and sell), priced from the normal_equip tables.
+// starUp, sell and oneKeyLevelUp), priced from the normal_equip tables.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 using Microsoft.Data.Sqlite;
@@ -149,6 +149,7 @@ namespace GameServer
         {
             d = null;
             code = 0;
+            if (route == "equip/oneKeyLevelUp") return OneKeyLevelUp(p, P, out d, out code);
             if (route != "equip/equip" && route != "equip/levelUp" && route != "equip/starUp" && route != "equip/sell") return false;
             List<NormalEquip> all = NormalEquips(p);
             bool sell = route == "equip/sell";
@@ -224,6 +225,39 @@ namespace GameServer
                 e.Star++;
             }
             d = new JsonObject { ["realid"] = realId, ["pos"] = pos, ["uuid"] = e.Uuid };
+            return true;
+        }
+
+        // equip/oneKeyLevelUp P: the real id (NormalEquipSys.Normal_Equip_Lvl_ToTop): every piece the role wears goes up
+        // a level at a time, in turns by slot, while it is below the wearer's level and the coin pays the level's
+        // normal_equip_lvlup coin. d: {realid, change: [{uuid, lv}]} of the pieces raised; codes as handleLvlTotop
+        // shows them: 1 none could go up, 2 none worn.
+        bool OneKeyLevelUp(Player p, string[] P, out JsonObject d, out int code)
+        {
+            d = null;
+            int realId;
+            Hero h = int.TryParse(P[0], out realId) && realId != 0 ? p.Heroes.Find(x => x.RealId == realId) : null;
+            List<NormalEquip> on = NormalEquips(p).FindAll(x => x.Owner == realId && x.Owner >= 0);
+            on.Sort((a, b) => a.Pos - b.Pos);
+            if (on.Count == 0) { code = 2; return true; }
+            int top = h == null ? p.Level : h.Level;
+            List<NormalEquip> raised = new List<NormalEquip>();
+            for (bool more = true; more; )
+            {
+                more = false;
+                foreach (NormalEquip e in on)
+                {
+                    List<object[]> coin = EquipRows("SELECT coin FROM normal_equip_lvlup WHERE lvl = $0", e.Level);
+                    if (e.Level >= top || !Pay(p, 1, coin.Count == 0 ? 0 : System.Convert.ToInt32(coin[0][0]))) continue;
+                    e.Level++;
+                    more = true;
+                    if (!raised.Contains(e)) raised.Add(e);
+                }
+            }
+            if (raised.Count == 0) { code = 1; return true; }
+            p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
+            code = 0;
+            d = new JsonObject { ["realid"] = realId, ["change"] = new JsonArray(raised.ConvertAll(e => (JsonNode)new JsonObject { ["uuid"] = e.Uuid, ["lv"] = e.Level }).ToArray()) };
             return true;
         }
 

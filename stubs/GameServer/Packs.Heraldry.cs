@@ -1,7 +1,9 @@
 // Stands in for the game server's heraldry: the crests' parts a player holds and which crest holds which, with the
 // crest in use (the Player init's "hallow", godEquipSys.init_from_net), the heraldry screen's saving of them when it
 // closes (hallow/saveStatus, EatExpProxy.ask_end_heraldry_proxy) and a part's quality up (hallow/qltUp,
-// godEquipSys.ask_heraldry_parts_quality_up), checked against the config DB's heraldry and god_equip tables.
+// godEquipSys.ask_heraldry_parts_quality_up), a part put in, taken out, exchanged, levelled, sold and melted (the
+// other hallow packs), checked against the config DB's heraldry and god_equip tables. A new player holds no part:
+// map 3's drop gives one (Packs.Map.cs).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -30,6 +32,7 @@ namespace GameServer
             d = null;
             code = 0;
             if (route == "hallow/qltUp") return QualityUp(p, P, out d, out code);
+            if (HallowPartPack(p, route, P, out d, out code)) return true;
             if (route != "hallow/saveStatus") return false;
             Hallow h = p.Hallow;
             int current;
@@ -117,6 +120,92 @@ namespace GameServer
             d = new JsonObject { ["isqltUp"] = big ? 1 : 0 };
             return true;
         }
+        // The crest in use holds its parts in the order of its places (godEquipSys.update_heraldry_to_equip_list:
+        // place n is list_equips[n - 1]). A part of one of the crest's four (its heraldry row's pos1 .. pos4 name their
+        // real_id) is put in at place pos (hallow/equip "pos,uuid": godEquipSys.ask_equip_on), in the place of the
+        // crest's part of its real id if there is one; taken out (hallow/unequip, the same P); two places exchange
+        // their parts (hallow/exchange "pos1,pos2"). A part goes a level up, to its lvl_limit, for its lvlup_coin's
+        // base + delta x its level (hallow/lvlUp P uuid); a part in no crest is sold for its sell_coin's base + delta
+        // x its level (hallow/sell P uuid) or melted (hallow/melt P uuid) into its quality x 5 iron ore (5000; the
+        // stand-in's own count, never a big melt). Codes as godEquipSys's and itemPackMgr's handlers show them: 1 no
+        // crest in use, no such part or place, 2 not of this crest, at the top or in a crest, 3 short of coin or the
+        // part in another crest.
+        bool HallowPartPack(Player p, string route, string[] P, out JsonObject d, out int code)
+        {
+            d = null;
+            code = 1;
+            Hallow h = p.Hallow;
+            List<string> crest;
+            int pos = 0, pos2;
+            switch (route)
+            {
+                case "hallow/equip":
+                case "hallow/unequip":
+                case "hallow/exchange":
+                    {
+                        if (h.Current == 0 || !h.Table.TryGetValue(h.Current, out crest) || P.Length < 2 || !int.TryParse(P[0], out pos) || pos < 1) return true;
+                        if (route == "hallow/exchange")
+                        {
+                            if (!int.TryParse(P[1], out pos2) || pos2 < 1 || pos > crest.Count || pos2 > crest.Count) return true;
+                            string a = crest[pos - 1];
+                            crest[pos - 1] = crest[pos2 - 1];
+                            crest[pos2 - 1] = a;
+                        }
+                        else
+                        {
+                            HallowPart e = h.Items.Find(x => x.Uuid == P[1]);
+                            if (e == null) return true;
+                            if (route == "hallow/unequip") { if (!crest.Remove(e.Uuid)) return true; }
+                            else
+                            {
+                                object real = EquipRows("SELECT real_id FROM god_equip WHERE id = $0", e.Id)[0][0];
+                                if (System.Array.IndexOf(EquipRows("SELECT pos1, pos2, pos3, pos4 FROM heraldry WHERE id = $0", h.Current)[0], real) < 0 || crest.Contains(e.Uuid)) { code = 2; return true; }
+                                foreach (List<string> other in h.Table.Values) if (other.Contains(e.Uuid)) { code = 3; return true; }
+                                int same = crest.FindIndex(u => h.Items.Exists(x => x.Uuid == u && EquipRows("SELECT real_id FROM god_equip WHERE id = $0", x.Id)[0][0].Equals(real)));
+                                if (same >= 0) crest[same] = e.Uuid;
+                                else crest.Insert(System.Math.Min(pos - 1, crest.Count), e.Uuid);
+                            }
+                        }
+                        code = 0;
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "hallow/lvlUp":
+                case "hallow/sell":
+                case "hallow/melt":
+                    {
+                        HallowPart e = h.Items.Find(x => x.Uuid == P[0]);
+                        if (e == null) return true;
+                        object[] g = EquipRows("SELECT lvl_limit, lvlup_coin, sell_coin, quality FROM god_equip WHERE id = $0", e.Id)[0];
+                        if (route == "hallow/lvlUp")
+                        {
+                            if (e.Lvl >= System.Convert.ToInt32(g[0])) { code = 2; return true; }
+                            if (!Pay(p, 1, Step(JsonNode.Parse((string)g[1]), e.Lvl))) { code = 3; return true; }
+                            e.Lvl++;
+                            d = new JsonObject { ["lvlup_result"] = 1 };
+                        }
+                        else
+                        {
+                            foreach (List<string> row in h.Table.Values) if (row.Contains(e.Uuid)) { code = 2; return true; }
+                            h.Items.Remove(e);
+                            JsonArray ore = new JsonArray();
+                            if (route == "hallow/sell") p.Coin += Step(JsonNode.Parse((string)g[2]), e.Lvl);
+                            else
+                            {
+                                int n = 5 * System.Convert.ToInt32(g[3]);
+                                p.Resources[5000] = Resource(p, 5000) + n;
+                                ore.Add(new JsonObject { ["id"] = 5000, ["qtt"] = n });
+                                p.Syncs.Add(OreSync(p));
+                            }
+                            d = route == "hallow/sell" ? new JsonObject() : new JsonObject { ["big"] = false, ["reward"] = new JsonObject { ["ore"] = ore } };
+                        }
+                        p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
+                        code = 0;
+                        return true;
+                    }
+            }
+            return false;
+        }
     }
 
     // A player's heraldry: his parts, the crest in use (0 none) and each crest's parts by uuid.
@@ -127,11 +216,11 @@ namespace GameServer
         public Dictionary<int, List<string>> Table = new Dictionary<int, List<string>>();
     }
 
-    // One crest part (god_equip id) at its quality stage Level.
+    // One crest part (god_equip id) at its quality stage Level and its level Lvl (hallow/lvlUp).
     public class HallowPart
     {
         public string Uuid;
-        public int Id, Level;
+        public int Id, Level, Lvl;
         public long CreateTime;
     }
 }

@@ -255,6 +255,31 @@ public class EquipTests : IDisposable
 		Assert.Equal(120, ServerCoin());
 	}
 
+	// The equipment screen's one-key button, confirmed (EquipmentList.UpLvlCallBack -> normalRoleBase.UpLvlToTop):
+	// every worn piece goes up as far as the coin and the wearer's level allow (equip/oneKeyLevelUp).
+	[Fact]
+	public void One_key_raises_the_worn_pieces_as_far_as_the_coin_allows()
+	{
+		host.State.Locked(() => { me.Level = 4; me.Coin = 400; return 0; });
+		heroBase h = WithPieces(true);
+		NormalEquipBase sword = h.NormalEquipList[0];
+
+		h.UpLvlToTop();
+		TestKit.Settle();
+		// levels 2 and 3 for 100 and 150 coin; level 4's 200 is more than is left
+		Assert.Equal(3, sword.lvl);
+		Assert.Equal(150, ServerCoin());
+		Assert.Equal(150, dotaClient.Ins.theMe.coin);
+
+		// the screen refuses it short of the next level's coin, and so does the server when asked
+		h.UpLvlToTop();
+		Assert.Contains(UIStringMag.inst.NENoCoin, Notices());
+		gameModule.ask_normale_equip_lvl_To_Top("0");
+		TestKit.Settle();
+		Assert.Contains(UIStringMag.inst.NEOneError, Notices());
+		Assert.Equal(3, sword.lvl);
+	}
+
 	[Fact]
 	public void A_star_up_takes_the_ore_of_its_star_and_stops_at_the_top()
 	{
