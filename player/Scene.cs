@@ -244,6 +244,8 @@ namespace Player
             { "UI Root (2D)/UI_Panle_Index/BT_Huodong", "UI Root (2D)/UI_Panle_Index:CB_OpenHuodong" },
             { "UI Root (2D)/Panel_7Day/lingquBtn", "UI Root (2D)/Panel_7Day:lingqu" },
             { "UI Root (2D)/Panel_7Day/BackButtonImg", "UI Root (2D)/Panel_7Day:close7Day" },
+            // the crest page's melt button (lgOneHeraldryMag.DecomposeObj -> CB_Decompose)
+            { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList3/MyHdMainUI/DecomposeObj", "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList3/MyHdMainUI:CB_Decompose" },
         };
 
         // The tween a script's UITweener field holds ("Script.field"), as the code plays it.
