@@ -105,6 +105,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Left/BT_LvUp", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Left/BT_UpStar", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Left/BT_Remove", Scripts = new[] { "UnityEngine.BoxCollider" } },
+            // the slots' one-key level up (EquipmentList.BT_Upgrade)
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Right/BT_Upgrade", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpLevel/BT_LvUp", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpLevel/BT_Close", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpStar/BT_UpStar", Scripts = new[] { "UnityEngine.BoxCollider" } },

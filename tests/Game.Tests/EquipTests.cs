@@ -366,4 +366,30 @@ public class EquipScreenTests : IClassFixture<StartTests.Server>
 			return 0;
 		});
 	}
+
+	// The screen's one-key button asks for the price of all the levels, 250 coin; confirmed, the worn staff goes up
+	// to the wearer's level 3 for 100 and 150 coin (equip/oneKeyLevelUp).
+	[Fact]
+	public void One_key_on_the_equipment_screen_raises_the_worn_staff()
+	{
+		string mail = "k" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+		GameServer.Player me = TestKit.Registered(server.Host, mail, "secret1", p =>
+		{
+			p.Name = "Smith"; p.Role = 2; p.Level = 3; p.Coin = 1000; p.Skills = GameServer.State.StartSkills[2];
+		});
+		const string eq = "\"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20";
+		const string slot = eq + "/Panel_Right/UIGrid/1/Icon/EquipmentIcon(Clone)\"\nframes 20\n";
+		string o = TestKit.Play(server.Assets, "frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList7\"\nframes 10\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList20\"\nframes 10\n" +
+			"click " + slot + "click " + eq + "/EquipmentChose/UIGrid/0/4BT_Equip\"\nframes 20\n" +
+			"click " + eq + "/Panel_Right/BT_Upgrade\"\nframes 10\ndump \"UI_Notice (2D)(Clone)/PopMsgText\"\n" +
+			"click \"UI_Notice (2D)(Clone)/MsgConfirmButton\"\nframes 30\n" +
+			"click " + slot + "dump " + eq + "/Panel_Left/Label_Level\"\n", 120000);
+		Assert.Contains("PopMsgText label \"是否花费 [d25900]250[-]", o);
+		Assert.Contains("Panel_Left/Label_Level label \"Lv.3\"", o);
+		Assert.Equal(750, server.Host.State.Locked(() => me.Coin));
+	}
 }
