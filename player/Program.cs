@@ -65,6 +65,7 @@ namespace Player
                 go.SetActive(e.Active);
             }
             if (objects != Scene.Objects) return;
+            foreach (KeyValuePair<string, string> a in Scene.Activates) Find(a.Key).AddComponent<UIButtonActivate>().target = Find(a.Value);
             foreach (KeyValuePair<string, string> m in Scene.Messages)
             {
                 UIButtonMessage b = Find(m.Key).AddComponent<UIButtonMessage>();
@@ -223,7 +224,8 @@ namespace Player
                         if (go == null) { Console.WriteLine("no active object " + path); return true; }
                         // the input field there, shown by its own label when the object has one
                         UIInput input = Array.Find(go.GetComponents<UIInput>(), x => x != null);
-                        if (input == null) input = go.AddComponent<UIInput>();
+                        // a bare field is the label its script reads (account jobs: btClickBind's fields), then its input
+                        if (input == null) { go.GetComponent<UILabel>(); input = go.AddComponent<UIInput>(); }
                         if (input.label == null)
                         {
                             UILabel own = Array.Find(go.GetComponents<UILabel>(), x => x != null);
@@ -266,6 +268,15 @@ namespace Player
         /// </summary>
         public static void Wire(Component c) { Wire(c, 0); }
 
+        // An array the inspector holds, its items listed with commas (Scene.Values).
+        static Array Items(string value, Type et)
+        {
+            string[] w = value.Split(',');
+            Array a = Array.CreateInstance(et, w.Length);
+            for (int i = 0; i < w.Length; i++) a.SetValue(Convert.ChangeType(w[i], et, System.Globalization.CultureInfo.InvariantCulture), i);
+            return a;
+        }
+
         static void Wire(Component c, int depth)
         {
             if (c == null) return;
@@ -277,10 +288,15 @@ namespace Player
                     if (Array.IndexOf(Scene.Empty, t.Name + "." + f.Name) >= 0) continue;
                     Type ft = f.FieldType;
                     object v = f.GetValue(c);
+                    // an object the editor linked elsewhere in the scene (see Scene.Refs)
+                    string linked;
+                    if (Scene.Refs.TryGetValue(t.Name + "." + f.Name, out linked) && (v as UnityEngine.Object) == null)
+                    {
+                        f.SetValue(c, ft == typeof(GameObject) ? (object)Find(linked) : Find(linked).GetComponent(ft));
+                        continue;
+                    }
                     string value;
-                    if (Scene.Values.TryGetValue(t.Name + "." + f.Name, out value) && ft.IsArray)   // an array of numbers, "a,b" (the sweep's counts)
-                    { f.SetValue(c, Array.ConvertAll(value.Split(','), x => int.Parse(x))); continue; }
-                    if (Scene.Values.TryGetValue(t.Name + "." + f.Name, out value)) { f.SetValue(c, Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
+                    if (Scene.Values.TryGetValue(t.Name + "." + f.Name, out value) || Scene.Values.TryGetValue(Parent(c.transform) + c.name + ":" + t.Name + "." + f.Name, out value)) { f.SetValue(c, ft.IsArray ? Items(value, ft.GetElementType()) : Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
                     int size;
                     if (ft.IsArray && Scene.Sizes.TryGetValue(t.Name + "." + f.Name, out size) && (v == null || ((Array)v).Length < size))
                     {

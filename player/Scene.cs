@@ -24,7 +24,10 @@ namespace Player
             // the battle leader the dungeon screen sends loadBattleScene to (UIDUInfoMag.zoneMgr), and the four
             // sound sources of the music player there (lgMusicPlayMag)
             new Entry { Path = "MainGameLogic", Scripts = new[] { "clientTest", "xiaoLaBaShowMgr", "xiaoLaBaSysShow", "xdBattleSceneLeader",
-                "UnityEngine.AudioSource", "UnityEngine.AudioSource", "UnityEngine.AudioSource", "UnityEngine.AudioSource" } },
+                "UnityEngine.AudioSource", "UnityEngine.AudioSource", "UnityEngine.AudioSource", "UnityEngine.AudioSource",
+                // the new player's guide, beside the battle leader it sends its first fight to (lgTrainingMag.StartTrainById,
+                // xdBattleSceneLeader.loadBattleScene and NoticeMsg look for it here)
+                "lgTrainingMag" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_SelAvatar", Scripts = new[] { "selRolePack" } },
             // the job buttons createRoleMgr.initSelUI clicks (selRolePack.bt_fighter, bt_wizard, bt_shooter)
             new Entry { Path = "UI Root (2D)/UI_Panle_SelAvatar/bt_fighter", Scripts = new[] { "btFighterSelClick" } },
@@ -68,6 +71,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7/lg3HeroButtonMagCS", Scripts = new[] { "lg3HeroButtonMag" }, Active = false },
             // the hero screen's break-down prompt (HeroDecomposeMsg.Ins: set in its Start, which hides it)
             new Entry { Path = "UI Root (2D)/Panel_HeroDecompose", Scripts = new[] { "HeroDecomposeMsg" } },
+            // the hero screen's star-up window (UpStarMag.Ins, set in its Awake; lgHeroMag.CB_Upstar opens it)
+            new Entry { Path = "UI Root (2D)/Panel_UpStar", Scripts = new[] { "UpStarMag" } },
             // the equipment screen (function 20) its equipment button opens beside the hero (Panel_Equipment): the slot
             // list, the worn piece's panel, the bag's pieces for a slot, the level and star windows, which reach each other
             // by class name once their Start ran (BaseItem), with the parts they open and close by and their buttons
@@ -119,8 +124,16 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP/MyInfoPanel", Scripts = new[] { "MyInfoPanel" } },
             // its expedition panel (UIDungeonMag.MyyuanzhenMag), hidden until its button opens it
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/MyyuanzhenMag", Scripts = new[] { "lgyuanzhenMag" }, Active = false },
+            // its trial panel (UIDungeonMag.obj_Exam: the trial), hidden until its button opens it
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_Exam", Scripts = new[] { "lgUIExamMag" }, Active = false },
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
             new Entry { Path = "sdk_fs", Scripts = new[] { "yj_sdk" } },
+            // the login screen's server list (server choice): its button fills it (btClickSelServer), the list window
+            // holds the servers' rows (ServerList) and sounds as it closes
+            new Entry { Path = "UI Root (2D)/UI_Panle_Login/BT_SelServer", Scripts = new[] { "btClickSelServer" } },
+            new Entry { Path = "UI Root (2D)/Panel_SelServer", Scripts = new[] { "ServerList", "btSelectServerCloseSound" }, Active = false },
+            // the settings panel the main screen's settings button opens (UISettingMag: the music and sound toggles)
+            new Entry { Path = "UI Root (2D)/Panel_Setting", Scripts = new[] { "UISettingMag" }, Active = false },
             // the "loading mail" line mailMgr shows and hides (loadInfo.setInfo / closeInfo)
             new Entry { Path = "UI Root (2D)/loadInfo", Scripts = new[] { "loadInfo" } },
             // the pop-up windows of the main screen (coin bought, unions, the arena's fight log) and its notices
@@ -224,15 +237,32 @@ namespace Player
             // the sweep window's two choices (one, ten), their buttons and labels
             { "UIDuHarvestMag.HarvestCheckBox", 2 }, { "UIDuHarvestMag.optionname", 2 },
             { "UIDuHarvestMag.Tiaozhancishu", 2 }, { "UIDuHarvestMag.TiaozhanNameLb", 2 }, { "UIDuHarvestMag.TiaozhancishuLb", 2 },
+            // the trial's cooldown, six digits (lgUIExamMag.UpdateCD)
+            { "lgUIExamMag.LeftTimes", 6 },
+            // the guide root's anchors, one for each UIAnchor.Side a tip hangs on
+            { "lgTrainingUIRoot.AddAnchorS", 9 },
         };
 
         // Values the inspector holds for scripts' number fields ("Script.field"): the summon's show brings its
         // buttons a second after the hero's model (SummonHeroFxMag.OnFXBegin, then LoadingModel's CloseUI).
         public static readonly Dictionary<string, string> Values = new Dictionary<string, string>
         {
+            // ("path:Script.field" for one object's) the server list's rows, two a line (ServerList.setData)
+            { "UI Root (2D)/Panel_SelServer/grid:UIGrid.maxPerLine", "2" },
             { "SummonHeroFxMag.LoadingUIDelay", "1" },
             // the sweep window's counts, one sweep and ten (UIDuHarvestMag.HarvestNum, by its two buttons Tiaozhancishu)
             { "UIDuHarvestMag.HarvestNum", "1,10" },
+            // the trial: the dungeon screen's menu buttons up to the trial's (BigDuPosId 6, UIDungeonMag.AddCSToDuButton),
+            // the prefabs of a campaign and of a trial in the trial panel's lists (lgUIExamMag: path + name)
+            { "UIDungeonMag.DuTypeNum", "9" },
+            { "lgUIExamMag.ItemPrefabpath", "UI/Exam/" }, { "lgUIExamMag.UI1ItemPrefabName", "ExamModItem" },
+            { "lgUIExamMag.ItemPrefabName", "ExamItem" },
+            // the guide (lgTrainingMag): where its prefabs stand, one guide prefab for each step from 2 (the step less 2
+            // indexes them), its tip box; each guide shows two tips (StepS), whose button leads to the next
+            { "lgTrainingMag.TrainUIRootPath", "UI/Training/" },
+            { "lgTrainingMag.TrainingTypeName", "lgTrain2,lgTrain3,lgTrain4,lgTrain5,lgTrain6,lgTrain7,lgTrain8,lgTrain9,lgTrain10,lgTrain11,lgTrain12,lgTrain13,lgTrain14,lgTrain15,lgTrain16,lgTrain17,lgTrain18,lgTrain19" },
+            { "lgTrainingMag.TipBoxPath", "UI/Training/TipBox/" },
+            { "lgTrainingMag.TipBoxTypeName", "TipBox0" },
         };
 
         // The UIButtonMessage the editor set on a button ("path" -> "target path:functionName"; no target
@@ -248,6 +278,26 @@ namespace Player
             { "UI Root (2D)/Panel_7Day/BackButtonImg", "UI Root (2D)/Panel_7Day:close7Day" },
             // the crest page's melt button (lgOneHeraldryMag.DecomposeObj -> CB_Decompose)
             { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList3/MyHdMainUI/DecomposeObj", "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList3/MyHdMainUI:CB_Decompose" },
+            // the main screen's settings button opens the settings (UISettingMag.OpenUI, after Activates shows the panel)
+            { "UI Root (2D)/UI_Panle_Index/BT_Setting", "UI Root (2D)/Panel_Setting:OpenUI" },
+            // the union window's dungeon: its challenge and tries buttons (lgHaveUnionMsg.Challenge, AddTime), and the
+            // union dungeon window's (lgClanDungeonMag, PopInformationWindow.ClanDungeon): the boss's fight, its
+            // spoils, a spoil's auction, a bid and the record of those given out
+            { "UI Root (2D)/PopInformationWindow/HaveUnionMsg/ChallengeButton", "UI Root (2D)/PopInformationWindow/HaveUnionMsg:Challenge" },
+            { "UI Root (2D)/PopInformationWindow/HaveUnionMsg/AddTimeButton", "UI Root (2D)/PopInformationWindow/HaveUnionMsg:AddTime" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/FubenPanel/FightButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenBossCamp" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/FubenPanel/RewardButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenReward" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/RewardPanel/AucButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenAuc" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/FubenPanel/RecButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:OpenRec" },
+            { "UI Root (2D)/PopInformationWindow/ClanDungeon/AucPanel/BidButton", "UI Root (2D)/PopInformationWindow/ClanDungeon:Bid" },
+        };
+
+        // The windows a button shows when clicked (NGUI's UIButtonActivate): the login screen's server list, the main
+        // screen's settings.
+        public static readonly Dictionary<string, string> Activates = new Dictionary<string, string>
+        {
+            { "UI Root (2D)/UI_Panle_Login/BT_SelServer", "UI Root (2D)/Panel_SelServer" },
+            { "UI Root (2D)/UI_Panle_Index/BT_Setting", "UI Root (2D)/Panel_Setting" },
         };
 
         // The tween a script's UITweener field holds ("Script.field"), as the code plays it.
@@ -257,16 +307,21 @@ namespace Player
             { "UpGradeMag.TweenPosition", "TweenPosition" }, { "UpGradeMag.LeftTweenPosition", "TweenPosition" },
             { "UIMOMOMag.MOMOTween", "TweenPosition" },
             // the pop-up windows open and close with a scale tween
+            { "UpStarMag.TweenScale", "TweenScale" },   // the hero's star-up window
             { "lgHeroCall.Tween", "TweenScale" }, { "lgSuperCall.Tween", "TweenScale" }, { "lgCombatBabyMag.tween", "TweenScale" },
             { "lgOneMailInfoMag.Teeenscale", "TweenScale" }, { "lgMallMag.showTweener", "TweenScale" },
             { "PopInformationWindow.GoldTween", "TweenScale" }, { "lgPvpLog.Tween", "TweenScale" },
             { "lgUnionMsg.ChangeImgsTween", "TweenScale" },
             // the confirm prompt the union's making asks on (NewNoticeMsg.PopNotice8Panel, closed by its tween's end)
             { "NewNoticeMsg.Notice8Tween", "TweenScale" },
+            { "NewNoticeMsg.Notice9Tween", "TweenScale" },      // and the one buying the union dungeon's tries asks on (popNotice9Panel)
             { "lgHaveUnionMsg.UnionManageTween", "TweenScale" }, { "lgHaveUnionMsg.MemberManageTween", "TweenScale" },
             { "lgHaveUnionMsg.ChangeWordTween", "TweenScale" }, { "lgHaveUnionMsg.UnionSetTween", "TweenScale" },
             { "lgHaveUnionMsg.ChangeImgsTween", "TweenScale" }, { "lgHaveUnionMsg.UnionFunbenTween", "TweenScale" },
             { "lgHaveUnionMsg.MemberInfoTween", "TweenScale" },
+            { "lgHaveUnionMsg.Like_Big_GodTween", "TweenScale" },   // the worship coin's window (the union window's jobs)
+            // the trial panel's campaign info and trial list (lgUIExamMag)
+            { "lgUIExamMag.UI2BattleInfoUITweener", "TweenScale" }, { "lgUIExamMag.UI2RootUITweener", "TweenScale" },
         };
 
         // Prefabs the code loads with Resources.Load and instantiates, expecting these scripts' Awake
@@ -293,6 +348,17 @@ namespace Player
             { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
             // the sweep window's log line of one sweep and an item shown in it (UIDuHarvestMag.rizhiPrefeb, ItemPrefeb)
             { "UIDuHarvestMag/rizhiPrefeb", new[] { "UIHavestItem" } }, { "UIDuHarvestMag/ItemPrefeb", new[] { "InventoryItemEvent" } },
+            // the trial panel's campaign and trial rows, its team's hero cards and its reward pool's items (lgUIExamMag)
+            { "UI/Exam/ExamModItem", new[] { "lgInfoItem" } }, { "UI/Exam/ExamItem", new[] { "lgUIExamItem" } },
+            { "lgUIExamMag/HeroCardItem", new[] { "lgHeroCardMag" } }, { "lgUIExamMag/RwardPrefab", new[] { "InventoryItemEvent" } },
+            // the guide's root (lgTrainingMag.TrainRootName) with its anchors, by UIAnchor.Side, and its tip box; the first
+            // fight's training (lgBTTrainMag.prab_Path) and its tip (lgBTTrain1.TipPrab)
+            { "UI/Training/UI_Training (2D)", new[] { "lgTrainingUIRoot" } },
+            { "UI/Training/TipBox/TipBox0", new[] { "lgInfoItem" } },
+            { "UI/BattleTrainning/BattleTraining/lgBTTrain1", new[] { "lgBTTrain1" } },
+            { "lgBTTrain1/TipPrab", new[] { "lgInfoItem" } },
+            // the server list's row and page (ServerList.server_ui, btClickSelServer.serverLeft_ui)
+            { "ServerList/server_ui", new[] { "bt_server_info" } }, { "btClickSelServer/serverLeft_ui", new[] { "ServerPage" } },
         };
 
         // The parts of a prefab that its scripts pick out by name among the existing children ("path" or
@@ -319,6 +385,23 @@ namespace Player
             { "SummonHero/SummonPrefab", "NamePanel/showHeroName" },
         };
 
+        // The guide's prefabs (lgTrainingMag.StartTrainById): each step's guide, named as its script, and its two tips
+        // (the guide's name and the number StepS holds), each with the button that leads on (lgTrainingBt).
+        static Scene()
+        {
+            for (int n = 2; n <= 19; n++)
+            {
+                string guide = "UI/Training/Button/lgTrain" + n + "/lgTrain" + n;
+                Prefabs[guide] = new[] { "lgTrain" + n };
+                Values["lgTrain" + n + ".StepS"] = "1,2";
+                for (int k = 1; k <= 2; k++)
+                {
+                    Prefabs[guide + k] = new[] { "lgTrainingTipPrefabMag" };
+                    PrefabParts[guide + k] = "TrainingBt:lgTrainingBt";
+                }
+            }
+        }
+
         // The role models' parts that carry their role logic, as the editor set it (the engine wires it; lgAtlasMag.creatrole
         // looks it up by name to show the arena's foes): the jobs' models.
         public static readonly Dictionary<string, string> Models = new Dictionary<string, string>
@@ -333,17 +416,29 @@ namespace Player
             { "loadingScene", new List<Entry> { new Entry { Path = "LoadingCamera", Scripts = new[] { "lgLoadingCB" } } } },
         };
 
+        // Script fields the editor linked to an object elsewhere in the scene ("Script.field" -> its path): the login
+        // screen's password window, whose e-mail field its opening button fills (account jobs),
+        public static readonly Dictionary<string, string> Refs = new Dictionary<string, string>
+        {
+            { "btGoModifyPW.obj_email", "UI Root (2D)/UI_Panle_Login/BT_Modify/obj_email" },
+            // and its server list window, with the grid of its pages
+            { "btClickSelServer.serverListUI", "UI Root (2D)/Panel_SelServer" },
+            { "btClickSelServer.serverLeftPages", "UI Root (2D)/Panel_SelServer/LeftPages/grid" },
+        };
+
         // Script fields the editor left empty, as the code sets them itself ("Script.field"): the team setting's battlefield
-        // window (CampGrid.mainMag, set by uiBattleFieldPipeiEvt once that window is made)
-        public static readonly string[] Empty = { "CampGrid.mainMag" };
+        // window (CampGrid.mainMag, set by uiBattleFieldPipeiEvt once that window is made), the guide's root (set when
+        // the guide makes it) and a tip button's tip (its parent's, lgTrainingBt.OnClick)
+        public static readonly string[] Empty = { "CampGrid.mainMag", "lgTrainingMag.lgTrainingUIRootCS", "lgTrainingBt.lgTrainingTipPrefabMagCS" };
 
         // Objects the code makes itself and names (xdBattleSceneLeader.initLoadedMap's "roleInfoGui"): no
         // level holds them, so a lookup before they are made finds nothing (xdFxManager.inst).
         public static readonly string[] Made = { "roleInfoGui" };
 
         // Scripts the code adds itself and no scene or prefab object holds: a role's AI stands on an object of its
-        // own (lgCreateRoleMag, BattleSceneNpcMag), so the AI actions, finding none on the role, look it up by name.
-        public static readonly string[] AddedByCode = { "lgRoleAIMag" };
+        // own (lgCreateRoleMag, BattleSceneNpcMag), so the AI actions, finding none on the role, look it up by name;
+        // the summon windows' call buttons get theirs when a card opens them (lgSuperCall.InitSuperCallButton adds one where none is).
+        public static readonly string[] AddedByCode = { "lgRoleAIMag", "btSummonHeroEvent" };
 
         // The terrain size ("x,y,z") of a battle level's map object "mainMap" (mapBaseInfo.sceneName).
         public static readonly Dictionary<string, string> Terrains = new Dictionary<string, string>

@@ -82,9 +82,10 @@ public class dotaClient
 		if (back && mainState.GetCurState() != null)
 		{
 			// the main scene loaded again after a battle: the main screen opens on its new UI, on the
-			// dungeon screen when the fight came from one of its menus (UIDungeonMag reads From2Menu)
-			if (From2Menu != -1) UIMgr.Ins.cur_mainScene_index = (int)ButtonFuncList_.Dungeon;
-			mainState.changeState("mainScene");
+			// dungeon screen (UIDungeonMag reads From2Menu for the menu the fight came from), through the
+			// guide's check as at login (newLeaderState), which a new player's first fight returns to
+			UIMgr.Ins.cur_mainScene_index = (int)ButtonFuncList_.Dungeon;
+			mainState.changeState("newLeaderState");
 			return;
 		}
 		Multiplex_Language_Control.Ins.start();
@@ -127,6 +128,7 @@ public class dotaClient
 		mainState.linkState(newLeader, fight);
 		mainState.linkState(mainScene, fight);
 		mainState.linkState(fight, mainScene);
+		mainState.linkState(fight, newLeader);
 
 		// re_login_game goes back to the login screen from any state after login.
 		stateBase[] inGame = { selAvatar, newLeader, mainScene, fight };
@@ -253,6 +255,8 @@ public class dotaClient
 			// The daily tasks and achievements, and the union emblems.
 			rewardDB.Ins.loadConfig(theDB);
 			unionCfgDB.Ins.loadConfig(theDB);
+			// The trials' campaigns and their trials (the trial: shilianSys), after the reward contents.
+			shilianSys.Ins.loadConfig(theDB);
 		}
 
 		if (helpFunction.dic_sysc_handle.Count == 0)

@@ -60,14 +60,17 @@ namespace GameServer
                         long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                         p.Name = name;
                         p.Role = job;
-                        p.Level = 1;
+                        p.Level = State.StartLevel;
                         p.Exp = 0;
                         p.Coin = State.StartCoin;
                         p.Diamond = State.StartDiamond;
                         p.Sta = State.StartSta;
                         p.Skills = State.StartSkills[job];
+                        p.Guide = State.NewGuide;       // the new player's guide, all of its steps to do
                         p.CreateTime = now;
                         p.StaUpdateTime = now;
+                        p.SyncsEnd.Add(DailyState(p));      // the day's tasks and the achievements, as init gives them (a task finished at once)
+                        p.SyncsEnd.Add(MainlineState(p));
                         LoginSyncs(p);
                         return Full(p);
                     }
@@ -78,6 +81,10 @@ namespace GameServer
                     p.SyncsEnd.Add(MainlineState(p));
                     LoginSyncs(p);
                     return Full(p);
+                case "player/setGuide": // heroBase.ask_save_guide: the steps still to do ("2;5;9", or "Null" when none)
+                    if (P[0] == "") { code = 1; return null; }
+                    p.Guide = P[0];
+                    return new JsonObject();
                 case "player/sync":     // netSyncMgr.handle_send_sync_info: nothing changed meanwhile
                     return new JsonObject();
                 case "package/init":    // itemPackMgr.handle_package_init
@@ -89,10 +96,12 @@ namespace GameServer
             if (RewardPack(p, route, P, out panel, out code)) return panel;   // the sign-in rewards (Packs.Reward.cs)
             if (HeroPack(p, route, P, out panel, out code)) return panel;   // before the items: the player's own stage
             if (ItemPack(p, route, P, out panel, out code) || ShopPack(p, route, P, out panel, out code)
+                || UnionPack(p, route, P, out panel, out code)   // before the union's own: the union window's jobs (Packs.Union.cs)
                 || SocialPack(p, route, P, out panel, out code) || ArenaPack(p, route, P, out panel, out code)
                 || EquipPack(p, route, P, out panel, out code)
                 || HeraldryPack(p, route, P, out panel, out code)
-                || MapPack(p, route, P, out panel, out code))
+                || MapPack(p, route, P, out panel, out code)
+                || TrialPack(p, route, P, out panel, out code))    // the trial (Packs.Trial.cs)
                 return panel;
             // Not served by the stand-in: a code no callback treats as done.
             code = 404;
@@ -128,7 +137,8 @@ namespace GameServer
                 ["hero_max_add"] = "0",
                 ["expe_coin"] = "0",
                 ["union_score"] = "0",
-                ["sp"] = "0",
+                ["sp"] = p.Sp.ToString(),           // skill points and their buys today (Packs.Shop.cs)
+                ["vip_sp"] = p.BuyDay == Today() ? p.SpBuys : 0,
                 ["sp_update_time"] = p.StaUpdateTime.ToString(),
                 ["star"] = "0",
                 ["chat"] = p.SpeakFree.ToString(),   // free world chat messages left today (Packs.Social.cs)
@@ -154,6 +164,7 @@ namespace GameServer
             NormalEquipSyncs(p);    // the heroes' equipment (Packs.Equip.cs), after the heroes
             NewBuyDay(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             p.SyncsEnd.Add(StoreSync(p));
+            p.SyncsEnd.Add(SuperCallSync(p));       // the day's sacred calls (Packs.Item.cs)
             p.SyncsEnd.Add(SignState(p));           // the month's login days (Packs.Reward.cs)
         }
 

@@ -38,13 +38,14 @@ namespace GameServer
         public int Vip;
         public long CreateTime;
         public long StaUpdateTime;
-        public string Guide = "0";
+        public string Guide = "0";     // the guide's steps still to do (lgTrainingMag), "0": none but the check
         public int[] Skills = new int[0];
         // the skills' levels and qualities, by place, and the teams (Packs.Hero.cs): team id -> its row
         // (0 the player, -1 an empty place, else a hero's real id) and its captain last; CurTeam 0 until set
         public int[] SkillLvl = { 1, 1, 1, 1 }, SkillQlt = { 1, 1, 1, 1 };
         public Dictionary<int, int[]> Teams = new Dictionary<int, int[]>();
         public int CurTeam;
+        public int[] Partners = new int[0];   // the team's helper places (troop/setPartner, Packs.Hero.cs): real ids, 0 an empty one
         public int PackageCount = 50;  // cells of the bag
         // friends and union (Packs.Social.cs): players by PlayerId
         public List<int> Friends = new List<int>();
@@ -53,6 +54,11 @@ namespace GameServer
         public int UnionId;                            // 0 when in no union
         public long LastLogin;                         // unix time of the last init (a union member's last login)
         public int SpeakFree = 5;                      // free world chat messages left today
+        // the union window's jobs (Packs.Union.cs): the UTC day of the worships made and the dungeon's tries left,
+        // the coin worshippers left to take, the union coin and points, the union fight started (its map, 0 none)
+        // and the spoil last bid on
+        public long UnionDay = -1;
+        public int UnionWorships, UnionTries, WorshipCoin, UnionCoin, UnionScore, UnionFight, UnionBidBoss, UnionBidEquip;
         public System.Text.Json.Nodes.JsonArray Syncs = new System.Text.Json.Nodes.JsonArray();  // the "s" of the next reply
         public Dictionary<int, int> Items = new Dictionary<int, int>();   // the bag (Packs.Item.cs): item id -> count
         public List<Hero> Heroes = new List<Hero>();                      // the heroes (troops) the player has (Packs.Item.cs)
@@ -87,6 +93,10 @@ namespace GameServer
         public Dictionary<int, int> StoreBought = new Dictionary<int, int>();     // mall goods id -> bought today
         public Dictionary<int, int> StoreRefreshed = new Dictionary<int, int>();  // mall id -> refreshes today
         public int Renames;                            // names changed (the first change is free)
+        // the shop's other buys (Packs.Shop.cs): skill points and their buys today (reset with BuyDay), the coupon codes used
+        public int Sp, SpBuys;
+        public int SuperCalls;                         // sacred calls today (Packs.Item.cs), reset with BuyDay
+        public List<string> Coupons = new List<string>();
     }
 
     // One mail of a player's box (mailMgr's mailSystem / mailReward / mailPlayer).
@@ -124,6 +134,11 @@ namespace GameServer
             { 3, new[] { 1301, 1302, 1303, 1304 } },
         };
         public const int StartCoin = 1000, StartDiamond = 50, StartSta = 120;
+        // A new role's guide (lgTrainingMag's steps): the first fight (1), then the main screen's guides 2 to 19.
+        public const string NewGuide = "1;2;3;4;5;6;7;8;9;10;11;12;13;14;15;16;17;18;19";
+        // The level a new role starts at (the server's command line; 1 unless given), so the screens the
+        // client opens at higher levels can be reached.
+        public int StartLevel = 1;
 
         public static string NewToken()
         {
