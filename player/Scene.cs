@@ -250,6 +250,8 @@ namespace Player
             // ("path:Script.field" for one object's) the server list's rows, two a line (ServerList.setData)
             { "UI Root (2D)/Panel_SelServer/grid:UIGrid.maxPerLine", "2" },
             { "SummonHeroFxMag.LoadingUIDelay", "1" },
+            // the revive prompt's revive button answers 1 (xd_ui_aswRebornBtn.result; its give-up button 0)
+            { "BattleGui/Panel_Reborn_New/1BT_RebornY:xd_ui_aswRebornBtn.result", "1" },
             // the sweep window's counts, one sweep and ten (UIDuHarvestMag.HarvestNum, by its two buttons Tiaozhancishu)
             { "UIDuHarvestMag.HarvestNum", "1,10" },
             // the trial: the dungeon screen's menu buttons up to the trial's (BigDuPosId 6, UIDungeonMag.AddCSToDuButton),
@@ -373,6 +375,10 @@ namespace Player
             { "Equipment/Equipment_Property", "Lab_tit:UILabel Lab_num:UILabel" },
             { "Equipment/Equipment_PropertyChange", "Lab_tit:UILabel Lab_Lnum:UILabel Lab_Rnum:UILabel BG_Line" },
             { "UI/BattleGui", "Panel_Dialog IMG_Disable Panel_Block UI_Com_empty BT_Reborn 1BT_Heal 3BT_Focus Panel_Count Panel_GemFight Panel_GameOver Panel_GameResult Panel_Reborn_New Panel_System PHeroMe/Box_hero/IMG_AvatarPic BG_Avatar 1Panel_Status HPLine_wanglaoshi Label_ATK Label_DEF Label_ADF Panel_CountTime Panel_LeftWave WaveRewards Label_Lv Label_AmountHP Panel_SkillATMT ShiftTarget ManualDisableTips Label_CurrentHP Label_Dungeon PHero0 PHero1 PHero2 PHero3 PHero4 ExamNpc BT_Skill0 BT_Skill1 BT_Skill2 BT_Skill3 Loading Training" +
+                // the revive prompt of a lost battle (xd_ui_reborn.Awake, showResult): its revive and give-up buttons, the cost
+                " Panel_Reborn_New/1BT_RebornY:xd_ui_aswRebornBtn Panel_Reborn_New/1BT_RebornY:UnityEngine.BoxCollider Panel_Reborn_New/1BT_RebornY/BG_OK:UISprite" +
+                " Panel_Reborn_New/1BT_RebornY/Cost/IMG_Gem:UISprite Panel_Reborn_New/2BT_Cancel:xd_ui_aswRebornBtn" +
+                " Panel_Reborn_New/LeftTime/Panel_Time/Label_Minutes:UILabel Panel_Reborn_New/LeftTime/Panel_Time/Label_Seconds:UILabel Panel_Reborn_New:xd_ui_reborn" +
                 " BT_Skill0/Box_Skill0:xd_ui_skillBtn BT_Skill1/Box_Skill0:xd_ui_skillBtn BT_Skill2/Box_Skill0:xd_ui_skillBtn BT_Skill3/Box_Skill0:xd_ui_skillBtn chooseTargetInfo:xd_ui_chooseTargetInfo" },
             // the role models' mount points (footManLogic.initFxAndWeapon: "mountN", "shootpointN"): an ammo flies from the
             // shooter's shootpoint0 to the target's mount1 (xdAmmo.active, getTargetPos), where the hit effects stand
@@ -428,8 +434,10 @@ namespace Player
 
         // Script fields the editor left empty, as the code sets them itself ("Script.field"): the team setting's battlefield
         // window (CampGrid.mainMag, set by uiBattleFieldPipeiEvt once that window is made), the guide's root (set when
-        // the guide makes it) and a tip button's tip (its parent's, lgTrainingBt.OnClick)
-        public static readonly string[] Empty = { "CampGrid.mainMag", "lgTrainingMag.lgTrainingUIRootCS", "lgTrainingBt.lgTrainingTipPrefabMagCS" };
+        // the guide makes it), a tip button's tip (its parent's, lgTrainingBt.OnClick) and the revive prompt's buttons'
+        // prompt (xd_ui_reborn.Awake)
+        public static readonly string[] Empty = { "CampGrid.mainMag", "lgTrainingMag.lgTrainingUIRootCS", "lgTrainingBt.lgTrainingTipPrefabMagCS",
+            "xd_ui_aswRebornBtn.lg_asw" };
 
         // Objects the code makes itself and names (xdBattleSceneLeader.initLoadedMap's "roleInfoGui"): no
         // level holds them, so a lookup before they are made finds nothing (xdFxManager.inst).

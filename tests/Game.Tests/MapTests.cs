@@ -124,11 +124,29 @@ public class MapTests : IClassFixture<StartTests.Server>
 		Assert.Equal(50, server.Host.State.Locked(() => me.Diamond));
 	}
 
-	// A lost battle's revive button (xd_ui_reborn, lgByUseBattleScene.CB_UITip) asks it through ShopSys.ask_re_life,
-	// the bag holding no revive card: the day's first costs vip_price's revice_price, 20 diamonds, the second 30,
-	// refused when short (shop/revive).
+	// The third chapter's stage is too strong for a wizard of level 1: the lost battle offers to revive for
+	// vip_price's revice_price, 20 diamonds, and the revive button pays them (shop/revive).
 	[Fact]
 	public void A_lost_battle_is_revived_for_diamonds()
+	{
+		GameServer.Player me;
+		string o = TestKit.Play(server.Assets, Enter(p => { p.Level = 1; p.Maps.Stars[3] = 3; }, out me) +
+			"click " + Du + "/obj_SmallDuRoot0/SmallDuPrefabNormal0/CS_UIDuButton\"\nframes 10\n" +
+			"click " + Du + "/NormalDuInfo/obj_Challenge\"\nframes 300\ndump roleInfoGui/Panel_Reborn_New/labNeedZuan\n" +
+			"click roleInfoGui/Panel_Reborn_New/1BT_RebornY\nframes 30\n", 120000);
+		Assert.Contains("Panel_Reborn_New/labNeedZuan label \"20\"", o);
+		server.Host.State.Locked(() =>
+		{
+			Assert.Equal(30, me.Diamond);
+			Assert.Equal(1, me.Maps.Revives);
+			return 0;
+		});
+	}
+
+	// The day's second revive costs 30 diamonds: with 20 left it is refused (ShopSys.ask_re_life, the bag holding
+	// no revive card).
+	[Fact]
+	public void A_revive_short_of_diamonds_is_refused()
 	{
 		UnityHost.Reset();
 		UnityHost.Quiet = true;
