@@ -115,6 +115,8 @@ namespace Player
             // its expedition panel (UIDungeonMag.MyyuanzhenMag), hidden until its button opens it
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/MyyuanzhenMag", Scripts = new[] { "lgyuanzhenMag" }, Active = false },
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
+            // the role watch (uiRoleWatchMag.inst) a friend's team opens in, with its sparring button (FightFriendBtn)
+            new Entry { Path = "RoleWatch", Scripts = new[] { "uiRoleWatchMag" } },
             new Entry { Path = "sdk_fs", Scripts = new[] { "yj_sdk" } },
             // the "loading mail" line mailMgr shows and hides (loadInfo.setInfo / closeInfo)
             new Entry { Path = "UI Root (2D)/loadInfo", Scripts = new[] { "loadInfo" } },
@@ -214,6 +216,9 @@ namespace Player
             { "lgHeroListPlanMag.ButtonSprits", 5 },
             // a crest's four parts on its page of the heraldry screen (lgOneHeraldryMag.OneHdNeedPartNum)
             { "lgOneHeraldryMag.MidHdList", 4 },
+            // the role watch's five places: their model parents, effects and info items
+            { "uiRoleWatchMag.roleModuleDir", 5 }, { "uiRoleWatchMag.roleModuleStaticFx", 5 }, { "uiRoleWatchMag.roleModuleEmptyFx", 5 },
+            { "uiRoleWatchMag.roleInfoList", 5 },
             // the stars of a role's info panel (theMeInfo.SetStar: up to five)
             { "theMeInfo.Stars", 5 },
         };
@@ -233,9 +238,14 @@ namespace Player
         {
             { "UI Root (2D)/UI_Panle_Index/BT_Union", "UI Root (2D)/UI_Panle_Index:CB_OpenUnion" },
             { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/FriendListPrefb", ":CallFriendInfo" },
+            // its team button, which opens the friend's team in the role watch (FriendListEvent.CB_ShowFriendTeamInfo)
+            { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/FriendListPrefb/TeamInfoButton",
+                "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/FriendListPrefb:CB_ShowFriendTeamInfo" },
             { "UI Root (2D)/UI_Panle_Index/BT_Huodong", "UI Root (2D)/UI_Panle_Index:CB_OpenHuodong" },
             { "UI Root (2D)/Panel_7Day/lingquBtn", "UI Root (2D)/Panel_7Day:lingqu" },
             { "UI Root (2D)/Panel_7Day/BackButtonImg", "UI Root (2D)/Panel_7Day:close7Day" },
+            // the main screen's leaderboard button (UIMgr.openRankList, which opens UIMgr.rankList)
+            { "UI Root (2D)/UI_Panle_Index/BT_Rank", "UI Root (2D):openRankList" },
         };
 
         // The tween a script's UITweener field holds ("Script.field"), as the code plays it.
@@ -277,6 +287,9 @@ namespace Player
             { "lgCombatBabyItem/BabyHeadPrefeb", new[] { "lgHeroCardMag" } },
             // a card of the exp cards' window (lgLvlUpMag.Train_Item_prab), on the player's panel
             { "lgLvlUpMag/Train_Item_prab", new[] { "lgInfoItem" } },
+            // a row of the stage helpers' window (UIDuEmployMag's rows: a player, a tip, a title)
+            { "UIDuEmployMag/Obj_showRolePrab", new[] { "lgInfoItem" } }, { "UIDuEmployMag/Obj_showTipPrab", new[] { "lgInfoItem" } },
+            { "UIDuEmployMag/Obj_showTitlePrab", new[] { "lgInfoItem" } },
             // a crest of the heraldry screen's carousel (lgHeraldryMag.HdPrab)
             { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
         };

@@ -253,6 +253,8 @@ public class dotaClient
 			// The daily tasks and achievements, and the union emblems.
 			rewardDB.Ins.loadConfig(theDB);
 			unionCfgDB.Ins.loadConfig(theDB);
+			// The broadcasts: the speaker's message and the server's announcements.
+			xiaoLaBaCfg.Ins.loadConfig(theDB);
 		}
 
 		if (helpFunction.dic_sysc_handle.Count == 0)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 
-public class xiaoLaBaCfg
+public partial class xiaoLaBaCfg
 {
     /// <summary>
     /// 小喇叭配置字典

@@ -26,6 +26,7 @@ namespace GameServer
                         if (p.Level < map[2]) { code = 2; return true; }
                         if (p.Sta < map[0]) { code = 3; return true; }
                         p.Sta -= map[0];
+                        Hire(p, P);     // the stage's helper (Packs.Social.cs)
                         missions[p.PlayerId] = P[0] + "," + P[1] + "," + P[2];
                         d = new JsonObject();
                         return true;

@@ -37,7 +37,8 @@ namespace GameServer
                 case "friend/init":     // handle_friendList: my_info, friends, inviters
                     {
                         JsonArray friends = new JsonArray(), inviters = new JsonArray();
-                        foreach (int id in p.Friends) friends.Add(FriendEntry(State.PlayerById(id.ToString())));
+                        NewFriendDay(p);
+                        foreach (int id in p.Friends) friends.Add(FriendEntry(State.PlayerById(id.ToString()), p));
                         foreach (int id in p.Inviters) inviters.Add(FriendEntry(State.PlayerById(id.ToString())));
                         d = new JsonObject { ["my_info"] = new JsonObject { ["friend_max_add"] = p.FriendExtend.ToString() }, ["friends"] = friends, ["inviters"] = inviters };
                         return true;
@@ -89,6 +90,51 @@ namespace GameServer
                         return true;
                     }
 
+                // ---- friends' stamina, sparring and support (FriendListEvent's buttons, the role watch's fight
+                // button, the dungeon stage's helper) ----
+                case "friend/presentSta":   // handle_sendSta: P = world id; a gift a friend a day, taken by that friend.
+                                            // Refused: 2 not a friend, 3 sent today already
+                    {
+                        Player o = FriendOf(p, P[0]);
+                        if (o == null) { code = 2; return true; }
+                        NewFriendDay(p);
+                        if (p.StaSentTo.Contains(o.PlayerId)) { code = 3; return true; }
+                        p.StaSentTo.Add(o.PlayerId);
+                        if (!o.StaWaiting.Contains(p.PlayerId)) o.StaWaiting.Add(p.PlayerId);
+                        return true;
+                    }
+                case "friend/receiveSta":   // handle_receiveSta adds friendSendStaCount itself. Refused: 2 not a friend,
+                                            // 4 nothing sent
+                    {
+                        Player o = FriendOf(p, P[0]);
+                        if (o == null) { code = 2; return true; }
+                        if (!p.StaWaiting.Remove(o.PlayerId)) { code = 4; return true; }
+                        p.Sta += StaGift;
+                        return true;
+                    }
+                case "friend/fight":    // handle_qiecuo_over: P = world id, 1 won / 0 lost; 1 not a friend
+                    {
+                        Player o = FriendOf(p, P[0]);
+                        if (o == null || P.Length != 2) { code = 1; return true; }
+                        if (P[1] == "1") p.SparWins++;
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "friend/mercenaryInfo":    // supportSys.handle_support: players of the server who are not friends,
+                                                // hired for coin (the friends come from the friends' list)
+                    {
+                        JsonArray hired = new JsonArray();
+                        foreach (Player o in State.Players)
+                            if (o.ServerId == p.ServerId && o.Role != 0 && o != p && !p.Friends.Contains(o.PlayerId) && hired.Count < Mercenaries)
+                            {
+                                JsonObject e = ArenaFoeInfo(o);
+                                e["coin_need"] = HirePrice(o);
+                                hired.Add(e);
+                            }
+                        d = new JsonObject { ["mercenaryInfos"] = hired };
+                        return true;
+                    }
+
                 case "friend/extendMaxCount":   // handle_extendFriendCount: one more place for base + delta x (places bought + 1)
                                                 // diamonds (friendMgr.getExtendFriendCost); 1 all bought, 2 too few diamonds
                     {
@@ -101,6 +147,27 @@ namespace GameServer
                             p.Diamond -= price;
                             p.FriendExtend++;
                         }
+                        return true;
+                    }
+
+                // ---- the speaker: ShopSys.ask_player_speak, P = message, 1 a speaker item / 2 diamonds; the
+                // message goes to every player of the server as a broadcast entry. Refused: 1 no speaker, 2 too few diamonds
+                case "broadcast/playerMsg":
+                    {
+                        string msg = string.Join(",", P, 0, P.Length - 1);
+                        if (P[P.Length - 1] == "1")
+                        {
+                            if (ItemCount(p, SpeakerItem) < 1) { code = 1; return true; }
+                            TakeItem(p, SpeakerItem, 1);
+                        }
+                        else
+                        {
+                            int cost = SpeakerPrice();
+                            if (p.Diamond < cost) { code = 2; return true; }
+                            p.Diamond -= cost;
+                            p.Syncs.Add(ShopInfo(p));
+                        }
+                        Broadcast(p.ServerId, SpeakerMsg, p.Name + ";" + p.Quality, msg);
                         return true;
                     }
 
@@ -250,6 +317,69 @@ namespace GameServer
             return false;
         }
 
+        const int StaGift = 1;              // stamina a friend's gift gives (friendMgr.friendSendStaCount)
+        const int Mercenaries = 5;          // players offered as helpers (friendMgr's oneTimesSupportFriendCount)
+        const int SpeakerItem = 1092, SpeakerMsg = 99001;   // itemPackMgr.xlb_item_id; the xiaolaba row of a player's message
+
+        // The world id's player when a friend of p, else null.
+        Player FriendOf(Player p, string worldId)
+        {
+            int n;
+            Player o = int.TryParse(worldId, out n) ? State.PlayerByWorld(p.ServerId, n) : null;
+            return o != null && p.Friends.Contains(o.PlayerId) ? o : null;
+        }
+
+        // A new UTC day: no stamina sent and no friend's help taken yet.
+        static void NewFriendDay(Player p)
+        {
+            if (p.FriendDay == Today()) return;
+            p.FriendDay = Today();
+            p.StaSentTo.Clear();
+            p.SupportedBy.Clear();
+        }
+
+        // The stand-in's price of a hired player: 100 coin a level.
+        static int HirePrice(Player o) { return 100 * o.Level; }
+
+        // map/start's helper (P: area, pos, type, world id, 1 a friend): a friend helps once a day, another
+        // player is paid for.
+        void Hire(Player p, string[] P)
+        {
+            if (P.Length < 5) return;
+            NewFriendDay(p);
+            Player o = FriendOf(p, P[3]);
+            if (o != null && P[4] == "1") { p.SupportedBy.Add(o.PlayerId); return; }
+            int n;
+            o = int.TryParse(P[3], out n) ? State.PlayerByWorld(p.ServerId, n) : null;
+            if (o == null) return;
+            p.Coin -= Math.Min(p.Coin, HirePrice(o));
+            p.Syncs.Add(ShopInfo(p));
+        }
+
+        // The diamonds a speaker message costs without the item (the xiaolaba row's required).
+        int SpeakerPrice()
+        {
+            using (Microsoft.Data.Sqlite.SqliteConnection c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
+            {
+                c.Open();
+                Microsoft.Data.Sqlite.SqliteCommand cmd = c.CreateCommand();
+                cmd.CommandText = "SELECT required FROM xiaolaba WHERE id = $id";
+                cmd.Parameters.AddWithValue("$id", SpeakerMsg);
+                return Convert.ToInt32(cmd.ExecuteScalar());
+            }
+        }
+
+        // A broadcast entry (xiaoLaBaSys.analyze_broadcast: the xiaolaba row's id and its up to three parts,
+        // "-1" for none) to every player of the server, in the "br" sync of each one's next reply.
+        public void Broadcast(int serverId, int id, string part1, string part2 = "-1", string part3 = "-1")
+        {
+            int last = ++State.Broadcasts;
+            foreach (Player o in State.Players)
+                if (o.ServerId == serverId && o.Role != 0)
+                    o.Syncs.Add(Sync("br", new JsonObject { ["last"] = last.ToString(),
+                        ["v"] = new JsonArray(new JsonObject { ["id"] = id, ["1"] = part1, ["2"] = part2, ["3"] = part3 }) }));
+        }
+
         // A member's rank (member_job): 3 the leader, 2 an elder, 1 a member.
         static int Job(Union u, int playerId) { return playerId == u.Leader ? 3 : u.Elders.Contains(playerId) ? 2 : 1; }
 
@@ -267,9 +397,11 @@ namespace GameServer
 
         static JsonObject Sync(string t, JsonNode i) { return new JsonObject { ["t"] = t, ["i"] = i }; }
 
-        // A player as friendMgr.createFriend / createFriendByInvite read it.
-        static JsonObject FriendEntry(Player f)
+        // A player as friendMgr.createFriend / createFriendByInvite read it; to a friend (me) with the day's
+        // stamina waiting from f (sta_r), sent to f (sta_p) and f's help taken (supp).
+        static JsonObject FriendEntry(Player f, Player me = null)
         {
+            Func<List<int>, int> has = l => me != null && l.Contains(f.PlayerId) ? 1 : 0;
             JsonObject skill = new JsonObject();
             for (int i = 0; i < 4; i++)
                 skill[(i + 1).ToString()] = new JsonObject { ["id"] = i < f.Skills.Length ? f.Skills[i] : 0, ["level"] = 1, ["qlt"] = 1 };
@@ -285,9 +417,9 @@ namespace GameServer
                 ["hallow"] = new JsonObject { ["current"] = 0, ["items"] = new JsonArray() },
                 ["name"] = f.Name,
                 ["combat_point"] = 0,
-                ["sta_r"] = 0,
-                ["supp"] = 0,
-                ["sta_p"] = 0,
+                ["sta_r"] = has(me?.StaWaiting),
+                ["supp"] = has(me?.SupportedBy),
+                ["sta_p"] = has(me?.StaSentTo),
             };
         }
 

@@ -53,6 +53,12 @@ namespace GameServer
         public int UnionId;                            // 0 when in no union
         public long LastLogin;                         // unix time of the last init (a union member's last login)
         public int SpeakFree = 5;                      // free world chat messages left today
+        // friends' stamina and help (Packs.Social.cs): PlayerIds; the sent and the help taken of FriendDay's UTC day
+        public long FriendDay = -1;
+        public List<int> StaSentTo = new List<int>();   // friends sent stamina
+        public List<int> StaWaiting = new List<int>();  // friends whose stamina waits to be taken
+        public List<int> SupportedBy = new List<int>(); // friends whose hero helped in a stage
+        public int SparWins;                           // sparring fights with friends won
         public System.Text.Json.Nodes.JsonArray Syncs = new System.Text.Json.Nodes.JsonArray();  // the "s" of the next reply
         public Dictionary<int, int> Items = new Dictionary<int, int>();   // the bag (Packs.Item.cs): item id -> count
         public List<Hero> Heroes = new List<Hero>();                      // the heroes (troops) the player has (Packs.Item.cs)
@@ -201,6 +207,7 @@ namespace GameServer
         // ---- friends and unions (Packs.Social.cs) ----
         public readonly Dictionary<int, Union> Unions = new Dictionary<int, Union>();
         public int NextUnion = 10001;
+        public int Broadcasts;                         // broadcast entries sent, the "last" of the "br" sync
 
         public IEnumerable<Player> Players { get { return players.Values; } }
 

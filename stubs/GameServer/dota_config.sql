@@ -281,6 +281,7 @@ INSERT INTO item VALUES
  (1002, 'Stamina potion', 'Item,item_1002', 2, 4, 30,  1, 5,  'Gives 30 stamina.',        20, 0, 1),
  (1003, 'Diamond shard',  'Item,item_1003', 3, 2, 10,  1, 10, 'Gives 10 diamonds.',       50, 0, 1),
  (1004, 'Old map',        'Item,item_1004', 1, 14, 0,  0, 0,  'A keepsake; it cannot be sold.', 0, 1, 0),
+ (1092, 'Speaker',        'Item,item_1092', 2, 17, 1,  0, 0,  'Sends a message to every player (the chat''s speaker).', 10, 1, 1),
  (1005, 'Exp scroll',     'Item,item_1005', 2, 5, 150, 2, 1,  'A hero gains 150 exp.',    15, 0, 1),
  (1040, 'Exp card I',     'Item,item_1040', 1, 5, 50,  1, 1,  'The player gains 50 exp.',   5, 0, 1),
  (1041, 'Exp card II',    'Item,item_1041', 2, 5, 100, 1, 1,  'The player gains 100 exp.', 10, 0, 1),
@@ -338,6 +339,14 @@ INSERT INTO reward_content VALUES
  (103, 'Day 3: coin.', '{"coin":2000}'), (104, 'Day 4: stamina.', '{"sta":30}'),
  (105, 'Day 5: coin and repute.', '{"coin":3000,"repute":50}'), (106, 'Day 6: diamonds.', '{"diamond":20}'),
  (107, 'Day 7: diamonds and coin.', '{"diamond":50,"coin":5000}');
+
+-- (the speaker) xiaolaba: the broadcasts (xiaoLaBaCfg.loadConfig): id the broadcast entry's, lv its place (4 the speaker's
+-- banner, xiaoLaBaShowMgr; 3 the system's, xiaoLaBaSysShow), repeat, up to three templates (xiaoLaBaMsg: "fill_kind_slot"
+-- tokens, 1 a role "name;quality", 9 a text; the banner takes the name up to the "：" and leaves out the last 16 characters),
+-- backup, conditional, time shown, closeLaBa, required the diamonds a message costs without a speaker item.
+CREATE TABLE xiaolaba (id INTEGER PRIMARY KEY, lv INTEGER, repeat INTEGER, info1 TEXT, info2 TEXT, info3 TEXT, backup TEXT,
+ conditional TEXT, time REAL, closeLaBa INTEGER, required INTEGER);
+INSERT INTO xiaolaba VALUES (99001, 4, 0, 'fill_1_1,：,fill_9_2,[ffffff]', '', '', '', '', 6, 0, 10);
 
 -- (the union) union_icon: the emblems a union picks (unionCfgDB.loadConfig), icon "atlas,sprite".
 CREATE TABLE union_icon (icon_id INTEGER PRIMARY KEY, icon TEXT);
