@@ -117,6 +117,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
             // the role watch (uiRoleWatchMag.inst) a friend's team opens in, with its sparring button (FightFriendBtn)
             new Entry { Path = "RoleWatch", Scripts = new[] { "uiRoleWatchMag" } },
+            // the main screen's speaker button, which opens the speaker's input box (xiaoLaBaShowMgr.msgInputBoard)
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/BT_Speaker", Scripts = new[] { "xiaoLaBaInner" } },
             new Entry { Path = "sdk_fs", Scripts = new[] { "yj_sdk" } },
             // the "loading mail" line mailMgr shows and hides (loadInfo.setInfo / closeInfo)
             new Entry { Path = "UI Root (2D)/loadInfo", Scripts = new[] { "loadInfo" } },
@@ -219,6 +221,8 @@ namespace Player
             // the role watch's five places: their model parents, effects and info items
             { "uiRoleWatchMag.roleModuleDir", 5 }, { "uiRoleWatchMag.roleModuleStaticFx", 5 }, { "uiRoleWatchMag.roleModuleEmptyFx", 5 },
             { "uiRoleWatchMag.roleInfoList", 5 },
+            // an info item's stars (lgInfoItem.SetStars: up to five, a role watch's place shows its role's)
+            { "lgInfoItem.Stars", 5 },
             // the stars of a role's info panel (theMeInfo.SetStar: up to five)
             { "theMeInfo.Stars", 5 },
         };
@@ -238,9 +242,12 @@ namespace Player
         {
             { "UI Root (2D)/UI_Panle_Index/BT_Union", "UI Root (2D)/UI_Panle_Index:CB_OpenUnion" },
             { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/FriendListPrefb", ":CallFriendInfo" },
-            // its team button, which opens the friend's team in the role watch (FriendListEvent.CB_ShowFriendTeamInfo)
-            { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/FriendListPrefb/TeamInfoButton",
+            // its head, which opens the friend's team in the role watch (FriendListEvent.CB_ShowFriendTeamInfo), and a friend
+            // request's head, the asker's (AddFriendListEvent.CallFriendInfo)
+            { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/FriendListPrefb/Headpic",
                 "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/FriendListPrefb:CB_ShowFriendTeamInfo" },
+            { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/AddFriendListPrefb/Headpic",
+                "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/AddFriendListPrefb:CallFriendInfo" },
             { "UI Root (2D)/UI_Panle_Index/BT_Huodong", "UI Root (2D)/UI_Panle_Index:CB_OpenHuodong" },
             { "UI Root (2D)/Panel_7Day/lingquBtn", "UI Root (2D)/Panel_7Day:lingqu" },
             { "UI Root (2D)/Panel_7Day/BackButtonImg", "UI Root (2D)/Panel_7Day:close7Day" },
