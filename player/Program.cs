@@ -280,6 +280,7 @@ namespace Player
                     string value;
                     if (Scene.Values.TryGetValue(t.Name + "." + f.Name, out value)) { f.SetValue(c, Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
                     int size;
+                    // (an array the script makes itself, "new T[5]", holds empty places until the scene's objects fill them)
                     if (ft.IsArray && Scene.Sizes.TryGetValue(t.Name + "." + f.Name, out size) && (v == null || ((Array)v).Length < size || Array.IndexOf((Array)v, null) >= 0))
                     {
                         Type et = ft.GetElementType();

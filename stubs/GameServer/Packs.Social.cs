@@ -342,7 +342,7 @@ namespace GameServer
         static int HirePrice(Player o) { return 100 * o.Level; }
 
         // map/start's helper (P: area, pos, type, world id, 1 a friend): a friend helps once a day, another
-        // player is paid for.
+        // player is paid for (the client hires only with the coin for it, UIDuEmployMag.CB_BT_UseThisworldPlayer).
         void Hire(Player p, string[] P)
         {
             if (P.Length < 5) return;
