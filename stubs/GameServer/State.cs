@@ -38,7 +38,7 @@ namespace GameServer
         public int Vip;
         public long CreateTime;
         public long StaUpdateTime;
-        public string Guide = "0";
+        public string Guide = "0";     // the guide's steps still to do (lgTrainingMag), "0": none but the check
         public int[] Skills = new int[0];
         // the skills' levels and qualities, by place, and the teams (Packs.Hero.cs): team id -> its row
         // (0 the player, -1 an empty place, else a hero's real id) and its captain last; CurTeam 0 until set
@@ -59,6 +59,11 @@ namespace GameServer
         public List<int> StaWaiting = new List<int>();  // friends whose stamina waits to be taken
         public List<int> SupportedBy = new List<int>(); // friends whose hero helped in a stage
         public int SparWins;                           // sparring fights with friends won
+        // the union window's jobs (Packs.Union.cs): the UTC day of the worships made and the dungeon's tries left,
+        // the coin worshippers left to take, the union coin and points, the union fight started (its map, 0 none)
+        // and the spoil last bid on
+        public long UnionDay = -1;
+        public int UnionWorships, UnionTries, WorshipCoin, UnionCoin, UnionScore, UnionFight, UnionBidBoss, UnionBidEquip;
         public System.Text.Json.Nodes.JsonArray Syncs = new System.Text.Json.Nodes.JsonArray();  // the "s" of the next reply
         public Dictionary<int, int> Items = new Dictionary<int, int>();   // the bag (Packs.Item.cs): item id -> count
         public List<Hero> Heroes = new List<Hero>();                      // the heroes (troops) the player has (Packs.Item.cs)
@@ -129,6 +134,11 @@ namespace GameServer
             { 3, new[] { 1301, 1302, 1303, 1304 } },
         };
         public const int StartCoin = 1000, StartDiamond = 50, StartSta = 120;
+        // A new role's guide (lgTrainingMag's steps): the first fight (1), then the main screen's guides 2 to 19.
+        public const string NewGuide = "1;2;3;4;5;6;7;8;9;10;11;12;13;14;15;16;17;18;19";
+        // The level a new role starts at (the server's command line; 1 unless given), so the screens the
+        // client opens at higher levels can be reached.
+        public int StartLevel = 1;
 
         public static string NewToken()
         {
