@@ -68,6 +68,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList7/lg3HeroButtonMagCS", Scripts = new[] { "lg3HeroButtonMag" }, Active = false },
             // the hero screen's break-down prompt (HeroDecomposeMsg.Ins: set in its Start, which hides it)
             new Entry { Path = "UI Root (2D)/Panel_HeroDecompose", Scripts = new[] { "HeroDecomposeMsg" } },
+            // the hero screen's star-up window (UpStarMag.Ins, set in its Awake; lgHeroMag.CB_Upstar opens it)
+            new Entry { Path = "UI Root (2D)/Panel_UpStar", Scripts = new[] { "UpStarMag" } },
             // the equipment screen (function 20) its equipment button opens beside the hero (Panel_Equipment): the slot
             // list, the worn piece's panel, the bag's pieces for a slot, the level and star windows, which reach each other
             // by class name once their Start ran (BaseItem), with the parts they open and close by and their buttons
@@ -117,6 +119,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP/MyInfoPanel", Scripts = new[] { "MyInfoPanel" } },
             // its expedition panel (UIDungeonMag.MyyuanzhenMag), hidden until its button opens it
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/MyyuanzhenMag", Scripts = new[] { "lgyuanzhenMag" }, Active = false },
+            // its trial panel (UIDungeonMag.obj_Exam: the trial), hidden until its button opens it
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_Exam", Scripts = new[] { "lgUIExamMag" }, Active = false },
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
             // the role watch (uiRoleWatchMag.inst) a friend's team opens in, with its sparring button (FightFriendBtn)
             new Entry { Path = "RoleWatch", Scripts = new[] { "uiRoleWatchMag" } },
@@ -234,6 +238,8 @@ namespace Player
             { "lgInfoItem.Stars", 5 },
             // the stars of a role's info panel (theMeInfo.SetStar: up to five)
             { "theMeInfo.Stars", 5 },
+            // the trial's cooldown, six digits (lgUIExamMag.UpdateCD)
+            { "lgUIExamMag.LeftTimes", 6 },
             // the guide root's anchors, one for each UIAnchor.Side a tip hangs on
             { "lgTrainingUIRoot.AddAnchorS", 9 },
         };
@@ -245,6 +251,11 @@ namespace Player
             // ("path:Script.field" for one object's) the server list's rows, two a line (ServerList.setData)
             { "UI Root (2D)/Panel_SelServer/grid:UIGrid.maxPerLine", "2" },
             { "SummonHeroFxMag.LoadingUIDelay", "1" },
+            // the trial: the dungeon screen's menu buttons up to the trial's (BigDuPosId 6, UIDungeonMag.AddCSToDuButton),
+            // the prefabs of a campaign and of a trial in the trial panel's lists (lgUIExamMag: path + name)
+            { "UIDungeonMag.DuTypeNum", "9" },
+            { "lgUIExamMag.ItemPrefabpath", "UI/Exam/" }, { "lgUIExamMag.UI1ItemPrefabName", "ExamModItem" },
+            { "lgUIExamMag.ItemPrefabName", "ExamItem" },
             // the guide (lgTrainingMag): where its prefabs stand, one guide prefab for each step from 2 (the step less 2
             // indexes them), its tip box; each guide shows two tips (StepS), whose button leads to the next
             { "lgTrainingMag.TrainUIRootPath", "UI/Training/" },
@@ -301,6 +312,7 @@ namespace Player
             { "UpGradeMag.TweenPosition", "TweenPosition" }, { "UpGradeMag.LeftTweenPosition", "TweenPosition" },
             { "UIMOMOMag.MOMOTween", "TweenPosition" },
             // the pop-up windows open and close with a scale tween
+            { "UpStarMag.TweenScale", "TweenScale" },   // the hero's star-up window
             { "lgHeroCall.Tween", "TweenScale" }, { "lgSuperCall.Tween", "TweenScale" }, { "lgCombatBabyMag.tween", "TweenScale" },
             { "lgOneMailInfoMag.Teeenscale", "TweenScale" }, { "lgMallMag.showTweener", "TweenScale" },
             { "PopInformationWindow.GoldTween", "TweenScale" }, { "lgPvpLog.Tween", "TweenScale" },
@@ -313,6 +325,8 @@ namespace Player
             { "lgHaveUnionMsg.ChangeImgsTween", "TweenScale" }, { "lgHaveUnionMsg.UnionFunbenTween", "TweenScale" },
             { "lgHaveUnionMsg.MemberInfoTween", "TweenScale" },
             { "lgHaveUnionMsg.Like_Big_GodTween", "TweenScale" },   // the worship coin's window (the union window's jobs)
+            // the trial panel's campaign info and trial list (lgUIExamMag)
+            { "lgUIExamMag.UI2BattleInfoUITweener", "TweenScale" }, { "lgUIExamMag.UI2RootUITweener", "TweenScale" },
         };
 
         // Prefabs the code loads with Resources.Load and instantiates, expecting these scripts' Awake
@@ -340,6 +354,9 @@ namespace Player
             { "UIDuEmployMag/Obj_showTitlePrab", new[] { "lgInfoItem" } },
             // a crest of the heraldry screen's carousel (lgHeraldryMag.HdPrab)
             { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
+            // the trial panel's campaign and trial rows, its team's hero cards and its reward pool's items (lgUIExamMag)
+            { "UI/Exam/ExamModItem", new[] { "lgInfoItem" } }, { "UI/Exam/ExamItem", new[] { "lgUIExamItem" } },
+            { "lgUIExamMag/HeroCardItem", new[] { "lgHeroCardMag" } }, { "lgUIExamMag/RwardPrefab", new[] { "InventoryItemEvent" } },
             // the guide's root (lgTrainingMag.TrainRootName) with its anchors, by UIAnchor.Side, and its tip box; the first
             // fight's training (lgBTTrainMag.prab_Path) and its tip (lgBTTrain1.TipPrab)
             { "UI/Training/UI_Training (2D)", new[] { "lgTrainingUIRoot" } },
@@ -425,8 +442,9 @@ namespace Player
         public static readonly string[] Made = { "roleInfoGui" };
 
         // Scripts the code adds itself and no scene or prefab object holds: a role's AI stands on an object of its
-        // own (lgCreateRoleMag, BattleSceneNpcMag), so the AI actions, finding none on the role, look it up by name.
-        public static readonly string[] AddedByCode = { "lgRoleAIMag" };
+        // own (lgCreateRoleMag, BattleSceneNpcMag), so the AI actions, finding none on the role, look it up by name;
+        // the summon windows' call buttons get theirs when a card opens them (lgSuperCall.InitSuperCallButton adds one where none is).
+        public static readonly string[] AddedByCode = { "lgRoleAIMag", "btSummonHeroEvent" };
 
         // The terrain size ("x,y,z") of a battle level's map object "mainMap" (mapBaseInfo.sceneName).
         public static readonly Dictionary<string, string> Terrains = new Dictionary<string, string>

@@ -255,6 +255,8 @@ public class dotaClient
 			// The daily tasks and achievements, and the union emblems.
 			rewardDB.Ins.loadConfig(theDB);
 			unionCfgDB.Ins.loadConfig(theDB);
+			// The trials' campaigns and their trials (the trial: shilianSys), after the reward contents.
+			shilianSys.Ins.loadConfig(theDB);
 			// The broadcasts: the speaker's message and the server's announcements.
 			xiaoLaBaCfg.Ins.loadConfig(theDB);
 		}

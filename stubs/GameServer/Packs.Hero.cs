@@ -73,6 +73,35 @@ namespace GameServer
                         d = new JsonObject();
                         return true;
                     }
+                case "troop/setPartner":    // SMSys.ask_save_xhb (the hero list's team window, its helper places: lgHeroListPlanMag.CB_FriendCombat,
+                                            // CB_Sleep) -> do_save_xhb; P = the places' real ids, "_" between, 0 an empty one
+                    {
+                        // 1 a place not open at the player's level (config 11's xiaohuoban), a hero the player has not made,
+                        // one twice or one in the fight team (SMSys.c_ask_xhb_on)
+                        int open = 0, places = 0;
+                        foreach (JsonNode x in Config(11)["xiaohuoban"].AsArray())
+                        {
+                            places = Math.Max(places, x["pos"].GetValue<int>());
+                            if (x["minLv"].GetValue<int>() <= p.Level) open = Math.Max(open, x["pos"].GetValue<int>());
+                        }
+                        string[] f = P[0].Split('_');
+                        int[] partners = new int[places];   // kept as many as there are places (SMSys.sync_xhb_info)
+                        for (int i = 0; i < f.Length; i++)
+                        {
+                            int r;
+                            if (!int.TryParse(f[i], out r)) { code = 1; return true; }
+                            if (r != 0 && (i >= open || Array.IndexOf(partners, r) >= 0
+                                || (p.Teams.ContainsKey(p.CurTeam) && Array.IndexOf(p.Teams[p.CurTeam], r, 0, p.Teams[p.CurTeam].Length - 1) >= 0)
+                                || !p.Heroes.Exists(h => h.RealId == r && !h.Inactive))) { code = 1; return true; }
+                            if (i < places) partners[i] = r;
+                        }
+                        p.Partners = partners;
+                        // kept with a team: the client reads the helpers of a current team only (teamMgr.net_init_team_SB), so
+                        // a player with none gets the one it holds, the player alone (teamMgr._init_zero_team)
+                        if (p.CurTeam == 0) { p.Teams[1] = new[] { 0, -1, -1, -1, -1, 0 }; p.CurTeam = 1; }
+                        d = new JsonObject();
+                        return true;
+                    }
                 case "hero/dismember":  // babyPackMgr.ask_baby_immo (lgHeroMag's decompose) -> do_baby_immo; P = the hero's real id
                     {
                         // 1 no such hero, or one in a team (HE1); it gives its souls and those of its stars
@@ -87,6 +116,37 @@ namespace GameServer
                         {
                             ["fragments"] = new JsonObject { ["soul"] = soul, ["item"] = new JsonArray(), ["specialSoul"] = new JsonArray() },
                         };
+                        return true;
+                    }
+                case "troop/starUp":    // babyPackMgr.ask_role_up_star (lgHeroMag's star button, UpStarMag) -> do_role_up_star; P = the hero's real id
+                    {
+                        // 1 no such hero (DT135), 2 too few of its souls (DT136), 4 at the top star (DT134): the souls of
+                        // config 15's rule of its star (normalRoleBase.get_star_up_need, Is_Max_stat)
+                        int realId;
+                        Hero h = int.TryParse(P[0], out realId) ? p.Heroes.Find(x => x.RealId == realId && !x.Inactive) : null;
+                        if (h == null) { code = 1; return true; }
+                        int need = StarRule(h.Star, "upgrade");
+                        if (need <= 0) { code = 4; return true; }
+                        if (h.Soul < need) { code = 2; return true; }
+                        h.Soul -= need;
+                        h.Star++;
+                        p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray { TroopEntry(h) } });
+                        d = new JsonObject();
+                        return true;
+                    }
+                case "troop/activate":  // babyPackMgr.ask_baby_duihuan (the hero list's call button, lgHeroListPlanMag.CB_Call)
+                    {                   // -> do_baby_duihuan; P = the real id of a hero the player holds the souls of
+                        // 1 no such hero held as souls, 2 too few of them: config 15's "activate" of its star
+                        // (normalRoleBase.get_call_need_star)
+                        int realId;
+                        Hero h = int.TryParse(P[0], out realId) ? p.Heroes.Find(x => x.RealId == realId && x.Inactive) : null;
+                        if (h == null) { code = 1; return true; }
+                        int need = StarRule(h.Star, "activate");
+                        if (h.Soul < need) { code = 2; return true; }
+                        h.Soul -= need;
+                        h.Inactive = false;
+                        p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray { TroopEntry(h) } });
+                        d = new JsonObject();
                         return true;
                     }
                 case "troop/qualityUp": // the player's stage (EvolutionMag, UpGradeMag: real id 0) as a hero's (Packs.Item.cs);
@@ -105,6 +165,14 @@ namespace GameServer
                     }
             }
             return false;
+        }
+
+        // A star's souls in config 15 (starCfg.get_rule): "activate" or "upgrade"; 0 past the last star.
+        int StarRule(int star, string what)
+        {
+            foreach (JsonNode r in Config(15)["soul"].AsArray())
+                if (r["star"].GetValue<int>() == star) return r[what].GetValue<int>();
+            return 0;
         }
 
         static bool InTeam(Player p, int realId)
@@ -128,7 +196,7 @@ namespace GameServer
             return new JsonObject
             {
                 ["t"] = "troopStatus",
-                ["i"] = new JsonObject { ["current"] = p.CurTeam, ["table"] = table, ["partner"] = new JsonArray() },
+                ["i"] = new JsonObject { ["current"] = p.CurTeam, ["table"] = table, ["partner"] = new JsonArray(Array.ConvertAll(p.Partners, r => (JsonNode)r)) },
             };
         }
 

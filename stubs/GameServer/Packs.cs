@@ -69,6 +69,8 @@ namespace GameServer
                         p.Guide = State.NewGuide;       // the new player's guide, all of its steps to do
                         p.CreateTime = now;
                         p.StaUpdateTime = now;
+                        p.SyncsEnd.Add(DailyState(p));      // the day's tasks and the achievements, as init gives them (a task finished at once)
+                        p.SyncsEnd.Add(MainlineState(p));
                         LoginSyncs(p);
                         return Full(p);
                     }
@@ -98,7 +100,8 @@ namespace GameServer
                 || SocialPack(p, route, P, out panel, out code) || ArenaPack(p, route, P, out panel, out code)
                 || EquipPack(p, route, P, out panel, out code)
                 || HeraldryPack(p, route, P, out panel, out code)
-                || MapPack(p, route, P, out panel, out code))
+                || MapPack(p, route, P, out panel, out code)
+                || TrialPack(p, route, P, out panel, out code))    // the trial (Packs.Trial.cs)
                 return panel;
             // Not served by the stand-in: a code no callback treats as done.
             code = 404;
@@ -134,7 +137,8 @@ namespace GameServer
                 ["hero_max_add"] = "0",
                 ["expe_coin"] = "0",
                 ["union_score"] = "0",
-                ["sp"] = "0",
+                ["sp"] = p.Sp.ToString(),           // skill points and their buys today (Packs.Shop.cs)
+                ["vip_sp"] = p.BuyDay == Today() ? p.SpBuys : 0,
                 ["sp_update_time"] = p.StaUpdateTime.ToString(),
                 ["star"] = "0",
                 ["chat"] = p.SpeakFree.ToString(),   // free world chat messages left today (Packs.Social.cs)
@@ -157,6 +161,7 @@ namespace GameServer
             NormalEquipSyncs(p);    // the heroes' equipment (Packs.Equip.cs), after the heroes
             NewBuyDay(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             p.SyncsEnd.Add(StoreSync(p));
+            p.SyncsEnd.Add(SuperCallSync(p));       // the day's sacred calls (Packs.Item.cs)
             p.SyncsEnd.Add(SignState(p));           // the month's login days (Packs.Reward.cs)
         }
 

@@ -45,6 +45,7 @@ namespace GameServer
         public int[] SkillLvl = { 1, 1, 1, 1 }, SkillQlt = { 1, 1, 1, 1 };
         public Dictionary<int, int[]> Teams = new Dictionary<int, int[]>();
         public int CurTeam;
+        public int[] Partners = new int[0];   // the team's helper places (troop/setPartner, Packs.Hero.cs): real ids, 0 an empty one
         public int PackageCount = 50;  // cells of the bag
         // friends and union (Packs.Social.cs): players by PlayerId
         public List<int> Friends = new List<int>();
@@ -97,6 +98,10 @@ namespace GameServer
         public Dictionary<int, int> StoreBought = new Dictionary<int, int>();     // mall goods id -> bought today
         public Dictionary<int, int> StoreRefreshed = new Dictionary<int, int>();  // mall id -> refreshes today
         public int Renames;                            // names changed (the first change is free)
+        // the shop's other buys (Packs.Shop.cs): skill points and their buys today (reset with BuyDay), the coupon codes used
+        public int Sp, SpBuys;
+        public int SuperCalls;                         // sacred calls today (Packs.Item.cs), reset with BuyDay
+        public List<string> Coupons = new List<string>();
     }
 
     // One mail of a player's box (mailMgr's mailSystem / mailReward / mailPlayer).
