@@ -366,6 +366,7 @@ namespace GameServer
             {
                 h = new Hero { RealId = RoleRealId(roleId), RoleId = roleId };
                 p.Heroes.Add(h);
+                Broadcast(p.ServerId, CallMsg, p.Name + ";" + p.Quality, roleId.ToString());   // announced to every player (Packs.Social.cs)
             }
             else
             {

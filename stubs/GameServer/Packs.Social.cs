@@ -321,6 +321,7 @@ namespace GameServer
         const int StaGift = 1;              // stamina a friend's gift gives (friendMgr.friendSendStaCount)
         const int Mercenaries = 5;          // players offered as helpers (friendMgr's oneTimesSupportFriendCount)
         const int SpeakerItem = 1092, SpeakerMsg = 99001;   // itemPackMgr.xlb_item_id; the xiaolaba row of a player's message
+        const int CallMsg = 99002;          // the xiaolaba row of the server's announcement of a new hero called up
 
         // The world id's player when a friend of p, else null.
         Player FriendOf(Player p, string worldId)

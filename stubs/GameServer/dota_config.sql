@@ -366,7 +366,9 @@ INSERT INTO reward_content VALUES
 -- backup, conditional, time shown, closeLaBa, required the diamonds a message costs without a speaker item.
 CREATE TABLE xiaolaba (id INTEGER PRIMARY KEY, lv INTEGER, repeat INTEGER, info1 TEXT, info2 TEXT, info3 TEXT, backup TEXT,
  conditional TEXT, time REAL, closeLaBa INTEGER, required INTEGER);
-INSERT INTO xiaolaba VALUES (99001, 4, 0, 'fill_1_1,：,fill_9_2,[ffffff]', '', '', '', '', 6, 0, 10);
+-- 99001 a player's message (the speaker), 99002 the server's announcement of a new hero called up (3 a hero's role id).
+INSERT INTO xiaolaba VALUES (99001, 4, 0, 'fill_1_1,：,fill_9_2,[ffffff]', '', '', '', '', 6, 0, 10),
+ (99002, 3, 0, 'fill_1_1, called up ,fill_3_2', '', '', '', '', 6, 0, 0);
 
 -- (the union) union_icon: the emblems a union picks (unionCfgDB.loadConfig), icon "atlas,sprite".
 CREATE TABLE union_icon (icon_id INTEGER PRIMARY KEY, icon TEXT);

@@ -159,6 +159,22 @@ public class FriendTests : IClassFixture<StartTests.Server>
 	}
 
 	[Fact]
+	public void A_new_hero_called_up_is_announced_to_every_player_in_the_system_banner()
+	{
+		string mail = Mail();
+		GPlayer bob = Role("b" + mail, "Bob", 30);
+		Role(mail, "Ann", 20);
+		const string summon = "\"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList13/";
+		string o = Play(mail, "click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList13\"\nframes 30\n" +
+			"click " + summon + "CardRoot/CardPrefb(Clone)/SummonButton\"\nclick \"UI Root (2D)/Panel_HeroCall/CallOneButton\"\nframes 300\n" +
+			"click " + summon + "SummonPoint/SummonPrefab(Clone)/OKBt\"\nframes 60\ndump MainGameLogic/SysLabel\n");
+
+		// the free call's hero, new to Ann, announced by the server (xiaolaba 99002) on her screen and in Bob's next reply
+		Assert.Matches("MainGameLogic/SysLabel label \"\\[F1F1F1\\]【Ann】\\[ffc84b\\] called up \\[[0-9a-fA-F]{6}\\]\\[[A-Za-z ]+\\]\"", o);
+		Assert.Single(server.Host.State.Locked(() => bob.Syncs.Where(s => (string)s["t"] == "br" && (int)s["i"]["v"][0]["id"] == 99002).ToList()));
+	}
+
+	[Fact]
 	public void The_leaderboard_opens_from_the_main_screen_with_the_servers_players_by_level()
 	{
 		string mail = Mail();
