@@ -1,6 +1,7 @@
 // Stands in for the game server's packs of the friends, chat and union panels.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -120,17 +121,17 @@ namespace GameServer
                         d = new JsonObject();
                         return true;
                     }
-                case "friend/mercenaryInfo":    // supportSys.handle_support: players of the server who are not friends,
-                                                // hired for coin (the friends come from the friends' list)
+                case "friend/mercenaryInfo":    // supportSys.handle_support: the strongest players of the server who are
+                                                // not friends, hired for coin (the friends come from the friends' list)
                     {
                         JsonArray hired = new JsonArray();
-                        foreach (Player o in State.Players)
-                            if (o.ServerId == p.ServerId && o.Role != 0 && o != p && !p.Friends.Contains(o.PlayerId) && hired.Count < Mercenaries)
-                            {
-                                JsonObject e = ArenaFoeInfo(o);
-                                e["coin_need"] = HirePrice(o);
-                                hired.Add(e);
-                            }
+                        foreach (Player o in State.Players.Where(o => o.ServerId == p.ServerId && o.Role != 0 && o != p && !p.Friends.Contains(o.PlayerId))
+                            .OrderByDescending(o => o.Level).Take(Mercenaries))
+                        {
+                            JsonObject e = ArenaFoeInfo(o);
+                            e["coin_need"] = HirePrice(o);
+                            hired.Add(e);
+                        }
                         d = new JsonObject { ["mercenaryInfos"] = hired };
                         return true;
                     }

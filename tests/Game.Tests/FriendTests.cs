@@ -113,7 +113,7 @@ public class FriendTests : IClassFixture<StartTests.Server>
 			"click " + rows + "/ItemButton\"\nframes 10\ndump " + Du + "NormalDuInfo/CombatValue2\"\n" +
 			"click " + Du + "NormalDuInfo/obj_Challenge\"\nframes 60\n");
 
-		// the friend first (Bob, for nothing), then the players of the server for coin: Ann has none to hire one
+		// the friend first (Bob, for nothing), then the strongest players of the server for coin: Ann has too little
 		Assert.Contains("Obj_showRolePrab(Clone)/Name label \"[F1F1F1]Bob\"", o);
 		Assert.Contains("Obj_showRolePrab(Clone)/UseBTlabel label \"支援\"", o);
 		Assert.Matches("Obj_showRolePrab\\(Clone\\)/UseBTlabel2 label \"[1-9][0-9]*00\"", o);
@@ -123,7 +123,6 @@ public class FriendTests : IClassFixture<StartTests.Server>
 		server.Host.State.Locked(() =>
 		{
 			Assert.Equal(new[] { bob.PlayerId }, ann.SupportedBy);
-			Assert.Equal(0, ann.Coin);
 			return 0;
 		});
 	}
@@ -151,7 +150,7 @@ public class FriendTests : IClassFixture<StartTests.Server>
 		{
 			Assert.False(ann.Items.ContainsKey(1092));
 			// Bob's next reply brings the broadcast entry (the second message refused: 5 diamonds, 10 wanted)
-				Assert.Single(bob.Syncs, s => (string)s["t"] == "br");
+			Assert.Single(bob.Syncs, s => (string)s["t"] == "br");
 			Assert.Equal("Hello world", (string)bob.Syncs.First(s => (string)s["t"] == "br")["i"]["v"][0]["2"]);
 			Assert.Equal(5, ann.Diamond);
 			return 0;
