@@ -122,6 +122,10 @@ namespace Player
             // its trial panel (UIDungeonMag.obj_Exam: the trial), hidden until its button opens it
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_Exam", Scripts = new[] { "lgUIExamMag" }, Active = false },
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
+            // the role watch (uiRoleWatchMag.inst) a friend's team opens in, with its sparring button (FightFriendBtn)
+            new Entry { Path = "RoleWatch", Scripts = new[] { "uiRoleWatchMag" } },
+            // the main screen's speaker button, which opens the speaker's input box (xiaoLaBaShowMgr.msgInputBoard)
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/BT_Speaker", Scripts = new[] { "xiaoLaBaInner" } },
             new Entry { Path = "sdk_fs", Scripts = new[] { "yj_sdk" } },
             // the login screen's server list (server choice): its button fills it (btClickSelServer), the list window
             // holds the servers' rows (ServerList) and sounds as it closes
@@ -227,6 +231,11 @@ namespace Player
             { "lgHeroListPlanMag.ButtonSprits", 5 },
             // a crest's four parts on its page of the heraldry screen (lgOneHeraldryMag.OneHdNeedPartNum)
             { "lgOneHeraldryMag.MidHdList", 4 },
+            // the role watch's five places: their model parents, effects and info items
+            { "uiRoleWatchMag.roleModuleDir", 5 }, { "uiRoleWatchMag.roleModuleStaticFx", 5 }, { "uiRoleWatchMag.roleModuleEmptyFx", 5 },
+            { "uiRoleWatchMag.roleInfoList", 5 },
+            // an info item's stars (lgInfoItem.SetStars: up to five, a role watch's place shows its role's)
+            { "lgInfoItem.Stars", 5 },
             // the stars of a role's info panel (theMeInfo.SetStar: up to five)
             { "theMeInfo.Stars", 5 },
             // the trial's cooldown, six digits (lgUIExamMag.UpdateCD)
@@ -263,9 +272,17 @@ namespace Player
         {
             { "UI Root (2D)/UI_Panle_Index/BT_Union", "UI Root (2D)/UI_Panle_Index:CB_OpenUnion" },
             { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/FriendListPrefb", ":CallFriendInfo" },
+            // its head, which opens the friend's team in the role watch (FriendListEvent.CB_ShowFriendTeamInfo), and a friend
+            // request's head, the asker's (AddFriendListEvent.CallFriendInfo)
+            { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/FriendListPrefb/Headpic",
+                "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/FriendListPrefb:CB_ShowFriendTeamInfo" },
+            { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/AddFriendListPrefb/Headpic",
+                "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/AddFriendListPrefb:CallFriendInfo" },
             { "UI Root (2D)/UI_Panle_Index/BT_Huodong", "UI Root (2D)/UI_Panle_Index:CB_OpenHuodong" },
             { "UI Root (2D)/Panel_7Day/lingquBtn", "UI Root (2D)/Panel_7Day:lingqu" },
             { "UI Root (2D)/Panel_7Day/BackButtonImg", "UI Root (2D)/Panel_7Day:close7Day" },
+            // the main screen's leaderboard button (UIMgr.openRankList, which opens UIMgr.rankList)
+            { "UI Root (2D)/UI_Panle_Index/BT_Rank", "UI Root (2D):openRankList" },
             // the main screen's settings button opens the settings (UISettingMag.OpenUI, after Activates shows the panel)
             { "UI Root (2D)/UI_Panle_Index/BT_Setting", "UI Root (2D)/Panel_Setting:OpenUI" },
             // the union window's dungeon: its challenge and tries buttons (lgHaveUnionMsg.Challenge, AddTime), and the
@@ -332,6 +349,9 @@ namespace Player
             { "lgCombatBabyItem/BabyHeadPrefeb", new[] { "lgHeroCardMag" } },
             // a card of the exp cards' window (lgLvlUpMag.Train_Item_prab), on the player's panel
             { "lgLvlUpMag/Train_Item_prab", new[] { "lgInfoItem" } },
+            // a row of the stage helpers' window (UIDuEmployMag's rows: a player, a tip, a title)
+            { "UIDuEmployMag/Obj_showRolePrab", new[] { "lgInfoItem" } }, { "UIDuEmployMag/Obj_showTipPrab", new[] { "lgInfoItem" } },
+            { "UIDuEmployMag/Obj_showTitlePrab", new[] { "lgInfoItem" } },
             // a crest of the heraldry screen's carousel (lgHeraldryMag.HdPrab)
             { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
             // the trial panel's campaign and trial rows, its team's hero cards and its reward pool's items (lgUIExamMag)
