@@ -257,6 +257,8 @@ public class dotaClient
 			unionCfgDB.Ins.loadConfig(theDB);
 			// The trials' campaigns and their trials (the trial: shilianSys), after the reward contents.
 			shilianSys.Ins.loadConfig(theDB);
+			// The broadcasts: the speaker's message and the server's announcements.
+			xiaoLaBaCfg.Ins.loadConfig(theDB);
 		}
 
 		if (helpFunction.dic_sysc_handle.Count == 0)

@@ -33,6 +33,7 @@ namespace GameServer
                         if (TriesLeft(s, map) == 0) { code = 4; return true; }
                         p.Sta -= map[0];
                         if (map[5] == 2) { s.EpicTimes[map[4]] = Tries(s.EpicTimes, map[4]) + 1; p.Syncs.Add(EpicSync(s, map[4])); }
+                        Hire(p, P);     // the stage's helper (Packs.Social.cs)
                         missions[p.PlayerId] = P[0] + "," + P[1] + "," + P[2];
                         d = new JsonObject();
                         return true;
