@@ -56,6 +56,9 @@ namespace Player
             // its login reward button (UIIndexPanelLogic.Login_RewardBtn), which opens the login days' window
             // (uiChongzhijiangliClick, openSort 0), and the activities button (CB_OpenHuodong)
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/Login_RewardBtn", Scripts = new[] { "uiChongzhijiangliClick" } },
+            // the dungeon screen's normal and elite tabs (UIDungeonMag.DuTypeBt), whose ItemButton switches them
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/DuTypeBt0", Scripts = new[] { "lgInfoItem" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/DuTypeBt1", Scripts = new[] { "lgInfoItem" } },
             // the dungeon screen, the index panel's function 1 (ButtonFuncList_.Dungeon) that the main screen opens
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1", Scripts = new[] { "UIDungeonMag" }, Active = false },
             // the hero screen (function 7), whose bottom bar the dungeon screen shows, and the relationship
@@ -107,6 +110,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Left/BT_LvUp", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Left/BT_UpStar", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Left/BT_Remove", Scripts = new[] { "UnityEngine.BoxCollider" } },
+            // the slots' one-key level up (EquipmentList.BT_Upgrade)
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Right/BT_Upgrade", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpLevel/BT_LvUp", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpLevel/BT_Close", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpStar/BT_UpStar", Scripts = new[] { "UnityEngine.BoxCollider" } },
@@ -238,6 +243,9 @@ namespace Player
             { "lgInfoItem.Stars", 5 },
             // the stars of a role's info panel (theMeInfo.SetStar: up to five)
             { "theMeInfo.Stars", 5 },
+            // the sweep window's two choices (one, ten), their buttons and labels
+            { "UIDuHarvestMag.HarvestCheckBox", 2 }, { "UIDuHarvestMag.optionname", 2 },
+            { "UIDuHarvestMag.Tiaozhancishu", 2 }, { "UIDuHarvestMag.TiaozhanNameLb", 2 }, { "UIDuHarvestMag.TiaozhancishuLb", 2 },
             // the trial's cooldown, six digits (lgUIExamMag.UpdateCD)
             { "lgUIExamMag.LeftTimes", 6 },
             // the guide root's anchors, one for each UIAnchor.Side a tip hangs on
@@ -251,6 +259,10 @@ namespace Player
             // ("path:Script.field" for one object's) the server list's rows, two a line (ServerList.setData)
             { "UI Root (2D)/Panel_SelServer/grid:UIGrid.maxPerLine", "2" },
             { "SummonHeroFxMag.LoadingUIDelay", "1" },
+            // the revive prompt's revive button answers 1 (xd_ui_aswRebornBtn.result; its give-up button 0)
+            { "BattleGui/Panel_Reborn_New/1BT_RebornY:xd_ui_aswRebornBtn.result", "1" },
+            // the sweep window's counts, one sweep and ten (UIDuHarvestMag.HarvestNum, by its two buttons Tiaozhancishu)
+            { "UIDuHarvestMag.HarvestNum", "1,10" },
             // the trial: the dungeon screen's menu buttons up to the trial's (BigDuPosId 6, UIDungeonMag.AddCSToDuButton),
             // the prefabs of a campaign and of a trial in the trial panel's lists (lgUIExamMag: path + name)
             { "UIDungeonMag.DuTypeNum", "9" },
@@ -281,6 +293,8 @@ namespace Player
             { "UI Root (2D)/UI_Panle_Index/BT_Huodong", "UI Root (2D)/UI_Panle_Index:CB_OpenHuodong" },
             { "UI Root (2D)/Panel_7Day/lingquBtn", "UI Root (2D)/Panel_7Day:lingqu" },
             { "UI Root (2D)/Panel_7Day/BackButtonImg", "UI Root (2D)/Panel_7Day:close7Day" },
+            // the crest page's melt button (lgOneHeraldryMag.DecomposeObj -> CB_Decompose)
+            { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList3/MyHdMainUI/DecomposeObj", "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList3/MyHdMainUI:CB_Decompose" },
             // the main screen's leaderboard button (UIMgr.openRankList, which opens UIMgr.rankList)
             { "UI Root (2D)/UI_Panle_Index/BT_Rank", "UI Root (2D):openRankList" },
             // the main screen's settings button opens the settings (UISettingMag.OpenUI, after Activates shows the panel)
@@ -354,6 +368,8 @@ namespace Player
             { "UIDuEmployMag/Obj_showTitlePrab", new[] { "lgInfoItem" } },
             // a crest of the heraldry screen's carousel (lgHeraldryMag.HdPrab)
             { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
+            // the sweep window's log line of one sweep and an item shown in it (UIDuHarvestMag.rizhiPrefeb, ItemPrefeb)
+            { "UIDuHarvestMag/rizhiPrefeb", new[] { "UIHavestItem" } }, { "UIDuHarvestMag/ItemPrefeb", new[] { "InventoryItemEvent" } },
             // the trial panel's campaign and trial rows, its team's hero cards and its reward pool's items (lgUIExamMag)
             { "UI/Exam/ExamModItem", new[] { "lgInfoItem" } }, { "UI/Exam/ExamItem", new[] { "lgUIExamItem" } },
             { "lgUIExamMag/HeroCardItem", new[] { "lgHeroCardMag" } }, { "lgUIExamMag/RwardPrefab", new[] { "InventoryItemEvent" } },
@@ -379,6 +395,10 @@ namespace Player
             { "Equipment/Equipment_Property", "Lab_tit:UILabel Lab_num:UILabel" },
             { "Equipment/Equipment_PropertyChange", "Lab_tit:UILabel Lab_Lnum:UILabel Lab_Rnum:UILabel BG_Line" },
             { "UI/BattleGui", "Panel_Dialog IMG_Disable Panel_Block UI_Com_empty BT_Reborn 1BT_Heal 3BT_Focus Panel_Count Panel_GemFight Panel_GameOver Panel_GameResult Panel_Reborn_New Panel_System PHeroMe/Box_hero/IMG_AvatarPic BG_Avatar 1Panel_Status HPLine_wanglaoshi Label_ATK Label_DEF Label_ADF Panel_CountTime Panel_LeftWave WaveRewards Label_Lv Label_AmountHP Panel_SkillATMT ShiftTarget ManualDisableTips Label_CurrentHP Label_Dungeon PHero0 PHero1 PHero2 PHero3 PHero4 ExamNpc BT_Skill0 BT_Skill1 BT_Skill2 BT_Skill3 Loading Training" +
+                // the revive prompt of a lost battle (xd_ui_reborn.Awake, showResult): its revive and give-up buttons, the cost
+                " Panel_Reborn_New/1BT_RebornY:xd_ui_aswRebornBtn Panel_Reborn_New/1BT_RebornY:UnityEngine.BoxCollider Panel_Reborn_New/1BT_RebornY/BG_OK:UISprite" +
+                " Panel_Reborn_New/1BT_RebornY/Cost/IMG_Gem:UISprite Panel_Reborn_New/2BT_Cancel:xd_ui_aswRebornBtn" +
+                " Panel_Reborn_New/LeftTime/Panel_Time/Label_Minutes:UILabel Panel_Reborn_New/LeftTime/Panel_Time/Label_Seconds:UILabel Panel_Reborn_New:xd_ui_reborn" +
                 " BT_Skill0/Box_Skill0:xd_ui_skillBtn BT_Skill1/Box_Skill0:xd_ui_skillBtn BT_Skill2/Box_Skill0:xd_ui_skillBtn BT_Skill3/Box_Skill0:xd_ui_skillBtn chooseTargetInfo:xd_ui_chooseTargetInfo" },
             // the role models' mount points (footManLogic.initFxAndWeapon: "mountN", "shootpointN"): an ammo flies from the
             // shooter's shootpoint0 to the target's mount1 (xdAmmo.active, getTargetPos), where the hit effects stand
@@ -434,8 +454,10 @@ namespace Player
 
         // Script fields the editor left empty, as the code sets them itself ("Script.field"): the team setting's battlefield
         // window (CampGrid.mainMag, set by uiBattleFieldPipeiEvt once that window is made), the guide's root (set when
-        // the guide makes it) and a tip button's tip (its parent's, lgTrainingBt.OnClick)
-        public static readonly string[] Empty = { "CampGrid.mainMag", "lgTrainingMag.lgTrainingUIRootCS", "lgTrainingBt.lgTrainingTipPrefabMagCS" };
+        // the guide makes it), a tip button's tip (its parent's, lgTrainingBt.OnClick) and the revive prompt's buttons'
+        // prompt (xd_ui_reborn.Awake)
+        public static readonly string[] Empty = { "CampGrid.mainMag", "lgTrainingMag.lgTrainingUIRootCS", "lgTrainingBt.lgTrainingTipPrefabMagCS",
+            "xd_ui_aswRebornBtn.lg_asw" };
 
         // Objects the code makes itself and names (xdBattleSceneLeader.initLoadedMap's "roleInfoGui"): no
         // level holds them, so a lookup before they are made finds nothing (xdFxManager.inst).

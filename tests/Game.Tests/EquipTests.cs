@@ -255,6 +255,31 @@ public class EquipTests : IDisposable
 		Assert.Equal(120, ServerCoin());
 	}
 
+	// The equipment screen's one-key button, confirmed (EquipmentList.UpLvlCallBack -> normalRoleBase.UpLvlToTop):
+	// every worn piece goes up as far as the coin and the wearer's level allow (equip/oneKeyLevelUp).
+	[Fact]
+	public void One_key_raises_the_worn_pieces_as_far_as_the_coin_allows()
+	{
+		host.State.Locked(() => { me.Level = 4; me.Coin = 400; return 0; });
+		heroBase h = WithPieces(true);
+		NormalEquipBase sword = h.NormalEquipList[0];
+
+		h.UpLvlToTop();
+		TestKit.Settle();
+		// levels 2 and 3 for 100 and 150 coin; level 4's 200 is more than is left
+		Assert.Equal(3, sword.lvl);
+		Assert.Equal(150, ServerCoin());
+		Assert.Equal(150, dotaClient.Ins.theMe.coin);
+
+		// the screen refuses it short of the next level's coin, and so does the server when asked
+		h.UpLvlToTop();
+		Assert.Contains(UIStringMag.inst.NENoCoin, Notices());
+		gameModule.ask_normale_equip_lvl_To_Top("0");
+		TestKit.Settle();
+		Assert.Contains(UIStringMag.inst.NEOneError, Notices());
+		Assert.Equal(3, sword.lvl);
+	}
+
 	[Fact]
 	public void A_star_up_takes_the_ore_of_its_star_and_stops_at_the_top()
 	{
@@ -340,5 +365,31 @@ public class EquipScreenTests : IClassFixture<StartTests.Server>
 			Assert.Equal(0, me.Resources[5000]);
 			return 0;
 		});
+	}
+
+	// The screen's one-key button asks for the price of all the levels, 250 coin; confirmed, the worn staff goes up
+	// to the wearer's level 3 for 100 and 150 coin (equip/oneKeyLevelUp).
+	[Fact]
+	public void One_key_on_the_equipment_screen_raises_the_worn_staff()
+	{
+		string mail = "k" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+		GameServer.Player me = TestKit.Registered(server.Host, mail, "secret1", p =>
+		{
+			p.Name = "Smith"; p.Role = 2; p.Level = 3; p.Coin = 1000; p.Skills = GameServer.State.StartSkills[2];
+		});
+		const string eq = "\"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20";
+		const string slot = eq + "/Panel_Right/UIGrid/1/Icon/EquipmentIcon(Clone)\"\nframes 20\n";
+		string o = TestKit.Play(server.Assets, "frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList7\"\nframes 10\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList20\"\nframes 10\n" +
+			"click " + slot + "click " + eq + "/EquipmentChose/UIGrid/0/4BT_Equip\"\nframes 20\n" +
+			"click " + eq + "/Panel_Right/BT_Upgrade\"\nframes 10\ndump \"UI_Notice (2D)(Clone)/PopMsgText\"\n" +
+			"click \"UI_Notice (2D)(Clone)/MsgConfirmButton\"\nframes 30\n" +
+			"click " + slot + "dump " + eq + "/Panel_Left/Label_Level\"\n", 120000);
+		Assert.Contains("PopMsgText label \"是否花费 [d25900]250[-]", o);
+		Assert.Contains("Panel_Left/Label_Level label \"Lv.3\"", o);
+		Assert.Equal(750, server.Host.State.Locked(() => me.Coin));
 	}
 }
