@@ -313,7 +313,8 @@ namespace Player
                     string value;
                     if (Scene.Values.TryGetValue(t.Name + "." + f.Name, out value) || Scene.Values.TryGetValue(Parent(c.transform) + c.name + ":" + t.Name + "." + f.Name, out value)) { f.SetValue(c, ft.IsArray ? Items(value, ft.GetElementType()) : Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
                     int size;
-                    if (ft.IsArray && Scene.Sizes.TryGetValue(t.Name + "." + f.Name, out size) && (v == null || ((Array)v).Length < size))
+                    // (an array the script makes itself, "new T[5]", holds empty places until the scene's objects fill them)
+                    if (ft.IsArray && Scene.Sizes.TryGetValue(t.Name + "." + f.Name, out size) && (v == null || ((Array)v).Length < size || Array.IndexOf((Array)v, null) >= 0))
                     {
                         Type et = ft.GetElementType();
                         Array a = Array.CreateInstance(et, size);

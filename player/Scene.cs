@@ -59,6 +59,9 @@ namespace Player
             // its expedition panel (UIDungeonMag.MyyuanzhenMag on obj_Yuanzhen, which CheckYzFinish shows), hidden until its
             // button opens it; before the dungeon screen, whose reference finds it there
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_Yuanzhen", Scripts = new[] { "lgyuanzhenMag" }, Active = false },
+            // the dungeon screen's normal and elite tabs (UIDungeonMag.DuTypeBt), whose ItemButton switches them
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/DuTypeBt0", Scripts = new[] { "lgInfoItem" } },
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/DuTypeBt1", Scripts = new[] { "lgInfoItem" } },
             // the dungeon screen, the index panel's function 1 (ButtonFuncList_.Dungeon) that the main screen opens
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1", Scripts = new[] { "UIDungeonMag" }, Active = false },
             // the hero screen (function 7), whose bottom bar the dungeon screen shows, and the relationship
@@ -110,6 +113,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Left/BT_LvUp", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Left/BT_UpStar", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Left/BT_Remove", Scripts = new[] { "UnityEngine.BoxCollider" } },
+            // the slots' one-key level up (EquipmentList.BT_Upgrade)
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/Panel_Right/BT_Upgrade", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpLevel/BT_LvUp", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpLevel/BT_Close", Scripts = new[] { "UnityEngine.BoxCollider" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList20/EquipmentUpStar/BT_UpStar", Scripts = new[] { "UnityEngine.BoxCollider" } },
@@ -125,6 +130,10 @@ namespace Player
             // its trial panel (UIDungeonMag.obj_Exam: the trial), hidden until its button opens it
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_Exam", Scripts = new[] { "lgUIExamMag" }, Active = false },
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
+            // the role watch (uiRoleWatchMag.inst) a friend's team opens in, with its sparring button (FightFriendBtn)
+            new Entry { Path = "RoleWatch", Scripts = new[] { "uiRoleWatchMag" } },
+            // the main screen's speaker button, which opens the speaker's input box (xiaoLaBaShowMgr.msgInputBoard)
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/BT_Speaker", Scripts = new[] { "xiaoLaBaInner" } },
             new Entry { Path = "sdk_fs", Scripts = new[] { "yj_sdk" } },
             // the login screen's server list (server choice): its button fills it (btClickSelServer), the list window
             // holds the servers' rows (ServerList) and sounds as it closes
@@ -230,8 +239,16 @@ namespace Player
             { "lgHeroListPlanMag.ButtonSprits", 5 },
             // a crest's four parts on its page of the heraldry screen (lgOneHeraldryMag.OneHdNeedPartNum)
             { "lgOneHeraldryMag.MidHdList", 4 },
+            // the role watch's five places: their model parents, effects and info items
+            { "uiRoleWatchMag.roleModuleDir", 5 }, { "uiRoleWatchMag.roleModuleStaticFx", 5 }, { "uiRoleWatchMag.roleModuleEmptyFx", 5 },
+            { "uiRoleWatchMag.roleInfoList", 5 },
+            // an info item's stars (lgInfoItem.SetStars: up to five, a role watch's place shows its role's)
+            { "lgInfoItem.Stars", 5 },
             // the stars of a role's info panel (theMeInfo.SetStar: up to five)
             { "theMeInfo.Stars", 5 },
+            // the sweep window's two choices (one, ten), their buttons and labels
+            { "UIDuHarvestMag.HarvestCheckBox", 2 }, { "UIDuHarvestMag.optionname", 2 },
+            { "UIDuHarvestMag.Tiaozhancishu", 2 }, { "UIDuHarvestMag.TiaozhanNameLb", 2 }, { "UIDuHarvestMag.TiaozhancishuLb", 2 },
             // the trial's cooldown, six digits (lgUIExamMag.UpdateCD)
             { "lgUIExamMag.LeftTimes", 6 },
             // the guide root's anchors, one for each UIAnchor.Side a tip hangs on
@@ -247,6 +264,10 @@ namespace Player
             { "SummonHeroFxMag.LoadingUIDelay", "1" },
             // the battlefield's match window: the door that closes before a foe is sought (OnDoorFinished's group 1)
             { "uiBattleFieldPipeiMag.doorUI.tweenGroup", "1" },
+            // the revive prompt's revive button answers 1 (xd_ui_aswRebornBtn.result; its give-up button 0)
+            { "BattleGui/Panel_Reborn_New/1BT_RebornY:xd_ui_aswRebornBtn.result", "1" },
+            // the sweep window's counts, one sweep and ten (UIDuHarvestMag.HarvestNum, by its two buttons Tiaozhancishu)
+            { "UIDuHarvestMag.HarvestNum", "1,10" },
             // the trial: the dungeon screen's menu buttons up to the trial's (BigDuPosId 6, UIDungeonMag.AddCSToDuButton),
             // the prefabs of a campaign and of a trial in the trial panel's lists (lgUIExamMag: path + name)
             { "UIDungeonMag.DuTypeNum", "9" },
@@ -268,9 +289,19 @@ namespace Player
         {
             { "UI Root (2D)/UI_Panle_Index/BT_Union", "UI Root (2D)/UI_Panle_Index:CB_OpenUnion" },
             { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/FriendListPrefb", ":CallFriendInfo" },
+            // its head, which opens the friend's team in the role watch (FriendListEvent.CB_ShowFriendTeamInfo), and a friend
+            // request's head, the asker's (AddFriendListEvent.CallFriendInfo)
+            { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/FriendListPrefb/Headpic",
+                "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/FriendListPrefb:CB_ShowFriendTeamInfo" },
+            { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/AddFriendListPrefb/Headpic",
+                "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList9/Panel_List5/AddFriendListPrefb:CallFriendInfo" },
             { "UI Root (2D)/UI_Panle_Index/BT_Huodong", "UI Root (2D)/UI_Panle_Index:CB_OpenHuodong" },
             { "UI Root (2D)/Panel_7Day/lingquBtn", "UI Root (2D)/Panel_7Day:lingqu" },
             { "UI Root (2D)/Panel_7Day/BackButtonImg", "UI Root (2D)/Panel_7Day:close7Day" },
+            // the crest page's melt button (lgOneHeraldryMag.DecomposeObj -> CB_Decompose)
+            { "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList3/MyHdMainUI/DecomposeObj", "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList3/MyHdMainUI:CB_Decompose" },
+            // the main screen's leaderboard button (UIMgr.openRankList, which opens UIMgr.rankList)
+            { "UI Root (2D)/UI_Panle_Index/BT_Rank", "UI Root (2D):openRankList" },
             // the main screen's settings button opens the settings (UISettingMag.OpenUI, after Activates shows the panel)
             { "UI Root (2D)/UI_Panle_Index/BT_Setting", "UI Root (2D)/Panel_Setting:OpenUI" },
             // the union window's dungeon: its challenge and tries buttons (lgHaveUnionMsg.Challenge, AddTime), and the
@@ -346,10 +377,15 @@ namespace Player
             { "lgCombatBabyItem/BabyHeadPrefeb", new[] { "lgHeroCardMag" } },
             // a card of the exp cards' window (lgLvlUpMag.Train_Item_prab), on the player's panel
             { "lgLvlUpMag/Train_Item_prab", new[] { "lgInfoItem" } },
+            // a row of the stage helpers' window (UIDuEmployMag's rows: a player, a tip, a title)
+            { "UIDuEmployMag/Obj_showRolePrab", new[] { "lgInfoItem" } }, { "UIDuEmployMag/Obj_showTipPrab", new[] { "lgInfoItem" } },
+            { "UIDuEmployMag/Obj_showTitlePrab", new[] { "lgInfoItem" } },
             // a crest of the heraldry screen's carousel (lgHeraldryMag.HdPrab)
             { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
             // the battlefield's match window (uiBattleFieldMag.pipeiPreb), made when a foe is first matched
             { "uiBattleFieldMag/pipeiPreb", new[] { "uiBattleFieldPipeiMag" } },
+            // the sweep window's log line of one sweep and an item shown in it (UIDuHarvestMag.rizhiPrefeb, ItemPrefeb)
+            { "UIDuHarvestMag/rizhiPrefeb", new[] { "UIHavestItem" } }, { "UIDuHarvestMag/ItemPrefeb", new[] { "InventoryItemEvent" } },
             // the trial panel's campaign and trial rows, its team's hero cards and its reward pool's items (lgUIExamMag)
             { "UI/Exam/ExamModItem", new[] { "lgInfoItem" } }, { "UI/Exam/ExamItem", new[] { "lgUIExamItem" } },
             { "lgUIExamMag/HeroCardItem", new[] { "lgHeroCardMag" } }, { "lgUIExamMag/RwardPrefab", new[] { "InventoryItemEvent" } },
@@ -375,6 +411,10 @@ namespace Player
             { "Equipment/Equipment_Property", "Lab_tit:UILabel Lab_num:UILabel" },
             { "Equipment/Equipment_PropertyChange", "Lab_tit:UILabel Lab_Lnum:UILabel Lab_Rnum:UILabel BG_Line" },
             { "UI/BattleGui", "Panel_Dialog IMG_Disable Panel_Block UI_Com_empty BT_Reborn 1BT_Heal 3BT_Focus Panel_Count Panel_GemFight Panel_GameOver Panel_GameResult Panel_Reborn_New Panel_System PHeroMe/Box_hero/IMG_AvatarPic BG_Avatar 1Panel_Status HPLine_wanglaoshi Label_ATK Label_DEF Label_ADF Panel_CountTime Panel_LeftWave WaveRewards Label_Lv Label_AmountHP Panel_SkillATMT ShiftTarget ManualDisableTips Label_CurrentHP Label_Dungeon PHero0 PHero1 PHero2 PHero3 PHero4 ExamNpc BT_Skill0 BT_Skill1 BT_Skill2 BT_Skill3 Loading Training" +
+                // the revive prompt of a lost battle (xd_ui_reborn.Awake, showResult): its revive and give-up buttons, the cost
+                " Panel_Reborn_New/1BT_RebornY:xd_ui_aswRebornBtn Panel_Reborn_New/1BT_RebornY:UnityEngine.BoxCollider Panel_Reborn_New/1BT_RebornY/BG_OK:UISprite" +
+                " Panel_Reborn_New/1BT_RebornY/Cost/IMG_Gem:UISprite Panel_Reborn_New/2BT_Cancel:xd_ui_aswRebornBtn" +
+                " Panel_Reborn_New/LeftTime/Panel_Time/Label_Minutes:UILabel Panel_Reborn_New/LeftTime/Panel_Time/Label_Seconds:UILabel Panel_Reborn_New:xd_ui_reborn" +
                 " BT_Skill0/Box_Skill0:xd_ui_skillBtn BT_Skill1/Box_Skill0:xd_ui_skillBtn BT_Skill2/Box_Skill0:xd_ui_skillBtn BT_Skill3/Box_Skill0:xd_ui_skillBtn chooseTargetInfo:xd_ui_chooseTargetInfo" },
             // the role models' mount points (footManLogic.initFxAndWeapon: "mountN", "shootpointN"): an ammo flies from the
             // shooter's shootpoint0 to the target's mount1 (xdAmmo.active, getTargetPos), where the hit effects stand
@@ -430,10 +470,11 @@ namespace Player
 
         // Script fields the editor left empty, as the code sets them itself ("Script.field"): the team setting's battlefield
         // window (CampGrid.mainMag, set by uiBattleFieldPipeiEvt once that window is made), the guide's root (set when
-        // the guide makes it) and a tip button's tip (its parent's, lgTrainingBt.OnClick), and the models the battlefield's
-        // match window shows of the foe's team (uiBattleFieldPipeiMag.playerModule: its elements)
+        // the guide makes it), a tip button's tip (its parent's, lgTrainingBt.OnClick), the revive prompt's buttons'
+        // prompt (xd_ui_reborn.Awake) and the models the battlefield's match window shows of the foe's team
+        // (uiBattleFieldPipeiMag.playerModule: its elements)
         public static readonly string[] Empty = { "CampGrid.mainMag", "lgTrainingMag.lgTrainingUIRootCS", "lgTrainingBt.lgTrainingTipPrefabMagCS",
-            "uiBattleFieldPipeiMag.playerModule" };
+            "xd_ui_aswRebornBtn.lg_asw", "uiBattleFieldPipeiMag.playerModule" };
 
         // Objects the code makes itself and names (xdBattleSceneLeader.initLoadedMap's "roleInfoGui", the battlefield's
         // match window, uiBattleFieldMag.jinruzhanchangDataGetIt's, looked for before it instantiates its own): no

@@ -238,10 +238,13 @@ INSERT INTO normal_equip_star VALUES (1, 0, 2, '5000,2', 1), (1, 1, 2, '5000,4',
 -- area: id, name, describe, type (mapDefine.areaType), areaNo, need_lvl.
 CREATE TABLE area (id INTEGER PRIMARY KEY, name TEXT, describe TEXT, type INTEGER, areaNo INTEGER, need_lvl INTEGER);
 INSERT INTO area VALUES (1, 'Border', 'The border villages.', 1, 1, 1);
+-- two chapters more, each of one stage (the third's raiders too strong for a new player: a lost battle offers to
+-- revive); the elite stages open once the third is reached (UIStringMag.EliteDuOpenNeed)
+INSERT INTO area VALUES (2, 'Hills', 'The hill roads.', 1, 2, 1), (3, 'Forest', 'The old forest.', 1, 3, 1);
 
 -- map: read by position (mapBaseDB._init_map). levelType 1 = kill the monsters in time, mapType 1 = normal;
 -- monsterInfo holds the waves (monsters are role ids, CreatePos a born point id); reward a rewardContent JSON
--- object (none here); pictures "atlas,sprite".
+-- object (map 3: coin and a heraldry part, Packs.Map.cs gives them on a win); pictures "atlas,sprite".
 CREATE TABLE map (id INTEGER PRIMARY KEY, name TEXT, describe TEXT, stamina INTEGER, area_id INTEGER, levelType INTEGER,
  mapType INTEGER, exp INTEGER, lvl_need INTEGER, dayTimes INTEGER, sceneName TEXT, meAction INTEGER, friendAction INTEGER,
  areaPos INTEGER, KillThisId INTEGER, KillThisNum INTEGER, monsterInfo TEXT, time INTEGER, star_time INTEGER, reward TEXT,
@@ -249,6 +252,16 @@ CREATE TABLE map (id INTEGER PRIMARY KEY, name TEXT, describe TEXT, stamina INTE
 INSERT INTO map VALUES
  (1, 'Village gate', 'Drive the raiders from the gate.', 6, 1, 1, 1, 60, 1, 99, 'Map_01', 0, 0, 1, 0, 0,
   '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":2,"Level":1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
+  300, 120, '{"coin":50}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
+-- the elite stage of the same place (mapType 2), tried dayTimes 2 a day (Packs.Map.cs)
+ (2, 'Gate tower', 'Take the tower over the gate.', 12, 1, 1, 2, 120, 1, 2, 'Map_01', 0, 0, 1, 0, 0,
+  '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":3,"Level":2,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
+  300, 120, '{"coin":100}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
+ (3, 'Hill road', 'Clear the hill road.', 6, 2, 1, 1, 80, 1, 99, 'Map_01', 0, 0, 1, 0, 0,
+  '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":3,"Level":2,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
+  300, 120, '{"coin":50,"hallow":[{"id":1011}]}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
+ (4, 'Forest edge', 'Hold the forest edge.', 6, 3, 1, 1, 100, 1, 99, 'Map_01', 0, 0, 1, 0, 0,
+  '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":3,"Level":30,"Intensity":1,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
   300, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
 -- the arena's map (arenaSys.mapID): no waves, the foe's team is the fight
  (10002, 'Arena', 'A fight with a player of the ladder.', 0, 0, 1, 3, 0, 15, 99, 'Map_01', 0, 0, 0, 0, 0,
@@ -300,6 +313,7 @@ INSERT INTO item VALUES
  (1002, 'Stamina potion', 'Item,item_1002', 2, 4, 30,  1, 5,  'Gives 30 stamina.',        20, 0, 1),
  (1003, 'Diamond shard',  'Item,item_1003', 3, 2, 10,  1, 10, 'Gives 10 diamonds.',       50, 0, 1),
  (1004, 'Old map',        'Item,item_1004', 1, 14, 0,  0, 0,  'A keepsake; it cannot be sold.', 0, 1, 0),
+ (1092, 'Speaker',        'Item,item_1092', 2, 17, 1,  0, 0,  'Sends a message to every player (the chat''s speaker).', 10, 1, 1),
  (1005, 'Exp scroll',     'Item,item_1005', 2, 5, 150, 2, 1,  'A hero gains 150 exp.',    15, 0, 1),
  (1040, 'Exp card I',     'Item,item_1040', 1, 5, 50,  1, 1,  'The player gains 50 exp.',   5, 0, 1),
  (1041, 'Exp card II',    'Item,item_1041', 2, 5, 100, 1, 1,  'The player gains 100 exp.', 10, 0, 1),
@@ -317,6 +331,11 @@ INSERT INTO role_exp VALUES (1, 100), (2, 200), (3, 300), (4, 400), (5, 500), (6
 -- the stamina a shop buy gives (diamondToSta's amount; its prices stand in vip_price).
 INSERT INTO config VALUES
  (7, 'Buy', '{"diamondToSta":{"price":{"base":20,"delta":10,"increaseLimit":15},"amount":120},"diamondToCoin":{"price":{"base":10,"delta":5,"increaseLimit":15},"amount":{"base":1000,"delta":100}},"friendMax":{"general":{"init":20},"buy":{"max":10,"price":{"base":10,"delta":5}}},"packageMax":{"general":{"init":50,"giveaway":0},"buy":[{"page":3,"price":20},{"page":4,"price":40},{"page":5,"price":80}]},"heroMax":{"general":{"init":10,"incBeginLv":10,"incEndLv":60,"delta":1},"buy":{"max":20,"price":{"base":20,"delta":10}}},"revivePrice":{"base":20,"delta":10,"increaseLimit":5,"maxTime":3},"refreshDaily":{"base":100,"delta":0},"refreshEpic":{"base":20,"delta":10,"increaseLimit":5},"battlefieldSuperAtk":{"base":10,"delta":5},"sp":{"general":{"recover_max":10,"recover_cd":300},"buy":{"recover_num":10,"price":{"base":10,"delta":10,"increaseLimit":10}}},"arenaRefresh":{"base":10,"delta":5,"increaseLimit":3},"arenaRefreshTime":{"base":50,"delta":0}}');
+
+-- (the maps) 16 = the sweep (saodanCfg): past the VIP tier's free sweeps a day (vip.saodangcishu) a sweep costs
+-- price's base diamonds (Packs.Map.cs).
+INSERT INTO config VALUES
+ (16, 'Sweep', '{"hangingOver":{"normal":{"freeTimes":0},"yk":{"freeTimes":0},"price":{"base":2,"delta":0,"increaseLimit":0}}}');
 
 -- (the shop) 20 = the mall's shops (storeCfg): id (MallType_), name, the resource a refresh costs
 -- (flashneed_id: 1 coin, 2 repute, 3 merit, 4 diamond) and the level the shop opens at; Packs.Shop.cs
@@ -358,6 +377,16 @@ INSERT INTO reward_content VALUES
  (103, 'Day 3: coin.', '{"coin":2000}'), (104, 'Day 4: stamina.', '{"sta":30}'),
  (105, 'Day 5: coin and repute.', '{"coin":3000,"repute":50}'), (106, 'Day 6: diamonds.', '{"diamond":20}'),
  (107, 'Day 7: diamonds and coin.', '{"diamond":50,"coin":5000}');
+
+-- (the speaker) xiaolaba: the broadcasts (xiaoLaBaCfg.loadConfig): id the broadcast entry's, lv its place (4 the speaker's
+-- banner, xiaoLaBaShowMgr; 3 the system's, xiaoLaBaSysShow), repeat, up to three templates (xiaoLaBaMsg: "fill_kind_slot"
+-- tokens, 1 a role "name;quality", 9 a text; the banner takes the name up to the "：" and leaves out the last 16 characters),
+-- backup, conditional, time shown, closeLaBa, required the diamonds a message costs without a speaker item.
+CREATE TABLE xiaolaba (id INTEGER PRIMARY KEY, lv INTEGER, repeat INTEGER, info1 TEXT, info2 TEXT, info3 TEXT, backup TEXT,
+ conditional TEXT, time REAL, closeLaBa INTEGER, required INTEGER);
+-- 99001 a player's message (the speaker), 99002 the server's announcement of a new hero called up (3 a hero's role id).
+INSERT INTO xiaolaba VALUES (99001, 4, 0, 'fill_1_1,：,fill_9_2,[ffffff]', '', '', '', '', 6, 0, 10),
+ (99002, 3, 0, 'fill_1_1, called up ,fill_3_2', '', '', '', '', 6, 0, 0);
 
 -- (the union) union_icon: the emblems a union picks (unionCfgDB.loadConfig), icon "atlas,sprite".
 CREATE TABLE union_icon (icon_id INTEGER PRIMARY KEY, icon TEXT);
