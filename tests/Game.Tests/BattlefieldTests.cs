@@ -42,8 +42,8 @@ public class BattlefieldPlayTests : IClassFixture<StartTests.Server>
 		GameServer.Player foe = TestKit.Registered(server.Host, "f" + mail, "secret1", p =>
 		{
 			p.Name = "Raider"; p.Role = 1; p.Level = 30; p.Skills = GameServer.State.StartSkills[1];
-			p.Heroes.Add(new GameServer.Hero { RealId = 1, RoleId = 101, Level = 28 });
-			p.Teams[1] = new[] { 0, 1, -1, -1, -1, 0 };
+			p.Heroes.Add(new GameServer.Hero { RealId = 101, RoleId = 101, Level = 28 });
+			p.Teams[1] = new[] { 0, 101, -1, -1, -1, 0 };
 			p.CurTeam = 1;
 		});
 		string o = TestKit.Play(server.Assets, enter + "dump " + Field + "\"\n" +

@@ -17,10 +17,18 @@ public class ExpeditionPlayTests : IClassFixture<StartTests.Server>
 		GameServer.Player me = TestKit.Registered(server.Host, mail, "secret1", p =>
 		{
 			p.Name = "Rover"; p.Role = 2; p.Level = 40; p.Skills = GameServer.State.StartSkills[2];
+			// a frost mage in her team and in the expedition's line-up (teamMgr.YZTeamId)
+			p.Heroes.Add(new GameServer.Hero { RealId = 101, RoleId = 101, Level = 40 });
+			p.Teams[1] = new[] { 0, 101, -1, -1, -1, 0 };
+			p.Teams[10003] = new[] { 0, 101, -1, -1, -1, 0 };
+			p.CurTeam = 1;
 		});
 		GameServer.Player foe = TestKit.Registered(server.Host, "f" + mail, "secret1", p =>
 		{
 			p.Name = "Nomad"; p.Role = 1; p.Level = 5; p.Skills = GameServer.State.StartSkills[1];
+			p.Heroes.Add(new GameServer.Hero { RealId = 102, RoleId = 102, Level = 5 });
+			p.Teams[1] = new[] { 0, 102, -1, -1, -1, 0 };
+			p.CurTeam = 1;
 		});
 		string o = TestKit.Play(server.Assets, "frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
 			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\n" +
@@ -30,7 +38,7 @@ public class ExpeditionPlayTests : IClassFixture<StartTests.Server>
 			"dump " + Yz + "/jinduRoot\"\n" +
 			// a stage not reached has no action; the first one's challenge window, the team's fight button
 			"click " + Yz + "/jinduRoot/jinduprfb(Clone)#3/dianjiBT\"\nframes 10\ndump " + Yz + "/Tzobj\"\n" +
-			"click " + Yz + "/jinduRoot/jinduprfb(Clone)/dianjiBT\"\nframes 30\ndump " + Yz + "/TzName\"\n" +
+			"click " + Yz + "/jinduRoot/jinduprfb(Clone)/dianjiBT\"\nframes 30\ndump " + Yz + "/TzName\"\ndump " + Yz + "/TzRoleRoot\"\n" +
 			"click " + Yz + "/TiaozhanBT\"\nframes 10\nclick \"UI Root (2D)/PopInformationWindow/Panel_TeamSetting/btn_Fight\"\nframes 1500\n" +
 			"dump " + Yz + "/jindu\"\nclick " + Yz + "/jinduRoot/jinduprfb(Clone)/dianjiBT\"\nframes 200\n" +
 			"dump \"UI_Notice (2D)(Clone)/YZGoldMoney\"\ndump " + Yz + "/jinduRoot/jinduprfb(Clone)\"\n" +
@@ -41,6 +49,7 @@ public class ExpeditionPlayTests : IClassFixture<StartTests.Server>
 		Assert.Contains("jinduprfb(Clone)/Baoxiang sprite UI_JM_YuanZheng_Chest3", o);
 		Assert.Contains("no active object UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_Yuanzhen/Tzobj", o);
 		Assert.Contains("obj_Yuanzhen/TzName label \"Lv.5 Nomad\"", o);
+		Assert.Contains("TzRoleRoot/TzRoleItemprab(Clone)/Hero_Lv label \"Lv.5\"", o);
 		// the fight won: back on the expedition at the second stage
 		Assert.Contains("changeState:fightState", o);
 		Assert.Contains("obj_Yuanzhen/jindu label \"2/5\"", o);
