@@ -56,6 +56,9 @@ namespace Player
             // its login reward button (UIIndexPanelLogic.Login_RewardBtn), which opens the login days' window
             // (uiChongzhijiangliClick, openSort 0), and the activities button (CB_OpenHuodong)
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/Login_RewardBtn", Scripts = new[] { "uiChongzhijiangliClick" } },
+            // its expedition panel (UIDungeonMag.MyyuanzhenMag on obj_Yuanzhen, which CheckYzFinish shows), hidden until its
+            // button opens it; before the dungeon screen, whose reference finds it there
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_Yuanzhen", Scripts = new[] { "lgyuanzhenMag" }, Active = false },
             // the dungeon screen's normal and elite tabs (UIDungeonMag.DuTypeBt), whose ItemButton switches them
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/DuTypeBt0", Scripts = new[] { "lgInfoItem" } },
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/DuTypeBt1", Scripts = new[] { "lgInfoItem" } },
@@ -122,8 +125,8 @@ namespace Player
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP", Scripts = new[] { "UIPVPMag" } },
             // on it the arena's defence line-up (MyInfoPanel.Ins), which the panel's opening and the screen's arena button refresh
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_PVP/MyInfoPanel", Scripts = new[] { "MyInfoPanel" } },
-            // its expedition panel (UIDungeonMag.MyyuanzhenMag), hidden until its button opens it
-            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/MyyuanzhenMag", Scripts = new[] { "lgyuanzhenMag" }, Active = false },
+            // its battlefield (UIDungeonMag.obj_BattleField), whose Awake listens for the battlefield's replies
+            new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_BattleField", Scripts = new[] { "uiBattleFieldMag" } },
             // its trial panel (UIDungeonMag.obj_Exam: the trial), hidden until its button opens it
             new Entry { Path = "UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_Exam", Scripts = new[] { "lgUIExamMag" }, Active = false },
             new Entry { Path = "UI Root (2D)", Scripts = new[] { "UIMgr", "UICollector", "ChangeBackground", "SoundMag" } },
@@ -259,6 +262,8 @@ namespace Player
             // ("path:Script.field" for one object's) the server list's rows, two a line (ServerList.setData)
             { "UI Root (2D)/Panel_SelServer/grid:UIGrid.maxPerLine", "2" },
             { "SummonHeroFxMag.LoadingUIDelay", "1" },
+            // the battlefield's match window: the door that closes before a foe is sought (OnDoorFinished's group 1)
+            { "uiBattleFieldPipeiMag.doorUI.tweenGroup", "1" },
             // the revive prompt's revive button answers 1 (xd_ui_aswRebornBtn.result; its give-up button 0)
             { "BattleGui/Panel_Reborn_New/1BT_RebornY:xd_ui_aswRebornBtn.result", "1" },
             // the sweep window's counts, one sweep and ten (UIDuHarvestMag.HarvestNum, by its two buttons Tiaozhancishu)
@@ -319,6 +324,13 @@ namespace Player
             { "UI Root (2D)/UI_Panle_Index/BT_Setting", "UI Root (2D)/Panel_Setting" },
         };
 
+        // The same for a button of a prefab ("prefab path/part" -> functionName), sent to the prefab's root: the battlefield's
+        // match window's quick start (uiBattleFieldPipeiMag.SplitFight).
+        public static readonly Dictionary<string, string> PrefabMessages = new Dictionary<string, string>
+        {
+            { "uiBattleFieldMag/pipeiPreb/splitFightBtn", "SplitFight" },
+        };
+
         // The tween a script's UITweener field holds ("Script.field"), as the code plays it.
         public static readonly Dictionary<string, string> Tweens = new Dictionary<string, string>
         {
@@ -338,6 +350,8 @@ namespace Player
             { "lgHaveUnionMsg.ChangeWordTween", "TweenScale" }, { "lgHaveUnionMsg.UnionSetTween", "TweenScale" },
             { "lgHaveUnionMsg.ChangeImgsTween", "TweenScale" }, { "lgHaveUnionMsg.UnionFunbenTween", "TweenScale" },
             { "lgHaveUnionMsg.MemberInfoTween", "TweenScale" },
+            // the battlefield's match window: its fight count's pulse (uiBattleFieldPipeiMag)
+            { "uiBattleFieldPipeiMag.zhancianimation", "TweenScale" },
             { "lgHaveUnionMsg.Like_Big_GodTween", "TweenScale" },   // the worship coin's window (the union window's jobs)
             // the trial panel's campaign info and trial list (lgUIExamMag)
             { "lgUIExamMag.UI2BattleInfoUITweener", "TweenScale" }, { "lgUIExamMag.UI2RootUITweener", "TweenScale" },
@@ -368,6 +382,8 @@ namespace Player
             { "UIDuEmployMag/Obj_showTitlePrab", new[] { "lgInfoItem" } },
             // a crest of the heraldry screen's carousel (lgHeraldryMag.HdPrab)
             { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
+            // the battlefield's match window (uiBattleFieldMag.pipeiPreb), made when a foe is first matched
+            { "uiBattleFieldMag/pipeiPreb", new[] { "uiBattleFieldPipeiMag" } },
             // the sweep window's log line of one sweep and an item shown in it (UIDuHarvestMag.rizhiPrefeb, ItemPrefeb)
             { "UIDuHarvestMag/rizhiPrefeb", new[] { "UIHavestItem" } }, { "UIDuHarvestMag/ItemPrefeb", new[] { "InventoryItemEvent" } },
             // the trial panel's campaign and trial rows, its team's hero cards and its reward pool's items (lgUIExamMag)
@@ -454,14 +470,16 @@ namespace Player
 
         // Script fields the editor left empty, as the code sets them itself ("Script.field"): the team setting's battlefield
         // window (CampGrid.mainMag, set by uiBattleFieldPipeiEvt once that window is made), the guide's root (set when
-        // the guide makes it), a tip button's tip (its parent's, lgTrainingBt.OnClick) and the revive prompt's buttons'
-        // prompt (xd_ui_reborn.Awake)
+        // the guide makes it), a tip button's tip (its parent's, lgTrainingBt.OnClick), the revive prompt's buttons'
+        // prompt (xd_ui_reborn.Awake) and the models the battlefield's match window shows of the foe's team
+        // (uiBattleFieldPipeiMag.playerModule: its elements)
         public static readonly string[] Empty = { "CampGrid.mainMag", "lgTrainingMag.lgTrainingUIRootCS", "lgTrainingBt.lgTrainingTipPrefabMagCS",
-            "xd_ui_aswRebornBtn.lg_asw" };
+            "xd_ui_aswRebornBtn.lg_asw", "uiBattleFieldPipeiMag.playerModule" };
 
-        // Objects the code makes itself and names (xdBattleSceneLeader.initLoadedMap's "roleInfoGui"): no
+        // Objects the code makes itself and names (xdBattleSceneLeader.initLoadedMap's "roleInfoGui", the battlefield's
+        // match window, uiBattleFieldMag.jinruzhanchangDataGetIt's, looked for before it instantiates its own): no
         // level holds them, so a lookup before they are made finds nothing (xdFxManager.inst).
-        public static readonly string[] Made = { "roleInfoGui" };
+        public static readonly string[] Made = { "roleInfoGui", "UI_BattleField (2D)" };
 
         // Scripts the code adds itself and no scene or prefab object holds: a role's AI stands on an object of its
         // own (lgCreateRoleMag, BattleSceneNpcMag), so the AI actions, finding none on the role, look it up by name;

@@ -101,6 +101,8 @@ namespace GameServer
                 || EquipPack(p, route, P, out panel, out code)
                 || HeraldryPack(p, route, P, out panel, out code)
                 || MapPack(p, route, P, out panel, out code)
+                || BattlefieldPack(p, route, P, out panel, out code)     // the battlefield (Packs.Battlefield.cs)
+                || ExpeditionPack(p, route, P, out panel, out code)     // the expedition (Packs.Expedition.cs)
                 || TrialPack(p, route, P, out panel, out code))    // the trial (Packs.Trial.cs)
                 return panel;
             // Not served by the stand-in: a code no callback treats as done.
@@ -168,7 +170,7 @@ namespace GameServer
             p.SyncsEnd.Add(SignState(p));           // the month's login days (Packs.Reward.cs)
         }
 
-        static long Today() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; }
+        public static long Today() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; }
 
         // The whole player as Player/init and Player/create return it (handleNatMsg_game); not static: the map
         // progress reads the config DB (Packs.Map.cs).
