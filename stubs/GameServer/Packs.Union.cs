@@ -39,7 +39,7 @@ namespace GameServer
         // dungeon's map, the client's unionFB.map_id), whose fight opens at the level CampGrid takes heroes from;
         // a union point for each hundredth of the boss's life struck; how long an auction runs after a kill.
         const int UnionWorshipsADay = 1, WorshipSta = 2, WorshipCoin = 100, TriesBought = 1;
-        const int UnionDungeonMap = 10004, UnionBossMap = 10005, UnionFightLevel = 20;
+        const int UnionDungeonMap = 10004, UnionBossMap = 10006, UnionFightLevel = 20;
         const int BlowPerPoint = 100, AuctionSeconds = 86400;
 
         // each union's boss and spoils, by union id

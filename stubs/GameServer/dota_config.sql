@@ -278,7 +278,7 @@ INSERT INTO map VALUES
  (10004, 'Union dungeon', 'The union''s raiders in the old keep.', 0, 0, 1, 3, 0, 10, 99, 'Map_01', 0, 0, 0, 0, 0,
   '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":2,"Level":1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
   300, 120, '{"coin":300,"unionCoin":20,"unionScore":50}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
- (10005, 'Union boss', 'The warlord of the old keep.', 0, 0, 1, 3, 0, 20, 99, 'Map_01', 0, 0, 0, 0, 0,
+ (10006, 'Union boss', 'The warlord of the old keep.', 0, 0, 1, 3, 0, 20, 99, 'Map_01', 0, 0, 0, 0, 0,
   '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":1,"Level":-1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
   300, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1);
 
@@ -419,6 +419,10 @@ INSERT INTO role SELECT 102, 'Ranger', normalAttack, magicAttack, phyDefense, ma
 -- (the battlefield, Packs.Battlefield.cs) its fights' map (the level brackets' map_id): the arena's, under its own id
 INSERT INTO map SELECT 10010, 'Battlefield', 'A fight with a player of the bracket.', stamina, area_id, levelType, mapType,
  exp, 30, dayTimes, sceneName, meAction, friendAction, areaPos, KillThisId, KillThisNum, monsterInfo, time, star_time,
+ reward, small_pic, icon, music, sub_id, icon_before, icon_bg, diaoluoshuoming, MapIntensity FROM map WHERE id = 10002;
+-- (the expedition, Packs.Expedition.cs) its fights' map (arenaSys.YzmapID): the arena's, under its own id
+INSERT INTO map SELECT 10005, 'Expedition', 'A fight with another player''s team.', stamina, area_id, levelType, mapType,
+ exp, lvl_need, dayTimes, sceneName, meAction, friendAction, areaPos, KillThisId, KillThisNum, monsterInfo, time, star_time,
  reward, small_pic, icon, music, sub_id, icon_before, icon_bg, diaoluoshuoming, MapIntensity FROM map WHERE id = 10002;
 -- 13 = a bracket's rank rewards (soRankjlCfg), 14 = its rewards of wins in a row (soLSjlCfg: comboTimes the wins), by
 -- the brackets' ids; rwdId a reward_content row.

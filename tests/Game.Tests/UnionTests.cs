@@ -109,7 +109,7 @@ public class UnionTests : IClassFixture<StartTests.Server>
 			me.UnionDay = DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400;
 			me.UnionTries = 1;
 			bob.UnionScore = 40;
-			GameServer.Spoil s = new GameServer.Spoil { BossId = 10005, EquipId = 180003 };
+			GameServer.Spoil s = new GameServer.Spoil { BossId = 10006, EquipId = 180003 };
 			s.Bids[bob.PlayerId] = 25;
 			host.UnionWars[me.UnionId] = new GameServer.UnionWar();
 			host.UnionWars[me.UnionId].Spoils.Add(s);
@@ -127,10 +127,10 @@ public class UnionTests : IClassFixture<StartTests.Server>
 			"click " + Have + "/UnionFuben\"\nframes 30\nclick " + Clan + "/FubenPanel/RecButton\"\nframes 30\ndump " + Clan + "/RecPanel\"\n", 240000);
 		// the boss at its level and full life; the team setting's fight button fights it to its result, the blow
 		// that killed it worth 100 union points
-		Assert.Contains("> Boss 10005 Lv.1 HP 10000 \n", o.Replace("\r", ""));
+		Assert.Contains("> Boss 10006 Lv.1 HP 10000 \n", o.Replace("\r", ""));
 		Assert.Contains("startBattleScene()", o);
 		Assert.Contains("prebResItem(Clone)/Label_Num label \"100\"", o);
-		Assert.Contains("> Boss 10005 Lv.2 HP 10000 " + me.Name, o);
+		Assert.Contains("> Boss 10006 Lv.2 HP 10000 " + me.Name, o);
 		// the day's last try was spent: the next fight is refused
 		Assert.Contains("NoticeMsg label \"No tries left for the boss today.\"", o);
 		// its spoils (the config DB's pieces), one bid on: the highest bid, the player's points, bid and rank
