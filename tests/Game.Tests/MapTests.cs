@@ -151,6 +151,7 @@ public class MapTests : IClassFixture<StartTests.Server>
 		UnityHost.Reset();
 		UnityHost.Quiet = true;
 		Player.Program.SceneData();     // the notice prefab its refusal shows
+		TestKit.MainScreen();
 		GameServer.GameHost host = TestKit.StartHost();
 		try
 		{
