@@ -5,7 +5,9 @@
 //   key <KeyCode>             presses a key for one frame
 //   frames <n>                runs n frames
 //   dump [path]               prints the active objects with their label texts and sprite names
-//   quit
+//   pause / resume            sends the app to the background (OnApplicationPause(true); no frames run
+//                             there) and back (OnApplicationPause(false))
+//   quit                      OnApplicationQuit to the scripts, then the end (as at the end of input)
 // A path with spaces goes in double quotes: click "UI Root (2D)/UI_Panle_Login/BT_Login" btLoginEvent;
 // click's "list/row#2" is the second active child named row ("list/row#2/button" a part of it).
 // The client's log lines are printed by the engine stand-in as they come. --frame-ms N sets the real
@@ -40,6 +42,7 @@ namespace Player
                 Console.WriteLine("> " + line);
                 if (!Run(line)) break;
             }
+            UnityHost.Quit();
             return 0;
         }
 
@@ -247,6 +250,15 @@ namespace Player
                         Frames(1);
                         return true;
                     }
+                case "pause":
+                    background = true;
+                    UnityHost.Pause(true);
+                    return true;
+                case "resume":
+                    background = false;
+                    UnityHost.Pause(false);
+                    Frames(1);
+                    return true;
                 case "dump":
                     {
                         List<string> a = Words(rest);
@@ -254,13 +266,16 @@ namespace Player
                     }
                     return true;
             }
-            Console.WriteLine("commands: click <path> [Component] | type <path> <text> | key <KeyCode> | frames <n> | dump [path] | quit");
+            Console.WriteLine("commands: click <path> [Component] | type <path> <text> | key <KeyCode> | frames <n> | dump [path] | pause | resume | quit");
             return true;
         }
 
+        // in the background (pause), as on the phone: no frames run
+        static bool background;
+
         static void Frames(int n)
         {
-            for (int i = 0; i < n && !UnityHost.QuitRequested; i++)
+            for (int i = 0; i < n && !UnityHost.QuitRequested && !background; i++)
             {
                 NativePlugins.Deliver();
                 UnityHost.Tick();

@@ -37,7 +37,10 @@ public class lgPushNotice : MonoBehaviour
     }
     public void StartPushNotice(List<PushNoticeData_> thisNoticeList)
     {
-
+        for (int i = 0; i < thisNoticeList.Count; i++)
+        {
+            AddOneNotice(thisNoticeList[i]);
+        }
     }
     public void UpdataOncePushNotice()
     {
@@ -46,7 +49,8 @@ public class lgPushNotice : MonoBehaviour
     }
     public void CleanNotification()
     {
-        
+        NotificationServices.CancelAllLocalNotifications();
+        NotificationServices.ClearLocalNotifications();
     }
     public void AddOneNotice(PushNoticeData_ thisNotice)
     {
@@ -69,7 +73,10 @@ public class lgPushNotice : MonoBehaviour
     }
     void PushNowNoticeList()
     {
-        
+        for (int i = 0; i < NoticeList.Count; i++)
+        {
+            NotificationMessage(NoticeList[i].NoticeMsg, GetTime(NoticeList[i].NoticeTime.ToString()), NoticeList[i].isRepeatDay);
+        }
     }
 
     public void NotificationMessage(string message, int hour, bool isRepeatDay)
@@ -84,6 +91,14 @@ public class lgPushNotice : MonoBehaviour
     }
     public void NotificationMessage(string message, System.DateTime newDate, bool isRepeatDay)
     {
+        LocalNotification localNotification = new LocalNotification();
+        localNotification.fireDate = newDate;
+        localNotification.alertBody = message;
+        if (isRepeatDay)
+        {
+            localNotification.repeatInterval = CalendarUnit.Day;
+        }
+        NotificationServices.ScheduleLocalNotification(localNotification);
     }
     /// <summary>
     /// Pending reminders are pushed when the app goes to the background and cleared when it

@@ -182,6 +182,20 @@ namespace UnityEngine
 			PlayerPrefs.Forget();
 		}
 
+		/// <summary>The app sent to the background (true) or back (false): OnApplicationPause to every active script, as Unity sends it.</summary>
+		public static void Pause(bool paused)
+		{
+			foreach (Behaviour b in Snapshot())
+				if (Runs(b)) Messages.Call(b, "OnApplicationPause", paused);
+		}
+
+		/// <summary>The app quits: OnApplicationQuit to every active script, as Unity sends it.</summary>
+		public static void Quit()
+		{
+			foreach (Behaviour b in Snapshot())
+				if (Runs(b)) Messages.Call(b, "OnApplicationQuit");
+		}
+
 		/// <summary>Presses a key for the next frame: GetKeyDown is true during that frame only.</summary>
 		public static void PressKey(KeyCode key) { Input.Press(key); }
 

@@ -810,6 +810,14 @@ namespace UnityEngine
 			return Invoke(m, target, null);
 		}
 
+		// A message with a value to one script (e.g. OnApplicationPause(bool)).
+		internal static object Call(Component target, string name, object value)
+		{
+			MethodInfo m = FindReceiver(target.GetType(), name, value.GetType());
+			if (m == null) return null;
+			return Invoke(m, target, m.GetParameters().Length == 0 ? null : new object[] { value });
+		}
+
 		static object Invoke(MethodInfo m, object target, object[] args)
 		{
 			try
