@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public enum CalendarUnit
 	{
-		Era = 2, Year = 4, Month = 8, Day = 16, Hour = 32, Minute = 64, Second = 128, Week = 256
+		Day = 16
 	}
 
 	public sealed class LocalNotification
