@@ -139,8 +139,12 @@ namespace Player
             // holds the servers' rows (ServerList) and sounds as it closes
             new Entry { Path = "UI Root (2D)/UI_Panle_Login/BT_SelServer", Scripts = new[] { "btClickSelServer" } },
             new Entry { Path = "UI Root (2D)/Panel_SelServer", Scripts = new[] { "ServerList", "btSelectServerCloseSound" }, Active = false },
+            // its password reset window: the send button (btResetPW) reads the address typed in its obj_email
+            new Entry { Path = "UI Root (2D)/UI_Panle_Login/BT_ResetPW", Scripts = new[] { "btResetPW" } },
             // the settings panel the main screen's settings button opens (UISettingMag: the music and sound toggles)
             new Entry { Path = "UI Root (2D)/Panel_Setting", Scripts = new[] { "UISettingMag" }, Active = false },
+            // and the feedback form its feedback button opens (UIFeedbackMag.OpenUI): send, clear and close buttons
+            new Entry { Path = "UI Root (2D)/Panel_Feedback", Scripts = new[] { "UIFeedbackMag" }, Active = false },
             // the "loading mail" line mailMgr shows and hides (loadInfo.setInfo / closeInfo)
             new Entry { Path = "UI Root (2D)/loadInfo", Scripts = new[] { "loadInfo" } },
             // the pop-up windows of the main screen (coin bought, unions, the arena's fight log) and its notices
@@ -188,6 +192,8 @@ namespace Player
             { "UIIndexPanelLogic.ShowParticleObjRoots", 21 },
             // the camp menu's seven buttons and their panels
             { "UICampMag.Button_List", 7 }, { "UICampMag.Panel_List", 7 },
+            // the feedback form's send, clear and close buttons (UIFeedbackMag.CallFunc)
+            { "UIFeedbackMag.Buttons", 3 },
             // the three reputation buttons
             { "UIIndexPanelLogic.ShengwangBT", 3 },
             // the dungeon screen: by DungeonType (BattleField 1 .. SetCaptionUi 9), its two type buttons (normal,
@@ -304,6 +310,8 @@ namespace Player
             { "UI Root (2D)/UI_Panle_Index/BT_Rank", "UI Root (2D):openRankList" },
             // the main screen's settings button opens the settings (UISettingMag.OpenUI, after Activates shows the panel)
             { "UI Root (2D)/UI_Panle_Index/BT_Setting", "UI Root (2D)/Panel_Setting:OpenUI" },
+            // and the settings' feedback button the feedback form (UIFeedbackMag.OpenUI)
+            { "UI Root (2D)/Panel_Setting/FeedbackButton", "UI Root (2D)/Panel_Feedback:OpenUI" },
             // the union window's dungeon: its challenge and tries buttons (lgHaveUnionMsg.Challenge, AddTime), and the
             // union dungeon window's (lgClanDungeonMag, PopInformationWindow.ClanDungeon): the boss's fight, its
             // spoils, a spoil's auction, a bid and the record of those given out
@@ -317,11 +325,12 @@ namespace Player
         };
 
         // The windows a button shows when clicked (NGUI's UIButtonActivate): the login screen's server list, the main
-        // screen's settings.
+        // screen's settings and their feedback form.
         public static readonly Dictionary<string, string> Activates = new Dictionary<string, string>
         {
             { "UI Root (2D)/UI_Panle_Login/BT_SelServer", "UI Root (2D)/Panel_SelServer" },
             { "UI Root (2D)/UI_Panle_Index/BT_Setting", "UI Root (2D)/Panel_Setting" },
+            { "UI Root (2D)/Panel_Setting/FeedbackButton", "UI Root (2D)/Panel_Feedback" },
         };
 
         // The same for a button of a prefab ("prefab path/part" -> functionName), sent to the prefab's root: the battlefield's
@@ -463,6 +472,8 @@ namespace Player
         public static readonly Dictionary<string, string> Refs = new Dictionary<string, string>
         {
             { "btGoModifyPW.obj_email", "UI Root (2D)/UI_Panle_Login/BT_Modify/obj_email" },
+            // the feedback form, which its close button hides (UIFeedbackMag.FeedBackPanel)
+            { "UIFeedbackMag.FeedBackPanel", "UI Root (2D)/Panel_Feedback" },
             // and its server list window, with the grid of its pages
             { "btClickSelServer.serverListUI", "UI Root (2D)/Panel_SelServer" },
             { "btClickSelServer.serverLeftPages", "UI Root (2D)/Panel_SelServer/LeftPages/grid" },

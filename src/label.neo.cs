@@ -508,6 +508,13 @@ public class gameModule
     //发送玩家建议
     public static void ask_send_player_suggest(string suggest)
     {
+        packItem p = new packItem();
+        p.id = packMgr.Ins.applyPackID();
+        p.M = "reward";
+        p.A = "suggest";
+        p.P = suggest;
+        p.setCallBack(delegate(int r, System.Collections.IDictionary d, packItem pack) { Debug.Log("ask_send_player_suggest r: " + r); });
+        packMgr.Ins.limitSendPack(p);
     }
 
     //领取主线任务奖励

@@ -107,7 +107,11 @@ public class loginModule
 
     public static void ask_reset_password(string mail)
     {
+        WWWForm form = new WWWForm();
+        form.AddField("email", mail);
 
+        string url = Useurl + "forgetPwd/";
+        WebRequestManager.GetInstance().SendRequest(url, form, handleNetMsg_Login.handle_reset_password);
     }
 
     public static void ask_first_board(string ms)

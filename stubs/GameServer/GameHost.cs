@@ -1,5 +1,5 @@
 // Stands in for the game's HTTP servers: server list, config DB files, notice board, login server
-// (index.php/User/guest|signup|signin|band|resetPwd) and game server (index.php/User/login,
+// (index.php/User/guest|signup|signin|band|resetPwd|forgetPwd) and game server (index.php/User/login,
 // index.php/Request/unpack). Replies carry the fields the client's handlers read.
 using System;
 using System.Collections.Generic;
@@ -294,6 +294,13 @@ namespace GameServer
                             if (np == "") return R(1);
                             if (np == a.Password) return R(3);
                             a.Password = np;
+                            return R(0);
+                        }
+                    case "forgetPwd":   // loginModule.ask_reset_password: no mail server here, the mail it would send is logged
+                        {
+                            Account a = State.AccountByEmail(F(form, "email"));
+                            if (a == null) return R(1);
+                            Console.WriteLine("reset mail to " + a.Email + " for account " + a.Id);
                             return R(0);
                         }
                 }

@@ -1,6 +1,7 @@
 // Stands in for the game server's sign-in rewards: the days a player came in this month, sent as the
 // "login" sync (rewardMgr.sysn_net_login_reward, shown by the login-days window ui7DayMag), and a day's
-// reward taken once (reward/receiveSign); and a daily task finished at once (reward/finishImmediately).
+// reward taken once (reward/receiveSign); a daily task finished at once (reward/finishImmediately); and the
+// feedback form's text kept for the player (reward/suggest).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -56,10 +57,23 @@ namespace GameServer
             };
         }
 
+        // The feedback texts each player sent (UIFeedbackMag -> gameModule.ask_send_player_suggest), by player id.
+        public readonly Dictionary<int, List<string>> Suggestions = new Dictionary<int, List<string>>();
+
         bool RewardPack(Player p, string route, string[] P, out JsonObject d, out int code)
         {
             d = null;
             code = 0;
+            if (route == "reward/suggest")
+            {
+                // P = the text, commas and all; 1 an empty one
+                string text = string.Join(",", P);
+                if (text.Trim() == "") { code = 1; return true; }
+                if (!Suggestions.ContainsKey(p.PlayerId)) Suggestions[p.PlayerId] = new List<string>();
+                Suggestions[p.PlayerId].Add(text);
+                d = new JsonObject();
+                return true;
+            }
             if (route == "reward/finishImmediately") return FinishDaily(p, P, out d, out code);
             if (route != "reward/receiveSign") return false;
             // rewardMgr.handle_lingqu_login_reward -> ui7DayMag: P = the day's reward_id

@@ -1,6 +1,6 @@
-// The account jobs of the login screen (binding the signed-in account to an e-mail, changing its password),
-// the server choice and the main screen's settings, run through the player (player/) against the game
-// server stand-in, as StartTests does.
+// The account jobs of the login screen (binding the signed-in account to an e-mail, changing its password,
+// the password reset by mail), the server choice and the main screen's settings with their feedback form, run
+// through the player (player/) against the game server stand-in, as StartTests does.
 using System;
 using System.IO;
 using Xunit;
@@ -53,6 +53,21 @@ public class AccountTests : IClassFixture<StartTests.Server>
 	}
 
 	[Fact]
+	public void A_password_reset_is_asked_for_an_address_with_an_account()
+	{
+		string mail = NewMail();
+		TestKit.Registered(server.Host, mail, "secret1", p => { });
+		const string Reset = "\"UI Root (2D)/UI_Panle_Login/BT_ResetPW";
+		string o = Play(Launch + "type " + Reset + "/obj_email\" me@example\nclick " + Reset + "\"\n" +
+			"type " + Reset + "/obj_email\" " + NewMail() + "\nclick " + Reset + "\"\nframes 30\n" +
+			"type " + Reset + "/obj_email\" " + mail + "\nclick " + Reset + "\"\nframes 30\n");
+		// a malformed address refused by the client, one that holds no account by the server (r 1), then the reset sent
+		Assert.Contains("btResetPW email is error", o);
+		Assert.Contains("{\"r\":1}   handle_reset_password", o);
+		Assert.Contains("{\"r\":0}   handle_reset_password", o);
+	}
+
+	[Fact]
 	public void The_chosen_server_is_the_one_entered()
 	{
 		string o = Play(Launch + "click \"UI Root (2D)/UI_Panle_Login/BT_SelServer\"\nframes 5\ndump \"UI Root (2D)/Panel_SelServer\"\n" +
@@ -100,6 +115,22 @@ public class AccountTests : IClassFixture<StartTests.Server>
 		{
 			if (Directory.Exists(keep)) Directory.Delete(keep, true);
 		}
+	}
+
+	[Fact]
+	public void A_feedback_text_is_kept_for_the_player_and_an_empty_one_not_sent()
+	{
+		string mail = NewMail();
+		GameServer.Player p = TestKit.Registered(server.Host, mail, "secret1", x => { x.Name = "Wren"; x.Role = 2; x.Skills = GameServer.State.StartSkills[2]; });
+		const string Form = "\"UI Root (2D)/Panel_Feedback";
+		string o = Play(Launch + "type \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\nclick \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 60\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/BT_Setting\"\nframes 5\nclick \"UI Root (2D)/Panel_Setting/FeedbackButton\"\nframes 5\n" +
+			"type " + Form + "/InputFeedback\" More maps, please\nclick " + Form + "/Buttons0\"\nframes 30\ndump " + Form + "\"\n" +
+			"click " + Form + "/Buttons1\"\nclick " + Form + "/Buttons0\"\nframes 30\n");
+		Assert.Contains("Panel_Feedback/InputFeedback label \"您的反馈已提交\"", o);
+		// the cleared form sends nothing: the one text kept
+		Assert.Equal(new[] { "More maps, please" }, server.Host.State.Locked(() => server.Host.Suggestions[p.PlayerId].ToArray()));
 	}
 
 	[Fact]
