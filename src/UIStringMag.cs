@@ -778,7 +778,7 @@ public class UIStringMag {
 			
 			str_Null=Multiplex_Language_Control.Ins.GetLanguage_ByKey("str_Null");
 			str_cishu=Multiplex_Language_Control.Ins.GetLanguage_ByKey("str_cishu");
-			str_NoOpenTip=Multiplex_Language_Control.Ins.GetLanguage_ByKey("str_NoOpenTip");
+			str_NoOpenTip=Multiplex_Language_Control.Ins.GetLanguage_ByKey("str_cishu");
 			str_shengjizhi=Multiplex_Language_Control.Ins.GetLanguage_ByKey("str_shengjizhi");
 			str_cixiaohao=Multiplex_Language_Control.Ins.GetLanguage_ByKey("str_cixiaohao");
 			str_tili=Multiplex_Language_Control.Ins.GetLanguage_ByKey("str_tili");
