@@ -91,4 +91,17 @@ public class BattlefieldPlayTests : IClassFixture<StartTests.Server>
 		Assert.Contains("NoticeMsg label \"Not enough fight tokens.\"", o);
 		Assert.Equal(0, server.Host.State.Locked(() => me.BfFoe));
 	}
+
+	[Fact]
+	public void With_no_wins_yesterday_the_quick_start_is_refused()
+	{
+		string mail = Mail(), enter;
+		// (the top of the bracket, a foe of that level to match)
+		GameServer.Player me = Enter(mail, p => { p.Level = 44; p.Diamond = 100; }, out enter);
+		TestKit.Registered(server.Host, "f" + mail, "secret1", p => { p.Name = "Scout"; p.Role = 1; p.Level = 44; p.Skills = GameServer.State.StartSkills[1]; });
+		string o = TestKit.Play(server.Assets, enter + "click " + Field + "/jinruzhanchangBtn\"\nframes 60\n" +
+			"click " + Match + "/splitFightBtn\"\nframes 10\ndump \"UI_Notice (2D)(Clone)/MsgPrefabPoint\"\n", 120000);
+		Assert.Contains("NoticeMsg label \"No fights to skip: half of yesterday's wins are used up.\"", o);
+		Assert.Equal(100, server.Host.State.Locked(() => me.Diamond));
+	}
 }

@@ -181,4 +181,18 @@ public class FriendTests : IClassFixture<StartTests.Server>
 		string o = Play(mail, "click \"UI Root (2D)/UI_Panle_Index/BT_Rank\"\nframes 60\ndump \"UI Root (2D)/rankList/UIGrid\"\n");
 		Assert.Contains("UIGrid/0item_Btn_Level (UnityEngine.GameObject)/Name label \"Ann\"", o);
 	}
+
+	[Fact]
+	public void An_invitation_to_a_world_id_of_nobody_or_to_ones_own_is_refused()
+	{
+		string mail = Mail();
+		GPlayer ann = Role(mail, "Ann", 10);
+		// each answer's toast watched for a while (the prompt closes, then the server answers)
+		string invite = "click " + Friends + "ButtonAddFriend\"\ntype \"UI_Notice (2D)(Clone)/InputText\" ";
+		string watch = "\nclick \"UI_Notice (2D)(Clone)/InputMsgConfirmButton\"\n" +
+			string.Concat(Enumerable.Repeat("frames 10\ndump \"UI_Notice (2D)(Clone)/MsgPrefabPoint\"\n", 8));
+		string o = Play(mail, OpenFriends + invite + "999999" + watch + invite + ann.WorldId + watch);
+		Assert.Contains("NoticeMsg label \"There is no player with this world id.\"", o);
+		Assert.Contains("NoticeMsg label \"That is your own world id.\"", o);
+	}
 }

@@ -25,15 +25,21 @@ public class TrialTests : IClassFixture<StartTests.Server>
 		});
 	}
 
+	// Signs in and presses the dungeon screen's trial button.
+	static string Trial(string mail)
+	{
+		return "frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList1\"\nframes 10\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_DuType6\"\nframes 5\n";
+	}
+
 	// Signs in, opens the dungeon screen's trial panel, its first campaign and that one's first trial, then the
 	// commands.
 	string Play(string mail, string commands)
 	{
-		return TestKit.Play(server.Assets, "frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
-			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\n" +
-			"click \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
-			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList1\"\nframes 10\n" +
-			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_DuType6\"\nframes 30\n" +
+		return TestKit.Play(server.Assets, Trial(mail) + "frames 25\n" +
 			"click " + Exam + "/UI1ItemRoot/ExamModItem0/ItemButton\"\nframes 30\ndump " + Exam + "\"\n" +
 			"click " + Exam + "/ItemRoot/ExamItem0/ItemButton\"\nframes 30\n" + commands, 240000);
 	}
@@ -80,5 +86,15 @@ public class TrialTests : IClassFixture<StartTests.Server>
 		Assert.Contains("label \"战役正在冷却中\"", o.Substring(o.IndexOf("MsgPrefabPoint")));
 		Assert.DoesNotContain("changeState:fightState", o);
 		server.Host.State.Locked(() => { Assert.Equal(2, server.Host.TrialTriesLeft(me, 1)); return 0; });
+	}
+
+	[Fact]
+	public void Below_its_level_the_trial_button_tells_the_level()
+	{
+		string mail;
+		GameServer.Player me = Tria(out mail);
+		server.Host.State.Locked(() => me.Level = 19);
+		string o = TestKit.Play(server.Assets, Trial(mail) + "dump \"UI_Notice (2D)(Clone)/MsgPrefabPoint\"\n", 120000);
+		Assert.Contains("NoticeMsg label \"The trial opens at level 20.\"", o);
 	}
 }
