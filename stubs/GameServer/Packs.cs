@@ -76,6 +76,7 @@ namespace GameServer
                     }
                 case "player/init":     // gameModule.ask_me_info -> handleNatMsg_game.handle_user_info
                     if (p.Role == 0) { code = 1; return null; }
+                    p.Syncs.Clear();    // kept for an earlier session (a friend's row of then): the login gives all anew
                     p.LastLogin = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                     p.SyncsEnd.Add(DailyState(p));      // the day's tasks and the achievements (Packs.Arena.cs)
                     p.SyncsEnd.Add(MainlineState(p));
@@ -85,7 +86,8 @@ namespace GameServer
                     if (P[0] == "") { code = 1; return null; }
                     p.Guide = P[0];
                     return new JsonObject();
-                case "player/sync":     // netSyncMgr.handle_send_sync_info: nothing changed meanwhile
+                case "player/sync":     // netSyncMgr.handle_send_sync_info: nothing changed meanwhile but the server's time
+                    p.Syncs.Add(WorldTimeSync());
                     return new JsonObject();
                 case "package/init":    // itemPackMgr.handle_package_init
                     return new JsonObject { ["packageCount"] = p.PackageCount };
@@ -158,6 +160,7 @@ namespace GameServer
         // (Packs.Item.cs), the mall's shops with the day's buys (Packs.Shop.cs).
         void LoginSyncs(Player p)
         {
+            p.Syncs.Add(WorldTimeSync());    // the server's time (dailyLog.WorldTime: the arena's and the trial's waits count from it)
             p.SyncsEnd.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray(p.Heroes.ConvertAll(h => (JsonNode)TroopEntry(h)).ToArray()) });
             p.SyncsEnd.Add(TeamSync(p));     // the teams of those heroes (Packs.Hero.cs)
             p.SyncsEnd.Add(WorshipSync(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds()));   // the day's worships (Packs.Arena.cs)
@@ -168,6 +171,12 @@ namespace GameServer
             p.SyncsEnd.Add(StoreSync(p));
             p.SyncsEnd.Add(SuperCallSync(p));       // the day's sacred calls (Packs.Item.cs)
             p.SyncsEnd.Add(SignState(p));           // the month's login days (Packs.Reward.cs)
+        }
+
+        // systerm_helper.sysn_net_configs: the server's time.
+        static JsonObject WorldTimeSync()
+        {
+            return new JsonObject { ["t"] = "configs", ["i"] = new JsonObject { ["world_time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() } };
         }
 
         public static long Today() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400; }

@@ -347,7 +347,7 @@ INSERT INTO config VALUES
 -- costs (Packs.Social.cs takes both from here), the levels to join and to create one, the notice length, (maxMember is the 50 rows of lgHaveUnionMsg.MemberLimit)
 -- the hours before joining again after leaving.
 INSERT INTO config VALUES
- (19, 'Union', '{"maxMember":50,"create_need":100,"boss_default_times":3,"boss_can_refresh_times":1,"join_lvl":10,"create_lvl":15,"declaration_count":40,"boss_refresh_price":50,"zh_count_max":2,"leave_can_join_time":24,"leave_can_join_last_union_time":24}');
+ (19, 'Union', '{"maxMember":50,"create_need":50,"boss_default_times":3,"boss_can_refresh_times":1,"join_lvl":10,"create_lvl":15,"declaration_count":40,"boss_refresh_price":50,"zh_count_max":2,"leave_can_join_time":24,"leave_can_join_last_union_time":24}');
 
 -- (the daily quests and achievements, rewardDB.loadConfig) reward_content: a reward's text and what it gives, as
 -- rewardContent.init reads it; daily_reward: a task of the day: type 1 = fights in the arena (Packs.Arena.cs counts

@@ -478,6 +478,8 @@ public class ArenaPlayTests : IClassFixture<StartTests.Server>
 		Assert.Contains("prebResItem(Clone)/Label_Num label \"300\"", o);
 		// a click on the result window leads back to the arena, which shows the rank taken
 		Assert.Contains("obj_PVP/CurrentRank/PicPrefab(Clone) sprite UI_JM_IMGNumber_Num1", o.Substring(o.IndexOf("click roleInfoGui/Panel_GameResult")));
+		// its next challenge waits the arena's ten minutes, counted from the server's time (not from 1970)
+		Assert.Matches("LeftTimes0 label \"0\"\n.*LeftTimes1 label \"0\"\n.*LeftTimes2 label \"[01]\"\n", o);
 	}
 
 	[Fact]

@@ -72,6 +72,20 @@ public class FriendTests : IClassFixture<StartTests.Server>
 	}
 
 	[Fact]
+	public void Stamina_sent_to_a_new_friend_is_taken_by_him_at_his_next_login()
+	{
+		string mail = Mail();
+		GPlayer bob = Role("b" + mail, "Bob", 30, p => p.Sta = 50);
+		Role(mail, "Ann", 20, p => p.Inviters.Add(bob.PlayerId));
+		const string row = Friends + "FriendListGurid/FriendListPrefb(Clone)";
+		// Ann accepts Bob's invitation and sends him stamina; Bob, signing in later, takes it
+		Play(mail, OpenFriends + "click " + Friends + "ButtonAddFriendList\"\nframes 10\nclick " + Friends + "AddFriendListGurid/AddFriendListPrefb(Clone)/Accept\"\nframes 30\n" +
+			"click " + Friends + "ButtonFriendList\"\nframes 30\nclick " + row + "/SendStrength\"\nframes 30\n");
+		Play("b" + mail, OpenFriends + "click " + row + "/GetStrength\"\nframes 30\n");
+		Assert.Equal(51, server.Host.State.Locked(() => bob.Sta));
+	}
+
+	[Fact]
 	public void A_friend_is_sparred_with_from_the_role_watch_of_the_friends_list_and_a_non_friend_offers_no_fight()
 	{
 		string mail = Mail();

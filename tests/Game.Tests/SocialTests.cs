@@ -189,7 +189,7 @@ public class SocialTests : IDisposable, IClassFixture<StartTests.Server>
 		Click(NewNoticeMsg.Ins.Notice8ConfirmButton);
 		Run(() => unionSys.Ins.theUinion.is_join);
 
-		Assert.Equal(400, host.State.Locked(() => ann.Diamond));
+		Assert.Equal(450, host.State.Locked(() => ann.Diamond));
 		Assert.Equal("Bears", unionSys.Ins.theUinion.union.name);
 		unionMember leader = Assert.Single(unionSys.Ins.theUinion.list_member);
 		Assert.Equal(ann.WorldId, leader.world_id);
@@ -442,7 +442,7 @@ public class SocialTests : IDisposable, IClassFixture<StartTests.Server>
 		unionBase mine = new unionBase();
 		mine.name = "Poor";
 		mine.declaration = "";
-		unionSys.Ins.ask_create_union(mine);   // 50 diamonds, a union costs 100
+		unionSys.Ins.ask_create_union(mine);   // level 12, a union is made from 15
 		Run(() => TestKit.Idle());
 
 		Assert.Empty(friendMgr.Ins.list_add_ask);
@@ -502,7 +502,7 @@ public class SocialTests : IDisposable, IClassFixture<StartTests.Server>
 			Assert.DoesNotContain(ann.PlayerId, bob.Friends);
 			return 0;
 		});
-		// union: Dan shown as elder, then put out; Bears left (and closed, left empty); Owls made for 100 diamonds
+		// union: Dan shown as elder, then put out; Bears left (and closed, left empty); Owls made for 50 diamonds
 		Assert.Contains("MemberName label \"Dan\"\nUI Root (2D)/PopInformationWindow/HaveUnionMsg/MemberGrid/MemberPrefab(Clone)/JobDescrip label \"长老\"", o.Replace("\r", ""));
 		Assert.Contains("HaveUnionMsg/UnionNumber label \"1/50\"", o);
 		Assert.Contains("HaveUnionMsg/UnionName label \"Owls\"", o);
@@ -511,7 +511,7 @@ public class SocialTests : IDisposable, IClassFixture<StartTests.Server>
 			Assert.Equal(0, dan.UnionId);
 			Assert.False(h.State.Unions.ContainsKey(bears));
 			Assert.Equal("Owls", h.State.Unions[ann.UnionId].Name);
-			Assert.Equal(400, ann.Diamond);
+			Assert.Equal(450, ann.Diamond);
 			return 0;
 		});
 		// chat: each message shown in its channel's list
