@@ -49,6 +49,32 @@ public class UnionTests : IClassFixture<StartTests.Server>
 
 	const string Toast = "dump \"UI_Notice (2D)(Clone)/MsgPrefabPoint\"\n";
 
+	// A new player's union (its price his start diamonds), then another player joins one from the join tab's list
+	[Fact]
+	public void A_new_player_makes_a_union_and_another_joins_it_from_the_join_tab()
+	{
+		string mail = "n" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com", name = "N" + mail.Substring(1, 5);
+		Func<string, GameServer.Player> role = m => TestKit.Registered(server.Host, m, "secret1", p =>
+		{
+			p.Name = "R" + m.Substring(0, 5); p.Role = 2; p.Level = 15; p.Diamond = GameServer.State.StartDiamond; p.Skills = GameServer.State.StartSkills[2];
+		});
+		GameServer.Player ann = role(mail), bob = role("b" + mail);
+		Func<string, string> enter = m => "frames 300\ntype \"UI Root (2D)/login_email\" " + m + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\nclick \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/BT_Union\"\nframes 30\n";
+		const string join = "\"UI Root (2D)/PopInformationWindow/UnionJoinMsg/";
+		TestKit.Play(server.Assets, enter(mail) + "click " + join + "CreateUnionButton\"\ntype " + join + "UnionName\" " + name + "\n" +
+			"click " + join + "ConfirmCreateButton\"\nclick \"UI Root (2D)/NewNotice/Notice8ConfirmButton\"\nframes 30\n", 120000);
+		TestKit.Play(server.Assets, enter("b" + mail) + "click " + join + "UnionItemsGrid/UnionItemPrefab(Clone)/JoinButton\"\nframes 30\n", 120000);
+		server.Host.State.Locked(() =>
+		{
+			Assert.Equal(0, ann.Diamond);
+			Assert.Equal(name, server.Host.State.Unions[ann.UnionId].Name);
+			Assert.Contains(bob.PlayerId, server.Host.State.Unions[bob.UnionId].Members);
+			return 0;
+		});
+	}
+
 	[Fact]
 	public void A_member_of_higher_level_is_worshipped_once_a_day_and_the_worship_coin_is_taken()
 	{
