@@ -28,6 +28,7 @@ namespace GameServer
                 case "arena/init":      // arenaSys.handle_arena_init
                     if (p.Level < ArenaOpenLevel) { code = 1; return true; }
                     ArenaJoin(p, now);
+                    ArenaSync(p, false);    // the cooldown left (a login's arena counts its wait from it)
                     // The ladder's rows for the panel (rewardMgr.sysn_net_arena_rank), best first.
                     p.Syncs.Add(new JsonObject
                     {
