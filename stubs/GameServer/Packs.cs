@@ -76,7 +76,7 @@ namespace GameServer
                     }
                 case "player/init":     // gameModule.ask_me_info -> handleNatMsg_game.handle_user_info
                     if (p.Role == 0) { code = 1; return null; }
-                    p.Syncs.Clear();    // kept for an earlier session (a friend's row of then): the login gives all anew
+                    p.Syncs.Clear();    // those kept since an earlier session are stale (a friend's row as it was then): the login gives all anew
                     p.LastLogin = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                     p.SyncsEnd.Add(DailyState(p));      // the day's tasks and the achievements (Packs.Arena.cs)
                     p.SyncsEnd.Add(MainlineState(p));

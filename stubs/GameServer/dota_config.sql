@@ -344,7 +344,7 @@ INSERT INTO config VALUES
  (20, 'Store', '{"categoryList":[{"id":1,"Name":"Grocery","flashneed_id":4,"minLv":1},{"id":2,"Name":"Repute shop","flashneed_id":2,"minLv":5},{"id":4,"Name":"Big mall","flashneed_id":4,"minLv":1}]}');
 
 -- (the union) 19 = union rules (unionCfg.init reads every key): members at most, the diamonds a new union
--- costs (Packs.Social.cs takes both from here), the levels to join and to create one, the notice length, (maxMember is the 50 rows of lgHaveUnionMsg.MemberLimit)
+-- costs (a new role's 50, State.StartDiamond; Packs.Social.cs takes both from here), the levels to join and to create one, the notice length, (maxMember is the 50 rows of lgHaveUnionMsg.MemberLimit)
 -- the hours before joining again after leaving.
 INSERT INTO config VALUES
  (19, 'Union', '{"maxMember":50,"create_need":50,"boss_default_times":3,"boss_can_refresh_times":1,"join_lvl":10,"create_lvl":15,"declaration_count":40,"boss_refresh_price":50,"zh_count_max":2,"leave_can_join_time":24,"leave_can_join_last_union_time":24}');
