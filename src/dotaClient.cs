@@ -147,6 +147,7 @@ public class dotaClient
 		}
 
 		mainState.update();
+		Multiplex_Language_Control.Ins.update();
 		WebRequestManager.GetInstance().Update();
 		packMgr.Ins.Update();
 

@@ -56,7 +56,7 @@ public class BattlefieldPlayTests : IClassFixture<StartTests.Server>
 			"click " + Match + "/likaiBtn\"\nframes 60\ndump " + Field + "/paihangBaba\"\n", 240000);
 		// the battlefield: the free tries of the day, the player's bracket
 		Assert.Contains("obj_BattleField/shengyucishuLbl label \"5/5\"", o);
-		Assert.Contains("obj_BattleField/quyuxianshi label \"（级30~级44）\"", o);
+		Assert.Contains("obj_BattleField/quyuxianshi label \"（Lv.30~Lv.44）\"", o);
 		// the foe of the bracket matched, its team shown; the fight won pays the win's coin and repute
 		Assert.Contains("playerNameLab1 label \"[F1F1F1]Frost mage\"", o);
 		Assert.Contains("changeState:fightState", o);
@@ -74,7 +74,7 @@ public class BattlefieldPlayTests : IClassFixture<StartTests.Server>
 		// leaving, the battlefield again with the bracket's rank board (battlefield/exchange): the player first, three wins
 		string board = o.Substring(o.LastIndexOf("dump " + Field));
 		Assert.Contains("paihangPreb(Clone)/Label_Name label \"[F1F1F1]Warden\"", board);
-		Assert.Contains("paihangPreb(Clone)/Label_Combo label \"3 胜\"", board);
+		Assert.Contains("paihangPreb(Clone)/Label_Combo label \"3 wins\"", board);
 		Assert.Equal(0, server.Host.State.Locked(() => foe.BfCombo));
 	}
 

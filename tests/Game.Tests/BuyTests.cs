@@ -34,7 +34,7 @@ public class BuyScreenTests : IClassFixture<StartTests.Server>
 			"click " + Index + "ActiveButtonControlObjList18/TaskList/TaskButtonPreb(Clone)/Button2\"\nframes 30\n" + Notices;
 		GameServer.Player me;
 		string o = TestKit.Play(server.Assets, Enter(out me, p => p.Coin = 1000) + finish, 120000);
-		Assert.Contains("NoticeMsg label \"Done: 金币 x500.\"", o);
+		Assert.Contains("NoticeMsg label \"Done: Gold x500.\"", o);
 		Assert.Equal(1490, Server(() => me.Coin));
 		Assert.Contains(1, Server(() => me.DailyGot));
 		o = TestKit.Play(server.Assets, Enter(out me, p => p.Coin = 5) + finish, 120000);

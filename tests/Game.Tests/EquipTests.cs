@@ -388,7 +388,7 @@ public class EquipScreenTests : IClassFixture<StartTests.Server>
 			"click " + eq + "/Panel_Right/BT_Upgrade\"\nframes 10\ndump \"UI_Notice (2D)(Clone)/PopMsgText\"\n" +
 			"click \"UI_Notice (2D)(Clone)/MsgConfirmButton\"\nframes 30\n" +
 			"click " + slot + "dump " + eq + "/Panel_Left/Label_Level\"\n", 120000);
-		Assert.Contains("PopMsgText label \"是否花费 [d25900]250[-]", o);
+		Assert.Contains("PopMsgText label \"Spend [d25900]250[-]", o);
 		Assert.Contains("Panel_Left/Label_Level label \"Lv.3\"", o);
 		Assert.Equal(750, server.Host.State.Locked(() => me.Coin));
 	}

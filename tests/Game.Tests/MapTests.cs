@@ -108,7 +108,7 @@ public class MapTests : IClassFixture<StartTests.Server>
 		GameServer.Player me;
 		string o = TestKit.Play(server.Assets, Elite(0, out me) + "dump " + Du + "/NormalDuInfo/EliteNum\"\n" +
 			"click " + Du + "/NormalDuInfo/obj_Challenge\"\nframes 30\n", 120000);
-		Assert.Contains("EliteNum label \"刷新\"", o);
+		Assert.Contains("EliteNum label \"Refresh\"", o);
 		Assert.Contains("EliteNum label \"( 2 / 2 )\"", o);
 		Assert.Contains("changeState:fightState", o);
 		server.Host.State.Locked(() =>

@@ -48,12 +48,12 @@ public class TrialTests : IClassFixture<StartTests.Server>
 			"dump roleInfoGui\nclick roleInfoGui/Panel_GameResult\nframes 300\n");
 		// the campaign open today, its trial with its stamina and the day's tries (the config DB's rows)
 		Assert.Contains("ExamModItem0/Name label \"Misty Woods\"", o);
-		Assert.Contains("ExamModItem0/Data label \"每日开放\"", o);
+		Assert.Contains("ExamModItem0/Data label \"Open daily\"", o);
 		Assert.Contains("ExamItem0/Name label \"Woods edge\"", o);
 		Assert.Contains("ExamItem0/NeedTili label \"6\"", o);
-		Assert.Contains("obj_Exam/showcishu label \"今日剩余次数:2\"", o);
+		Assert.Contains("obj_Exam/showcishu label \"Tries left today: 2\"", o);
 		// the trial's team window, its fight button starting the trial's battle scene
-		Assert.Contains("Panel_TeamSetting/btn_Fight label \"开始战斗\"", o);
+		Assert.Contains("Panel_TeamSetting/btn_Fight label \"Start fight\"", o);
 		Assert.Contains("changeState:fightState", o);
 		// both waves fought, the first's reward and the end's (the campaign's reward_content, 300 coin) taken
 		Assert.Contains("Panel_LeftWave/Panel_Num/Label label \"2/2\"", o);
@@ -77,7 +77,7 @@ public class TrialTests : IClassFixture<StartTests.Server>
 		string o = Play(mail, "dump \"UI_Notice (2D)(Clone)/MsgPrefabPoint\"\n");
 		// the rest's countdown shows, the trial is refused on the client and no try is used
 		Assert.Contains("obj_Exam/LeftTimes3 label \"9\"", o);
-		Assert.Contains("label \"战役正在冷却中\"", o.Substring(o.IndexOf("MsgPrefabPoint")));
+		Assert.Contains("label \"The campaign is cooling down\"", o.Substring(o.IndexOf("MsgPrefabPoint")));
 		Assert.DoesNotContain("changeState:fightState", o);
 		server.Host.State.Locked(() => { Assert.Equal(2, server.Host.TrialTriesLeft(me, 1)); return 0; });
 	}

@@ -60,7 +60,7 @@ public class UnionTests : IClassFixture<StartTests.Server>
 			"click " + Have + "/Like_Big_God\"\nframes 10\ndump " + Have + "/Like_Big_GodGoldNum\"\n" +
 			"click " + Have + "/GetLike_Big_GodGoldButton\"\nframes 30\ndump \"UI Root (2D)/UI_Panle_Index/obj_acc_coin\"\n", 180000);
 		// Bob, of a higher level, is worshipped: the player's stamina rises, Bob's coin to take too
-		Assert.Contains("NoticeMsg label \"膜拜成功,获得体力值\"", o);
+		Assert.Contains("NoticeMsg label \"Worshipped, stamina gained\"", o);
 		Assert.Equal(102, server.Host.State.Locked(() => me.Sta));
 		Assert.Equal(100, server.Host.State.Locked(() => bob.WorshipCoin));
 		// the day's one worship is spent: the second is refused
@@ -82,11 +82,11 @@ public class UnionTests : IClassFixture<StartTests.Server>
 			"click " + Have + "/ChallengeButton\"\nframes 3000\ndump roleInfoGui/Panel_GameResult/sec_jingbiTiaoFath\n" +
 			"click roleInfoGui/Panel_GameResult\nframes 300\n", 240000);
 		// the tries bought: 50 diamonds (boss_refresh_price), one more try for each member than the day's 3
-		Assert.Contains("FubenLeftTime label \"4次\"", o);
+		Assert.Contains("FubenLeftTime label \"4 times\"", o);
 		Assert.Equal(50, server.Host.State.Locked(() => me.Diamond));
 		Assert.Equal(4, server.Host.State.Locked(() => bob.UnionTries));
 		// once a day (boss_can_refresh_times)
-		Assert.Contains("NoticeMsg label \"今日增加副本次数已用完\"", After(o, "dump " + Have + "/FubenLeftTime"));
+		Assert.Contains("NoticeMsg label \"No more dungeon tries can be added today\"", After(o, "dump " + Have + "/FubenLeftTime"));
 		// the challenge fights the dungeon's map to its result, which shows the map's reward
 		Assert.Contains("startBattleScene()", o);
 		Assert.Contains("prebResItem(Clone)/Label_Num label \"300\"", o);
