@@ -115,7 +115,7 @@ public class FriendTests : IClassFixture<StartTests.Server>
 
 		// the friend first (Bob, for nothing), then the strongest players of the server for coin: Ann has too little
 		Assert.Contains("Obj_showRolePrab(Clone)/Name label \"[F1F1F1]Bob\"", o);
-		Assert.Contains("Obj_showRolePrab(Clone)/UseBTlabel label \"支援\"", o);
+		Assert.Contains("Obj_showRolePrab(Clone)/UseBTlabel label \"Support\"", o);
 		Assert.Matches("Obj_showRolePrab\\(Clone\\)/UseBTlabel2 label \"[1-9][0-9]*00\"", o);
 		Assert.Contains("NoticeMsg label \"Not enough coin.\"", o);
 		// Bob chosen adds his fight value to the stage's; the stage started with him, his help taken today

@@ -503,7 +503,7 @@ public class SocialTests : IDisposable, IClassFixture<StartTests.Server>
 			return 0;
 		});
 		// union: Dan shown as elder, then put out; Bears left (and closed, left empty); Owls made for 100 diamonds
-		Assert.Contains("MemberName label \"Dan\"\nUI Root (2D)/PopInformationWindow/HaveUnionMsg/MemberGrid/MemberPrefab(Clone)/JobDescrip label \"长老\"", o.Replace("\r", ""));
+		Assert.Contains("MemberName label \"Dan\"\nUI Root (2D)/PopInformationWindow/HaveUnionMsg/MemberGrid/MemberPrefab(Clone)/JobDescrip label \"Elder\"", o.Replace("\r", ""));
 		Assert.Contains("HaveUnionMsg/UnionNumber label \"1/50\"", o);
 		Assert.Contains("HaveUnionMsg/UnionName label \"Owls\"", o);
 		h.State.Locked(() =>
