@@ -222,13 +222,14 @@ namespace GameServer
                 case "shop/buyOre":         // ShopSys.ask_buy_ore -> do_buy_ore (EquipmentUpStar, the ore a star up lacks): P = ore, count;
                     {                        // 1 not an ore, 2 too few diamonds
                         int id, count;
-                        if (!int.TryParse(P[0], out id) || System.Array.IndexOf(Ores, id) < 0 || P.Length < 2 || !int.TryParse(P[1], out count) || count <= 0)
+                        if (!int.TryParse(P[0], out id) || ResourcePrice(id, "priceInDiamond") <= 0 || P.Length < 2 || !int.TryParse(P[1], out count) || count <= 0)
                         {
                             code = 1;
                             return true;
                         }
-                        if (p.Diamond < OreDiamonds * count) { code = 2; return true; }
-                        p.Diamond -= OreDiamonds * count;
+                        int price = ResourcePrice(id, "priceInDiamond") * count;   // the config DB's price, as the prompt shows it
+                        if (p.Diamond < price) { code = 2; return true; }
+                        p.Diamond -= price;
                         p.Resources[id] = Resource(p, id) + count;
                         p.Syncs.Add(OreSync(p));
                         p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
@@ -313,8 +314,6 @@ namespace GameServer
         static readonly Dictionary<int, long> FreeCallCd = new Dictionary<int, long> { { 1, 600 }, { 2, 86400 } };
         const int CallSoul = 10;
         const int TenCall = 10;             // the heroes of a ten-call
-        const int OreDiamonds = 2;          // an ore's price in diamonds, the stand-in's own (the client's priceInDiamond is not set)
-        static readonly int[] Ores = { 5000, 5001, 5002, 5003, 5004, 5085 };
 
         // Takes a call type's price (callCfg's "need", "item id,count": 1 coin, 4 diamonds; the ten-calls: 3 the goddess',
         // 5 the normal's nine times, as callCfg.init lists them); false if the player cannot pay.
@@ -376,15 +375,16 @@ namespace GameServer
             return h;
         }
 
-        // The coin a resource sells for (the config DB's item_resources price), -1 for none.
-        int ResourcePrice(int id)
+        // The coin a resource sells for (the config DB's item_resources price), or its price in diamonds (priceInDiamond,
+        // 0 for all but the ores), -1 for none.
+        int ResourcePrice(int id, string column = "price")
         {
             using (SqliteConnection c = new SqliteConnection("Data Source=" + Db.DbPath + ";Mode=ReadOnly;Pooling=False"))
             {
                 c.Open();
                 using (SqliteCommand cmd = c.CreateCommand())
                 {
-                    cmd.CommandText = "SELECT price FROM item_resources WHERE id = $id";
+                    cmd.CommandText = "SELECT " + column + " FROM item_resources WHERE id = $id";
                     cmd.Parameters.AddWithValue("$id", id);
                     object v = cmd.ExecuteScalar();
                     return v == null ? -1 : System.Convert.ToInt32(v);

@@ -50,6 +50,9 @@ namespace GameServer
                         int star = win ? 1 + (time <= map[3] ? 1 : 0) + (P[6] == "1" ? 1 : 0) : 0;
                         if (star > Tries(s.Stars, map[4])) s.Stars[map[4]] = star;
                         d = MapWon(p, map, win, star);
+                        // the top bar's balances and the player's exp, which the over's handler leaves to the sync
+                        // (heroBase.handle_mission_vic), after it has read the level the battle began at
+                        p.SyncsEnd.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
                         return true;
                     }
                 case "map/hangingOver":     // P: area, pos, type -> handle_mission_over_SB (UIDuHarvestMag, below VIP 2)

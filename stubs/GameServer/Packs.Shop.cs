@@ -50,6 +50,9 @@ namespace GameServer
         {
             new StoreGoods { Shop = 1, Id = 101, NeedId = 1, NeedQtt = 200, Type = 2, ContentId = 1002, Count = 1, CanBuy = 5 },
             new StoreGoods { Shop = 1, Id = 102, NeedId = 4, NeedQtt = 20, Type = 2, ContentId = 1003, Count = 2, CanBuy = 1 },
+            // the player's exp card of its panel's train list (lgLvlUpMag) and the chat's speaker (BT_Trumpet)
+            new StoreGoods { Shop = 1, Id = 103, NeedId = 1, NeedQtt = 100, Type = 2, ContentId = 1041, Count = 1, CanBuy = 5 },
+            new StoreGoods { Shop = 1, Id = 104, NeedId = 4, NeedQtt = 5, Type = 2, ContentId = 1092, Count = 1, CanBuy = 3 },
             new StoreGoods { Shop = 2, Id = 201, NeedId = 2, NeedQtt = 50, Type = 2, ContentId = 1001, Count = 1, CanBuy = 3 },
             new StoreGoods { Shop = 4, Id = 401, NeedId = 4, NeedQtt = 30, Type = 2, ContentId = 1005, Count = 5, CanBuy = 2 },
         };

@@ -233,13 +233,17 @@ CREATE TABLE normal_equip_lvlup (lvl INTEGER PRIMARY KEY, coin INTEGER);
 INSERT INTO normal_equip_lvlup VALUES (1, 100), (2, 150), (3, 200), (4, 250), (5, 300), (6, 350), (7, 400), (8, 450), (9, 500);
 CREATE TABLE normal_equip_star (quality INTEGER, star INTEGER, star_limit INTEGER, material TEXT, mofy REAL);
 INSERT INTO normal_equip_star VALUES (1, 0, 2, '5000,2', 1), (1, 1, 2, '5000,4', 1.2), (1, 2, 2, '0', 1.5);
+-- an ore's price in diamonds, for the ore a star up lacks (itemData.priceInDiamond, which its buy prompt shows;
+-- shop/buyOre takes it)
+ALTER TABLE item_resources ADD COLUMN priceInDiamond INTEGER NOT NULL DEFAULT 0;
+UPDATE item_resources SET priceInDiamond = 2 WHERE type = '1';
 
 -- ---- The battle (mapBaseDB.loadConfig, configDB.loadConfig) ----
 -- area: id, name, describe, type (mapDefine.areaType), areaNo, need_lvl.
 CREATE TABLE area (id INTEGER PRIMARY KEY, name TEXT, describe TEXT, type INTEGER, areaNo INTEGER, need_lvl INTEGER);
 INSERT INTO area VALUES (1, 'Border', 'The border villages.', 1, 1, 1);
--- two chapters more, each of one stage (the third's raiders too strong for a new player: a lost battle offers to
--- revive); the elite stages open once the third is reached (UIStringMag.EliteDuOpenNeed)
+-- two chapters more, each of one stage (the second's raiders as weak as the first's, the third's too strong for a
+-- new player: a lost battle offers to revive); the elite stages open once the third is reached (UIStringMag.EliteDuOpenNeed)
 INSERT INTO area VALUES (2, 'Hills', 'The hill roads.', 1, 2, 1), (3, 'Forest', 'The old forest.', 1, 3, 1);
 
 -- map: read by position (mapBaseDB._init_map). levelType 1 = kill the monsters in time, mapType 1 = normal;
@@ -258,7 +262,7 @@ INSERT INTO map VALUES
   '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":3,"Level":2,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
   300, 120, '{"coin":100}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
  (3, 'Hill road', 'Clear the hill road.', 6, 2, 1, 1, 80, 1, 99, 'Map_01', 0, 0, 1, 0, 0,
-  '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":3,"Level":2,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
+  '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":2,"Level":1,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
   300, 120, '{"coin":50,"hallow":[{"id":1011}]}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
  (4, 'Forest edge', 'Hold the forest edge.', 6, 3, 1, 1, 100, 1, 99, 'Map_01', 0, 0, 1, 0, 0,
   '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":3,"Level":30,"Intensity":1,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',

@@ -785,8 +785,8 @@ namespace UnityEngine
 			return found;
 		}
 
-		// For a message with a value: the one-parameter overload that takes the value's type, else as
-		// FindMethod picks for one argument.
+		// For a message with a value: the one-parameter overload that takes the value's type, else the
+		// parameterless one (as Unity calls it), else as FindMethod picks for one argument.
 		internal static MethodInfo FindReceiver(Type type, string name, Type valueType)
 		{
 			string key = type.AssemblyQualifiedName + ":" + name + ":" + valueType.AssemblyQualifiedName;
@@ -798,7 +798,7 @@ namespace UnityEngine
 					ParameterInfo[] ps = m.GetParameters();
 					if (m.Name == name && ps.Length == 1 && ps[0].ParameterType.IsAssignableFrom(valueType)) { found = m; break; }
 				}
-			if (found == null) found = FindMethod(type, name, 1);
+			if (found == null) found = FindMethod(type, name, 0) ?? FindMethod(type, name, 1);
 			s_Cache[key] = found;
 			return found;
 		}
