@@ -54,8 +54,29 @@ public class BuyScreenTests : IClassFixture<StartTests.Server>
 		Assert.Equal(new[] { 1020, 0 }, Server(() => new[] { me.Coin, me.Resources[5000] }));
 	}
 
+	// The mall's grocery sells the exp card II (100 coin) and the speaker (5 diamonds): the exp card bought is used from the
+	// player's panel's train list (player/useItem, level 2 from 100 exp), the speaker from the chat (broadcast/playerMsg).
+	[Fact]
+	public void The_exp_card_and_the_speaker_bought_in_the_mall_are_used()
+	{
+		const string mall = Index + "ActiveButtonControlObjList15/";
+		const string chat = "\"UI Root (2D)/UI_Chat/";
+		GameServer.Player me;
+		string o = TestKit.Play(server.Assets, Enter(out me, p => { p.Level = 1; p.Coin = 1000; p.Diamond = 50; }) +
+			"click " + Index + "ActiveButtonList15\"\nframes 20\n" +
+			"click " + mall + "showitemroot/ShowItemprab2/ItemButton2\"\nclick " + mall + "BuyBt\"\nframes 30\n" +
+			"click " + mall + "showitemroot/ShowItemprab3/ItemButton2\"\nclick " + mall + "BuyBt\"\nframes 30\n" +
+			"click " + Index + "ActiveButtonList4\"\nframes 20\nclick " + Index + "ActiveButtonList0\"\nframes 20\n" +
+			"click " + Index + "ActiveButtonControlObjList0/obj_TrainBt\"\nframes 10\n" +
+			"click " + Index + "ActiveButtonControlObjList0/myLvlUpMag/Obj_Train_root/Train_Item_prab(Clone)#2/ItemButton\"\nframes 30\n" +
+			"click " + chat + "BT_ChatRoom\"\nframes 60\nclick " + chat + "BT_Trumpet\"\ntype " + chat + "editInput\" Hello world\n" +
+			"click " + chat + "SendMessageButton\"\nframes 120\ndump MainGameLogic/CurMsgLabel\n", 120000);
+		Assert.Contains("Hello world", o);
+		Assert.Equal(new[] { 2, 0, 900, 45, 0, 0 }, Server(() => new[] { me.Level, me.Exp, me.Coin, me.Diamond, me.Items.GetValueOrDefault(1041), me.Items.GetValueOrDefault(1092) }));
+	}
+
 	// The equipment screen's star up of the worn staff lacks two iron ores: the prompt buys them (2 diamonds each,
-	// the stand-in's price), and the star up then takes them.
+	// the config DB's price, which it shows), and the star up then takes them.
 	[Fact]
 	public void The_ore_a_star_up_lacks_is_bought_with_diamonds()
 	{
@@ -65,10 +86,11 @@ public class BuyScreenTests : IClassFixture<StartTests.Server>
 			"click " + Index + "ActiveButtonList7\"\nframes 10\nclick " + Index + "ActiveButtonList20\"\nframes 10\n" +
 			"click " + eq + "/Panel_Right/UIGrid/1/Icon/EquipmentIcon(Clone)\"\nframes 20\nclick " + eq + "/EquipmentChose/UIGrid/0/4BT_Equip\"\nframes 20\n" +
 			"click " + eq + "/Panel_Right/UIGrid/1/Icon/EquipmentIcon(Clone)\"\nframes 20\nclick " + eq + "/Panel_Left/BT_UpStar\"\nframes 20\n" +
-			"click " + eq + "/EquipmentUpStar/BT_UpStar\"\nframes 20\ndump \"UI_Notice (2D)(Clone)/PopMsgPicCountText\"\n" +
+			"click " + eq + "/EquipmentUpStar/BT_UpStar\"\nframes 20\ndump \"UI_Notice (2D)(Clone)/PopMsgPicCountText\"\ndump \"UI_Notice (2D)(Clone)/PopMsgPicCostText\"\n" +
 			"click \"UI_Notice (2D)(Clone)/MsgPicConfrimButton\"\nframes 200\nclick " + eq + "/EquipmentUpStar/BT_UpStar\"\nframes 20\n" +
 			"dump " + eq + "/Panel_Right/UIGrid/1/Icon/EquipmentIcon(Clone)/IMG_Star0\"\n", 120000);
 		Assert.Contains("PopMsgPicCountText label \"2\"", o);
+		Assert.Contains("PopMsgPicCostText label \"4\"", o);
 		Assert.DoesNotContain("no active object", o);
 		Assert.Equal(new[] { 46, 0 }, Server(() => new[] { me.Diamond, me.Resources[5000] }));
 	}

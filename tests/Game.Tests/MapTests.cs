@@ -1,7 +1,7 @@
 // The maps as a user plays them: the player program (player/) run with typed commands against the game server
-// stand-in, from the dungeon screen's stage to its sweep window (a stage won with three stars swept for its exp
-// and drops, stamina paid; from VIP 2 the VIP sweep), the elite stage's tries a day bought again, and a lost
-// battle revived for diamonds.
+// stand-in, from the dungeon screen's stage, played and won, to its sweep window (a stage won with three stars swept
+// for its exp and drops, stamina paid; from VIP 2 the VIP sweep), the elite stage's tries a day bought again, and a
+// lost battle revived for diamonds.
 using System;
 using UnityEngine;
 using Xunit;
@@ -41,25 +41,35 @@ public class MapTests : IClassFixture<StartTests.Server>
 			"click " + Du + "/NormalDuInfo/obj_Harvest\"\nframes 20\n";
 	}
 
-	// One sweep below VIP 2 (map/hangingOver): VIP 0 has no free sweeps, so it costs the sweep config's 2 diamonds;
-	// its log line shows the exp, the coin and the heraldry part dropped. A stage won with fewer stars is refused.
+	// Map 3 played from the dungeon screen (its chapter, its stage, the challenge) and won with three stars (its raiders
+	// as weak as the first stage's); the result window's three clicks lead back, the top bar showing the coin won (the
+	// over's info sync). Then one sweep below VIP 2 (map/hangingOver): VIP 0 has no free sweeps, so it costs the sweep
+	// config's 2 diamonds; its log line shows the exp, the coin and the heraldry part dropped. A stage won with fewer
+	// stars is refused.
 	[Fact]
-	public void A_stage_won_with_three_stars_is_swept_for_its_exp_and_drops()
+	public void The_second_chapters_stage_is_won_with_three_stars_and_swept_for_its_exp_and_drops()
 	{
 		GameServer.Player me;
-		string o = TestKit.Play(server.Assets, Sweep(3, 0, out me) + "click " + Du + "/UIDuHarvestMagCS/Tiaozhancishu0\"\nframes 150\n" +
-			"dump " + Du + "/UIDuHarvestMagCS/rizhiUIGrid\"\n", 120000);
-		Assert.Contains("NameLabel label \"Hills(Hill road)\"", o);
+		string o = TestKit.Play(server.Assets, Enter(p => { }, out me) +
+			"click " + Du + "/BigDuButtonFather/prab_BigDuButton(Clone)#2\"\nframes 10\n" +
+			"click " + Du + "/obj_SmallDuRoot0/SmallDuPrefabNormal0/CS_UIDuButton\"\nframes 10\nclick " + Du + "/NormalDuInfo/obj_Challenge\"\nframes 1500\n" +
+			"click roleInfoGui/Panel_GameResult\nframes 100\nclick roleInfoGui/Panel_GameResult\nframes 100\nclick roleInfoGui/Panel_GameResult\nframes 300\n" +
+			"dump \"UI Root (2D)/UI_Panle_Index/obj_acc_coin\"\nclick \"UI Root (2D)/UI_Panle_Index/ActiveButtonList1\"\nframes 10\n" +
+			"click " + Du + "/BigDuButtonFather/prab_BigDuButton(Clone)#2\"\nframes 10\n" +
+			"click " + Du + "/obj_SmallDuRoot0/SmallDuPrefabNormal0/CS_UIDuButton\"\nframes 10\nclick " + Du + "/NormalDuInfo/obj_Harvest\"\nframes 20\n" +
+			"click " + Du + "/UIDuHarvestMagCS/Tiaozhancishu0\"\nframes 150\ndump " + Du + "/UIDuHarvestMagCS/rizhiUIGrid\"\n", 180000);
+		Assert.Contains("obj_acc_coin label \"1050\"", o);
 		Assert.Contains("rizhiPrefeb(Clone)/Exp_Label label \"+80\"", o);
 		Assert.Contains("rizhiPrefeb(Clone)/Gold_Label label \"+50\"", o);
 		Assert.Contains("ItemPrefeb(Clone)/EqupItem sprite hp_claw", o);
 		server.Host.State.Locked(() =>
 		{
-			Assert.Equal(114, me.Sta);
-			Assert.Equal(80, me.Exp);
-			Assert.Equal(1050, me.Coin);
+			Assert.Equal(3, me.Maps.Stars[3]);
+			Assert.Equal(108, me.Sta);
+			Assert.Equal(160, me.Exp);
+			Assert.Equal(1100, me.Coin);
 			Assert.Equal(48, me.Diamond);
-			Assert.Equal(1011, me.Hallow.Items[0].Id);
+			Assert.Equal(new[] { 1011, 1011 }, me.Hallow.Items.ConvertAll(h => h.Id));
 			return 0;
 		});
 		o = TestKit.Play(server.Assets, Sweep(2, 0, out me) + "dump \"UI_Notice (2D)(Clone)/MsgPrefabPoint\"\n", 120000);
