@@ -66,6 +66,11 @@ public class BattleTests
 		// the battle GUI's, which xdBattleUIMgr.Awake picks out by name, and the role models' mount points.
 		Player.Program.SceneData();
 		OpenConfigDb();
+		// the client in its fight state, as the battle scene runs (the syncs of the over's reply ask it)
+		stateBase fight = new stateBase("fightState");
+		dotaClient.Ins.mainState = new stateCenter();
+		dotaClient.Ins.mainState.registerState(fight);
+		dotaClient.Ins.mainState.initStateCenter(fight);
 		GameObject mainLogic = GameObject.Find("MainGameLogic");
 		for (int k = 0; k < 4; k++) mainLogic.AddComponent<AudioSource>();
 		GameObject map = new GameObject("mainMap");
