@@ -1037,6 +1037,18 @@ public class BabyCallConfig
 
     public void init_goddess_state_from_net(object msg)
     {
+        // Keyed by the hero's real id: its soul item, shop order and the common souls its call may use.
+        IDictionary goddesses = msg as IDictionary;
+        foreach (DictionaryEntry e in goddesses)
+        {
+            IDictionary d = e.Value as IDictionary;
+            goddessData g = new goddessData();
+            g.id = Convert.ToInt32(e.Key);
+            g.soul_id = Convert.ToInt32(d["soul_id"]);
+            g.shopId = Convert.ToInt32(d["shopId"]);
+            g.can_use_comSoul = Convert.ToInt32(d["can_use_comSoul"]);
+            addGoddessData(g);
+        }
     }
 
     public void initCfg()

@@ -245,6 +245,7 @@ public class heroBase : normalRoleBase
         // 道具的初始化
         List<System.Object> items = (List<System.Object>)netMsg["item"];
         IDictionary soul = (IDictionary)netMsg["soul"];
+        BabyCallConfig.Ins.init_goddess_state_from_net(soul);
         this._init_itemList(items);
 
         updateDetailToUI();

@@ -1,5 +1,5 @@
 // Stands in for the game server's packs of the player's and the heroes' panels: the player's skills, the
-// teams, a hero broken down, the player's own stage.
+// teams, a hero broken down, a hero's souls (a reward's drop) and the hero made of them, the player's own stage.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -104,13 +104,15 @@ namespace GameServer
                     }
                 case "hero/dismember":  // babyPackMgr.ask_baby_immo (lgHeroMag's decompose) -> do_baby_immo; P = the hero's real id
                     {
-                        // 1 no such hero, or one in a team (HE1); it gives its souls and those of its stars
+                        // 1 no such hero, or one in a team (HE1); it gives its souls and those of its stars, and is
+                        // held again as souls alone, none (the "troop" sync takes it off the client's made heroes)
                         int realId;
-                        Hero h = int.TryParse(P[0], out realId) ? p.Heroes.Find(x => x.RealId == realId) : null;
+                        Hero h = int.TryParse(P[0], out realId) ? p.Heroes.Find(x => x.RealId == realId && !x.Inactive) : null;
                         if (h == null || InTeam(p, realId)) { code = 1; return true; }
                         int soul = h.Soul + CallSoul * h.Star;
-                        p.Heroes.Remove(h);
+                        h.Level = 1; h.QLevel = 0; h.Exp = 0; h.Star = 1; h.Soul = 0; h.Inactive = true;
                         p.Soul += soul;
+                        p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray { TroopEntry(h) } });
                         p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
                         d = new JsonObject
                         {
@@ -165,6 +167,33 @@ namespace GameServer
                     }
             }
             return false;
+        }
+
+        // The heroes' soul items (the config DB's hero_soul) as Player/init's data "soul" carries them
+        // (BabyCallConfig.init_goddess_state_from_net): by the hero's real id.
+        JsonObject GoddessInit()
+        {
+            JsonObject g = new JsonObject();
+            foreach (object[] r in Rows("SELECT id, soul_id, shopId, can_use_comSoul FROM hero_soul"))
+                g[r[0].ToString()] = new JsonObject { ["soul_id"] = Convert.ToInt32(r[1]), ["shopId"] = Convert.ToInt32(r[2]), ["can_use_comSoul"] = Convert.ToInt32(r[3]) };
+            return g;
+        }
+
+        // A reward's "spirit" (the soul items 6001-6099 of hero_soul's heroes) to the heroes it is of: one the player
+        // lacks is held as these souls alone (troop/activate makes it); any other id is none of a hero's.
+        void GiveSouls(Player p, JsonArray spirit)
+        {
+            JsonArray troop = new JsonArray();
+            foreach (JsonNode s in spirit)
+                foreach (object[] r in EquipRows("SELECT h.id, r.id FROM hero_soul h JOIN role r ON r.real_id = h.id AND r.role_type = 2 WHERE h.soul_id = $0", s["id"].GetValue<int>()))
+                {
+                    int realId = Convert.ToInt32(r[0]);
+                    Hero h = p.Heroes.Find(x => x.RealId == realId);
+                    if (h == null) p.Heroes.Add(h = new Hero { RealId = realId, RoleId = Convert.ToInt32(r[1]), Inactive = true });
+                    h.Soul += s["qtt"].GetValue<int>();
+                    troop.Add(TroopEntry(h));
+                }
+            p.Syncs.Add(new JsonObject { ["t"] = "troop", ["i"] = troop });
         }
 
         // A star's souls in config 15 (starCfg.get_rule): "activate" or "upgrade"; 0 past the last star.

@@ -169,6 +169,7 @@ namespace GameServer
                 reward["hallow"] = parts.DeepClone();
                 p.SyncsEnd.Add(new JsonObject { ["t"] = "hallow", ["i"] = given });
             }
+            if (drops != null && drops["spirit"] is JsonArray souls) { GiveSouls(p, souls); reward["spirit"] = souls.DeepClone(); }   // a hero's souls (Packs.Hero.cs)
             JsonObject info = Info(p);
             info["expAdded"] = exp;
             return new JsonObject

@@ -182,7 +182,7 @@ namespace GameServer
             return new JsonObject
             {
                 ["info"] = Info(p),
-                ["data"] = new JsonObject { ["skill"] = skill, ["item"] = ItemList(p), ["soul"] = new JsonObject() },
+                ["data"] = new JsonObject { ["skill"] = skill, ["item"] = ItemList(p), ["soul"] = GoddessInit() },   // the heroes' souls (Packs.Hero.cs)
                 ["map"] = MapInit(p),           // the stages' stars and elite tries (Packs.Map.cs)
                 ["hallow"] = HallowInit(p),     // the heraldry (Packs.Heraldry.cs)
                 ["hero"] = new JsonArray(),

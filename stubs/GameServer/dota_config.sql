@@ -244,7 +244,7 @@ INSERT INTO area VALUES (2, 'Hills', 'The hill roads.', 1, 2, 1), (3, 'Forest', 
 
 -- map: read by position (mapBaseDB._init_map). levelType 1 = kill the monsters in time, mapType 1 = normal;
 -- monsterInfo holds the waves (monsters are role ids, CreatePos a born point id); reward a rewardContent JSON
--- object (map 3: coin and a heraldry part, Packs.Map.cs gives them on a win); pictures "atlas,sprite".
+-- object (map 3: coin, a heraldry part and a hero's souls, Packs.Map.cs gives them on a win); pictures "atlas,sprite".
 CREATE TABLE map (id INTEGER PRIMARY KEY, name TEXT, describe TEXT, stamina INTEGER, area_id INTEGER, levelType INTEGER,
  mapType INTEGER, exp INTEGER, lvl_need INTEGER, dayTimes INTEGER, sceneName TEXT, meAction INTEGER, friendAction INTEGER,
  areaPos INTEGER, KillThisId INTEGER, KillThisNum INTEGER, monsterInfo TEXT, time INTEGER, star_time INTEGER, reward TEXT,
@@ -259,7 +259,7 @@ INSERT INTO map VALUES
   300, 120, '{"coin":100}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
  (3, 'Hill road', 'Clear the hill road.', 6, 2, 1, 1, 80, 1, 99, 'Map_01', 0, 0, 1, 0, 0,
   '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":3,"Level":2,"Intensity":0.3,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
-  300, 120, '{"coin":50,"hallow":[{"id":1011}]}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
+  300, 120, '{"coin":50,"hallow":[{"id":1011}],"spirit":[{"id":6001,"qtt":10}]}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
  (4, 'Forest edge', 'Hold the forest edge.', 6, 3, 1, 1, 100, 1, 99, 'Map_01', 0, 0, 1, 0, 0,
   '{"TriggerEventList":[{"TriggerEvent":1,"StartTime":0,"TimeAddWaveList":[{"WaveId":"1","CreateTime":0}]}],"MonsterWaveInfoList":[{"WaveId":1,"CampId":1,"CampState":2,"InBSId":0,"TipId":0,"AttackId":1,"MonsterList":[{"MonsterId":1,"MonsterType":1,"Amount":3,"Level":30,"Intensity":1,"Interval":0,"CreatePos":"2","SkillId":"","IsCaption":0,"AStr":""}]}],"WaveTaInfoList":[],"CreatePos":[]}',
   300, 120, '{}', 'Map,mini_01', 'Map,icon_01', '', '0', 'Map,icon_01', 'Map,bg_01', '', 1),
@@ -415,6 +415,13 @@ INSERT INTO role SELECT 102, 'Ranger', normalAttack, magicAttack, phyDefense, ma
  quality, exp, attack_type, rat, hero_type, fbxName, 102, icon, ai_level, 2, realDefense, upgrageCfg, hero_career,
  music_cfg, health_recvpre, star, race, MagicShield, describe, hujiao, BGdescribe, damage_reduction, teancity FROM
  role WHERE id = 3;
+-- (the heroes' souls, Packs.Hero.cs) the soul items of those heroes (6001-6099, itemPackMgr's souls), which a
+-- reward's "spirit" drops (map 3: 10 of the frost mage's); hero_soul: a hero's (its real id) soul item, its place
+-- in the shop's order and the common souls its call may use (goddessData, BabyCallConfig.init_goddess_state_from_net).
+INSERT INTO item_resources VALUES (6001, '0', 'Frost mage soul', 'Item,res_soul', 2, 0, 'Souls of the frost mage.'),
+ (6002, '0', 'Ranger soul', 'Item,res_soul', 2, 0, 'Souls of the ranger.');
+CREATE TABLE hero_soul (id INTEGER PRIMARY KEY, soul_id INTEGER, shopId INTEGER, can_use_comSoul INTEGER);
+INSERT INTO hero_soul VALUES (101, 6001, 1, 0), (102, 6002, 2, 0);
 
 -- (the battlefield, Packs.Battlefield.cs) its fights' map (the level brackets' map_id): the arena's, under its own id
 INSERT INTO map SELECT 10010, 'Battlefield', 'A fight with a player of the bracket.', stamina, area_id, levelType, mapType,
