@@ -1702,12 +1702,13 @@ public class lgHeroMag : BaseItem
     /// After a hero is broken down, the sorted list is rebuilt and the same index is kept, so the
     /// next hero moves into that slot. When the last entry was removed the index wraps to 0. For
     /// example, removing index 4 of 5 leaves a count of 4, so the index becomes 0. If no heroes are
-    /// left, the screen backs out.
+    /// left, the screen backs out. The hero list's cards are dropped, to be built again when it opens.
     /// </summary>
     public void DecomposeCallback(bool isOK)
     {
         if (isOK)
         {
+			lgHeroListPlanMag.Ins.re_login_game();
 			lgHeroListPlanMag.Ins.UpdataSort();
             HeroListSort = lgHeroListPlanMag.Ins.GetHeroListSort();
             NowShowRoleListNum = HeroListSort.Count;

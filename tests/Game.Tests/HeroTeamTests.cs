@@ -78,8 +78,7 @@ public class HeroTeamTests : IClassFixture<StartTests.Server>
 	}
 
 	// A hero held as its souls alone shows on the list with its call button (greyed and after the player's card while
-	// too few); with fewer souls than its star asks (10 at star 1) the list refuses, with them the server makes it
-	// (troop/activate).
+	// too few); with fewer souls than its star asks (10 at star 1) the list refuses.
 	[Fact]
 	public void A_hero_is_made_from_its_souls_on_the_hero_list()
 	{
@@ -90,8 +89,43 @@ public class HeroTeamTests : IClassFixture<StartTests.Server>
 			"click " + Call + "#2/CallButton\"\nframes 30\ndump \"UI_Notice (2D)(Clone)/MsgPrefabPoint\"\n", 120000);
 		Assert.Contains("NoticeMsg label \"Not enough souls to call this hero.\"", o);
 		Assert.Equal(8, Server(() => h.Soul));
-		TestKit.Play(server.Assets, Enter(out me, out h, x => { x.Soul = 12; x.Inactive = true; }) + "click " + Call + "/CallButton\"\nframes 60\n", 120000);
-		Assert.Equal(new[] { 0, 2 }, Server(() => new[] { h.Inactive ? 1 : 0, h.Soul }));
+	}
+
+	// Map 3's drops hold 10 of the frost mage's souls (item 6001): swept, they show in its log and put the hero on the
+	// list as its souls; its call button makes it (troop/activate) and opens the summon's show of it.
+	[Fact]
+	public void A_hero_is_made_from_the_souls_a_stage_drops()
+	{
+		const string Du = Index + "ActiveButtonControlObjList1/";
+		string mail = "s" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+		GameServer.Player me = TestKit.Registered(server.Host, mail, "secret1", p => { p.Name = "Lead"; p.Role = 2; p.Level = 10; p.Sta = 120; p.Diamond = 50;
+			p.Skills = GameServer.State.StartSkills[2]; p.Maps.Stars[1] = 3; p.Maps.Stars[3] = 3; });
+		string o = TestKit.Play(server.Assets, Login(mail).Replace("ActiveButtonList6", "ActiveButtonList1") +
+			"click " + Du + "BigDuButtonFather/prab_BigDuButton(Clone)#2\"\nframes 10\nclick " + Du + "obj_SmallDuRoot0/SmallDuPrefabNormal0/CS_UIDuButton\"\nframes 10\n" +
+			"click " + Du + "NormalDuInfo/obj_Harvest\"\nframes 20\nclick " + Du + "UIDuHarvestMagCS/Tiaozhancishu0\"\nframes 400\n" +
+			"dump " + Du + "UIDuHarvestMagCS/rizhiUIGrid\"\nclick " + Index + "ActiveButtonList6\"\nframes 30\n" +
+			"click " + Index + "ActiveButtonControlObjList6/UpGrid/HeroInfo_prab(Clone)/CallButton\"\nframes 60\ndump \"UI Root (2D)/UI_Panle_Index\"\n", 120000);
+		Assert.Contains("ItemPrefeb(Clone)/EqupItem sprite res_soul", o);
+		Assert.Contains("ItemPrefeb(Clone)/Count label \"10\"", o);
+		Assert.Equal(new[] { 101, 0, 0 }, Server(() => { GameServer.Hero h = me.Heroes.Find(x => x.RealId == 101); return new[] { h.RoleId, h.Inactive ? 1 : 0, h.Soul }; }));
+		Assert.Contains("SummonPrefab(Clone)/Panel_SummonHeroAnimation", o);
+	}
+
+	// A resting hero broken down on the hero screen (hero/dismember) is held as its souls again, none: back on the
+	// list, built again, its card offers its call button, no longer its fight button.
+	[Fact]
+	public void A_hero_broken_down_leaves_the_made_heroes()
+	{
+		GameServer.Player me;
+		GameServer.Hero h;
+		string o = TestKit.Play(server.Assets, Enter(out me, out h, x => { }) +
+			"click " + Index + "ActiveButtonControlObjList6/UpGrid/HeroInfo_prab(Clone)/ShowHeroInfo\"\nframes 30\n" +
+			"click " + Screen + "BabyGrid/babyitem1\"\nclick " + Screen + "DecomposeBt\"\nclick \"UI Root (2D)/Panel_HeroDecompose/DecomposeButton\"\nframes 60\n" +
+			"click \"UI_Notice (2D)(Clone)/DecomposeCloseButton\"\nframes 60\n" +
+			"click " + Index + "ActiveButtonList2\"\nframes 30\ndump " + Index + "ActiveButtonControlObjList6/UpGrid\"\n", 120000);
+		Assert.Equal(new[] { 1, 0, 10 }, Server(() => new[] { h.Inactive ? 1 : 0, h.Soul, me.Soul }));
+		Assert.Contains("HeroInfo_prab(Clone)/CallButton\n", o.Substring(o.LastIndexOf("> dump")));
+		Assert.DoesNotContain("HeroInfo_prab(Clone)/CombatButton\n", o.Substring(o.LastIndexOf("> dump")));
 	}
 
 	// A resting hero in the team window's first helper place (config 11: open from level 10; the second, from 20,
@@ -105,7 +139,7 @@ public class HeroTeamTests : IClassFixture<StartTests.Server>
 		GameServer.Hero h;
 		string o = TestKit.Play(server.Assets, Enter(out me, out h, x => { }) + "click " + Card + "/CombatButton\"\nframes 10\n" +
 			"click " + Place + "#2/BT_Exchange1\"\nframes 30\nclick " + Place + "/BT_Exchange1\"\nframes 30\n" +
-			"dump " + Index + "ActiveButtonControlObjList6/UpGrid\"\n", 120000);
+			"click " + Index + "ActiveButtonList2\"\nframes 30\ndump " + Index + "ActiveButtonControlObjList6/UpGrid\"\n", 120000);
 		Assert.Equal(new[] { 2, 0 }, Server(() => me.Partners));
 		Assert.Contains("HeroInfo_prab(Clone)/JoinFlag/Label label \"伙 伴\"", o);
 		TestKit.Play(server.Assets, Login(Server(() => server.Host.State.AccountById(me.AccountId.ToString()).Email)) +

@@ -150,7 +150,7 @@ public class HeroTests : IDisposable
 		Assert.Empty(Server(() => me.Teams));
 	}
 
-	// A resting hero broken down gives its souls and those of its stars, and is gone.
+	// A resting hero broken down gives its souls and those of its stars, and is held as souls again, none.
 	[Fact]
 	public void Breaking_down_a_hero_gives_its_souls()
 	{
@@ -158,7 +158,7 @@ public class HeroTests : IDisposable
 		babyPackMgr.Ins.ask_baby_immo("2");
 		Settle();
 		Assert.Equal(5 + 2 * 10, dotaClient.Ins.theMe.fightSoul);
-		Assert.Equal(new[] { 0, 25 }, Server(() => new[] { me.Heroes.Count, me.Soul }));
+		Assert.Equal(new[] { 1, 0, 25 }, Server(() => new[] { me.Heroes[0].Inactive ? 1 : 0, me.Heroes[0].Soul, me.Soul }));
 	}
 
 	[Fact]

@@ -47,7 +47,7 @@ public class MapTests : IClassFixture<StartTests.Server>
 	public void A_stage_won_with_three_stars_is_swept_for_its_exp_and_drops()
 	{
 		GameServer.Player me;
-		string o = TestKit.Play(server.Assets, Sweep(3, 0, out me) + "click " + Du + "/UIDuHarvestMagCS/Tiaozhancishu0\"\nframes 150\n" +
+		string o = TestKit.Play(server.Assets, Sweep(3, 0, out me) + "click " + Du + "/UIDuHarvestMagCS/Tiaozhancishu0\"\nframes 400\n" +
 			"dump " + Du + "/UIDuHarvestMagCS/rizhiUIGrid\"\n", 120000);
 		Assert.Contains("NameLabel label \"Hills(Hill road)\"", o);
 		Assert.Contains("rizhiPrefeb(Clone)/Exp_Label label \"+80\"", o);
