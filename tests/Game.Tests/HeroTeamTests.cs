@@ -139,7 +139,7 @@ public class HeroTeamTests : IClassFixture<StartTests.Server>
 		GameServer.Hero h;
 		string o = TestKit.Play(server.Assets, Enter(out me, out h, x => { }) + "click " + Card + "/CombatButton\"\nframes 10\n" +
 			"click " + Place + "#2/BT_Exchange1\"\nframes 30\nclick " + Place + "/BT_Exchange1\"\nframes 30\n" +
-			"click " + Index + "ActiveButtonList2\"\nframes 30\ndump " + Index + "ActiveButtonControlObjList6/UpGrid\"\n", 120000);
+			"dump " + Index + "ActiveButtonControlObjList6/UpGrid\"\n", 120000);
 		Assert.Equal(new[] { 2, 0 }, Server(() => me.Partners));
 		Assert.Contains("HeroInfo_prab(Clone)/JoinFlag/Label label \"伙 伴\"", o);
 		TestKit.Play(server.Assets, Login(Server(() => server.Host.State.AccountById(me.AccountId.ToString()).Email)) +
