@@ -1701,8 +1701,10 @@ public class lgHeroMag : BaseItem
     /// <summary>
     /// After a hero is broken down, the sorted list is rebuilt and the same index is kept, so the
     /// next hero moves into that slot. When the last entry was removed the index wraps to 0. For
-    /// example, removing index 4 of 5 leaves a count of 4, so the index becomes 0. If no heroes are
-    /// left, the screen backs out. The hero list's cards are dropped, to be built again when it opens.
+    /// example, removing index 4 of 5 leaves a count of 4, so the index becomes 0, as it does when the
+    /// screen showed a hero outside the list (-1: opened on the player, another chosen in its bar). If
+    /// no heroes are left, the screen backs out. The hero list's cards are dropped, to be built again
+    /// when it opens.
     /// </summary>
     public void DecomposeCallback(bool isOK)
     {
@@ -1714,7 +1716,7 @@ public class lgHeroMag : BaseItem
             NowShowRoleListNum = HeroListSort.Count;
             if (NowShowRoleListNum > 0)
             {
-                if (NowShowRoleInListId >= NowShowRoleListNum)
+                if (NowShowRoleInListId >= NowShowRoleListNum || NowShowRoleInListId < 0)
                 {
                     NowShowRoleInListId = 0;
                 }
