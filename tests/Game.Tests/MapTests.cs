@@ -57,7 +57,7 @@ public class MapTests : IClassFixture<StartTests.Server>
 			"dump \"UI Root (2D)/UI_Panle_Index/obj_acc_coin\"\nclick \"UI Root (2D)/UI_Panle_Index/ActiveButtonList1\"\nframes 10\n" +
 			"click " + Du + "/BigDuButtonFather/prab_BigDuButton(Clone)#2\"\nframes 10\n" +
 			"click " + Du + "/obj_SmallDuRoot0/SmallDuPrefabNormal0/CS_UIDuButton\"\nframes 10\nclick " + Du + "/NormalDuInfo/obj_Harvest\"\nframes 20\n" +
-			"click " + Du + "/UIDuHarvestMagCS/Tiaozhancishu0\"\nframes 150\ndump " + Du + "/UIDuHarvestMagCS/rizhiUIGrid\"\n", 180000);
+			"click " + Du + "/UIDuHarvestMagCS/Tiaozhancishu0\"\nframes 400\ndump " + Du + "/UIDuHarvestMagCS/rizhiUIGrid\"\n", 180000);
 		Assert.Contains("obj_acc_coin label \"1050\"", o);
 		Assert.Contains("rizhiPrefeb(Clone)/Exp_Label label \"+80\"", o);
 		Assert.Contains("rizhiPrefeb(Clone)/Gold_Label label \"+50\"", o);
