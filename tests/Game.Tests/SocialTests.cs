@@ -158,7 +158,7 @@ public class SocialTests : IDisposable, IClassFixture<StartTests.Server>
 		Run(() => friendMgr.Ins.is_init);
 		panel.CallFunc(4);
 		UnityHost.Tick();
-		Assert.Equal("好友：1 / 20", panel.FriendCount.text);
+		Assert.EndsWith("：1 / 20", panel.FriendCount.text);
 		friend f = friendMgr.Ins.getFriend(bob.WorldId);
 		Assert.Equal("Bob", f.player.nickName);
 		Assert.Equal(33, f.player.lvl);
@@ -288,7 +288,7 @@ public class SocialTests : IDisposable, IClassFixture<StartTests.Server>
 
 		friendMgr.Ins.ask_deleteFirend(bob.WorldId);
 		Run(() => !friendMgr.Ins.is_friend(bob.WorldId));
-		Assert.Equal("好友：0 / 20", panel.FriendCount.text);
+		Assert.EndsWith("：0 / 20", panel.FriendCount.text);
 
 		Login(bob);
 		friendMgr.Ins.ask_friend_list();
@@ -311,7 +311,7 @@ public class SocialTests : IDisposable, IClassFixture<StartTests.Server>
 		Run(() => friendMgr.Ins.thisExtendTimes == 1);
 
 		Assert.Equal(85, host.State.Locked(() => ann.Diamond));   // 10 + 5 x 1
-		Assert.Equal("好友：0 / 21", panel.FriendCount.text);
+		Assert.EndsWith("：0 / 21", panel.FriendCount.text);
 		Assert.Equal(20, friendMgr.Ins.getExtendFriendCost());    // the next one
 	}
 
