@@ -278,7 +278,7 @@ namespace GameServer
         }
 
         // A task's reward given, the balances told to the client.
-        static void TaskReward(Player p, DailyTask t)
+        void TaskReward(Player p, DailyTask t)
         {
             JsonObject r = JsonNode.Parse(t.Reward).AsObject();
             p.Coin += RewardOf(r, "coin");
@@ -286,7 +286,7 @@ namespace GameServer
             p.Sta += RewardOf(r, "sta");
             p.Merit += RewardOf(r, "merit");
             p.Repute += RewardOf(r, "repute");
-            p.Exp += RewardOf(r, "exp");
+            AddExp(ref p.Level, ref p.Exp, RewardOf(r, "exp"));
             p.Syncs.Add(ShopInfo(p));
         }
 

@@ -156,7 +156,7 @@ namespace GameServer
         JsonObject MapWon(Player p, int[] map, bool win, int star)
         {
             int exp = win ? map[1] : 0;
-            p.Exp += exp;
+            AddExp(ref p.Level, ref p.Exp, exp);
             JsonObject reward = new JsonObject { ["exp"] = exp };
             JsonObject drops = win ? JsonNode.Parse((string)EquipRows("SELECT reward FROM map WHERE id = $0", map[4])[0][0]) as JsonObject : null;
             if (drops != null && drops["coin"] != null) { p.Coin += drops["coin"].GetValue<int>(); reward["coin"] = drops["coin"].GetValue<int>(); }

@@ -423,8 +423,8 @@ INSERT INTO role SELECT 102, 'Ranger', normalAttack, magicAttack, phyDefense, ma
 -- them in the soul frames), which a reward's "spirit" drops (map 3: 10 of the frost mage's); hero_soul: a hero's (its
 -- real id) soul item, its place in the shop's order and the common souls its call may use (goddessData,
 -- BabyCallConfig.init_goddess_state_from_net).
-INSERT INTO item_resources VALUES (6001, '5', 'Frost mage soul', 'Item,res_soul', 2, 0, 'Souls of the frost mage.'),
- (6002, '5', 'Ranger soul', 'Item,res_soul', 2, 0, 'Souls of the ranger.');
+INSERT INTO item_resources VALUES (6001, '5', 'Frost mage soul', 'Item,res_soul', 2, 0, 'Souls of the frost mage.', 0),
+ (6002, '5', 'Ranger soul', 'Item,res_soul', 2, 0, 'Souls of the ranger.', 0);
 CREATE TABLE hero_soul (id INTEGER PRIMARY KEY, soul_id INTEGER, shopId INTEGER, can_use_comSoul INTEGER);
 INSERT INTO hero_soul VALUES (101, 6001, 1, 0), (102, 6002, 2, 0);
 

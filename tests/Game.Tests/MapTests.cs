@@ -42,23 +42,24 @@ public class MapTests : IClassFixture<StartTests.Server>
 	}
 
 	// Map 3 played from the dungeon screen (its chapter, its stage, the challenge) and won with three stars (its raiders
-	// as weak as the first stage's); the result window's three clicks lead back, the top bar showing the coin won (the
-	// over's info sync). Then one sweep below VIP 2 (map/hangingOver): VIP 0 has no free sweeps, so it costs the sweep
-	// config's 2 diamonds; its log line shows the exp, the coin and the heraldry part dropped. A stage won with fewer
-	// stars is refused.
+	// as weak as the first stage's); the result window's three clicks lead back, the top bar showing the coin won and
+	// the level its exp reached (the over's info sync). Then one sweep below VIP 2 (map/hangingOver): VIP 0 has no
+	// free sweeps, so it costs the sweep config's 2 diamonds; its log line shows the exp, the coin and the heraldry
+	// part dropped. A stage won with fewer stars is refused.
 	[Fact]
 	public void The_second_chapters_stage_is_won_with_three_stars_and_swept_for_its_exp_and_drops()
 	{
 		GameServer.Player me;
-		string o = TestKit.Play(server.Assets, Enter(p => { }, out me) +
+		string o = TestKit.Play(server.Assets, Enter(p => { p.Exp = 950; }, out me) +
 			"click " + Du + "/BigDuButtonFather/prab_BigDuButton(Clone)#2\"\nframes 10\n" +
 			"click " + Du + "/obj_SmallDuRoot0/SmallDuPrefabNormal0/CS_UIDuButton\"\nframes 10\nclick " + Du + "/NormalDuInfo/obj_Challenge\"\nframes 1500\n" +
 			"click roleInfoGui/Panel_GameResult\nframes 100\nclick roleInfoGui/Panel_GameResult\nframes 100\nclick roleInfoGui/Panel_GameResult\nframes 300\n" +
-			"dump \"UI Root (2D)/UI_Panle_Index/obj_acc_coin\"\nclick \"UI Root (2D)/UI_Panle_Index/ActiveButtonList1\"\nframes 10\n" +
+			"dump \"UI Root (2D)/UI_Panle_Index\"\nclick \"UI Root (2D)/UI_Panle_Index/ActiveButtonList1\"\nframes 10\n" +
 			"click " + Du + "/BigDuButtonFather/prab_BigDuButton(Clone)#2\"\nframes 10\n" +
 			"click " + Du + "/obj_SmallDuRoot0/SmallDuPrefabNormal0/CS_UIDuButton\"\nframes 10\nclick " + Du + "/NormalDuInfo/obj_Harvest\"\nframes 20\n" +
 			"click " + Du + "/UIDuHarvestMagCS/Tiaozhancishu0\"\nframes 400\ndump " + Du + "/UIDuHarvestMagCS/rizhiUIGrid\"\n", 180000);
 		Assert.Contains("obj_acc_coin label \"1050\"", o);
+		Assert.Contains("obj_me_lvl label \"Lv.11\"", o);
 		Assert.Contains("rizhiPrefeb(Clone)/Exp_Label label \"+80\"", o);
 		Assert.Contains("rizhiPrefeb(Clone)/Gold_Label label \"+50\"", o);
 		Assert.Contains("ItemPrefeb(Clone)/EqupItem sprite hp_claw", o);
@@ -66,7 +67,8 @@ public class MapTests : IClassFixture<StartTests.Server>
 		{
 			Assert.Equal(3, me.Maps.Stars[3]);
 			Assert.Equal(108, me.Sta);
-			Assert.Equal(160, me.Exp);
+			Assert.Equal(11, me.Level);
+			Assert.Equal(110, me.Exp);
 			Assert.Equal(1100, me.Coin);
 			Assert.Equal(48, me.Diamond);
 			Assert.Equal(new[] { 1011, 1011 }, me.Hallow.Items.ConvertAll(h => h.Id));
