@@ -391,6 +391,8 @@ namespace Player
             { "UIDuEmployMag/Obj_showTitlePrab", new[] { "lgInfoItem" } },
             // a crest of the heraldry screen's carousel (lgHeraldryMag.HdPrab)
             { "lgHeraldryMag/HdPrab", new[] { "lgInfoItem" } },
+            // a stat row and a material of a crest part's upgrade window (lgUpHdMag.LeftItemPrefab, RightItemPrefab)
+            { "lgUpHdMag/LeftItemPrefab", new[] { "EvolutionLeftMag" } }, { "lgUpHdMag/RightItemPrefab", new[] { "lgHdCailiao" } },
             // the battlefield's match window (uiBattleFieldMag.pipeiPreb), made when a foe is first matched
             { "uiBattleFieldMag/pipeiPreb", new[] { "uiBattleFieldPipeiMag" } },
             // the sweep window's log line of one sweep and an item shown in it (UIDuHarvestMag.rizhiPrefeb, ItemPrefeb)

@@ -48,7 +48,9 @@ CREATE TABLE buff (id INTEGER PRIMARY KEY, name TEXT, effectNo TEXT, cType INTEG
  prop3_type INTEGER, prop3_param INTEGER, prop3_value TEXT, bType INTEGER, restraint TEXT, buff_zk INTEGER,
  control_param_str TEXT, control_param_float TEXT);
 INSERT INTO buff VALUES
- (101, 'Attack up', '0', 0, 0, 11, 0, '10,2,1', 0, 0, '0,0,0', 0, 0, '0,0,0', 0, '0', 0, '0', '0');
+ (101, 'Attack up', '0', 0, 0, 11, 0, '10,2,1', 0, 0, '0,0,0', 0, 0, '0,0,0', 0, '0', 0, '0', '0'),
+-- the revive's (xdBaseRoleLogic.rebornAction: the foes around the revived player stunned two seconds)
+ (10000, 'Revive stun', '0', 3, 0, 0, 0, '0,0,0', 0, 0, '0,0,0', 0, 0, '0,0,0', 1, '0', 0, '0', '0');
 
 -- item_resources: the type column holds the item category number as text; icon "atlas,sprite", quality,
 -- price and describe as the bag shows them (itemDataDB.loadConfig); 1 to 4 are the balances goods are paid in
