@@ -52,12 +52,14 @@ public class HeraldryScreenTests : IClassFixture<StartTests.Server>
 		Assert.Equal(0, server.Host.State.Locked(() => me.Hallow.Current));
 	}
 
-	// The lion crest's page: its first part chosen, the upgrade window raises its stage for its rule's coin.
+	// The lion crest's page (the screen closed and opened again): its first part chosen, the upgrade window raises its
+	// stage for its rule's coin.
 	[Fact]
 	public void A_crest_part_is_raised_a_stage_for_coin_from_the_crests_page()
 	{
 		GameServer.Player me;
-		string o = TestKit.Play(server.Assets, Enter(out me) + "click " + Hd + "/HdRoot/HdPrab(Clone)/ItemButton\"\nframes 20\n" +
+		string o = TestKit.Play(server.Assets, Enter(out me) + "click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList4\"\nframes 30\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList3\"\nframes 20\nclick " + Hd + "/HdRoot/HdPrab(Clone)/ItemButton\"\nframes 20\n" +
 			"click " + Hd + "/MyHdMainUI/MidHdList0/Item0\"\nframes 10\nclick " + Hd + "/MyHdMainUI/UpHdBt\"\nframes 20\n" +
 			"click " + Hd + "/UpHdMagCS/upBt\"\nframes 30\ndump " + Hd + "/UpHdMagCS/nowhead/Name\"\n", 120000);
 		Assert.Contains("nowhead/Name label \"[F1F1F1]Lion claw+1\"", o);

@@ -137,7 +137,7 @@ public class MapTests : IClassFixture<StartTests.Server>
 	}
 
 	// The third chapter's stage is too strong for a wizard of level 1: the lost battle offers to revive for
-	// vip_price's revice_price, 20 diamonds, and the revive button pays them (shop/revive).
+	// vip_price's revice_price, 20 diamonds, and the revive button pays them (shop/revive) and revives.
 	[Fact]
 	public void A_lost_battle_is_revived_for_diamonds()
 	{
@@ -147,6 +147,7 @@ public class MapTests : IClassFixture<StartTests.Server>
 			"click " + Du + "/NormalDuInfo/obj_Challenge\"\nframes 300\ndump roleInfoGui/Panel_Reborn_New/labNeedZuan\n" +
 			"click roleInfoGui/Panel_Reborn_New/1BT_RebornY\nframes 30\n", 120000);
 		Assert.Contains("Panel_Reborn_New/labNeedZuan label \"20\"", o);
+		Assert.DoesNotContain("未找到改buff", o);     // the revive's buff on the foes (xdBaseRoleLogic.rebornAction)
 		server.Host.State.Locked(() =>
 		{
 			Assert.Equal(30, me.Diamond);
