@@ -358,7 +358,7 @@ namespace Player
             { "lgHaveUnionMsg.UnionManageTween", "TweenScale" }, { "lgHaveUnionMsg.MemberManageTween", "TweenScale" },
             { "lgHaveUnionMsg.ChangeWordTween", "TweenScale" }, { "lgHaveUnionMsg.UnionSetTween", "TweenScale" },
             { "lgHaveUnionMsg.ChangeImgsTween", "TweenScale" }, { "lgHaveUnionMsg.UnionFunbenTween", "TweenScale" },
-            { "lgHaveUnionMsg.MemberInfoTween", "TweenScale" },
+            { "lgHaveUnionMsg.MemberInfoTween", "TweenScale" }, { "lgHaveUnionMsg.Member_ManageInfoTween", "TweenScale" },
             // the battlefield's match window: its fight count's pulse (uiBattleFieldPipeiMag)
             { "uiBattleFieldPipeiMag.zhancianimation", "TweenScale" },
             { "lgHaveUnionMsg.Like_Big_GodTween", "TweenScale" },   // the worship coin's window (the union window's jobs)

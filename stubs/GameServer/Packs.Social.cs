@@ -220,6 +220,7 @@ namespace GameServer
                         State.Unions[u.Id] = u;
                         p.UnionId = u.Id;
                         p.Syncs.Add(Sync("union", UnionSync(u)));
+                        p.Syncs.Add(ShopInfo(p));
                         return true;
                     }
                 case "union/join":      // do_join_union: P = union id. Refused: 1 in a union already, 2 no such union,
