@@ -220,6 +220,7 @@ namespace GameServer
                         State.Unions[u.Id] = u;
                         p.UnionId = u.Id;
                         p.Syncs.Add(Sync("union", UnionSync(u)));
+                        p.Syncs.Add(PlayerUnionSync(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds()));
                         p.Syncs.Add(ShopInfo(p));
                         return true;
                     }
@@ -235,6 +236,7 @@ namespace GameServer
                         u.Members.Add(p.PlayerId);
                         p.UnionId = u.Id;
                         SyncMembers(u);
+                        p.Syncs.Add(PlayerUnionSync(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds()));
                         return true;
                     }
                 case "union/quit":      // do_quite_union; the leader hands the union to the next member, the last one closes it

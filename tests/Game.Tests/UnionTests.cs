@@ -49,7 +49,8 @@ public class UnionTests : IClassFixture<StartTests.Server>
 
 	const string Toast = "dump \"UI_Notice (2D)(Clone)/MsgPrefabPoint\"\n";
 
-	// A new player's union (its price his start diamonds), then another player joins one from the join tab's list
+	// A new player's union (its price his start diamonds), then another player joins one from the join tab's list;
+	// the boss window shows each one's points from the start
 	[Fact]
 	public void A_new_player_makes_a_union_and_another_joins_it_from_the_join_tab()
 	{
@@ -63,9 +64,13 @@ public class UnionTests : IClassFixture<StartTests.Server>
 			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\nclick \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
 			"click \"UI Root (2D)/UI_Panle_Index/BT_Union\"\nframes 30\n";
 		const string join = "\"UI Root (2D)/PopInformationWindow/UnionJoinMsg/";
-		TestKit.Play(server.Assets, enter(mail) + "click " + join + "CreateUnionButton\"\ntype " + join + "UnionName\" " + name + "\n" +
-			"click " + join + "ConfirmCreateButton\"\nclick \"UI Root (2D)/NewNotice/Notice8ConfirmButton\"\nframes 30\n", 120000);
-		TestKit.Play(server.Assets, enter("b" + mail) + "click " + join + "UnionItemsGrid/UnionItemPrefab(Clone)/JoinButton\"\nframes 30\n", 120000);
+		const string score = "click \"UI Root (2D)/UI_Panle_Index/BT_Union\"\nframes 30\nclick " + Have + "/UnionFuben\"\nframes 30\ndump " + Clan + "/Label_Score\"\n";
+		string made = TestKit.Play(server.Assets, enter(mail) + "click " + join + "CreateUnionButton\"\ntype " + join + "UnionName\" " + name + "\n" +
+			"click " + join + "ConfirmCreateButton\"\nclick \"UI Root (2D)/NewNotice/Notice8ConfirmButton\"\nframes 30\n" + score, 120000);
+		string joined = TestKit.Play(server.Assets, enter("b" + mail) + "click " + join + "UnionItemsGrid/UnionItemPrefab(Clone)/JoinButton\"\nframes 30\n" + score, 120000);
+		// the union boss window's points, bid and rank are the server's from the start (playerUnion), not unionSys's 1000
+		Assert.Contains("Label_Score label \"0 0 0\"", made);
+		Assert.Contains("Label_Score label \"0 0 0\"", joined);
 		server.Host.State.Locked(() =>
 		{
 			Assert.Equal(0, ann.Diamond);
