@@ -121,8 +121,7 @@ public class heroBase : normalRoleBase
 
 
 
-        // Resource id 5 is stamina, but the id-5 branch of do_add_resource_by_id adds nothing, so
-        // this call only refreshes the UI.
+        // Resource id 5 is stamina: one point added, and the UI refreshed.
         do_add_resource_by_id( 5, oneStaAdd );
     }
 
@@ -791,6 +790,7 @@ public class heroBase : normalRoleBase
         }
         else if (resource_id == 5)
         {
+            sta += count;
         }
         else if (resource_id == 6)
         {

@@ -75,14 +75,15 @@ public class FriendTests : IClassFixture<StartTests.Server>
 	public void Stamina_sent_to_a_new_friend_is_taken_by_him_at_his_next_login()
 	{
 		string mail = Mail();
-		GPlayer bob = Role("b" + mail, "Bob", 30, p => p.Sta = 50);
+		GPlayer bob = Role("b" + mail, "Bob", 30, p => p.Sta = 120);
 		Role(mail, "Ann", 20, p => p.Inviters.Add(bob.PlayerId));
 		const string row = Friends + "FriendListGurid/FriendListPrefb(Clone)";
-		// Ann accepts Bob's invitation and sends him stamina; Bob, signing in later, takes it
+		// Ann accepts Bob's invitation and sends him stamina; Bob, signing in later, takes it: his top bar shows it at once
 		Play(mail, OpenFriends + "click " + Friends + "ButtonAddFriendList\"\nframes 10\nclick " + Friends + "AddFriendListGurid/AddFriendListPrefb(Clone)/Accept\"\nframes 30\n" +
 			"click " + Friends + "ButtonFriendList\"\nframes 30\nclick " + row + "/SendStrength\"\nframes 30\n");
-		Play("b" + mail, OpenFriends + "click " + row + "/GetStrength\"\nframes 30\n");
-		Assert.Equal(51, server.Host.State.Locked(() => bob.Sta));
+		string o = Play("b" + mail, OpenFriends + "click " + row + "/GetStrength\"\nframes 30\ndump \"UI Root (2D)/UI_Panle_Index/obj_me_sta\"\n");
+		Assert.Contains("obj_me_sta label \"[ffdb6d]121\"", o);
+		Assert.Equal(121, server.Host.State.Locked(() => bob.Sta));
 	}
 
 	[Fact]
