@@ -171,6 +171,7 @@ namespace GameServer
             p.SyncsEnd.Add(StoreSync(p));
             p.SyncsEnd.Add(SuperCallSync(p));       // the day's sacred calls (Packs.Item.cs)
             p.SyncsEnd.Add(SignState(p));           // the month's login days (Packs.Reward.cs)
+            p.SyncsEnd.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });   // the day's free world messages (dailyLog.today_speak_times)
         }
 
         // systerm_helper.sysn_net_configs: the server's time.

@@ -429,6 +429,20 @@ public class SocialTests : IDisposable, IClassFixture<StartTests.Server>
 		Assert.Equal("Anyone for the gate?", newest.Content.text);
 	}
 
+	// A player signed in with no diamonds speaks free on the world channel: the login gives his free messages.
+	[Fact]
+	public void World_chat_right_after_the_sign_in_is_free_for_a_player_with_no_diamonds()
+	{
+		string mail = "w" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+		GPlayer ann = TestKit.Registered(server.Host, mail, "secret1", p => { p.Name = "Ann"; p.Role = 2; p.Level = 20; p.Diamond = 0; p.Skills = GameServer.State.StartSkills[2]; });
+		const string chat = "\"UI Root (2D)/UI_Chat/";
+		string o = TestKit.Play(server.Assets, "frames 600\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 60\nclick \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
+			"click " + chat + "BT_ChatRoom\"\nframes 60\nclick " + chat + "WorldTip\"\ntype " + chat + "editInput\" Hello all\nclick " + chat + "SendMessageButton\"\nframes 60\ndump " + chat + "MsgGrid\"\n", 180000);
+		Assert.Contains("MsgPrefab(Clone)/Content label \"Hello all\"", o);
+		Assert.Equal(4, server.Host.State.Locked(() => ann.SpeakFree));
+	}
+
 	// The server's refusals reach the handlers' error branches and change nothing on either side.
 	[Fact]
 	public void Refused_requests_leave_friends_unions_and_diamonds_as_they_were()
