@@ -17,7 +17,7 @@ public class LanguageTests
 			.Split('\n', '\r').Select(l => l.Split('\t')).Where(c => c.Length > 1 && c[0] != "" && c[1] != "").Select(c => c[0]).ToArray();
 		Assert.Empty(keys.GroupBy(k => k).Where(g => g.Count() > 1).Select(g => g.Key));
 
-		Regex named = new Regex("\\b(?:GetLanguage_ByKey|CallNoticeMsg1Prefab|CallNoticeMsg2Prefab|CallNoticeMsg|get_key_info)\\(\\s*\"(\\w+)\"\\s*[,)]");
+		Regex named = new Regex("\\b(?:GetLanguage_ByKey|CallNoticeMsg1Prefab|CallNoticeMsg2Prefab|CallNoticeMsg|get_key_info)\\s*\\(\\s*\"(\\w+)\"\\s*[,)]");
 		string[] missing = Directory.GetFiles(Path.Combine(repo, "src"), "*.cs", SearchOption.AllDirectories)
 			.SelectMany(f => named.Matches(File.ReadAllText(f)).Select(m => m.Groups[1].Value))
 			.Where(k => Regex.IsMatch(k, "^[A-Za-z0-9_]+$")).Distinct().Except(keys).OrderBy(k => k).ToArray();
