@@ -207,6 +207,9 @@ namespace Player
                         if (a.Count == 0) { Console.WriteLine("click <path> [Component]"); return true; }
                         GameObject go = Pick(a[0]);
                         if (go == null) { Console.WriteLine("no active object " + a[0]); return true; }
+                        // NGUI's camera touches only an object whose collider is on (one the code switched off refuses the press);
+                        // looked up without adding one, as an object with none stands for its prefab's, which is not written
+                        if (Array.Find(go.GetComponents<Collider>(), x => !x.enabled) != null) { Console.WriteLine(a[0] + " takes no touch (its collider is off)"); return true; }
                         if (a.Count > 1)
                         {
                             Type t = Script(a[1]);
