@@ -32,7 +32,7 @@ public partial class itemDataDB
         sqReader.Close();
 
         // The resources (ores, scrolls ...): item_resources (id, type as text, name, icon, quality,
-        // price, describe, priceInDiamond), finished by initTable and registered by addItemResource.
+        // price, describe, priceInDiamond, can_sale), finished by initTable and registered by addItemResource.
         sqReader = db.ReadFullTable("item_resources");
         while (sqReader.Read())
         {
@@ -45,6 +45,7 @@ public partial class itemDataDB
             res.price = sqReader.GetInt32(5);
             res.describe = sqReader.GetString(6);
             res.priceInDiamond = sqReader.GetInt32(7);
+            res.can_sale = sqReader.GetInt32(8);
             res.initTable();
             addItemResource(res);
         }

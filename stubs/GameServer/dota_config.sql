@@ -239,6 +239,9 @@ INSERT INTO normal_equip_star VALUES (1, 0, 2, '5000,2', 1), (1, 1, 2, '5000,4',
 -- shop/buyOre takes it)
 ALTER TABLE item_resources ADD COLUMN priceInDiamond INTEGER NOT NULL DEFAULT 0;
 UPDATE item_resources SET priceInDiamond = 2 WHERE type = '1';
+-- whether the bag sells a resource (itemData.can_sale: 1 sold for its price, as the item table's): those with a price
+ALTER TABLE item_resources ADD COLUMN can_sale INTEGER NOT NULL DEFAULT 0;
+UPDATE item_resources SET can_sale = 1 WHERE price > 0;
 
 -- ---- The battle (mapBaseDB.loadConfig, configDB.loadConfig) ----
 -- area: id, name, describe, type (mapDefine.areaType), areaNo, need_lvl.
