@@ -42,7 +42,8 @@ public class BuyScreenTests : IClassFixture<StartTests.Server>
 		Assert.Equal(5, Server(() => me.Coin));
 	}
 
-	// The bag's first cell holds the ores; its sell button and the count prompt sell the four for their price (5 coin each).
+	// The bag's first cell holds the ores; its sell button, live by the ore's can_sale, and the count prompt sell the four
+	// for their price (5 coin each).
 	[Fact]
 	public void A_resource_is_sold_from_the_bag()
 	{

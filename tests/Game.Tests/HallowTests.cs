@@ -31,7 +31,7 @@ public class HallowScreenTests : IClassFixture<StartTests.Server>
 	}
 
 	// The crest's page lists the bag's eye, whose melt button, confirmed, melts it into 5 iron ore (hallow/melt); the
-	// claw in the crest has the button greyed.
+	// claw in the crest has the button greyed, its collider off: a click there takes no touch.
 	[Fact]
 	public void A_bag_part_is_melted_from_its_crests_page()
 	{
@@ -39,9 +39,11 @@ public class HallowScreenTests : IClassFixture<StartTests.Server>
 		string o = TestKit.Play(server.Assets, Enter(out me) + "click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList3\"\nframes 20\n" +
 			"click " + Hd + "/HdRoot/HdPrab(Clone)/ItemButton\"\nframes 20\n" +
 			"click " + Hd + "/MyHdMainUI/MidHdList0/Item0\"\nframes 10\ndump " + Hd + "/MyHdMainUI/DecomposeObj/Label\"\n" +
+			"click " + Hd + "/MyHdMainUI/DecomposeObj\"\nframes 20\n" +
 			"click " + Hd + "/MyHdMainUI/RightHdRoot/RightHdPrab(Clone)/Item0\"\nframes 10\n" +
 			"click " + Hd + "/MyHdMainUI/DecomposeObj\"\nframes 20\nclick \"UI Root (2D)/Panel_HeroDecompose/DecomposeButton\"\nframes 30\n", 120000);
 		Assert.Contains("DecomposeObj/Label label \"[C9C9C9]", o);
+		Assert.Contains("DecomposeObj takes no touch (its collider is off)", o);
 		server.Host.State.Locked(() =>
 		{
 			Assert.Equal(5, me.Resources[5000]);

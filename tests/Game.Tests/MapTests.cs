@@ -51,7 +51,6 @@ public class MapTests : IClassFixture<StartTests.Server>
 	{
 		GameServer.Player me;
 		string o = TestKit.Play(server.Assets, Enter(p => { p.Exp = 950; }, out me) +
-			"click " + Du + "/BigDuButtonFather/prab_BigDuButton(Clone)#2\"\nframes 10\n" +
 			"click " + Du + "/obj_SmallDuRoot0/SmallDuPrefabNormal0/CS_UIDuButton\"\nframes 10\nclick " + Du + "/NormalDuInfo/obj_Challenge\"\nframes 1500\n" +
 			"click roleInfoGui/Panel_GameResult\nframes 100\nclick roleInfoGui/Panel_GameResult\nframes 100\nclick roleInfoGui/Panel_GameResult\nframes 300\n" +
 			"dump \"UI Root (2D)/UI_Panle_Index\"\nclick \"UI Root (2D)/UI_Panle_Index/ActiveButtonList1\"\nframes 10\n" +
