@@ -161,6 +161,9 @@ namespace GameServer
         void LoginSyncs(Player p)
         {
             p.Syncs.Add(WorldTimeSync());    // the server's time (dailyLog.WorldTime: the arena's and the trial's waits count from it)
+            // the day's free world messages (dailyLog.today_speak_times), before the callbacks: after them its guide would
+            // undo the step the new role's first fight has just taken
+            p.Syncs.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });
             p.SyncsEnd.Add(new JsonObject { ["t"] = "troop", ["i"] = new JsonArray(p.Heroes.ConvertAll(h => (JsonNode)TroopEntry(h)).ToArray()) });
             p.SyncsEnd.Add(TeamSync(p));     // the teams of those heroes (Packs.Hero.cs)
             p.SyncsEnd.Add(WorshipSync(p, DateTimeOffset.UtcNow.ToUnixTimeSeconds()));   // the day's worships (Packs.Arena.cs)
@@ -171,7 +174,6 @@ namespace GameServer
             p.SyncsEnd.Add(StoreSync(p));
             p.SyncsEnd.Add(SuperCallSync(p));       // the day's sacred calls (Packs.Item.cs)
             p.SyncsEnd.Add(SignState(p));           // the month's login days (Packs.Reward.cs)
-            p.SyncsEnd.Add(new JsonObject { ["t"] = "info", ["i"] = Info(p) });   // the day's free world messages (dailyLog.today_speak_times)
         }
 
         // systerm_helper.sysn_net_configs: the server's time.
