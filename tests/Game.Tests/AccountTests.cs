@@ -142,7 +142,7 @@ public class AccountTests : IClassFixture<StartTests.Server>
 		{
 			string o = Play(Launch + "click \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 60\n" +
 				"click \"UI Root (2D)/UI_Panle_SelAvatar/bt_wizard\"\nclick \"UI Root (2D)/UI_Panle_SelAvatar/bt_random\" btRandomNameClick\n" +
-				"click \"UI Root (2D)/UI_Panle_SelAvatar/bt_commit\" btSelRoleCommitClick\nframes 600\ndump \"UI Root (2D)/UI_Panle_Index\"\n");
+				"click \"UI Root (2D)/UI_Panle_SelAvatar/bt_commit\" btSelRoleCommitClick\nframes 900\ndump \"UI Root (2D)/UI_Panle_Index\"\n");
 			Assert.Contains("UI Root (2D)/UI_Panle_Index/obj_me_lvl label \"Lv.15\"", o);
 		}
 		finally

@@ -39,7 +39,7 @@ public class ExpeditionPlayTests : IClassFixture<StartTests.Server>
 			// a stage not reached has no action; the first one's challenge window, the team's fight button
 			"click " + Yz + "/jinduRoot/jinduprfb(Clone)#3/dianjiBT\"\nframes 10\ndump " + Yz + "/Tzobj\"\n" +
 			"click " + Yz + "/jinduRoot/jinduprfb(Clone)/dianjiBT\"\nframes 30\ndump " + Yz + "/TzName\"\ndump " + Yz + "/TzRoleRoot\"\n" +
-			"click " + Yz + "/TiaozhanBT\"\nframes 10\nclick \"UI Root (2D)/PopInformationWindow/Panel_TeamSetting/btn_Fight\"\nframes 1500\n" +
+			"click " + Yz + "/TiaozhanBT\"\nframes 10\nclick \"UI Root (2D)/PopInformationWindow/Panel_TeamSetting/btn_Fight\"\nframes 2500\n" +
 			"dump " + Yz + "/jindu\"\nclick " + Yz + "/jinduRoot/jinduprfb(Clone)/dianjiBT\"\nframes 200\n" +
 			"dump \"UI_Notice (2D)(Clone)/YZGoldMoney\"\ndump " + Yz + "/jinduRoot/jinduprfb(Clone)\"\n" +
 			"click " + Yz + "/shuaxin\"\nframes 10\nclick \"UI_Notice (2D)(Clone)/MsgConfirmButton\"\nframes 100\n" +

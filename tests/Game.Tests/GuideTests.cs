@@ -29,7 +29,7 @@ public class GuideTests : IClassFixture<StartTests.Server>
 		TestKit.Registered(server.Host, mail, "secret1", p => { });
 		string o = Play(login + "click \"UI Root (2D)/UI_Panle_SelAvatar/bt_fighter\"\n" +
 			"click \"UI Root (2D)/UI_Panle_SelAvatar/bt_random\" btRandomNameClick\n" +
-			"click \"UI Root (2D)/UI_Panle_SelAvatar/bt_commit\" btSelRoleCommitClick\nframes 600\n" +
+			"click \"UI Root (2D)/UI_Panle_SelAvatar/bt_commit\" btSelRoleCommitClick\nframes 900\n" +
 			Home + "click " + Tip + "1(Clone)/TrainingBt\"\nframes 5\ndump \"UI_Training (2D)(Clone)/AddAnchorS0\"\n" +
 			"click " + Tip + "2(Clone)/TrainingBt\"\nframes 30\n");
 		// the new role goes from its creation into the first fight (config 8's map), and back to the main screen

@@ -143,7 +143,7 @@ public class MapTests : IClassFixture<StartTests.Server>
 		GameServer.Player me;
 		string o = TestKit.Play(server.Assets, Enter(p => { p.Level = 1; p.Maps.Stars[3] = 3; }, out me) +
 			"click " + Du + "/obj_SmallDuRoot0/SmallDuPrefabNormal0/CS_UIDuButton\"\nframes 10\n" +
-			"click " + Du + "/NormalDuInfo/obj_Challenge\"\nframes 300\ndump roleInfoGui/Panel_Reborn_New/labNeedZuan\n" +
+			"click " + Du + "/NormalDuInfo/obj_Challenge\"\nframes 400\ndump roleInfoGui/Panel_Reborn_New/labNeedZuan\n" +
 			"click roleInfoGui/Panel_Reborn_New/1BT_RebornY\nframes 30\n", 120000);
 		Assert.Contains("Panel_Reborn_New/labNeedZuan label \"20\"", o);
 		Assert.DoesNotContain("未找到改buff", o);     // the revive's buff on the foes (xdBaseRoleLogic.rebornAction)

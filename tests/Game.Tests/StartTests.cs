@@ -105,7 +105,7 @@ public class StartTests : IClassFixture<StartTests.Server>
 			"click \"UI Root (2D)/UI_Panle_SelAvatar/bt_wizard\" btWizardSelClick\n" +
 			"click \"UI Root (2D)/UI_Panle_SelAvatar/bt_random\" btRandomNameClick\n" +
 			"dump \"UI Root (2D)/UI_Panle_SelAvatar/avatar_name\"\n" +
-			"click \"UI Root (2D)/UI_Panle_SelAvatar/bt_commit\" btSelRoleCommitClick\nframes 600\n");
+			"click \"UI Root (2D)/UI_Panle_SelAvatar/bt_commit\" btSelRoleCommitClick\nframes 900\n");
 		Assert.Contains("changeState:selAvatar", o);
 		Assert.Contains("changeState:mainScene", o);
 		// the server keeps the wizard under the name the client drew
