@@ -41,8 +41,9 @@ public class BattlefieldPlayTests : IClassFixture<StartTests.Server>
 		GameServer.Player me = Enter(mail, p => { p.Diamond = 100; p.BfDay = GameServer.GameHost.Today() - 1; p.BfWinsToday = 6; }, out enter);
 		GameServer.Player foe = TestKit.Registered(server.Host, "f" + mail, "secret1", p =>
 		{
+			// (a foe of the bracket whose hero is weak: the fight, of random hits, is won)
 			p.Name = "Raider"; p.Role = 1; p.Level = 30; p.Skills = GameServer.State.StartSkills[1];
-			p.Heroes.Add(new GameServer.Hero { RealId = 101, RoleId = 101, Level = 28 });
+			p.Heroes.Add(new GameServer.Hero { RealId = 101, RoleId = 101, Level = 1 });
 			p.Teams[1] = new[] { 0, 101, -1, -1, -1, 0 };
 			p.CurTeam = 1;
 		});
