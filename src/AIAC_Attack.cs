@@ -113,6 +113,9 @@ public class AIAC_Attack : AIActionRoot {
                     if (Checkmode==AIChooseRoleMode_.InAlert) {
                         if (My_AiMag.InBSId < 1 || My_AiMag.InBSId > 15) {
                             lgAIFunS.inst.ChooseRole(My_AiMag, AIChooseRoleMode_.InAlertAdd, lgAIFunS.inst.InAlertAddDis, ref targetlist);
+                            if (targetlist.Count == 0) {
+                                return;
+                            }
                         }
                     }
                     lgAIFunS.inst.SetRoleAlertAttackSort(My_AiMag.MyLogic, 0);
