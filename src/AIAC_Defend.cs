@@ -81,6 +81,8 @@ public class AIAC_Defend : AIActionRoot {
                     if (My_ChooseRoleMode==AIChooseRoleMode_.InAlert) {
                         if (My_AiMag.InBSId < 1 || My_AiMag.InBSId > 15) {
                             lgAIFunS.inst.ChooseRole(My_AiMag, AIChooseRoleMode_.InAlertAdd, lgAIFunS.inst.InAlertAddDis, ref targetlist);
+                            if (targetlist.Count == 0)
+                                lgAIFunS.inst.ChooseRole(My_AiMag, My_ChooseRoleMode, ref targetlist);
                         }
                     }
                     My_AiMag.MyLogic.propIO.setBaseProp(xdRolePropSpc.enuXdRoleProp.rpAlertAttackSort, 0);
@@ -122,6 +124,7 @@ public class AIAC_Defend : AIActionRoot {
                 My_AiMag.AttackTarget   = AttackTarget;
                 My_AiMag.SetStopFight();
                 IsInFright             = false;
+                b_CheckBeHurt          = false;
                 My_TrunFril.b_CheckTrunFril=false;
             }
 
@@ -129,6 +132,7 @@ public class AIAC_Defend : AIActionRoot {
             AttackTarget           = null;
             My_AiMag.AttackTarget   = null;
             IsInFright             = false;
+            b_CheckBeHurt          = false;
         }
 
         My_MoveControl.Execute();
