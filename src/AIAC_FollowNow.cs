@@ -36,7 +36,7 @@ public class AIAC_FollowNow : AIActionRoot
 		My_MoveControl.IsControlMove = true;
 		b_Quit = false;
 		iniHasSkillAI = My_AiMag.b_HasSkillAI;
-		// The flag is saved here and put back in Execute when the time runs out.
+		// The flag is saved here and put back when the time runs out or the action exits.
 		My_AiMag.b_HasSkillAI = false;
 	}
 
@@ -62,6 +62,11 @@ public class AIAC_FollowNow : AIActionRoot
 
 	public override void Exit()
 	{
+		if (!b_Quit)
+		{
+			b_Quit = true;
+			My_AiMag.b_HasSkillAI = iniHasSkillAI;
+		}
 		UnityEngine.Object.Destroy(this, 0f);
 	}
 }
