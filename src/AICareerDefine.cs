@@ -19,7 +19,7 @@ public class AICareerBase {
     }
     /// <summary>
     /// Keeps the current target if its career is in Careerlist, otherwise searches alert range for
-    /// the base PriorityAttackCareer list.
+    /// the careers returned by GetAttackCareer().
     /// </summary>
     public virtual lgRoleAIMag TrunFrilThinkOnce(job_ID[] Careerlist) {
         lgRoleAIMag rn = null;
@@ -29,12 +29,11 @@ public class AICareerBase {
                     return My_AiMag.AttackTarget;
                 } else {
                     // Subclasses declare their own MyCareer and PriorityAttackCareer fields, which
-                    // hide the base ones, so non-virtual base code reads the base fields, not the
-                    // subclass lists.
-                    rn = BattleSceneNpcMag.inst.FindCareerEnemyInAlert(My_AiMag.MyLogic, PriorityAttackCareer);
+                    // hide the base ones, so the list is read through the virtual GetAttackCareer().
+                    rn = BattleSceneNpcMag.inst.FindCareerEnemyInAlert(My_AiMag.MyLogic, GetAttackCareer());
                 }
             } else {
-                rn = BattleSceneNpcMag.inst.FindCareerEnemyInAlert(My_AiMag.MyLogic, PriorityAttackCareer);
+                rn = BattleSceneNpcMag.inst.FindCareerEnemyInAlert(My_AiMag.MyLogic, GetAttackCareer());
             }
         }
 
