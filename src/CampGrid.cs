@@ -707,8 +707,8 @@ public class CampGrid : MonoBehaviour
             child.SetSelect(false);
             campListBabys[posid] = null;
             campDownListBabys[posid] = null;
-            // If the removed hero was captain, the lowest remaining slot takes over. The count
-            // field is not reduced on this path.
+            CampGrid.Ins.count--;
+            // If the removed hero was captain, the lowest remaining slot takes over.
             if (card.isleader)
             {
                 int id = CampGrid.Ins.GetNotNullUIObjIndex;
@@ -961,7 +961,7 @@ public class CampGrid : MonoBehaviour
             // must not outnumber the five slots.
             for (int i = 0;i<campList_UIHeaders.Count;i++)
             {
-                if(campListBabys[i] != null)
+                if(campDownListBabys[i] != null)
                 {
                     lgHeroCardMag card = campDownListBabys[i].GetComponent<lgHeroCardMag>();
                     // Choosing shows the header marker on every placed hero except the captain.
