@@ -436,6 +436,9 @@ public class EatExpProxy
 				Debug.LogError("技能升级错误： 只能升级到： " + lvl);
 				proxySkill.initSkillLvlAndQuality(proxySkill.quality,lvl);
 			}
+		}else{
+			Debug.LogError("技能升级错误： " + returnCode);
+			proxySkill.initSkillLvlAndQuality(proxySkill.quality,oriSkillLvl);
 		}
 	}
 	
@@ -496,6 +499,8 @@ public class EatExpProxy
 	}
 	
 	public void do_heraldry_sync(int returnCode, IDictionary d, packItem pack){
+		Loading.Ins.StopLoading();
+		
 		if(CB_Obj != null && CB_Fun != string.Empty){
 			CB_Obj.SendMessage(CB_Fun,SendMessageOptions.DontRequireReceiver);
 		}
