@@ -553,7 +553,7 @@ public class EquipMag : MonoBehaviour {
 					
 					ClearEquip();
 					UpdateItem();
-					nSelectIndex = nClickId;
+					nSelectIndex = (godEquipSys.Ins.list_equips[nClickId] != null) ? nClickId : -1;
 				}
 				else if (nCurrentClick != 1000)
 				{
