@@ -301,7 +301,7 @@ public class EquipmentList : BaseItem {
                     mCurrentBabyInfo.OffNormalEquip_Baby(tmpEquipment.equipBase);
 
                     //隐藏选中特效
-                    mEquipmentList[mClickPosition].iconInfo.Select.SetActive(false);
+                    HideSelectedEffect();
                     break;
             }
         }
