@@ -104,6 +104,7 @@ public class EvolutionMag : MonoBehaviour
 
 		ClearRightList();
 		ClearLeftList();
+		ClearNeedsList();
 
 		// 1、最后一级，不会创建右侧列表，创建左侧列表
 		// 2、小于最后等级，会创建右侧列表，创建左侧列表
@@ -356,6 +357,8 @@ public class EvolutionMag : MonoBehaviour
 	{
 		for (int i = 0; i < Needs_List.Count; ++i)
 		{
+			Needs_List[i].SetActive(false);
+			Needs_List[i].transform.parent = null;
 			Destroy(Needs_List[i]);
 		}
 		Needs_List.Clear();
