@@ -103,6 +103,10 @@ public class HeroCardInfo : MonoBehaviour {
 	
 	void DestroyRoleInfoPanel()
 	{
+		if(RoleInfoPanel == null)
+		{
+			return;
+		}
 		RoleInfoPanel.SetActive(false);
 		RoleInfoPanel.transform.parent = null;
 		GameObject.Destroy(RoleInfoPanel, 0f);
@@ -132,10 +136,11 @@ public class HeroCardInfo : MonoBehaviour {
 			// opening the confirmation.
 			if(bIsGrayHireButton==false)
 			{
-				// Only logs; an unopened hero still goes on to the confirmation window below.
+				// An unopened hero logs an error and does not reach the confirmation window below.
 				if(!is_open)
 				{
 					Debug.LogError("英雄未开放 不能购买...." );
+					return;
 				}
 				// A full pack blocks the hire and shows a notice instead of the confirmation.
 				if(babyPackMgr.Ins.is_pack_full()==false)
