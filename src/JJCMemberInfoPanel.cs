@@ -74,6 +74,7 @@ public class JJCMemberInfoPanel : MonoBehaviour {
 		else if (state == JJCMemberType.kJJC_TZ)
 		{
 			Loading.Ins.StartLoading();
+			worldID = -1;
 			pkPlayer t_player = (pkPlayer)playerRankData;
 			lbl_playName.text = t_player.player.nickName;
 			UIStringMag.inst.Num_Pic(t_player.fightRank, picList, PaiMing, IMGNumber, 51, true);
@@ -99,6 +100,8 @@ public class JJCMemberInfoPanel : MonoBehaviour {
 				}
 			}
 			AttackValue.text = AttackCount.ToString();
+			Loading.Ins.StopLoading();
+			callback();
 		}
 	}
 
