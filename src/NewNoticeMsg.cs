@@ -125,9 +125,14 @@ public class NewNoticeMsg : MonoBehaviour
 	
 	private void Notice8Confirm()
 	{
-		// Callback is invoked without a null check. A click after the close tween has finished, or
-		// an open call passing null, would throw.
-		this.Callback();
+		// The callback is cleared before it runs, so a repeated click or a null callback does
+		// nothing.
+		NewNoticeMsg.PopNoticeCallBack cb = this.Callback;
+		this.Callback = null;
+		if (cb != null)
+		{
+			cb();
+		}
 		this.CloseNotice8panel();
 	}
 	
@@ -143,8 +148,7 @@ public class NewNoticeMsg : MonoBehaviour
 	private void CloseNotice8panelCallback(UITweener tween)
 	{
 		this.Notice8Panel.SetActive(false);
-		// Clearing the callback here means a second Confirm click during the close tween still
-		// runs the same callback a second time.
+		// Clearing the callback here also covers a dismissal through Cancel.
 		this.Callback = null;
 	}
 	
@@ -166,7 +170,12 @@ public class NewNoticeMsg : MonoBehaviour
 	
 	private void Notice9Confirm()
 	{
-		this.Callback();
+		NewNoticeMsg.PopNoticeCallBack cb = this.Callback;
+		this.Callback = null;
+		if (cb != null)
+		{
+			cb();
+		}
 		this.CloseNotice9panel();
 	}
 	
