@@ -43,7 +43,7 @@ public class NormalEquipBase : itemBase
 	public NormalEquipBase(NormalEquipDate _Edate)
 	{
 		Edate = _Edate;
-        JobTypes = _Edate.JobTypes;
+        JobTypes = new List<int>(_Edate.JobTypes);
 	    EquipType = _Edate.Etype;
 		quality = _Edate.quality;
 	}
