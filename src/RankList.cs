@@ -83,6 +83,10 @@ public class RankList : MonoBehaviour
     {
         // With no remembered tab, the next click on any tab, even the last one shown, rebuilds the
         // list.
+        if (_preActiveBtn != null)
+        {
+            _preActiveBtn.GetComponent<StateBtn>().changeState(0);
+        }
         _preActiveBtn = null;
         this.gameObject.SetActive(false);
     }
@@ -137,6 +141,7 @@ public class RankList : MonoBehaviour
         string key = "unionRank";
         List<object> _unionlist = data_[key] as List<object>;
         List<rankInfo> _ranks = new List<rankInfo>();
+        if (_unionlist != null)
         foreach (object inf in _unionlist)
         {
             // Guild rows reuse rankInfo: level holds the member count, job holds the guild icon
