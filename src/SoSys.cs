@@ -498,9 +498,9 @@ public class SoSys
 		if (succ == 0) {
 			parseNetEvent(netMsg,-1);
 			
-			// Stamina is taken after the event is parsed; playerSel must be set by now, either by
-			// the player or from the server area.
-			int reduceSta = playerSel.sta;
+			// Stamina is taken after the event is parsed; the player's pick is used, else the
+			// server area.
+			int reduceSta = get_quanli_fight_sta();
 			heroBase heroData = dotaClient.Ins.theMe;
 			heroData.do_reduce_resouce_count_by_id(5,reduceSta);
 			gameEventCenter.Broadcast(gameEventCenter.SO_NEXT);	
@@ -692,11 +692,12 @@ public class SoSys
 				if(baby == null)
 				{
 					Debug.LogError("该宝宝未参加战斗id：  "+heroId);
+					continue;
 				}
 				js_map_over_role_detail obBaby;
 				obBaby = new js_map_over_role_detail();
 				obBaby.exp = exp;
-				// A hero that is not found is only logged; its entry still reads baby.lvl.
+				// A hero that is not found is only logged and gets no entry.
 				obBaby.lvFrom = baby.lvl;
 				obBaby.lvTo = level;
 				obBaby.roleData = baby;
