@@ -367,8 +367,11 @@ public class SummonHeroAnimation : MonoBehaviour
 		}
 		showHeroName.gameObject.transform.parent.gameObject.SetActive(value: false);
 		showHeroTip.gameObject.SetActive(value: false);
-		mystaranimaMag.ClearShowUi();
-		mystaranimaMag.gameObject.SetActive(value: false);
+		if (mystaranimaMag != null)
+		{
+			mystaranimaMag.ClearShowUi();
+			mystaranimaMag.gameObject.SetActive(value: false);
+		}
 	}
 
 	public void ShowUI()
