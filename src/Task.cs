@@ -394,6 +394,8 @@ public class TaskEvent : MonoBehaviour
     public void IsGetDailyReward()
     {
         GetReward = true;
+        ButtonClickId = -1;
+        ButtonNeedMoneyClickId = -1;
 
         // The same lazy creation as in SetButton applies here, since IsGetDailyReward can be
         // called right after Instantiate. If Start runs later, it overwrites GrayAtlas from
@@ -858,9 +860,8 @@ public class UITaskMag : MonoBehaviour
                     newObj.transform.localPosition = Vector3.zero;
                     newObj.transform.localScale = Vector3.one;
                     TaskButtonList.Add(newObj);
-                    // Claimed rows get no SetButton call, so their click ids stay 0. A claimed row
-                    // can share id 0 with the first task's plain id; CallFunc and DeleteItem match
-                    // every row with the id.
+                    // Claimed rows get no SetButton call; IsGetDailyReward sets their click ids to
+                    // -1, so CallFunc and DeleteItem never match them.
                     newObj.GetComponent<TaskEvent>().IsGetDailyReward();
                     newObj.GetComponent<TaskEvent>().SetAward(rewardMgr.Ins.list_daily[i].refData.RewardContent);
                     newObj.GetComponent<TaskEvent>().SetTitle(rewardMgr.Ins.list_daily[i].refData.title);
