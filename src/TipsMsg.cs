@@ -9,6 +9,7 @@ public class TipsMsg : MonoBehaviour
 
     static string sReadLine;
     static Dictionary<string, string> TipMsg = new Dictionary<string, string>();
+    static string sLoadedName;
 
     void Start()
     {
@@ -18,10 +19,12 @@ public class TipsMsg : MonoBehaviour
 
     public static string GetTipsString(string TipsName, string sKey)
     {
-        // Only the first call loads anything, whatever TipsName is. Later calls with another file
-        // name still read the first file's entries.
-        if (TipMsg.Count == 0)
+        // Loads the file on the first call, and reloads when TipsName differs from the file
+        // currently held.
+        if (TipMsg.Count == 0 || sLoadedName != TipsName)
         {
+            TipMsg.Clear();
+            sLoadedName = TipsName;
             Object temp = Resources.Load("Settings/" + TipsName);
             sReadLine = temp.ToString();
             // Splitting on both CR and LF leaves empty entries between CRLF pairs, and these are
