@@ -301,9 +301,10 @@ public class UIAvatarInfo : MonoBehaviour
 			}
 			else
 			{
-				// A paid rename is sent only when the player holds at least 1000 diamonds.
+				// A paid rename is sent only when the player holds at least the rename cost.
 				// Otherwise a notice is shown and nothing is sent.
-				if( dotaClient.Ins.theMe.diamond >= 1000 )
+				buyCfg buyconfig = configDB.Ins.getConfig( (int)fileTypeList.buyCfgFile ) as buyCfg;
+				if( dotaClient.Ins.theMe.diamond >= buyconfig.battlefieldSuperAtk.baseValue + buyconfig.battlefieldSuperAtk.delta * ShopSys.Ins.gmz_times )
 				{
 					ShopSys.Ins.CN_Fun_Obj = this.gameObject;
 					ShopSys.Ins.CN_Fun_String = "UpdateChangeName";
