@@ -55,7 +55,7 @@ public class UICampMag : MonoBehaviour
 				btIndex_CampEvent bt = Button_List[i].AddComponent<btIndex_CampEvent>();
 				bt.nClickId = i;
 				bt.CampLogic = this;
-			} else if( Panel_List[i] == null ) {
+			} else if( Button_List[i] != null && Panel_List[i] == null ) {
 				btIndex_CampEvent bt = Button_List[i].AddComponent<btIndex_CampEvent>();
 				bt.nClickId = 100;
 				bt.CampLogic = this;
