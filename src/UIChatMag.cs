@@ -372,9 +372,10 @@ public class UIChatMag : MonoBehaviour {
 			WorldTip.transform.FindChild("Panel").FindChild("BG_Active").gameObject.SetActive(true);
 			UnionTip.transform.FindChild("Panel").FindChild("BG_Active").gameObject.SetActive(false);
 
-			// This reads unionSys.Ins.theUinion without the null checks InitChatMag makes, so it
-			// needs both to be set.
-			if(unionSys.Ins.theUinion.is_join)
+			// This reads unionSys.Ins.theUinion with the same null checks InitChatMag makes.
+			if(unionSys.Ins != null &&
+			   unionSys.Ins.theUinion != null &&
+			   unionSys.Ins.theUinion.is_join)
 			{
 				WorldTip.transform.FindChild("Label").GetComponent<UILabel>().text = "[f2f2f2]" + UIStringMag.inst.World;
 				UnionTip.transform.FindChild("Label").GetComponent<UILabel>().text = UIStringMag.inst.UnionName;		
