@@ -11,9 +11,9 @@ public class UIContorlFontScale : MonoBehaviour {
     void SetLabelFont() {
         UILabel[] lables = this.gameObject.GetComponentsInChildren<UILabel>();
         for (int i = 0; i < lables.Length; i++) {
-            // Sets every child label to one local x,y rather than scaling; z is kept, and Start
+            // Sets every child label's local x,y scale; z is kept, and Start
             // runs in edit mode too.
-            lables[i].transform.localPosition = new Vector3(scalex, scaley, lables[i].transform.localPosition.z);
+            lables[i].transform.localScale = new Vector3(scalex, scaley, lables[i].transform.localScale.z);
         }
     }
 }
