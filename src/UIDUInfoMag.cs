@@ -303,6 +303,8 @@ public class UIDUInfoMag : MonoBehaviour
                     lColdTime = dailyLog.Ins.elic_Reflsh_time - lColdTime;
                 }
             }
+            // The countdown's ticks are counted from now.
+            fLastTime = Time.realtimeSinceStartup;
             if (EliteNum)
             {
                 if (noIn == 0)
@@ -408,12 +410,12 @@ public class UIDUInfoMag : MonoBehaviour
         {
             if (lColdTime > 0)
             {
-                // When two or more real seconds have passed since the last tick, the stored
-                // last-tick time is subtracted from the counter. The per-second step below then
+                // When two or more real seconds have passed since the last tick, the missed
+                // seconds are subtracted from the counter. The per-second step below then
                 // also runs.
                 if (Time.realtimeSinceStartup - fLastTime >= 2f)
                 {
-                    lColdTime -= (int)(fLastTime);
+                    lColdTime -= (int)(Time.realtimeSinceStartup - fLastTime) - 1;
                 }
                 if (Time.realtimeSinceStartup - fLastTime >= 1f)
                 {
