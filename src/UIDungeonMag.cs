@@ -204,7 +204,7 @@ public class UIDungeonMag : MonoBehaviour
 
         if (obj_SmallDu == null)
         {
-            obj_SmallDu = new GameObject[SmallDuNum];
+            obj_SmallDu = new GameObject[SmallDuNum + 1];
         }
         // A menu type handed over from another screen is used once and then reset to -1, so it
         // does not override later visits.
@@ -659,6 +659,11 @@ public class UIDungeonMag : MonoBehaviour
         {
             int NowAreaID = mapLogic.Ins.curAreaID;//当前所在的大副本id
             int PlayerNowSmallDuPosId = mapLogic.Ins.curNormalLevelID;//当前大副本所在小副本id
+            if (!mapBaseDB.Ins.HasArea(NowAreaID))
+            {
+                NowAreaID -= 1;
+                PlayerNowSmallDuPosId = mapBaseDB.Ins.getArea(NowAreaID).list_normal_mission.Count;
+            }
 
             areaData BigDu = mapBaseDB.Ins.getArea(NowAreaID);
             int IbigDUmaxsmallDu = BigDu.list_normal_mission.Count;
@@ -1218,6 +1223,11 @@ public class UIDungeonMag : MonoBehaviour
         {
             int NowAreaID = mapLogic.Ins.curAreaID;//当前所在的大副本id
             int PlayerNowSmallDuPosId = mapLogic.Ins.curNormalLevelID;//当前大副本所在小副本id
+            if (!mapBaseDB.Ins.HasArea(NowAreaID))
+            {
+                NowAreaID -= 1;
+                PlayerNowSmallDuPosId = mapBaseDB.Ins.getArea(NowAreaID).list_normal_mission.Count;
+            }
             areaData BigDu = mapBaseDB.Ins.getArea(NowAreaID);
             int IbigDUmaxsmallDu = BigDu.list_normal_mission.Count;
             if (BigDuPosId == NowAreaID && PlayerNowSmallDuPosId < IbigDUmaxsmallDu)
@@ -1562,6 +1572,11 @@ public class UIDungeonMag : MonoBehaviour
         {
             int NowAreaID = mapLogic.Ins.curAreaID;
             int PlayerNowSmallDuPosId = mapLogic.Ins.curNormalLevelID;
+            if (!mapBaseDB.Ins.HasArea(NowAreaID))
+            {
+                NowAreaID -= 1;
+                PlayerNowSmallDuPosId = mapBaseDB.Ins.getArea(NowAreaID).list_normal_mission.Count;
+            }
             areaData BigDu = mapBaseDB.Ins.getArea(NowAreaID);
 
             int IbigDUmaxsmallDu = BigDu.list_normal_mission.Count;
