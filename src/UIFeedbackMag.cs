@@ -36,8 +36,8 @@ public class UIFeedbackMag : MonoBehaviour {
 		Debug.Log("Item click"+nClickId);
 		if(nClickId == 0) //确认 发送进服务器
 		{
-			// Nothing is sent when the text is empty; the placeholder from Start counts as text.
-			if(InputFeedback.text.Length>0)
+			// Nothing is sent when the text is empty or still shows the placeholder or the confirmation.
+			if(InputFeedback.text.Length>0 && InputFeedback.text != "请在此输入您的意见和建议" && InputFeedback.text != "您的反馈已提交")
 			{
 				
 				//********************发送意见到服务器*****************
