@@ -1756,14 +1756,20 @@ public class UIIndexPanelLogic : MonoBehaviour
         {
             if (TempBabys[i] != null && TempBabys[i] != dotaClient.Ins.theMe)
             {
+                bool raceAllowed = babys_Type.Count == 0;
                 for (int j = 0; j < babys_Type.Count; j++)
                 {
-                    if (TempBabys[i].prop.race != babys_Type[j] && babys_Type[j] != 100)
+                    if (TempBabys[i].prop.race == babys_Type[j] || babys_Type[j] == 100)
                     {
-                        string thisStr = string.Format(UIStringMag.inst.SLRaceLimit, balStr);
-                        NoticeMsg.Ins.CallNoticeMsg1Prefab(thisStr);
-                        return false;
+                        raceAllowed = true;
+                        break;
                     }
+                }
+                if (!raceAllowed)
+                {
+                    string thisStr = string.Format(UIStringMag.inst.SLRaceLimit, balStr);
+                    NoticeMsg.Ins.CallNoticeMsg1Prefab(thisStr);
+                    return false;
                 }
             }
         }
