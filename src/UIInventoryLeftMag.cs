@@ -508,10 +508,10 @@ public class UIInventoryLeftMag : MonoBehaviour
 
     public void SetIsCanUse(Int32 IsCanUse, Int32 PackType, Int32 IsCansale)
     {
-        // The current label text is kept as the base for the next label, so the grey colour codes
-        // from an earlier disabled call stay inside it and pile up each time it is called again.
-        oldSaleName = SaleNameLabel.text;
-        oldUseName = UseNameLabel.text;
+        // The label text from the first call is kept as the base for every later label, so grey
+        // colour codes from an earlier disabled call are not carried into it.
+        oldSaleName = oldSaleName ?? SaleNameLabel.text;
+        oldUseName = oldUseName ?? UseNameLabel.text;
         // Only 0 means usable; every other value greys the button and turns off its collider so it
         // takes no clicks.
         if (0 == IsCanUse)
