@@ -201,8 +201,8 @@ public class UIInventoryMag: MonoBehaviour {
             case 3:
                 PagesActive[3].SetActive(true);
                 Pages[3].transform.FindChild("Label").GetComponent<UILabel>().text = UIIndexPanelLogic.Ins.LabelColor + equipOldname + UIStringMag.inst.UI_ColorEnd;
-                if (Now_ItemType != Items_Type.equipment)
-                    ClassfyType(Items_Type.equipment);
+                if (Now_ItemType != Items_Type.equip)
+                    ClassfyType(Items_Type.equip);
                 break;
             case 4:
                 PagesActive[4].SetActive(true);
