@@ -136,11 +136,12 @@ public class UIOnPressPopPanel : MonoBehaviour
             UIRoot _UIRoot = UI_Root.GetComponent<UIRoot>();
             Camera cur = MyTools.Tools.FindChild("2IndexCamera_UI（2D）", UI_Root).camera;
             Vector3 posi = cur.WorldToScreenPoint(_father.transform.position);
-            // Screen height is capped at the root's activeHeight so the edge check works in the
-            // same range on tall screens.
-            int ClickMax = UnityEngine.Screen.height > _UIRoot.activeHeight ? _UIRoot.activeHeight : UnityEngine.Screen.height;
+            // The screen position is scaled to the root's activeHeight so the edge check works in the
+            // same range on any screen.
+            float posiY = posi.y * _UIRoot.activeHeight / UnityEngine.Screen.height;
+            int ClickMax = _UIRoot.activeHeight;
             //上面的空间不够时可选掉到下面（根据合成的图标适配）
-            if (posi.y > ClickMax - 130)
+            if (posiY > ClickMax - 130)
             {
                 if (position == DisplayPosition.TOP)
                 {
