@@ -622,6 +622,8 @@ public class UIPVPMag : MonoBehaviour {
         {
             LeftTimesGameObject.SetActive(true);
             EnterButton.SetActive(false);
+            RefreshButton.SetActive(true);
+            RefreshButton.GetComponentInChildren<UILabel>().text = UIStringMag.inst.Refresh;
         }
         else
         {
