@@ -114,8 +114,13 @@ public class UIRunesMag : MonoBehaviour
 
     void UpdateItems()
     {
-        // Only slots up to the current list's count are written; slots past it keep whatever they
-        // showed before.
+        // Only slots up to the current list's count are written and shown; slots past it are
+        // hidden.
+        int nShown = ButtonSelect == 1 ? AGIRunesList.Count : ButtonSelect == 2 ? INTRunesList.Count : ButtonSelect == 3 ? PowerRunesList.Count : lsItems.Count;
+        for (int i = 0; i < lsItems.Count; i++)
+        {
+            lsItems[i].SetActive(i < nShown);
+        }
         switch (ButtonSelect)
         {
             case 1:
