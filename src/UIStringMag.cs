@@ -778,7 +778,7 @@ public class UIStringMag {
 			
 			str_Null=Multiplex_Language_Control.Ins.GetLanguage_ByKey("str_Null");
 			str_cishu=Multiplex_Language_Control.Ins.GetLanguage_ByKey("str_cishu");
-			str_NoOpenTip=Multiplex_Language_Control.Ins.GetLanguage_ByKey("str_cishu");
+			str_NoOpenTip=Multiplex_Language_Control.Ins.GetLanguage_ByKey("str_NoOpenTip");
 			str_shengjizhi=Multiplex_Language_Control.Ins.GetLanguage_ByKey("str_shengjizhi");
 			str_cixiaohao=Multiplex_Language_Control.Ins.GetLanguage_ByKey("str_cixiaohao");
 			str_tili=Multiplex_Language_Control.Ins.GetLanguage_ByKey("str_tili");
@@ -1641,7 +1641,7 @@ public class UIStringMag {
             {
                 // Each step writes the group quotient for 1000^j and then keeps the remainder.
                 // Mathf.Pow returns a float, which is cast back to int.
-                result = result + (num / (int)Mathf.Pow(1000,j)) + ",";
+                result = result + (j < flag ? (num / (int)Mathf.Pow(1000,j)).ToString("D3") : (num / (int)Mathf.Pow(1000,j)).ToString()) + ",";
                num =(int)(num % Mathf.Pow(1000,j));
             }
             int temp2 = num;
@@ -1656,7 +1656,7 @@ public class UIStringMag {
                 i2++;
             }
             // Pads the last group with leading zeros up to three digits, so 1000067 ends in "067".
-            for (int j = 2; j >flag2; j--)
+            for (int j = 2; j >flag2 && flag > 0; j--)
             {
                 result = result+"0";
             }
