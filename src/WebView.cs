@@ -23,6 +23,8 @@ public class WebView : MonoBehaviour {
 
 	public void Close()
 	{
+		if (_uniwebView == null)
+			return;
 		_uniwebView.CleanCache();
 		_uniwebView.CleanCookie(null);
 	}
