@@ -470,9 +470,9 @@ public class arenaSys
             }
             // The current rank is taken from the reward before it is passed on to the callback and
             // the UI.
+            reward.lastRank = this.curRank;
             this.curRank = reward.thisRank;
             heroBase heroBase = dotaClient.Ins.theMe;
-            reward.lastRank = this.curRank;
             PKReward_ rew = reward;
             if (QS_PK_OBJ != null && QS_Fun != string.Empty)
             {
@@ -530,7 +530,7 @@ public class arenaSys
     {
         Loading.Ins.StopLoading();
         Ins.do_pk_with_player(returnCode);
-        if (Ins.QS_PK_OBJ != null && Ins.QS_Fun != string.Empty)
+        if (returnCode != 0 && Ins.QS_PK_OBJ != null && Ins.QS_Fun != string.Empty)
         {
             Ins.QS_PK_OBJ.SendMessage(Ins.QS_Fun, returnCode);
 
@@ -693,7 +693,8 @@ public class pkPlayer : worldPlayer
     ~pkPlayer()
     {
         GC.SuppressFinalize(true);
-        list_baby.Clear();
+        if (list_baby != babyPackMgr.Ins.list_fightBabys)
+            list_baby.Clear();
         list_baby = null;
     }
 
@@ -788,6 +789,11 @@ public class pkPlayer : worldPlayer
             // quality level of 0.
             int id = roleDataDB.Ins.net_id_to_role_id(realId, quality);
             normalRoleBase role = helpFunction.createRole_world_baby(id, 0, lv, star);
+            if (role == null)
+            {
+                Debug.LogError(UIStringMag.inst.errorJJC_Baby + id);
+                continue;
+            }
             list_xhb.Add(role);
         }
     }
@@ -913,17 +919,16 @@ public class pkPlayer : worldPlayer
             normalRoleBase tempRole = null;
             for (int j = 0; j < list_baby.Count; j++)
             {
-                // A baby whose real id is 1 to 3 takes the equipment entry whatever its realid is.
-                // The first such baby in the list wins before any realid comparison is made.
-                if (list_baby[j].prop.real_id<=3 && list_baby[j].prop.real_id>0)
+                // A baby whose real id is 1 to 3 takes an equipment entry whose realid matches
+                // no other baby. A baby with a matching realid always wins.
+                if (list_baby[j].get_real_id() == realId)
                 {
                     tempRole = list_baby[j];
                     break;
                 }
-                else if (list_baby[j].get_real_id() == realId)
+                else if (tempRole == null && list_baby[j].prop.real_id<=3 && list_baby[j].prop.real_id>0)
                 {
                     tempRole = list_baby[j];
-                    break;
                 }
             }
             if (tempRole != null)
