@@ -464,7 +464,11 @@ public class babyPackMgr : gameModulebase {
         }
         baby = findFightBaby( uuid );
         if ( baby != null ) {
-            list_fightBabys.Remove( baby );
+            list_fightBabys[get_fight_baby_pos( uuid )] = null;
+            if ( baby.isCaptain == true ) {
+                teamMgr.Ins.ask_set_captain( dotaClient.Ins.theMe );
+                baby.isCaptain = false;
+            }
             gameEventCenter.Broadcast( gameEventCenter.BABY_PACK_UPDATE );
         }
         return false;
