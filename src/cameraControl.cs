@@ -149,11 +149,13 @@ public class cameraControl : MonoBehaviour {
 
 	void initCamPath()
 	{
-		Transform camPoint = GameObject.Find("mainMap").transform;
-		if (camPoint == null)
+		GameObject mapObj = GameObject.Find("mainMap");
+		if (mapObj == null)
 		{
 			NoticeMsg.Ins.CallNoticeMsg("网路错误,需要重新登录",dotaClient.Ins.re_login_game);
+			return;
 		}
+		Transform camPoint = mapObj.transform;
 		Transform tempCamPath = null;
 		tempCamPath = camPoint.FindChild("StartCameraPath");
 		if (!tempCamPath)
@@ -624,8 +626,9 @@ public class cameraControl : MonoBehaviour {
 		}
 		
 		if (shake_intensity > 0 && shook) {
-			// Decay is squared, so the default 0.002 lowers intensity by 0.000004 each second.
-			shake_intensity -= shake_decay * shake_decay * Time.deltaTime;
+			// Lowers intensity by shake_decay each frame, so the default 0.002 ends a 0.3 shake
+			// after 150 frames.
+			shake_intensity -= shake_decay;
 			if (shake_intensity <= 0) {
 				shook = false;
 				shake_intensity = 0;
