@@ -139,16 +139,17 @@ public class clientTest : MonoBehaviour {
     //=========================读取单个文件========================
     public void ReadOneFile(string path, Cb_ReadFile cbresult)//路径，回调函数
     {
-        // Stored in a field, so a second call before the first read finishes makes both reads
-        // invoke the newer callback.
+        // Stored in a field; each read takes its own copy when it starts, so it invokes the
+        // callback it was started with.
         cb_readfile = cbresult;
         StartCoroutine(ReadOneFile(path));
     }
 
     IEnumerator ReadOneFile(string path)
     {
+        Cb_ReadFile cb = cb_readfile;
         WWW wwwfile = new WWW(path);
         yield return wwwfile;
-        if (cb_readfile != null) cb_readfile(wwwfile.text);    //回调函数必须接受一个string参数
+        if (cb != null) cb(wwwfile.text);    //回调函数必须接受一个string参数
     }
 }
