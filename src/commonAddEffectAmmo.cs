@@ -123,7 +123,15 @@ public class commonAddEffectAmmo : xdSkillBase
                 di.damage = 0;
                 di.type2 = di.type = xdRolePropSpc.xdDamageTyp.physical;
                 di.attackType = xdRolePropSpc.xdDamageAttackTyp.physical;
-                xdAmmo theAmmo = xdAmmoMgr.inst.giveMeAmmoHitEnemy(mRole, mSkillTargetLg, shootAmmo.name, null, jianFeiSuDu, di, onAmmoHit);
+                var firedAt = mSkillTargetLg;
+                xdAmmo theAmmo = xdAmmoMgr.inst.giveMeAmmoHitEnemy(mRole, mSkillTargetLg, shootAmmo.name, null, jianFeiSuDu, di,
+                    (a, w, p) =>
+                    {
+                        var curTarget = mSkillTargetLg;
+                        mSkillTargetLg = firedAt;
+                        try { onAmmoHit(a, w, p); }
+                        finally { mSkillTargetLg = curTarget; }
+                    });
                 // Applied after creation, so this arc height speed overrides whatever the ammo
                 // manager set.
                 theAmmo.arcFlyHeightSpeed = jianFeiHuDu;
