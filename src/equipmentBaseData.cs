@@ -350,7 +350,7 @@ public class equipConfig
 			int quaInd = (int) qua;			
 			// Returns null when no quality row was ever read for this slot and quality.
 			equip_quality_need tmp = vec_qua_up_need[posInd - 1,quaInd - 1];
-			return tmp.list_res;
+			return tmp == null ? null : tmp.list_res;
 		}
 		return null;
 	}
