@@ -16,4 +16,6 @@ public enum event_type_id
 	eti_me_baby_2_open,
 	eti_me_baby_3_open,
 	eti_me_baby_4_open,
+	eti_me_skill_3_open,
+	eti_me_skill_4_open,
 }

@@ -136,7 +136,7 @@ public class gameEventMgr : gameModulebase
         // not the value held in tri. The last argument is event_pos: 0 here, 1 for the group
         // below.
         tri = new triggerEvent((int)event_type_id.eti_me_suicong_open, 0, open_suicong_lvl, 0, 0);
-        tri = new triggerEvent((int)event_type_id.eti_me_baoguo_open, 0, open_wenzhang_lvl, 0, 0);
+        tri = new triggerEvent((int)event_type_id.eti_me_baoguo_open, 0, open_baoguo_lvl, 0, 0);
         tri = new triggerEvent((int)event_type_id.eti_me_wenzhang_open, 0, open_wenzhang_lvl, 0, 0);
         tri = new triggerEvent((int)event_type_id.eti_me_shangcheng_open, 0, open_shangcheng_lvl, 0, 0);
         tri = new triggerEvent((int)event_type_id.eti_yindi_despawn, 0, open_yindi_lvl, 0, 0);
@@ -159,9 +159,9 @@ public class gameEventMgr : gameModulebase
         if (pos == 2)
             et = event_type_id.eti_me_skill_2_open;
         else if (pos == 3)
-            et = event_type_id.eti_me_baby_3_open;
+            et = event_type_id.eti_me_skill_3_open;
         else if (pos == 4)
-            et = event_type_id.eti_me_baby_4_open;
+            et = event_type_id.eti_me_skill_4_open;
         triggerEvent tri = new triggerEvent((int)et, 0, lvl, 0, 0);
     }
 
