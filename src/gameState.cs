@@ -52,6 +52,7 @@ public class gameState : MonoBehaviour
 			{
 				ui_gameOver.SetActive(false);
 				ui_gameStart.SetActive(true);
+				ui_gaming.SetActive(false);
 				// Going back to the start screen clears the match timer; gs_gameend leaves it, so
 				// the game-over screen can still read it.
 				gameStartTime=0;
