@@ -195,6 +195,12 @@ public class godEquipBase : itemBase
             curData = equipDB.Ins.getGodEquipDate(this.dataRef.real_id, cur_quality);
         }
 
+        if (curData == null)
+        {
+            UnityEngine.Debug.LogError("生阶规则错误： " + this.dataRef.real_id + "_" + cur_quality);
+            return null;
+        }
+
         godEquipBase ret = godEquipSys.Ins.createEquip_by_qLvl(curData.id, cur_qualityLvl, uuid, bornTime);
         return ret;
     }
