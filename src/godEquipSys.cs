@@ -1099,7 +1099,7 @@ public class godEquipSys :gameModulebase
 							// one in use.
 							if(heraldry == curHeraldryBase)
 							{
-								apply_godEquip_prop_to_mes();
+								update_heraldry_to_equip_list();
 							}
 							break;
 						}
