@@ -158,13 +158,14 @@ public class itemPackMgr
     }
 
     /// <summary>
-    /// Only list_items is cleared here; list_skills and list_rune keep their entries after a
+    /// list_items and list_skills are cleared here; list_rune keeps its entries after a
     /// re-login.
     /// </summary>
     public void re_login_game()
     {
         is_init = false;
         list_items.Clear();
+        list_skills.Clear();
     }
 
     public int get_empty_space()
@@ -179,9 +180,8 @@ public class itemPackMgr
         for (int i = 0; i < i_count; ++i)
         {
             itemPackObj<itemBase> itemPackObj = list_items[i];
-            // Matches item id 12 directly, not qkl_id, so this list and reduce_qkl_count can refer
-            // to different items.
-            if (itemPackObj.item_data.pack_type == item_type.it_item && itemPackObj.item_data.itemRef.id == 12)
+            // Matches qkl_id, the same item that reduce_qkl_count deducts.
+            if (itemPackObj.item_data.pack_type == item_type.it_item && itemPackObj.item_data.itemRef.id == qkl_id)
             {
                 list.Add(itemPackObj);
             }
@@ -528,7 +528,7 @@ public class itemPackMgr
     }
 
     /// <summary>
-    /// Undoes reduceItemList. A stack already removed is created again, but with uuID left at 0.
+    /// Undoes reduceItemList. A stack already removed is created again, with its item id as uuID.
     /// </summary>
     public void addItemList(List<foodList> list)
     {
@@ -549,6 +549,7 @@ public class itemPackMgr
 
                 itemPackObj<itemBase> xxItem = new itemPackObj<itemBase>();
                 xxItem.count = food_list.count;
+                xxItem.uuID = food_list.food.itemRef.id;
                 xxItem.item_data = food_list.food;
 
                 list_items.Add(xxItem);
