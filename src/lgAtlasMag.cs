@@ -146,6 +146,10 @@ public class lgAtlasMag : MonoBehaviour {
 		if(orAtlas!=null)
 		{
 			UIAtlas.Sprite sp1 = orAtlas.GetSprite(spriteName);
+			if(sp1 == null)
+			{
+				return null;
+			}
 			// The atlas and its material are both instantiated, so changing the texture never
 			// touches the shared source atlas.
 			UIAtlas tempAtlas = Instantiate(orAtlas) as UIAtlas;
