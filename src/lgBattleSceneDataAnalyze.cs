@@ -765,9 +765,9 @@ public class CreateMonsterByNoMonster
     //---------------------
     public void ClearWall()
     {
-		// This hides the wall of the wave just sent (batchId - 1). The bound check against batchId
-		// skips the last WallList entry.
-		if(batchId>0 && batchId<WallList.Count)
+		// This hides the wall of the wave just sent (batchId - 1). The bound check keeps batchId - 1
+		// inside WallList.
+		if(batchId>0 && batchId<=WallList.Count)
 		{	
              int wallid = WallList[batchId - 1];
              if (wallid > 0)
