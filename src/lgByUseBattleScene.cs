@@ -2095,7 +2095,8 @@ public class lgByUseBattleScene : MonoBehaviour
         }
         else
         {
-
+            b_TipResult = true;
+            b_ResultWin = false;
         }
     }
 
@@ -2348,7 +2349,8 @@ public class lgByUseBattleScene : MonoBehaviour
         }
         else
         {
-
+            b_TipResult = true;
+            b_ResultWin = false;
         }
     }
 
@@ -2367,7 +2369,8 @@ public class lgByUseBattleScene : MonoBehaviour
         }
         else
         {
-
+            b_TipResult = true;
+            b_ResultWin = false;
         }
 
     }
@@ -2520,14 +2523,15 @@ public class lgByUseBattleScene : MonoBehaviour
 
 
     /// <summary>
-    /// Clears the battle, then reloads the scene with thisMapInfo; the field is read after
+    /// Clears the battle, then reloads the scene with thisMapInfo; the field is kept before
     /// ClearBattleSceneLogic, which sets it to null.
     /// </summary>
     void CanLoadBattleScene()
     {
         WaitServerResult = false;
+        mapBaseInfo AMapInfo = thisMapInfo;
         ClearBattleSceneLogic();
-        xdBattleSceneLeader.inst.goBackGameScene(thisMapInfo);
+        xdBattleSceneLeader.inst.goBackGameScene(AMapInfo);
     }
 
     void NotCanLoadBattleScene()
