@@ -345,7 +345,7 @@ public class lgEquipMag : MonoBehaviour
 		NowShowpos = choosepos;
 		NowEqId = EqId;
 		// The returned quality is not clamped here, unlike the tile code. Quality 0 would index
-		// Head_Bottom[0] and read UI_QualityFrontColor[-1] below.
+		// Head_Bottom[0] and gets no name colour below.
 		int Eqq = GetEqInfoFromDb(choosepos,EqId,ref allDesInfo_name,ref allDesInfo_data,ref allDesInfo_Updata,ref EqName,ref EqLevel,ref ph_Atlas,ref ph_Sprite,ref quality_atlasBG,ref quality_spriteBG,ref quality_atlasFG,ref quality_spriteFG);
 		// The reinforce button state is recomputed on every refresh of the panel. ReinforceEq
 		// relies on this to re-enable itself after its own refresh.
@@ -365,9 +365,9 @@ public class lgEquipMag : MonoBehaviour
 		}
 		if(EqInfo_Name){
 			string NameColor =string.Empty;
-			// The name colour is picked by Eqq-1. The bound check only applies Eqq against Length,
-			// so Eqq equal to Length gets no colour tag.
-			if(Eqq<UIStringMag.inst.UI_QualityFrontColor.Length){
+			// The name colour is picked by Eqq-1. The bound check requires Eqq above 0 and below
+			// Length, so Eqq equal to Length gets no colour tag.
+			if(Eqq>0 && Eqq<UIStringMag.inst.UI_QualityFrontColor.Length){
 				NameColor =UIStringMag.inst.UI_QualityFrontColor[Eqq-1];
 			}
 			EqInfo_Name.text =NameColor +  EqName;
