@@ -181,7 +181,10 @@ public class lgHdCailiao :MonoBehaviour
     void Start()
     {
         // gengai must have a child named Label_XNum_Item0 that carries a UILabel.
-        UILabel t = gengai.transform.FindChild("Label_XNum_Item0").GetComponent<UILabel>();
-        t.text = UIStringMag.inst.ChangeOut;
+        if (gengai)
+        {
+            UILabel t = gengai.transform.FindChild("Label_XNum_Item0").GetComponent<UILabel>();
+            t.text = UIStringMag.inst.ChangeOut;
+        }
     }
 }
