@@ -560,6 +560,7 @@ public class lgHeraldryMag : MonoBehaviour {
 			if (!b_CreateTexiao) {
 				// Effects are instantiated only on the first refresh, when b_CreateTexiao is
 				// false. Later refreshes reuse the same particle objects.
+				if (tstr==string.Empty) HdParticles.Add(null);
 				if (tstr!=string.Empty) {
 					GameObject tempTexiao=Resources.Load(TexiaoPath+tstr,typeof(GameObject)) as GameObject;
 					GameObject tempTexiaoT=Instantiate(tempTexiao) as GameObject;
@@ -635,6 +636,7 @@ public class lgHeraldryMag : MonoBehaviour {
 			
 			string tstr=thisHd.refData.texiao;
 			if (!b_CreateTexiao) {
+				if (tstr==string.Empty) HdParticles.Add(null);
 				if (tstr!=string.Empty) {
 					GameObject tempTexiao=Resources.Load(TexiaoPath+tstr,typeof(GameObject)) as GameObject;
 					GameObject tempTexiaoT=Instantiate(tempTexiao) as GameObject;
@@ -653,6 +655,11 @@ public class lgHeraldryMag : MonoBehaviour {
 				HdStateByPosid[i]=1;
 			}else{
 				HdStateByPosid[i]=0;
+			}
+			//判断是否有等级限制
+			if (dotaClient.Ins.theMe.lvl<thisHd.refData.lvl_need||thisHd.refData.lvl_need==-1) {
+				ChooseHdCS[i].SetIconGray();
+				HdStateByPosid[i]=-1;
 			}
 		}
 		
@@ -674,11 +681,11 @@ public class lgHeraldryMag : MonoBehaviour {
 				thissp.color=new Color(1f,1f,1f,1f);
 				
 				
-				// HdParticles is indexed by slot. That only lines up when every emblem has a
-				// texiao effect, because slots with an empty texiao add no entry to the list.
-				HdParticles[i].Play();
+				// HdParticles is indexed by slot. Slots with an empty texiao hold a null entry,
+				// so the list stays aligned with the slots.
+				if (HdParticles[i]!=null) HdParticles[i].Play();
 				//只显示在DraggablePanel里
-				Material mater=HdParticles[i].gameObject.renderer.material;
+				Material mater=HdParticles[i]!=null?HdParticles[i].gameObject.renderer.material:null;
 				if (mater!=null) {
 					Vector4 clipV4=DraggablePanel.panel.clipRange;
 					// Maps the scroll panel's clip rectangle into the particle material so the
@@ -699,7 +706,7 @@ public class lgHeraldryMag : MonoBehaviour {
 					mater.SetVector("_ClipSharpness",sharpV2);
 				}
 			}else{
-				HdParticles[i].Stop();
+				if (HdParticles[i]!=null) HdParticles[i].Stop();
 				UISprite thissp=ChooseHdCS[i].transform.FindChild("BT_Emblem_Item0/BG_Map1").
 														GetComponent<UISprite>();
 				ChooseHdCS[i].SetMaskPanelShow(false);
