@@ -946,6 +946,7 @@ public class lgHeroMag : BaseItem
 			NowShowRoleInListId = NowShowRoleListNum -1;
 		}
 		ShowRoledata = HeroListSort[NowShowRoleInListId];
+		ShowHeroMsg.real_Id = ShowRoledata.prop.real_id;
 		ShowHeroMsg.Posid = NowShowRoleInListId;
 		lgHeroDefine.inst.ShowHeroMsg = ShowHeroMsg;
 		
@@ -960,6 +961,7 @@ public class lgHeroMag : BaseItem
 			NowShowRoleInListId = 0;
 		}
 		ShowRoledata = HeroListSort[NowShowRoleInListId];
+		ShowHeroMsg.real_Id = ShowRoledata.prop.real_id;
 		ShowHeroMsg.Posid = NowShowRoleInListId;
 		lgHeroDefine.inst.ShowHeroMsg = ShowHeroMsg;
 		UpdataNewRole();
@@ -1721,7 +1723,9 @@ public class lgHeroMag : BaseItem
                     NowShowRoleInListId = 0;
                 }
                 ShowRoledata = HeroListSort[NowShowRoleInListId];
+                ShowHeroMsg.real_Id = ShowRoledata.prop.real_id;
                 ShowHeroMsg.Posid = NowShowRoleInListId;
+                lgHeroDefine.inst.ShowHeroMsg = ShowHeroMsg;
                 UpdataNewRole();
             }
             else
