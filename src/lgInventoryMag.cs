@@ -31,7 +31,7 @@ public class lgInventoryMag : MonoBehaviour {
     /// </summary>
     private int MaxNumInOneHeap = 99; //每一堆物品最多数量
     /// <summary>
-    /// Keyed by the item's index in the pack list, not by the on-screen order.
+    /// Keyed by the entry's position in the list when it was built, one key per heap.
     /// </summary>
     private Dictionary<int, GameObject> ItemList = new Dictionary<int,GameObject>();    //物品对象列表(K:坐标 V:物品列表元素)
 
@@ -97,7 +97,7 @@ public class lgInventoryMag : MonoBehaviour {
         //初始化物品列表
         IniIvtListPlan();
 
-        if (NowChooseIvtPosId < 0 || NowChooseIvtPosId >= ItemList.Count)
+        if (!ItemList.ContainsKey(NowChooseIvtPosId))
         {
             NowChooseIvtPosId = 0;
         }
@@ -207,7 +207,8 @@ public class lgInventoryMag : MonoBehaviour {
                         // holds the atlas name, not a sprite.
                         TempItemQuality = TempItemQuality <= 0 ? 1 : TempItemQuality;
                         LI_IvtInfo.SetItemId(TempItemId);
-                        LI_IvtInfo.SetItemPosId(i);
+                        int TempKey = ItemList.Count;
+                        LI_IvtInfo.SetItemPosId(TempKey);
                         LI_IvtInfo.SetItemNum(TempNumInOneHeap);
                         LI_IvtInfo.SetShow('*' + TempNumInOneHeap.ToString());
                         LI_IvtInfo.SetShowIcon(str_Atlas, str_Sprite);
@@ -226,7 +227,7 @@ public class lgInventoryMag : MonoBehaviour {
                         
                         //进度条隐藏
                         LI_IvtInfo.SetItemChoose(false);
-                        ItemList.Add(i, IvtInfoItem);
+                        ItemList.Add(TempKey, IvtInfoItem);
                     }
                     else
                     {
