@@ -508,8 +508,11 @@ public class lgMailUiMag : MonoBehaviour {
 			{
 				MyOneMailInfo.RewardSucc();
 			}
-			MyMailMag.AwardMailList[rid].is_open = true;
-			MyMailMag.AwardMailList.RemoveAt(rid);
+			if(MyMailMag != null && rid != -1)
+			{
+				MyMailMag.AwardMailList[rid].is_open = true;
+				MyMailMag.AwardMailList.RemoveAt(rid);
+			}
 			UpdataShowUi();
 		}
 
