@@ -324,16 +324,17 @@ public class lgMainTeamMag : MonoBehaviour
 
             //资源管理器
 
+            if (RoleList[i].name.Contains(dotaClient.Ins.theMe.prop.fbxName) == true)
+            {
+                resourceBundleMgr.myInst.removeBundle(dotaClient.Ins.theMe.prop.fbxName, RoleList[i]);
+                continue;
+            }
+
             for (int j = 0; j < HeroCombatList.Count; j++)
             {
                 if (HeroCombatList[j] != null)
                 {
                     if (RoleList[i].name.Contains(HeroCombatList[j].prop.fbxName) == true)
-                    {
-                        resourceBundleMgr.myInst.removeBundle(HeroCombatList[j].prop.fbxName, RoleList[i]);
-                    }
-
-                    if (RoleList[i].name.Contains(dotaClient.Ins.theMe.prop.fbxName) == true)
                     {
                         resourceBundleMgr.myInst.removeBundle(HeroCombatList[j].prop.fbxName, RoleList[i]);
                     }
