@@ -365,7 +365,8 @@ public class lgMallMag : MonoBehaviour
         this.UpdataHasNum();
         this.SetBTActive();
         // A shop with an expire time counts down to closing, not to refresh. If neither time is
-        // positive, UpdataUITime keeps its earlier value.
+        // positive, the countdown is turned off.
+        this.UpdataUITime = false;
         if (this.ShowGoodsinfolist != null)
         {
             if (this.ShowGoodsinfolist.expireTime > 0)
