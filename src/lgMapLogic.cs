@@ -127,7 +127,7 @@ public class mapBaseInfo
         }
 
         //计算子地图
-        arr = str_sub_id.Split(',');
+        arr = str_sub_id.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
         int len = arr.Length;
         for (int i = 0; i < len; i++ )
         {
