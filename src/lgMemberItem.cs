@@ -97,7 +97,10 @@ public class lgMemberItem : MonoBehaviour
             // row LastLoginTime stays as it was.
             if (dotaClient.Ins.theMe.world_id == Member.world_id)
             {
-                Like_God_Button.SetActive(false);
+                if (Like_God_Button)
+                {
+                    Like_God_Button.SetActive(false);
+                }
                 return;
             }
 
