@@ -129,8 +129,8 @@ public class lgMusicPlayMag : MonoBehaviour {
             }
         }
 
-        // PlayOneShot leaves the clip unassigned, so after this StopMusic finds MusicRes null and
-        // does not stop the effects source.
+        // PlayOneShot leaves the clip unassigned; StopMusic checks the source itself, not
+        // MusicRes, to stop the effects source.
         MusicRes = null;
         return true;
     }
@@ -208,12 +208,12 @@ public class lgMusicPlayMag : MonoBehaviour {
     //停止播放当前音乐
     public void StopMusic()
     {
-        if (MusicRes != null)
+        if (MusicPlayer != null)
         {
             MusicPlayer.Stop();
             MusicRes = null;
         }
-        if (JuqingMusicRes != null)
+        if (JuqingPlayer != null)
         {
             JuqingPlayer.Stop();
             JuqingMusicRes = null;
