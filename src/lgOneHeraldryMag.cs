@@ -452,7 +452,7 @@ public class lgOneHeraldryMag : MonoBehaviour
         if (HDhasNum)
         {
             string colo = string.Empty;
-            if (!NowShowHd.skill.isOpen)
+            if (NowShowHd.skill == null || !NowShowHd.skill.isOpen)
             {
                 colo = UIStringMag.inst.UI_GrayColor;
             }
