@@ -23,6 +23,7 @@ public class lgPKChooseMag : MonoBehaviour
     private GameObject zoneMgr = null;
 
     private List<GameObject> roleObjList = new List<GameObject>();
+    private List<string> roleFbxList = new List<string>();
     private lgShowPlayerInfoEve[] ShowPlayerInfoEveList;
 
     public GameObject[] PKRoleObject;
@@ -187,17 +188,18 @@ public class lgPKChooseMag : MonoBehaviour
         }
 
 
-        // roleObjList[i] is matched with PKRoleList[i] by index to release the bundle. This only
-        // holds while every earlier slot produced a role. PKRoleList is set to null afterwards, so
+        // roleFbxList[i] holds the model name of roleObjList[i], used to release the bundle.
+        // PKRoleList is set to null afterwards, so
         // this must run before GetPKRoleInfo.
         for (i = 0; i < roleObjList.Count; i++)
         {
             roleObjList[i].transform.Find("lbi").SendMessage("DestroySelf");
             roleObjList[i].SetActive(false);
             roleObjList[i].transform.parent = null;
-            resourceBundleMgr.myInst.removeBundle(PKRoleList[i].player.prop.fbxName, roleObjList[i]);
+            resourceBundleMgr.myInst.removeBundle(roleFbxList[i], roleObjList[i]);
         }
         roleObjList.Clear();
+        roleFbxList.Clear();
         PKRoleList = null;
 
 
@@ -241,6 +243,7 @@ public class lgPKChooseMag : MonoBehaviour
 								PKRoleObject[i].GetComponent<lgShowPlayerInfoEve>().playerData = PKRoleList[i];
                                 PKRoleFight[i].text = PKRoleList[i].GetFightValue().ToString();
                                 roleObjList.Add(role);
+                                roleFbxList.Add(PKRoleList[i].player.prop.fbxName);
                                 ShowPlayerInfoEveList[i].SetRoleInfo(PKRoleList[i]);
                             }
 
