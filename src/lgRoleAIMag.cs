@@ -110,6 +110,10 @@ public class lgRoleAIMag : MonoBehaviour
 	
 	public void OnDestroy()
 	{
+		if(MyLogic != null)
+		{
+			MyLogic.nXzFuncBySwitchTargetList.Remove(DoChangeAttackTarget);
+		}
 		thisRoleData     = null;
 		MyLogic          = null; 
 		AttackTarget     = null;
