@@ -120,6 +120,11 @@ public class lgSetCaptionUiMag : MonoBehaviour
                 }
             }
         }
+        int filledCount = (HeroCombatList != null && HeroCombatList.Count > 0) ? HeroCombatList.Count : 1;
+        for (int i = filledCount; i < showitemlist.Count; i++)
+        {
+            SetInfo(null, showitemlist[i]);
+        }
     }
 
     void SetInfo(normalRoleBase thisrole, lgInfoItem thisitem)
@@ -192,7 +197,7 @@ public class lgSetCaptionUiMag : MonoBehaviour
         int index = ids[1];
         showitemlist[index].setItemCanUse(true, 1);
         normalRoleBase thishero = dotaClient.Ins.theMe;
-        if (index > 0 && index <= HeroCombatList.Count)
+        if (index > 0 && index < HeroCombatList.Count)
         { thishero = HeroCombatList[index]; }
 
         if (thishero != null)
