@@ -68,13 +68,10 @@ public class lgStarAnimaMag : MonoBehaviour
             }
             else
             {
-                if (useOneStarTime > 0)
+                useOneStarTime -= Time.deltaTime;
+                if (useOneStarTime <= 0)
                 {
-                    useOneStarTime -= Time.deltaTime;
-                    if (useOneStarTime <= 0)
-                    {
-                        CheckNeedStarPlayer();
-                    }
+                    CheckNeedStarPlayer();
                 }
             }
         }
