@@ -21,6 +21,9 @@ public class lgTimerMag : MonoBehaviour {
 				get {
 						if (!Inst) {
 								GameObject thisObj = GameObject.Find("MainGameLogic");
+								if (!thisObj) {
+										thisObj = new GameObject("MainGameLogic");
+								}
 								
 								if (thisObj) {
 										Inst = thisObj.GetComponent<lgTimerMag>();
