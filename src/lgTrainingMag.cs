@@ -729,7 +729,7 @@ public class lgTrainingMag : MonoBehaviour
                             supportSys.Ins.getFriendSupports();
                             if (supportSys.Ins.dic_supports.Count <= 0)
                             {
-                                HasTipList.RemoveAt(NowCheckTipId);
+                                HasTipList.Remove(tipId);
                                 //向发送给数据库  现在可以做的引导编号, 向服务器
                                 SendServerHasTipThis();
                                 isCanTip = false;
