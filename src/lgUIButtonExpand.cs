@@ -76,8 +76,8 @@ public class lgUIButtonExpand : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Restores only after a successful grey swap, reloading the atlas by the name saved at that
-	/// time.
+	/// Re-enables the collider; restores the atlas only after a successful grey swap, reloading
+	/// it by the name saved at that time.
 	/// </summary>
 	public void SetButtonNormal(bool changeBtName)
 	{
@@ -92,6 +92,14 @@ public class lgUIButtonExpand : MonoBehaviour
 			if( changeBtName && null != ButtonName )
 			{
 				ButtonName.text = BtName ;
+			}
+		}
+		else if( ButtonBG )
+		{
+			BoxCollider l_BoxCollider = gameObject.GetComponent<BoxCollider>();
+			if( null != l_BoxCollider )
+			{
+				l_BoxCollider.enabled = true ;
 			}
 		}
 	}
