@@ -934,6 +934,9 @@ public class lgUIExamMag : MonoBehaviour {
 	}
 	
 	private void UpdatazhengrongUI() {
+		if (Nowteamr == null) {
+			return;
+		}
 		int i = 0;
 		int j;
 		
