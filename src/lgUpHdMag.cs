@@ -646,8 +646,9 @@ public class lgUpHdMag : MonoBehaviour {
 		List<godEquipBase> hasCailiao = itemPackMgr.Ins.get_all_conform_godEquip(cailiao);
 		for(int i = 0; i < hasCailiao.Count; i++)
 		{
-			// The current pick and the equipment being upgraded are left out of the swap list.
-			if(i == NowChangeId[0] || hasCailiao[i].uuid == NowShowHdPartInfo.uuid)
+			// The current pick, picks for other slots and the equipment being upgraded are left
+			// out of the swap list.
+			if(i == NowChangeId[0] || hasCailiao[i].uuid == NowShowHdPartInfo.uuid || useCailiaoUUid.Contains(hasCailiao[i].uuid))
 			{
 				continue;
 			}
@@ -690,11 +691,12 @@ public class lgUpHdMag : MonoBehaviour {
 		List<godEquipCailiao> CailiaoNeed = NowShowHdPartInfo.get_quality_up_need();
 		godEquipCailiao cailiao = CailiaoNeed[NowChangeId[1]];
 		List<godEquipBase> hasCailiao = itemPackMgr.Ins.get_all_conform_godEquip(cailiao);
-		// Only the chosen index changes here. useCailiaoUUid keeps the uuid of the first pick.
+		// The chosen index and the slot's uuid in useCailiaoUUid both change here.
 		PlayerChooseCailiao[NowChangeId[1]] = id[1];
 		lgHdCailiao lgch = CailiaoCS[NowChangeId[1]];
 		
 		godEquipBase oneGodEquip = hasCailiao[id[1]];
+		useCailiaoUUid[NowChangeId[1]] = oneGodEquip.uuid;
 		lgch.SetId (id[1]);
 		lgch.SetIcon(oneGodEquip.dataRef.icon_atlas,oneGodEquip.dataRef.icon_spriteName);
 		int quitly = oneGodEquip.dataRef.quality;
