@@ -52,7 +52,10 @@ public class lgUpWordEffect : MonoBehaviour
     }
     void OnDestroy()
     {
-        Ins = null;
+        if (Ins == this)
+        {
+            Ins = null;
+        }
     }
 
     /// <summary>
