@@ -674,6 +674,7 @@ public class lgyuanzhenMag : MonoBehaviour
 		{
 			Loading.Ins.StopLoading();
 			inRefresh = false;
+			showRewardNoticeUI = false;
 		}
 	}
 	private bool showRewardNoticeUI = false;
