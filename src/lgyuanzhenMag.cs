@@ -478,14 +478,15 @@ public class lgyuanzhenItem : MonoBehaviour {
 		}
 		else
 		{
-			// The model is detached and its bundle released before the reference is kept, so
-			// showing the role again reuses the same object.
+			// The model is detached, its bundle released and the reference cleared, so showing
+			// the role again creates a new object.
 			if(hascreateroleobj != null)
 			{
 				((Transform)hascreateroleobj.transform.Find("lbi")).SendMessage("DestroySelf");
 				hascreateroleobj.SetActive(false);
 				hascreateroleobj.transform.parent  = null;
 				resourceBundleMgr.myInst.removeBundle(showplayer.player.prop.fbxName,hascreateroleobj);
+				hascreateroleobj = null;
 			}
 			RoleObj.SetActive(isshow);
 			
