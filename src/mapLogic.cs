@@ -74,12 +74,13 @@ public class mapLogic
     }
 
     /// <summary>
-    /// dic_epic_Buy is left as is here.
+    /// dic_epic_Buy is cleared here as well.
     /// </summary>
     public void re_login_game()
     {
         dic_map_star.Clear();
         dic_epic.Clear();
+        dic_epic_Buy.Clear();
         list_elite_victory.Clear();
         isInitNet = false;
         this.curAreaID = 1;
@@ -211,8 +212,8 @@ public class mapLogic
     }
 
     /// <summary>
-    /// Run counts are always written; purchase counts only when above zero, so an older purchase
-    /// entry is never reset to zero.
+    /// Run counts and purchase counts are always written, so a purchase count the server has reset
+    /// to zero is reset here too.
     /// </summary>
     public void initEpicTimes(List<object> list)
     {
@@ -223,11 +224,7 @@ public class mapLogic
             int times = System.Convert.ToInt32(tmp["times"]);
             int buytimes = System.Convert.ToInt32(tmp["buytimes"]);
             updateEpicTimes(ID, times);
-            
-            if (buytimes > 0)
-            {
-                updateBuyEpicTimes(ID, buytimes);
-            }
+            updateBuyEpicTimes(ID, buytimes);
 
         }
     }
@@ -253,10 +250,7 @@ public class mapLogic
             int times = System.Convert.ToInt32(tmp["times"]);
             int buytimes = System.Convert.ToInt32(tmp["buytimes"]);
             updateEpicTimes(ID, times);
-            if (buytimes > 0)
-            {
-                updateBuyEpicTimes(ID, buytimes);
-            }
+            updateBuyEpicTimes(ID, buytimes);
         }
     }
 
@@ -342,7 +336,7 @@ public class mapLogic
                 curNormalLevelID = last_ask_map_pos;    //把当前进度刷成刚打过的
                 if (curNormalLevelID == max_count)
                 {
-                    if (curAreaID < max_area_id + 1)
+                    if (curAreaID < max_area_id + 1 && mapBaseDB.Ins.HasArea(curAreaID + 1))
                     {
                         curAreaID++;
                         curNormalLevelID = 0;
