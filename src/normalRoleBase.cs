@@ -1644,11 +1644,11 @@ public List<item_up_need> get_quality_up_need_SB()
 		for(int i = 0; i < SM_PROP.Count; i++)
 		{
 			if(SM_PROP[i].prop_id==xdRolePropSpc.enuXdRoleProp.rpMagicAttack){
-				se = prop.magic + SM_PROP[i].real_value;
+				se = prop.skillAttack + SM_PROP[i].real_value;
 				return (int)se;
 			}
 		}
-		return (int)prop.magic;
+		return (int)prop.skillAttack;
 	}
 	public int get_magicdefense_SM()
 	{
