@@ -78,7 +78,7 @@ public class resourceBundleMgr{
                     }
 
                     // Handing out a copy raises the use count; returning the bare prefab does not.
-                    if (getInstCopy)
+                    if (tmp != null && getInstCopy)
                     {
                         tmp = Object.Instantiate(tmp) as GameObject;
                         tmpB.useCount++;
@@ -124,7 +124,7 @@ public class resourceBundleMgr{
                 resource.name = name;
                 // A bundle opened without handing out a copy is stored with a use count of zero,
                 // so the next lookup for a different name unloads it.
-                if (getInstCopy)
+                if (tmp != null && getInstCopy)
                 {
                     tmp = Object.Instantiate(tmp) as GameObject;
                     resource.useCount = 1;
