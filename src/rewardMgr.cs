@@ -174,7 +174,7 @@ public class rewardMgr : gameModulebase
 			int progress = Convert.ToInt32(netMsg["progress"]);
 			bool received = Convert.ToBoolean(netMsg["received"]);
 
-			speRewardBase ret = get_pay_reward(id);
+			speRewardBase ret = id == first_pay_id ? _get_rwd_by_id(list_first_pays, id) : get_pay_reward(id);
 			if(ret == null)
 			{
 				ret = new speRewardBase();
@@ -187,9 +187,8 @@ public class rewardMgr : gameModulebase
 					Debug.LogError("充值奖励未找到描述：" + id);
 					continue;
 				}
-				// The first-pay id goes only to list_first_pays and at most once. get_pay_reward
-				// searches only list_pays, so this id is rebuilt on every sync, and each later
-				// object is updated but never stored.
+				// The first-pay id goes only to list_first_pays and at most once. Later syncs find
+				// it there and update the stored entry.
 				if(id == first_pay_id)
 				{
 
