@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;  //使用列表
 using System;   //系统类
+using System.Globalization;
 
 /// <summary>
 /// Static role stats read from config text, plus fields derived from that text by initTable and
@@ -269,6 +270,11 @@ public class roleBaseData
         copy.BGdescribe = this.BGdescribe;
         copy.damage_reduction = this.damage_reduction;
         copy.s_teancity = this.s_teancity;
+        copy.MaxSoul = this.MaxSoul;
+        copy.biology_type = this.biology_type;
+        copy.magic = this.magic;
+        copy.list_upgrage_cfg = new List<int>(this.list_upgrage_cfg);
+        copy.list_upgrage_cfg_SB = new List<item_up_need>(this.list_upgrage_cfg_SB);
 
         // The copy is re-derived from its config strings rather than by copying the p_* objects.
         // icon and music_cfg must be non-null, and each parsed string must be non-null, or Split
@@ -384,13 +390,13 @@ public class roleBaseData
     private void _parse_two_prop(string str, propTwo prop)
     {
         // The expected format is "base,add". On a part-count mismatch, prop keeps its earlier
-        // values and only an error is logged. Convert.ToSingle uses the current culture, so a
-        // decimal point written with '.' can fail or misparse under some locales.
+        // values and only an error is logged. Values are parsed with the invariant culture, so
+        // '.' is the decimal point.
         string[] str_temp = str.Split(',');
         if (str_temp.Length == 2)
         {
-            prop.pBase = Convert.ToSingle(str_temp[0]);
-            prop.pAdd = Convert.ToSingle(str_temp[1]);
+            prop.pBase = Convert.ToSingle(str_temp[0], CultureInfo.InvariantCulture);
+            prop.pAdd = Convert.ToSingle(str_temp[1], CultureInfo.InvariantCulture);
         }
         else
         {
@@ -418,10 +424,10 @@ public class roleBaseData
         string[] str_temp = str.Split(',');
         if (str_temp.Length == 4)
         {
-            prop.pBase = Convert.ToSingle(str_temp[0]);
-            prop.pQuaAdd = Convert.ToSingle(str_temp[1]);
-            prop.pLvlAdd = Convert.ToSingle(str_temp[2]);
-            prop.pLvlBase = Convert.ToSingle(str_temp[3]);
+            prop.pBase = Convert.ToSingle(str_temp[0], CultureInfo.InvariantCulture);
+            prop.pQuaAdd = Convert.ToSingle(str_temp[1], CultureInfo.InvariantCulture);
+            prop.pLvlAdd = Convert.ToSingle(str_temp[2], CultureInfo.InvariantCulture);
+            prop.pLvlBase = Convert.ToSingle(str_temp[3], CultureInfo.InvariantCulture);
         }
         else
         {
