@@ -63,12 +63,12 @@ public class runeCfg : gameModulebase {
     }
 
     /// <summary>
-    /// The weight sum is left as it was, so entries added after this call count on top of the old
-    /// total.
+    /// The weight sum is reset to zero, so entries added after this call start a new total.
     /// </summary>
     public void ClearInfo()
     {
         list_runeInfo.Clear();
         list_ids.Clear();
+        quanzhongsum = 0;
     }
 }
