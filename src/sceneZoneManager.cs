@@ -317,6 +317,22 @@ public class sceneZoneManager : MonoBehaviour {
 
 						}
 					}
+
+					if(oType != xdMapZoneSpc.enuZoneObjectStyle.noObject)
+					{
+						xdMapZoneSpc.zoneObjectTyp zItem = new xdMapZoneSpc.zoneObjectTyp();
+						zItem.obj		= go ; 
+						zItem.style 	= oType ;
+
+						zItem.radRange 	= ((BoxCollider)zItem.cld).extents.x;
+						objList.Add(zItem); 
+						xdAIGridPathFind.inst.setBuildStaticGridBlock(zItem,true);
+
+						if(go.name.Contains("XDZA"))
+						{
+							zkgoTypeList.Add(zItem); 
+						}
+					}
 				}
 			
 			}
@@ -411,6 +427,8 @@ public class sceneZoneManager : MonoBehaviour {
 		// 处理mainCamera
 		mainCameraBack = GameObject.Find("MainCameraBack").GetComponent<Camera>();
 		mainCamera  = Camera.mainCamera;
+		if(camZoneObject == null)
+			camZoneObject = new xdMapZoneSpc.zoneObjectTyp();
 		camZoneObject.obj 		= mainCamera.transform.gameObject;
 		camZoneObject.style 	= xdMapZoneSpc.enuZoneObjectStyle.sceneCam;
 		// The camera is registered once with a forced update. Update then re-places it each frame.
@@ -469,6 +487,7 @@ public class sceneZoneManager : MonoBehaviour {
 			zItem = mZoneList[ii];
 			zItem.onDestroy();
 		}
+		mZoneList.Clear();
 		camZoneObject.onDestroy();
 		camZoneObject = null;
 
