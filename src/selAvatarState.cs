@@ -20,7 +20,7 @@ public class selAvatarState : stateBase
 	
 	public override void onUpdate()
 	{
-		base.onLeave ();
+		base.onUpdate ();
 	}
 	
 	public override void onLeave()
