@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 //技能升级所需的道具数目
 public partial class skillConfig{
@@ -42,8 +43,8 @@ public partial class skillConfig{
         {
             for( int i  = 0; i < tm.Length; i++)
             {
-                // float.Parse uses the current culture and throws on malformed text.
-                type_modify[i] = float.Parse(tm[i]);
+                // float.Parse uses the invariant culture and throws on malformed text.
+                type_modify[i] = float.Parse(tm[i], CultureInfo.InvariantCulture);
             }
         }
         else
@@ -56,7 +57,7 @@ public partial class skillConfig{
         {
             for( int i = 0; i < qm.Length; i++)
             {
-                qua_modify[i] = float.Parse(qm[i]);
+                qua_modify[i] = float.Parse(qm[i], CultureInfo.InvariantCulture);
             }
         }
         else
