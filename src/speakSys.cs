@@ -138,7 +138,8 @@ public class speakSys : gameModulebase {
     }
     public void OnEnter_world(JsonObject result)
     {
-        // Once this is set, ask_speak_gate does nothing until re_login_game clears it.
+        // Once this is set, ask_speak_gate does nothing until re_login_game or
+        // re_ask_login_speak_server clears it.
         is_first_enter_world = true;
         set_channel_world(2);
         Debug.LogError("OnEnter_world" + result);
@@ -197,6 +198,7 @@ public class speakSys : gameModulebase {
     }
 
     public void re_ask_login_speak_server() {
+        is_first_enter_world = false;
         _clear_pomelo();
     }
 
