@@ -579,10 +579,10 @@ public class helpFunction
 
 
     /// <summary>
-    /// The whole parse sits inside a catch that swallows errors. If a key fails to convert, the
-    /// fields after it keep their previous values and no error surfaces.
+    /// The whole parse sits inside a catch that logs errors. If a key fails to convert, the fields
+    /// after it keep their previous values and false is returned.
     /// </summary>
-    public static void initPlyerInfo( ref js_game_user_login_data data, IDictionary pin )
+    public static bool initPlyerInfo( ref js_game_user_login_data data, IDictionary pin )
     {
     
         try {
@@ -626,8 +626,11 @@ public class helpFunction
             } else {
                 data.status = dotaClient.Ins.theMe.status;
             }
-        } catch {
+        } catch ( Exception e ) {
+            Debug.LogError( "玩家信息解析错误: " + e );
+            return false;
         }
+        return true;
 
           
 
@@ -1368,9 +1371,9 @@ public class helpFunction
 
         js_game_user_login_data loginData;
         loginData = new js_game_user_login_data();
-        initPlyerInfo( ref loginData, indo);
+        bool infoOk = initPlyerInfo( ref loginData, indo);
         // 同步玩家数据
-        if (dotaClient.Ins.theMe != null  ) {
+        if (dotaClient.Ins.theMe != null && infoOk ) {
             dotaClient.Ins.update_me_net_data( loginData );
         }
         // 同步限购信息
