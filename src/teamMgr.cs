@@ -1135,9 +1135,8 @@ public class teamMgr : gameModulebase
 
     private void CheckMainTeamInfo()
     {
-        // The main team is assumed to be the current fight team; this throws if there is no fight
-        // team or its roles list is empty.
-        teamr myteam = get_fight_teamr();
+        // The main team is team 1; this throws if there is no team 1 or its roles list is empty.
+        teamr myteam = get_teamr(1);
         // Slot 0 of the main team is kept for the player's own character. If another role sits
         // there, it moves to the first empty slot from index 1 on; if none is empty that role
         // drops out of the team entirely.
@@ -1477,7 +1476,7 @@ public class buffData
         prop3 = new buffProp();
     }
 
-    public  buffData(buffData sur)
+    public  buffData(buffData sur) : this()
     {
         ID = sur.ID;
         name = sur.name;
