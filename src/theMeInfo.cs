@@ -151,12 +151,13 @@ public class theMeInfo : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sets only ShowType. If ShowInfoBase is still null, updateInfo returns without drawing
-	/// anything.
+	/// Sets ShowType and points ShowInfoBase at the local player. If there is no local player yet,
+	/// updateInfo returns without drawing anything.
 	/// </summary>
 	public void SetShowPlayerInfo()
 	{
 		ShowType = ShowInfoRoleType_.RolePlayer;
+		this.ShowInfoBase = dotaClient.Ins.theMe;
 		this.HasSetData = true;
 		updateInfo();
 	}
