@@ -661,7 +661,7 @@ public class ui7DayMag : MonoBehaviour {
 			bottom.spriteName=	equipDefine.SoulQuality_Head_Bottom[quality];
 			break;
 		}
-		if(itemFx1[curItemNumber-1] && itemFx1Preb != null)
+		if(!itemFx1[curItemNumber-1] && itemFx1Preb != null)
 		{
 			GameObject go = GameObject.Instantiate(itemFx1Preb) as GameObject;
 			go.transform.parent			= iiei1.transform;
@@ -673,7 +673,7 @@ public class ui7DayMag : MonoBehaviour {
 			ps.gameObject.SetActive(false);
 			itemFx1[curItemNumber-1] = ps;
 		}
-		if(itemFx2[curItemNumber-1] && itemFx2Preb != null)
+		if(!itemFx2[curItemNumber-1] && itemFx2Preb != null)
 		{
 			GameObject go = GameObject.Instantiate(itemFx2Preb) as GameObject;
 			go.transform.parent			= iiei1.transform;
@@ -685,7 +685,7 @@ public class ui7DayMag : MonoBehaviour {
 			ps.gameObject.SetActive(false);
 			itemFx2[curItemNumber-1] = ps;
 		}
-		if(itemFx3[curItemNumber-1] && itemFx3Preb != null)
+		if(!itemFx3[curItemNumber-1] && itemFx3Preb != null)
 		{
 			GameObject go = GameObject.Instantiate(itemFx3Preb) as GameObject;
 			go.transform.parent			= lingquBtn.transform;
