@@ -388,14 +388,14 @@ public class xdAIGridPathFind : MonoBehaviour
 
     /// <summary>
     /// openList is a binary min-heap on fv, walked with 1-based positions: the item at position n
-    /// has its parent at ceil(n/2). A new item sifts up until its parent's fv is not larger.
+    /// has its parent at floor(n/2). A new item sifts up until its parent's fv is not larger.
     /// </summary>
     private void myOpenListAdd(xdGrid grid)
     {
         openList.Add(grid);
 
         int n = openList.Count;
-        int ln = Mathf.CeilToInt(n * 0.5f);
+        int ln = n / 2;
         xdGrid tmpP = null, tmpC = null;
 
         while (n > 1)
@@ -412,7 +412,7 @@ public class xdAIGridPathFind : MonoBehaviour
                 break;
             }
             n = ln;
-            ln = Mathf.CeilToInt(n * 0.5f);
+            ln = n / 2;
         }
     }
 
@@ -876,7 +876,7 @@ public class xdAIGridPathFind : MonoBehaviour
                             {
                                 // Each picked spot's 3x3 is marked blocked for the rest of the
                                 // scan so later picks cannot overlap it, and unmarked once enough
-                                // are found.
+                                // are found or the scan ends.
                                 fillRangeGrid(g1, true);
                                 saveGridList.Add(g1);
                                 gList.Add(g1);
@@ -938,6 +938,11 @@ public class xdAIGridPathFind : MonoBehaviour
             curW += 2;
             curH += 2;
         }
+        for (int ii = 0; ii < saveGridList.Count; ii++)
+        {
+            fillRangeGrid(saveGridList[ii], false);
+        }
+        saveGridList.Clear();
     }
 
 
@@ -1112,7 +1117,7 @@ public class xdAIGridPathFind : MonoBehaviour
             for (int i = 0; i < mlen; i++)
             {
                 distra += HALFGRIDSIZE;
-                wldPos = Vector3.Lerp(s, e, distra);
+                wldPos = Vector3.Lerp(s, e, distra / wlen);
                 Vector2 v22 = transWorldPosToGridPos(wldPos);
                 int cx = (int)v22.x;
                 int cy = (int)v22.y;
@@ -1188,7 +1193,7 @@ public class xdAIGridPathFind : MonoBehaviour
                 }
             }
         }
-        else if (isViewWithBuildTargetGrid(tgZo, mySelf, fView))
+        else if (isViewWithBuildTargetGrid(tgZo, mySelf, Mathf.Sqrt(fView)))
         {
             return true;
         }
@@ -1232,7 +1237,7 @@ public class xdAIGridPathFind : MonoBehaviour
                 }
             }
         }
-        else if (isViewWithBuildTargetGrid(mySelf, tgZo, fView))
+        else if (isViewWithBuildTargetGrid(mySelf, tgZo, Mathf.Sqrt(fView)))
         {
             return true;
         }
