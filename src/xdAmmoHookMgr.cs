@@ -75,6 +75,7 @@ public class xdAmmoHookMgr : MonoBehaviour
             {
                 am.geroy = new GameObject();
                 am.geroy.name = "emptyAmmo";
+                am.ammoName = ammoGeroy;
             }
             else
             {
