@@ -670,6 +670,7 @@ public class xdAmmo
                 {
                     funcHandleOverHit(this, applyManLg, true);
                 }
+                isReturnAmmo = false;
                 deactive();
 				checkColliderNotify(true,timerOverFlag);
 				return;
