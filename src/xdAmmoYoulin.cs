@@ -296,12 +296,16 @@ public class xdAmmoYoulin : MonoBehaviour
 
                         // The guard point keeps moving around the owner even while the spirit
                         // loops in place.
-                        panxuanAngle           += Time.deltaTime * panxuanSpeedCur;
+                        panxuanAngle           += Time.deltaTime * panxuanSpeedCur * orgPanxuan;
                         if (panxuanAngle >= 360.0f)
                         {
                             panxuanAngle -= 360.0f;
                         }
-                        xiangduiOrg             = Quaternion.AngleAxis(panxuanAngle*orgPanxuan, Vector3.up) * Vector3.forward;
+                        else if (panxuanAngle < 0.0f)
+                        {
+                            panxuanAngle += 360.0f;
+                        }
+                        xiangduiOrg             = Quaternion.AngleAxis(panxuanAngle, Vector3.up) * Vector3.forward;
                     }
                     else
                     {
