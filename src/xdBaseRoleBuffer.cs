@@ -30,6 +30,7 @@ public class xdBaseRoleBuffer {
 	public List<xdRolePropSpc.xdRoleProp> propChgListAdd = new List<xdRolePropSpc.xdRoleProp>(0);
 		
 	private bool haveShield = false, haveMagicShield = false,haveResistShield=false;
+	private bool stunApplied = false;
 	private float lastRoleHit;
 	private float lastRoleHitSort;
 	public bool isDestroy=false;
@@ -407,12 +408,14 @@ public class xdBaseRoleBuffer {
 				boo = true;
 				break;
 			case contorlType.st_stun:
-				if(roleLg.nXzCtrlRoleSkillNoControl>0){
+				if(open && roleLg.nXzCtrlRoleSkillNoControl>0){
 					//try to add number pic to head: debuff effect failed signal
 					xdBattleNumberMgr.inst.setNumberOnRoleHead(roleLg, 34, enuXdBattleNumberStyle.white, enuXdBattleNumberSignStyle.nullg, false, roleLg.footMan.transform.position, xdBattleNumberMgr.CHNOFFSET);
 					return false;
 				}
-				roleLg.setCtrlRoleStun(open);
+				if(open || stunApplied)
+					roleLg.setCtrlRoleStun(open);
+				stunApplied = open;
 				boo = true;
 				break;
 			case contorlType.st_sleep:
