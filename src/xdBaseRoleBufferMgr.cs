@@ -20,6 +20,7 @@ public class xdBaseRoleBufferMgr : MonoBehaviour
 				if( goTemp != null )
 				{
 					xdBaseRoleBufferMgr at = goTemp.GetComponent<xdBaseRoleBufferMgr>();
+					Inst = at;
 					if( at == null )
 					{
 						Inst = goTemp.AddComponent<xdBaseRoleBufferMgr>();
