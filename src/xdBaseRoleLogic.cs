@@ -800,7 +800,7 @@ public class xdBaseRoleLogic : footManLogic
 		nXzFuncByAfterDamageList.Clear();
 		nXzFuncByDisappearList.Clear();
 
-		for (int i = 0; i < nXzCtrlRoleStun; i++)
+		while (nXzCtrlRoleStun > 0)
 			setCtrlRoleStun(false);
 
 		endSkill(true);
@@ -1264,7 +1264,7 @@ public class xdBaseRoleLogic : footManLogic
 				{
 					zoTyp = rbList[i];
 					xdBaseRoleLogic lg = zoTyp.ftLg as xdBaseRoleLogic;
-					if (!lg || lg.isRoleDead() || lg.mRecycleFlag || zoTyp == selfInZone || lg.nXzCtrlRoleNoBySelected < 1)
+					if (!lg || lg.isRoleDead() || lg.mRecycleFlag || zoTyp == selfInZone || lg.nXzCtrlRoleNoBySelected > 0)
 						continue;
 					if (checkTargetRelative(lg) == xdRolePropSpc.enuXdCampState.against)
 					{
@@ -1360,7 +1360,7 @@ public class xdBaseRoleLogic : footManLogic
 				{
 					xdMapZoneSpc.zoneObjectTyp zoTyp = sceneZoneManager.inst.zoneRBObjList[i];
 					xdBaseRoleLogic lg = zoTyp.ftLg as xdBaseRoleLogic;
-					if (!lg || lg.isRoleDead() || lg.mRecycleFlag || zoTyp == selfInZone || lg.nXzCtrlRoleNoBySelected < 1)
+					if (!lg || lg.isRoleDead() || lg.mRecycleFlag || zoTyp == selfInZone || lg.nXzCtrlRoleNoBySelected > 0)
 						continue;
 					if (checkTargetRelative(lg) == xdRolePropSpc.enuXdCampState.against)
 					{
