@@ -96,6 +96,12 @@ public class xdBaseRoleLogicHealthTip : MonoBehaviour
     public void setHealthTipSort(xdRolePropSpc.enuXdCampState sort)
     {
         Texture pMat = null;
+        if (gTexHealthRed == null)
+        {
+            gTexHealthRed = Resources.Load("tex/xuetiao/UI_HP_S_Red") as Texture2D;
+            gTexHealthGreen = Resources.Load("tex/xuetiao/UI_HP_S_Green") as Texture2D;
+            gTexHealthYellow = Resources.Load("tex/xuetiao/UI_HP_S_Yellow") as Texture2D;
+        }
 
         switch (sort)
         {
@@ -124,9 +130,17 @@ public class xdBaseRoleLogicHealthTip : MonoBehaviour
         // The old bar's visibility is read before it is destroyed, so the new style shows or hides
         // the same way.
         bool bActive = false;
+        Vector3 tNameScale = Vector3.one;
+        Vector3 tNamePos = Vector3.zero;
         if (mHealthTip)
         {
             bActive = mHealthTip.activeInHierarchy;
+            if (mNameText)
+            {
+                tNameScale = mNameText.transform.localScale;
+                tNamePos = mNameText.transform.localPosition;
+                mNameText.transform.parent = null;
+            }
             // mHealthTip must be nulled here, because creathSelfHealthTip returns early while a
             // bar exists.
             Object.Destroy(mHealthTip);
@@ -146,6 +160,14 @@ public class xdBaseRoleLogicHealthTip : MonoBehaviour
             case 4:
                 creathSelfHealthTip("UI_HP_BLD_A");
                 break;
+        }
+        if (mNameText && mHealthTip)
+        {
+            mNameText.gameObject.layer = mHealthTip.layer;
+            mNameText.transform.parent = mHealthTip.transform;
+            mNameText.transform.localScale = tNameScale;
+            mNameText.transform.localPosition = tNamePos;
+            mNameText.transform.localRotation = Quaternion.identity;
         }
         // The new prefab has its default texture, so the stored side colour is applied again.
         setHealthTipSort(mSort);
