@@ -529,8 +529,7 @@ public class xdBattleSceneLeader : MonoBehaviour
                     else
                     {
                         // Search the skill folders in this order and use the first prefab found.
-                        // If none has the class name, skillPlayer is null and the next line
-                        // throws.
+                        // If none has the class name, the slot is left empty like a closed skill.
                         GameObject skillPlayer = (GameObject)Resources.Load("skillSetting/" + temp.className);
 						if(skillPlayer == null)
 						{
@@ -552,6 +551,11 @@ public class xdBattleSceneLeader : MonoBehaviour
 								}
 							}
 						}
+                        if (skillPlayer == null)
+                        {
+                            returnRoleLogic.mSkillTolList.Add(null);
+                            continue;
+                        }
                         xdSkillBase skill = returnRoleLogic.loadSkill(skillPlayer.GetComponent<xdSkillBase>().GetType().Name, temp.autoSpell, temp.spType);
                         if (skillPlayer)
                         {
@@ -838,6 +842,7 @@ public class xdBattleSceneLeader : MonoBehaviour
 				else
 				{
 					dotaClient.Ins.re_login_game(true);
+					loadState = 0;
 				}
 			}
 			else
