@@ -142,7 +142,8 @@ public class xdBufferArtEffect :MonoBehaviour
 				{
 					curFx = mLg.setShootFxNoBind(mLg, stringParam[0], slot);
 				}
-				curFx.setLoopPlay(-1);
+				if (curFx !=null)
+					curFx.setLoopPlay(-1);
 			}
 		}
 			break;
@@ -264,11 +265,13 @@ public class xdBufferArtEffect :MonoBehaviour
 					if (floatparam[0] < 1.0f)
 					{
 						curFx = mLg.setHitFx(mLg, stringParam[0], slot);
-						curFx.setLoopPlay(-1);
+						if (curFx !=null)
+							curFx.setLoopPlay(-1);
 					}else
 					{
 						curFx = mLg.setShootFx(mLg, stringParam[0], slot);
-						curFx.setLoopPlay(-1);
+						if (curFx !=null)
+							curFx.setLoopPlay(-1);
 					}
 				}
 			}
