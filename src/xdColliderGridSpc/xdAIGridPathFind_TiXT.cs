@@ -413,7 +413,7 @@ public class searchApply
 		int alwaysInMap = xdAIGridPathFind.inst.mMapWd-1;
 		int alwaysInMapEx = xdAIGridPathFind.inst.mMapHt-1;
 		// 根据循环规则，创建循环串联的列的list,注意x轴的不同，会引起与直线的交点的最大计算定理的不同，删减变化开头和结尾的cross列相交点
-		int p1_pos = x2 - 1;
+		int p1_pos = x2;
 		xdGrid grid1 = null;
 		xdGrid grid2 = null;
 		xdGrid firstGrid = xdAIGridPathFind.inst.grids[0,0];
