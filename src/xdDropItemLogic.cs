@@ -164,6 +164,10 @@ public class xdDropItemLogic : MonoBehaviour {
                     break;
                 }
             }
+            for (int i = 0; i < dropItemList.Count; i++)
+            {
+                dropItemList[i].refreshId = i + 1;
+            }
             if (dropItemList.Count < 1)
             {
                 dropItemList = null;
@@ -259,8 +263,8 @@ public class xdDropItemLogic : MonoBehaviour {
                 break;
             }
             runningRefreshId++;
-            // Wrap back to id 1 after the last id. Ids stay 1..Count only while no item between
-            // them has been destroyed.
+            // Wrap back to id 1 after the last id. Ids stay 1..Count because they are renumbered
+            // whenever an item is destroyed.
             if (runningRefreshId > dropItemList.Count)
             {
                 runningRefreshId = 1;
