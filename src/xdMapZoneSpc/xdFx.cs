@@ -383,9 +383,8 @@ namespace xdMapZoneSpc
             fixSubOrgBindObject = fixObject;
             if (fixSubOrgBindObject != null)
             {
-                // Aims the effect along the fixed object's forward direction expressed in its own
-                // local space.
-                fx.transform.forward = fixSubOrgBindObject.transform.InverseTransformDirection(fixSubOrgBindObject.transform.forward);
+                // Aims the effect along the fixed object's forward direction in world space.
+                fx.transform.forward = fixSubOrgBindObject.transform.forward;
             }
         }
 
@@ -559,7 +558,7 @@ namespace xdMapZoneSpc
 
             if (fixSubOrgBindObject != null)
             {
-                fx.transform.forward = fixSubOrgBindObject.transform.InverseTransformDirection(fixSubOrgBindObject.transform.forward);
+                fx.transform.forward = fixSubOrgBindObject.transform.forward;
             }
         }
 
@@ -612,6 +611,7 @@ namespace xdMapZoneSpc
                     if (childPs)
                     {
                         childPs.transform.localScale = Vector3.one;
+                        childPs.startSize = 1.0f;
                     }
                 }
             }
