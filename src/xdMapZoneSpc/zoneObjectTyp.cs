@@ -53,7 +53,7 @@ namespace xdMapZoneSpc
                 if (mCld == null)
                 {
                     mCld = lbi.collider;
-                    mBoxCld = mCld.GetComponent<BoxCollider>();
+                    mBoxCld = lbi.GetComponent<BoxCollider>();
                 }
                 if (mCld == null)
                 {
@@ -71,7 +71,7 @@ namespace xdMapZoneSpc
 				if (mCld == null)
 				{
 					mCld = lbi.collider;
-                    mBoxCld = mCld.GetComponent<BoxCollider>();
+                    mBoxCld = lbi.GetComponent<BoxCollider>();
 				}
                 if (mCld == null)
                 {
