@@ -199,6 +199,16 @@ public class xdMiniMapObject : MonoBehaviour
 		
 		if( !mMyMark )
 		{
+			if( !guiParent )
+			{
+				guiParent = GameObject.Find("GUI");
+				guiParentSub = guiParent.transform.FindChild("miniMapDir").gameObject;
+				mMiniMap = guiParent.transform.Find("miniMapDir/XD_MiniMap").gameObject;
+				if( MiniMapObjectList.Count<1 )
+				{
+					MiniMapObjectList.Add( mMiniMap );
+				}
+			}
 			newMark();
 			mMyMark.SetActive( false);
 		}
