@@ -56,7 +56,7 @@ namespace xdRolePropSpc
                                     it.playFxIdx.Add(int.Parse(fields[j]));
                                     break;
                                 case 2:
-                                    it.playPotList.Add(float.Parse(fields[j]));
+                                    it.playPotList.Add(float.Parse(fields[j], System.Globalization.CultureInfo.InvariantCulture));
                                     break;
                             }
                             colIdx++;
