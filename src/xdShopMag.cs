@@ -329,9 +329,8 @@ public class xdShopMgr : MonoBehaviour
     // Update is called once per frame
     void Update() 
 	{
-		// Reveals one cell per midtime only when there are more than 4 cells; with 4 or fewer the
-		// cells stay hidden.
-		if(TestGoin && shopItemList.Count > 4)
+		// Reveals one cell per midtime while there are cells left to show.
+		if(TestGoin && shopItemList.Count > 0)
 		{
 			time += Time.deltaTime;
 			if(nowID < shopItemList.Count && time >= midtime)
