@@ -958,7 +958,8 @@ public class xdSkillBase : MonoBehaviour
                     }
                     if(prevState == xdSkillNpc.skillState.skillStart)
                     {
-                        startSkillInner();
+                        state = prevState;
+                        checkRoleAnimAction();
                     }
                     if(prevState == xdSkillNpc.skillState.skillSelect)
                     {                        
@@ -1828,7 +1829,7 @@ public class xdSkillBase : MonoBehaviour
 	/// </summary>
 	public bool goSkillEffFan0(xdBaseRoleLogic effLg, xdBaseRoleLogic mainLg, Vector3 pos, Vector3 vtoR, float range, float rangeAngle)
     {
-        Vector3 dir = effLg.transform.position - mainLg.transform.position;
+        Vector3 dir = effLg.transform.position - (mainLg ? mainLg.transform.position : pos);
 
         float dirAngle = Vector3.Angle(vtoR, dir.normalized);
         // 判定在扇形区域内
