@@ -36,6 +36,7 @@ public class xdSkillBossSusha : xdSkillBase
         zhisiFx = kb.zhisiFx;
 
         tiaoyuejiangeTime = kb.tiaoyuejiangeTime;
+        chuanqiTime = kb.chuanqiTime;
         tiaoyueAnim = kb.tiaoyueAnim;
         chuanqiAnim = kb.chuanqiAnim;
         trailTimeTweenTime = kb.trailTimeTweenTime;
@@ -67,8 +68,8 @@ public class xdSkillBossSusha : xdSkillBase
     }
     public override void startSkill()
     {
-        // A new trail is made only when a trail object already exists.
-        if (trailLg!=null)
+        // A new trail is made only when no trail object exists yet.
+        if (trailLg == null && trailFx != null)
         {
             trailLg = ((GameObject)GameObject.Instantiate(trailFx, Vector3.zero, Quaternion.identity)).GetComponent<WeaponTrail>();
             if (trailLg)
