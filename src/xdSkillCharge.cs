@@ -241,6 +241,8 @@ public class xdSkillCharge : xdSkillBase
 			{
 				Vector2 vector = xdAIGridPathFind.inst.transWorldPosToGridPos(this.mRole.footMan.transform.position);
 				xdGrid xdGrid = xdAIGridPathFind.inst.getXDGrid((int)vector.x, (int)vector.y);
+				this.lastDeadPoint = xdGrid.wldCenterPos;
+				this.lastDeadPoint.y = this.mRole.footMan.transform.position.y;
 				this.lastDeadPointX = xdGrid.x;
 				this.lastDeadPointY = xdGrid.y;
 			}
@@ -295,7 +297,9 @@ public class xdSkillCharge : xdSkillBase
 				vector5 = this.mRole.footMan.transform.position + vector5.normalized * (this.chargeSpeed * Time.deltaTime);
 				// An angle over 89 degrees means this step would go past the destination, so the
 				// unit snaps onto it instead of overshooting.
-				float num = Vector3.Angle(normalized.normalized, vector5.normalized);
+				Vector3 remain = this.lastDeadPoint - vector5;
+				remain.y = 0f;
+				float num = Vector3.Angle(normalized.normalized, remain.normalized);
 				float num2 = (this.lastDeadPoint - vector5).magnitude;
 				if (num2 < 1E-05f || num > 89f)
 				{
