@@ -188,6 +188,8 @@ public class xdSkillDaidian : xdSkillBase {
 
     private bool onAmmoHit(xdAmmo hitAmmo, xdBaseRoleLogic hitWho, xdBaseRoleLogic whoHitMe)
     {
+        bool counting = hitAmmo.userData >= 0 && hitAmmo.userData < this.hitedCountList.Count
+            && this.hitedCountList[hitAmmo.userData] >= 0;
         if (hitWho != null)
         {
             if (hitWho.isRealBuild())
@@ -199,16 +201,23 @@ public class xdSkillDaidian : xdSkillBase {
             {
                 // A successful hit or an expiry (null hitWho) both count toward the burst; once
                 // the count reaches the arrow count the slot is marked -1.
-                this.hitedCountList[hitAmmo.userData]++;
+                if (counting)
+                {
+                    this.hitedCountList[hitAmmo.userData]++;
+                }
                 if (this.beiJiZhongFx)
                 {
                     hitWho.setHitFx(hitWho, this.beiJiZhongFx.name);
                 }
             }
         }
-        else
+        else if (counting)
         {
             this.hitedCountList[hitAmmo.userData]++;
+        }
+        if (!counting)
+        {
+            return false;
         }
         int curCount = this.hitedCountList[hitAmmo.userData];
         if (curCount >= this.faSheJianCount)
