@@ -142,14 +142,15 @@ public class xdSkillDichuanci : xdSkillBase
 		}
 		else
 		{
-			// When the spike ends its own list is emptied. The lists are only cleared once every
-			// cast's list is empty, so indices stay valid while other spikes are still in flight.
+			// When the spike ends its own list is emptied and released. The lists are only cleared once every
+			// cast has ended, so indices stay valid while other spikes are still in flight.
 			hitedList.Clear();
+			this.hitedListList[hitAmmo.userData] = null;
 			int hitedCount = 0;
 			for (int j = 0; j < this.hitedListList.Count; j++)
 			{
 				List<xdBaseRoleLogic> otherList = this.hitedListList[j];
-				hitedCount += otherList.Count;
+				hitedCount += (otherList != null) ? 1 : 0;
 			}
 			if (hitedCount < 1)
 			{
