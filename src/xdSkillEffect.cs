@@ -276,7 +276,7 @@ public class xdSkillEffect{
 					){
 						// Resist chance is 1% per level the target is above the skill; e.g. 10
 						// levels gives a 10% resist. Lower-level targets never resist.
-						float level = hitLg.propIO.getBaseProp(xdRolePropSpc.enuXdRoleProp.rpLevel) - parentSkill.skTpl.lvl;
+						float level = parentSkill ? (hitLg.propIO.getBaseProp(xdRolePropSpc.enuXdRoleProp.rpLevel) - parentSkill.skTpl.lvl) : 0f;
 						if( level < 0 ){ level = 0; }
 						level = 1 - level*0.01f;
 						if( level <= Random.Range(0f, 1f) ){
