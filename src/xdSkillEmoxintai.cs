@@ -165,10 +165,12 @@ public class xdSkillEmoxintai : xdSkillBase
                         {
                             mRole.setHitFxNoBind(mRole, baofadian1Fx.name, 0);
                         }
-                        // Assumes transFootMan was found in state 1. If it was null, transModule
-                        // is null and this line throws.
-                        transModule.transform.localScale = transScale;
-                        transModuleLbi.transform.localScale = Vector3.one;
+                        // transModule is null when transFootMan was not found in state 1.
+                        if (transModule != null)
+                        {
+                            transModule.transform.localScale = transScale;
+                            transModuleLbi.transform.localScale = Vector3.one;
+                        }
                         forbidBreakSkill = false;
                         mRole.roleSpclState = enuRoleSpclMode.nl;
                         inState = 4;
