@@ -133,11 +133,12 @@ public class xdSkillFeiFu : xdSkillBase
 			{
 				return true;
 			}
+			this.hitedListList[hitAmmo.userData] = null;
 			int num = 0;
 			for (int j = 0; j < this.hitedListList.Count; j++)
 			{
 				List<xdBaseRoleLogic> list2 = this.hitedListList[j];
-				num += list2.Count;
+				num += (list2 != null) ? 1 : 0;
 			}
 			if (num < 1)
 			{
