@@ -195,8 +195,7 @@ public class xdSkillGouzi : xdSkillBase
                     hitWho.chooseTarget(mRole.footMan);
                     mRole.chooseTarget(hitWho.footMan);
                 }
-                // pickMan is still null on this path.
-                goSkillEff(pickMan, beiJiZhongFx0);
+                goSkillEff(hitWho, beiJiZhongFx0);
                 pickMan = null;
                 hitAmmo.pullBack(0);
                 return false;
