@@ -124,9 +124,8 @@ public class xdSkillJihanlingyu : xdSkillBase
             // match counts.
             if (bftmp.buffTplBd.ID == 22 || bftmp.buffTplBd.ID == 2 || bftmp.buffTplBd.ID == 137 || bftmp.buffTplBd.ID == 58)
             {
-                // Reads param[1] as well, so the list must hold at least two entries when it's not
-                // empty.
-                if (bftmp.buffTplBd.list_control_param.Count > 0)
+                // Reads param[0] and param[1], so the list must hold at least two entries.
+                if (bftmp.buffTplBd.list_control_param.Count > 1)
                 {
                     // Damage times (1 + p0 + p1*qua), e.g. p0=0.1, p1=0.05, qua=2 gives +20%.
                     di.damage += di.damage * (bftmp.buffTplBd.list_control_param[0] + (bftmp.buffTplBd.list_control_param[1] * bftmp.buffTplBd.qua));
