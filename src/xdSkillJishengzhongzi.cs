@@ -66,9 +66,8 @@ public class xdSkillJishengzhongzi : xdSkillBase
 	//不受技能状态影响的技能执行处理
 	public override void skillShootExUpdate()
 	{
-		// Strictly greater, so the pulse count is checked once more after the last pulse before
-		// the update stops.
-		if(this.curJishengCount > this.jishengCount)
+		// Stops once the configured number of pulses has fired.
+		if(this.curJishengCount >= this.jishengCount)
 		{
 			this.setIsSkillShootExUpdate(false);
 			return;
