@@ -141,7 +141,7 @@ public class xdSkilllianhuanbingdong : xdSkillBase{
 				iBuf.buffTplBd.ID == 137 ||
 				iBuf.buffTplBd.ID == 58 ){
 				
-				if( iBuf.buffTplBd.list_control_param.Count > 0 ){
+				if( iBuf.buffTplBd.list_control_param.Count > 1 ){
 					// Multiplier is param0 + param1*qua; e.g. 0.2 + 0.05*3 raises 100 damage to
 					// 135. Needs at least two parameters.
 					di.damage += di.damage * (iBuf.buffTplBd.list_control_param[0] + iBuf.buffTplBd.list_control_param[1]*iBuf.buffTplBd.qua);
