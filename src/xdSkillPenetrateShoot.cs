@@ -30,6 +30,7 @@ public class xdSkillPenetrateShoot : xdSkillBase
     /// been emptied, so live indices stay valid.
     /// </summary>
     private List<List<xdBaseRoleLogic>> hitedListList = new List<List<xdBaseRoleLogic>>(0);
+    private int ammoInFlight = 0; // 飞行中的箭数量
 
     override public void onCopyData(xdSkillBase cpSkb)
     {
@@ -120,6 +121,7 @@ public class xdSkillPenetrateShoot : xdSkillBase
                 hitWho.funcHandleCheckHit = onAmmoHit;
                 hitWho.checkHitRange = faSheBanJin;
                 hitWho.userData = index;
+                ammoInFlight++;
             }
             else {
                 // 检查是否装上指环
@@ -139,12 +141,14 @@ public class xdSkillPenetrateShoot : xdSkillBase
                     hitWho.funcHandleCheckHit = onAmmoHit;
                     hitWho.checkHitRange = faSheBanJin;
                     hitWho.userData = index;
+                    ammoInFlight++;
                     targetVec = startWldPos + nLeft * oldMag;
                     hitWho = xdAmmoMgr.inst.giveMeAmmoHitEnemy(mRole, startWldPos, targetVec, shootAmmo.name,
                         null, jianFeiSuDu, firstDmgInfo);
                     hitWho.funcHandleCheckHit = onAmmoHit;
                     hitWho.checkHitRange = faSheBanJin;
                     hitWho.userData = index;
+                    ammoInFlight++;
                 }
                 else {
                     xdAmmo hitWho = xdAmmoMgr.inst.giveMeAmmoHitEnemy(mRole, startWldPos, endWldPos, shootAmmo.name,
@@ -152,6 +156,7 @@ public class xdSkillPenetrateShoot : xdSkillBase
                     hitWho.funcHandleCheckHit = onAmmoHit;
                     hitWho.checkHitRange = faSheBanJin;
                     hitWho.userData = index;
+                    ammoInFlight++;
                 }
             }
         }
@@ -206,15 +211,17 @@ public class xdSkillPenetrateShoot : xdSkillBase
         }
         else {
             // Each finished projectile clears its own list; the outer list is only reset when all
-            // are empty. With two side arrows, the first to finish also clears the list the other
-            // still uses.
+            // are empty and no projectile is still in flight. With two side arrows, the first to
+            // finish also clears the list the other still uses.
             hited.Clear();
             int allsz = 0;
             for (int i = 0; i < hitedListList.Count; i++) {
                 List<xdBaseRoleLogic> li = hitedListList[i];
                 allsz += li.Count;
             }
-            if (allsz < 1) {
+            ammoInFlight--;
+            if (allsz < 1 && ammoInFlight <= 0) {
+                ammoInFlight = 0;
                 hitedListList.Clear();
             }
         }
