@@ -53,6 +53,7 @@ public class xdSkillSeriesShoot : xdSkillBase
         skillp3 = skill.skillp3;
         shootAnimCyc = skill.shootAnimCyc;
         fashePot = skill.fashePot;
+        animPlaySpeed = skill.animPlaySpeed;
 
         for (int i = 0; i < skill.shootAmmo1.Length; i++) {
             shootAmmo1[i] = skill.shootAmmo1[i];
