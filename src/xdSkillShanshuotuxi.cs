@@ -18,7 +18,8 @@ public class xdSkillShanshuotuxi : xdSkillBase
         qishouFx = skill.qishouFx;
         baofadianFx = skill.baofadianFx;
         baofadian2Fx = skill.baofadian2Fx;
-        // dajiAnim is not copied, so a copy keeps its own action name.
+        // dajiAnim is copied, so a copy uses the template's action name.
+        dajiAnim = skill.dajiAnim;
         beijizhongFx = skill.beijizhongFx;
     }
 
