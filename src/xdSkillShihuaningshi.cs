@@ -144,10 +144,11 @@ public class xdSkillShihuaningshi : xdSkillBase
 		//---------------------------------------------------
 		this.dangqianTime += Time.deltaTime;
 
-		// The sweep below still runs on the frame the zone ends, after overNingshi has cleared the
-		// list, so targets may be re-added and settled later.
+		// The sweep below does not run on the frame the zone ends, once overNingshi has cleared the
+		// list.
 		if (this.mRole.isRoleDead() || this.mRole.mRecycleFlag || this.dangqianTime >= this.chixuTime) {
 			this.overNingshi();
+			return;
 		}
 
 		//-----------------------------------------------------
