@@ -122,9 +122,9 @@ public class xdSkillSiwangchanrao : xdSkillBase
 	}
 	
 	bool onAmmoHit(xdAmmo hitAmmo,xdBaseRoleLogic hitWho,xdBaseRoleLogic whoHitMe){
-		// A null hitWho marks the end of the flight: that cast's list is emptied, and all lists
-		// are dropped once every one is empty, so stored indexes stay valid while any cast still
-		// flies.
+		// A null hitWho marks the end of the flight: that cast's list is emptied and released, and
+		// all lists are dropped once every cast has finished, so stored indexes stay valid while
+		// any cast still flies.
 		List<xdBaseRoleLogic> hitedList = hitedListList[hitAmmo.userData];
 		if(hitWho != null){
 			for(int i=0;i<hitedList.Count;++i){
@@ -141,10 +141,13 @@ public class xdSkillSiwangchanrao : xdSkillBase
 			hitedList.Add(hitWho);
 		}else{
 			hitedList.Clear();
+			hitedListList[hitAmmo.userData] = null;
 			int sumCount = 0;
 			for(int i=0;i<hitedListList.Count;++i){
 				List<xdBaseRoleLogic> lg = hitedListList[i];
-				sumCount += lg.Count;
+				if(lg != null){
+					++sumCount;
+				}
 			}
 			if(sumCount < 1){
 				hitedListList.Clear();
