@@ -95,7 +95,7 @@ public class xdSkillYoulingchuan : xdSkillBase
 		// one is made only when all are still playing.
 		for(int i=0;i<shipObjectList.Count;++i){
 			GameObject ob = shipObjectList[i];
-			if(ob.animation.isPlaying == false){
+			if(ob.transform.parent == null && ob.animation.isPlaying == false){
 				ob.SetActive(false);
 				if(ship == null){
 					ship = ob;
@@ -139,8 +139,12 @@ public class xdSkillYoulingchuan : xdSkillBase
 			}
 			// Ends this cast's looping effects; the index follows the same userData rule as the
 			// hit lists.
-			bingShipFxInstList[hitAmmo.userData].closeFxInner();
-			targetPosFxInstList[hitAmmo.userData].closeFxInner();
+			if(bindShipFx){
+				bingShipFxInstList[hitAmmo.userData].closeFxInner();
+			}
+			if(targetPosFx){
+				targetPosFxInstList[hitAmmo.userData].closeFxInner();
+			}
 			
 			List<xdMapZoneSpc.zoneObjectTyp> playerList = sceneZoneManager.inst.zoneRBObjList;
 			xdMapZoneSpc.zoneObjectTyp zp;
@@ -204,10 +208,12 @@ public class xdSkillYoulingchuan : xdSkillBase
 			
 			hitedList.Clear();
 			int sumCount = 0;
-			for(int i=0;i<hitedListList.Count;++i){
-				sumCount += hitedListList[i].Count;
+			for(int i=0;i<shipObjectList.Count;++i){
+				if(shipObjectList[i].transform.parent != null){
+					++sumCount;
+				}
 			}
-			// The per-cast lists are cleared together only when no cast has any recorded hits,
+			// The per-cast lists are cleared together only when no ship is still in flight,
 			// which keeps indexes in step.
 			if(sumCount < 1){
 				hitedListList.Clear();
