@@ -129,7 +129,7 @@ public class xdSkillZhandounuhou : xdSkillBase
         else
         {
             // In single mode a building target gets no effect and no hit effects.
-            if (mSkillTargetLg.isRealBuild())
+            if (!mSkillTargetLg || mSkillTargetLg.isRoleDead() || mSkillTargetLg.mRecycleFlag || mSkillTargetLg.isRealBuild())
             {
                 return;
             }
