@@ -108,7 +108,7 @@ using System.Collections.Generic;
                     continue;
                 }
                 //检查是否在圆内
-                if (checkLgNoBuild.isViewWithTargetGrid(zhLg.selfInZone, mRole.selfInZone, shifangqiu) &&
+                if (checkLgNoBuild.isViewWithTargetGrid(zhLg.selfInZone, checkLgNoBuild.selfInZone, shifangqiu) &&
                     goSkillConfirmEffectRelative(zhLg))
                 {
                     //符合距离
