@@ -166,7 +166,10 @@ public class xd_ui_HeroBtn : MonoBehaviour
 				if(defaultAtlas)
 				{
 	                tubiaoUI.atlas = defaultAtlas;
-	                grayMtl.SetColor("_Color", Color.white);
+	                if(grayMtl)
+	                {
+	                    grayMtl.SetColor("_Color", Color.white);
+	                }
 	                liveBG.gameObject.SetActive(true);
 	                deadBG.gameObject.SetActive(false);
 				}
