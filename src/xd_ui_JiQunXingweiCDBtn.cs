@@ -106,7 +106,12 @@ public class xd_ui_JiQunXingweiCDBtn : xd_ui_CDBtn {
             if(skill == null)
             {
 				skill = xdSkillBase.gCreateDynamicWenZhangSkill(xdBaseRoleLogic.mainPlayer, skillID, qulity, level);
-                // Assumes creation succeeded. A null skill throws here.
+                if (skill == null)
+                {
+                    //防止技能没有创建成功
+                    return;
+                }
+                // Creation succeeded here.
                 coolDownTime = skill.skillCoolDownTime; //no skill is no use
 
                 UISprite tubiaoUISrc = transform.parent.FindChild("Panel_IMG/IMG_Skill0").gameObject.GetComponent<UISprite>();
