@@ -338,6 +338,7 @@ public class xiaoLaBaMgr
 			List<xiaoLaBaMsg> tempList = labaLvList[i];
 			tempList.Clear();
 		}
+		allListCount = 0;
 		
 		if (xiaoLaBaShowMgr.inst != null)
 		{
