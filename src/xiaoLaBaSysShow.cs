@@ -105,7 +105,7 @@ public class xiaoLaBaSysShow : MonoBehaviour
 	{
 		NowIsPause = ispause;
 		
-		if(mBoard.gameObject.activeInHierarchy && ispause)
+		if(mBoard != null && mBoard.gameObject.activeInHierarchy && ispause)
 		{
 			oldisshow = true;
 			mBoard.gameObject.SetActive(false);
@@ -114,7 +114,10 @@ public class xiaoLaBaSysShow : MonoBehaviour
 		if(!ispause && oldisshow)
 		{
 			oldisshow = false;
-			mBoard.gameObject.SetActive(true);
+			if (mBoard != null)
+			{
+				mBoard.gameObject.SetActive(true);
+			}
 		}
 	}
 	
