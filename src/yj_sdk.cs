@@ -57,8 +57,7 @@ public class yj_sdk:MonoBehaviour
 
     static AndroidJavaObject javaO=null;
     /// <summary>
-    /// Init callback. Unlike Login, it passes new IntPtr(1) as the context instead of the activity
-    /// handle.
+    /// Init callback. Like Login, it passes the activity handle as the context.
     /// </summary>
     void InitResponse(string result)
     {
@@ -77,9 +76,9 @@ public class yj_sdk:MonoBehaviour
             Debug.Log("init 成功");
             // The listener must be registered before login so the login result reaches onLogin on
             // "sdk_fs".
-            setLoginListener(new IntPtr(1), "sdk_fs", "onLogin");
+            setLoginListener(javaO.GetRawObject(), "sdk_fs", "onLogin");
             // 调用登录方法
-            login(new IntPtr(1), "Login");
+            login(javaO.GetRawObject(), "Login");
         }
         else
         {
