@@ -139,6 +139,10 @@ public class AIAC_Follow : AIActionRoot
 					if (My_ChooseRoleMode == AIChooseRoleMode_.InAlert && (My_AiMag.InBSId < 1 || My_AiMag.InBSId > 15))
 					{
 						lgAIFunS.inst.ChooseRole(My_AiMag, AIChooseRoleMode_.InAlertAdd, lgAIFunS.inst.InAlertAddDis, ref targetlist);
+						if (targetlist.Count == 0)
+						{
+							lgAIFunS.inst.ChooseRole(My_AiMag, My_ChooseRoleMode, ref targetlist);
+						}
 					}
 					lgAIFunS.inst.SetRoleAlertAttackSort(My_AiMag.MyLogic, 0f);
 					AttackTarget = targetlist[0];
