@@ -948,6 +948,9 @@ public class AIAC_Alert : AIActionRoot {
 						if( My_AiMag.InBSId < 1 || My_AiMag.InBSId > 15 ){// 不准 小怪之间相互打
 
 							lgAIFunS.inst.ChooseRole(My_AiMag, AIChooseRoleMode_.InAlertAdd, lgAIFunS.inst.InAlertAddDis , ref targetlist );
+							if( targetlist.Count == 0 ){
+								lgAIFunS.inst.ChooseRole(My_AiMag, My_ChooseRoleMode , ref targetlist );
+							}
 						}
 					}
 
