@@ -185,6 +185,7 @@ public class AIAC_Follow : AIActionRoot
 			My_AiMag.AttackTarget = AttackTarget;
 			My_AiMag.SetStopFight();
 			IsInFright = false;
+			b_CheckBeHurt = false;
 			My_TrunFril.b_CheckTrunFril = false;
 			My_MoveControl.ThinkOnce();
 		}
@@ -195,6 +196,7 @@ public class AIAC_Follow : AIActionRoot
 			AttackTarget = null;
 			My_AiMag.AttackTarget = null;
 			IsInFright = false;
+			b_CheckBeHurt = false;
 		}
 		My_MoveControl.Execute();
 	}
