@@ -129,6 +129,7 @@ public class AIAC_HelpCaptain : AIActionRoot
 			My_AiMag.AttackTarget = AttackTarget;
 			My_AiMag.SetStopFight();
 			IsInFright = false;
+			b_CheckBeHurt = false;
 			My_TrunFril.b_CheckTrunFril = false;
 			My_MoveControl.ThinkOnce();
 		}
@@ -137,6 +138,7 @@ public class AIAC_HelpCaptain : AIActionRoot
 			AttackTarget = null;
 			My_AiMag.AttackTarget = null;
 			IsInFright = false;
+			b_CheckBeHurt = false;
 		}
 		My_MoveControl.Execute();
 	}
