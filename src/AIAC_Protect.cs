@@ -113,6 +113,7 @@ public class AIAC_Protect : AIActionRoot {
                 My_AiMag.AttackTarget = AttackTarget;
                 My_AiMag.SetStopFight();
                 IsInFright = false;
+                b_CheckBeHurt = false;
                 My_TrunFril.b_CheckTrunFril = false;
                 My_MoveControl.ThinkOnce();
             }
@@ -121,6 +122,7 @@ public class AIAC_Protect : AIActionRoot {
             AttackTarget = null;
             My_AiMag.AttackTarget = null;
             IsInFright = false;
+            b_CheckBeHurt = false;
         }
         My_MoveControl.Execute();
     }
