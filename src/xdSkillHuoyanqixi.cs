@@ -107,7 +107,7 @@ public class xdSkillHuoyanqixi : xdSkillBase
         foreach (xdBaseRoleBuffer bf in hitWho.mBufferList)
         {
             //负面状态
-            if (bf.buffTplBd.ID == 63&& bf.buffTplBd.list_control_param.Count>0)
+            if (bf.buffTplBd.ID == 63&& bf.buffTplBd.list_control_param.Count>1)
             {
                 di.damage += di.damage*(bf.buffTplBd.list_control_param[0]+ bf.buffTplBd.list_control_param[1] * bf.buffTplBd.qua);
                 break;
