@@ -42,7 +42,7 @@ public class xdSkillPenetrateShoot : xdSkillBase
         jianFx2 = skill.jianFx2;
         jianFx3 = skill.jianFx3;
         beiJiZhongFx3 = skill.beiJiZhongFx3;
-        // beiJiZhongFx4 is not copied here, so a copied skill keeps its own value for that field.
+        beiJiZhongFx4 = skill.beiJiZhongFx4;
         baofaFx4 = skill.baofaFx4;
         xuliMountPos = skill.xuliMountPos;
         commonMountPos = skill.commonMountPos;
