@@ -276,6 +276,21 @@ public class BattleTests
 		Assert.False(ammo.gameObject.activeSelf);
 	}
 
+	// A role left to fight on its own (xdBaseRoleLogic.setActionOrgAttack, as a stopped role of attack sort 1
+	// turns to) picks the nearest foe in its attack view.
+	[Fact]
+	public void A_role_left_to_fight_on_its_own_picks_the_foe_in_its_reach()
+	{
+		OpenBattleScene();
+		xdBaseRoleLogic[] two = AttackerAndTarget(3, 1);
+		xdBaseRoleLogic shooter = two[0], foe = two[1];
+
+		shooter.setActionOrgAttack();
+		TestKit.RunUntil(() => shooter.attackTarget != null, 300, false);
+
+		Assert.Same(foe, shooter.attackTarget);
+	}
+
 	[Fact]
 	public void A_path_goes_around_a_blocked_wall()
 	{
