@@ -25,8 +25,8 @@ public class lgPopNumEffect : MonoBehaviour
 
 
     /// <summary>
-    /// Only the first instance to start becomes Ins, yet any instance that is destroyed sets it
-    /// back to null.
+    /// Only the first instance to start becomes Ins, and only its own destruction sets it back to
+    /// null.
     /// </summary>
     public static lgPopNumEffect Ins = null;
 
@@ -52,7 +52,10 @@ public class lgPopNumEffect : MonoBehaviour
 
     void OnDestroy()
     {
-        Ins = null;
+        if (Ins == this)
+        {
+            Ins = null;
+        }
     }
 
 
