@@ -1916,8 +1916,9 @@ public class xdSkillBase : MonoBehaviour
 					}
 				}
 
-				// The prefab is used here before the null check below. If no folder holds it, this
-				// line throws.
+				// If no folder holds the prefab, no skill is made.
+				if (!skObj)
+					return null;
 				xdSkillBase skb = mRole.loadSkill(skObj.GetComponent<xdSkillBase>().GetType().Name, skTpl.autoSpell, skTpl.spType);
 				if (skObj)
 				{
@@ -1965,6 +1966,8 @@ public class xdSkillBase : MonoBehaviour
                     }
                 }
 
+                if (!skObj)
+                    return null;
                 xdSkillBase skb = lg.loadSkill(skObj.GetComponent<xdSkillBase>().GetType().Name, skTpl.autoSpell, skTpl.spType);
                 if (skObj)
                 {
@@ -2014,6 +2017,8 @@ public class xdSkillBase : MonoBehaviour
                     }
                 }
 
+                if (!skObj)
+                    return null;
                 xdSkillBase skb = lg.loadWenzhangSkill(skObj.GetComponent<xdSkillBase>().GetType().Name);
                 if (skObj)
                 {
@@ -2064,6 +2069,8 @@ public class xdSkillBase : MonoBehaviour
 
                 xdSkillBase skb = null;
                 xdSkillBase sobj = null;
+                if (!skObj)
+                    return null;
                 skb = lg.loadSkill(skObj.GetComponent<xdSkillBase>().GetType().Name, skTpl.autoSpell, skTpl.spType);
                 if (skObj)
                 {
