@@ -150,6 +150,10 @@ public class SummonHeroAnimation : MonoBehaviour
 	/// </summary>
 	private void DestroyRoleInfoPanel()
 	{
+		if (RoleInfoPanel == null)
+		{
+			return;
+		}
 		RoleInfoPanel.SetActive(value: false);
 		RoleInfoPanel.transform.parent = null;
 		UnityEngine.Object.Destroy(RoleInfoPanel, 0f);
