@@ -148,6 +148,16 @@ public class ItemTests : IDisposable
 		Assert.Equal(2, Server(() => me.Items[1001]));
 	}
 
+	// The bag's first cell, a coin pouch, can be used and sold: its buttons' labels are not greyed.
+	[Fact]
+	public void A_usable_and_sellable_items_buttons_are_not_greyed()
+	{
+		UIInventoryLeftMag left = OpenBag();
+		Assert.Equal("Coin pouch", left.ItemName.text);
+		Assert.DoesNotContain(UIStringMag.inst.UI_GrayColor, left.ButtonUse.transform.FindChild("Label").GetComponent<UILabel>().text);
+		Assert.DoesNotContain(UIStringMag.inst.UI_GrayColor, left.ButtonSell.transform.FindChild("Label").GetComponent<UILabel>().text);
+	}
+
 	// Buying cells for the bag: the bag's size from the server, five more bought at their page's price.
 	[Fact]
 	public void Buying_bag_cells_with_diamonds_enlarges_the_bag()
