@@ -158,6 +158,21 @@ public class ItemTests : IDisposable
 		Assert.DoesNotContain(UIStringMag.inst.UI_GrayColor, left.ButtonSell.transform.FindChild("Label").GetComponent<UILabel>().text);
 	}
 
+	// The bag's equip page (its fourth tab) lists a crest part of the bag.
+	[Fact]
+	public void The_bags_equip_page_lists_its_crest_parts()
+	{
+		itemPackMgr.Ins.addGodEquip(godEquipSys.Ins.createEquip(1011, 0, "h1", 0));
+		OpenBag();
+		UIInventoryMag bag = GameObject.Find("UI Root (2D)/Panel_Inventory").GetComponent<UIInventoryMag>();
+		bag.CallFunc(3);
+		UnityHost.Tick();
+		List<int> shown = new List<int>();
+		foreach (Transform cell in bag.ItemGrid.transform)
+			if (cell.gameObject.activeSelf) shown.Add(cell.GetComponent<InventoryItemEvent>().nType);
+		Assert.Equal(new[] { 2 }, shown.ToArray());
+	}
+
 	// Buying cells for the bag: the bag's size from the server, five more bought at their page's price.
 	[Fact]
 	public void Buying_bag_cells_with_diamonds_enlarges_the_bag()
