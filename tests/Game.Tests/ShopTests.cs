@@ -308,4 +308,20 @@ public class ShopTests : IDisposable
 		Assert.Equal(85, dotaClient.Ins.theMe.diamond);   // battlefieldSuperAtk: 10 + 5 x 1
 		Assert.Equal(2, ShopSys.Ins.gmz_times);
 	}
+
+	[Fact]
+	public void A_paid_name_change_from_the_profiles_rename_window_is_sent_at_its_price()
+	{
+		GameServer.Player p = Me(100);
+		ShopSys.Ins.ask_changeName("Neo");
+		Settle();
+		MainScreen();
+		UIAvatarInfo profile = OnScreen<PopInformationWindow>("PopInformationWindow").AvatarInfo;
+		profile.ChangeNameText.text = "Trin";
+		profile.SendMessage("ChongeNameEvent");
+		Settle();
+		// 15 diamonds (battlefieldSuperAtk: 10 + 5 x 1) are enough, though fewer than 1000
+		Assert.Equal("Trin", Server(() => p.Name));
+		Assert.Equal(85, Server(() => p.Diamond));
+	}
 }
