@@ -134,6 +134,20 @@ public class AccountTests : IClassFixture<StartTests.Server>
 	}
 
 	[Fact]
+	public void A_feedback_sent_then_sent_again_is_kept_once()
+	{
+		string mail = NewMail();
+		GameServer.Player p = TestKit.Registered(server.Host, mail, "secret1", x => { x.Name = "Wren"; x.Role = 2; x.Skills = GameServer.State.StartSkills[2]; });
+		const string Form = "\"UI Root (2D)/Panel_Feedback";
+		Play(Launch + "type \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\nclick \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 60\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/BT_Setting\"\nframes 5\nclick \"UI Root (2D)/Panel_Setting/FeedbackButton\"\nframes 5\n" +
+			"type " + Form + "/InputFeedback\" More maps, please\nclick " + Form + "/Buttons0\"\nframes 30\nclick " + Form + "/Buttons0\"\nframes 30\n");
+		// the form's confirmation is not sent as a second text
+		Assert.Equal(new[] { "More maps, please" }, server.Host.State.Locked(() => server.Host.Suggestions[p.PlayerId].ToArray()));
+	}
+
+	[Fact]
 	public void New_roles_start_at_the_servers_level()
 	{
 		// the server's command line sets it (GameServer startLevel); 15 opens the arena and unions
