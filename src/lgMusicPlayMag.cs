@@ -36,14 +36,17 @@ public class lgMusicPlayMag : MonoBehaviour {
             if (!Inst)
             {
                 GameObject obj = GameObject.Find("MainGameLogic");
+                if (!obj)
+                {
+                    obj = new GameObject("MainGameLogic");
+                }
                 if (obj)
                 {
                     Inst = obj.GetComponent<lgMusicPlayMag>();
                 }
                 if (!Inst)
                 {
-                    // Adds the component when it is missing; if MainGameLogic is not found, obj is
-                    // null here.
+                    // Adds the component when it is missing.
                     Inst = obj.AddComponent<lgMusicPlayMag>();
                 }
             }
