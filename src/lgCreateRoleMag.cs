@@ -8,12 +8,15 @@ public class lgCreateRoleMag : MonoBehaviour {
 		static lgCreateRoleMag Inst = null;
 		/// <summary>
 		/// Lazily resolves the component on the "MainGameLogic" object, adding one if it is absent;
-		/// if that object cannot be found, the AddComponent call dereferences null.
+		/// if that object cannot be found, one is created.
 		/// </summary>
 		public static lgCreateRoleMag inst {
 				get {
 						if (!Inst) {
 								GameObject thisObj = GameObject.Find("MainGameLogic");
+								if (!thisObj) {
+										thisObj = new GameObject("MainGameLogic");
+								}
 								
 								if (thisObj) {
 										Inst = thisObj.GetComponent<lgCreateRoleMag>();
