@@ -14,11 +14,15 @@ public class xdObstructionMgr : MonoBehaviour
 	{
 		get
 		{
-			// Finds or adds the component on "MainGameLogic"; that object must exist, or
-			// AddComponent has no object to use.
+			// Finds or adds the component on "MainGameLogic", creating that object if it is
+			// missing.
 			if( !Inst )
 			{
 				GameObject obj = GameObject.Find("MainGameLogic");
+				if( !obj )
+				{
+					obj = new GameObject("MainGameLogic");
+				}
 				
 				if( obj )
 				{
