@@ -89,6 +89,10 @@ public class xdBattleUIMgr : MonoBehaviour {
 			if (Inst == null)
 			{
 				GameObject go = GameObject.Find("MainGameLogic");
+				if (!go)
+				{
+					go = new GameObject("MainGameLogic");
+				}
 				xdBattleEventMessageMgr msg = xdBattleEventMessageMgr.inst;
 				if (go)
 				{
