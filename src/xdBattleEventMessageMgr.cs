@@ -12,12 +12,14 @@ public class xdBattleEventMessageMgr : MonoBehaviour
             if (!Inst)
             {
                 GameObject battleLogic = GameObject.Find("MainGameLogic");
+                if (!battleLogic)
+                {
+                    battleLogic = new GameObject("MainGameLogic");
+                }
                 if (battleLogic)
                 {
                     Inst = battleLogic.GetComponent<xdBattleEventMessageMgr>();
                 }
-                // If "MainGameLogic" is not found, battleLogic is null here and adding the
-                // component throws.
                 if (!Inst)
                 {
                     Inst = battleLogic.gameObject.AddComponent<xdBattleEventMessageMgr>();
