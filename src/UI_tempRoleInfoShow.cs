@@ -8,7 +8,7 @@ public class UI_tempRoleInfoShow : MonoBehaviour {
     public static UI_tempRoleInfoShow Inst = null;
     /// <summary>
     /// Returns the component on "MainGameLogic", adding it if absent. If that object does not
-    /// exist, mainLogic is null and AddComponent throws.
+    /// exist, it is created.
     /// </summary>
     public static UI_tempRoleInfoShow inst
     {
@@ -18,6 +18,8 @@ public class UI_tempRoleInfoShow : MonoBehaviour {
             {
                 //main game map use instance find must set up a game object named "MainGameLogic"
                 GameObject mainLogic = GameObject.Find("MainGameLogic");
+                if (!mainLogic)
+                    mainLogic = new GameObject("MainGameLogic");
                 if (mainLogic)
                     Inst = mainLogic.GetComponent<UI_tempRoleInfoShow>();
 
