@@ -28,11 +28,14 @@ public class lgBattleSceneDataAnalyze : MonoBehaviour
     {
         get
         {
-            // The lookup needs a GameObject named "MainGameLogic"; without one, obj is null and
-            // AddComponent throws.
+            // The lookup needs a GameObject named "MainGameLogic"; without one, it is created.
             if (!Inst)
             {
                 GameObject obj = GameObject.Find("MainGameLogic");
+                if (!obj)
+                {
+                    obj = new GameObject("MainGameLogic");
+                }
                 if (obj)
                 {
                     Inst = obj.GetComponent<lgBattleSceneDataAnalyze>();
