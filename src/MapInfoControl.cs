@@ -43,8 +43,8 @@ public class xdMapInfoBulider : MonoBehaviour
 
     static public xdMapInfoBulider Inst = null;
     /// <summary>
-    /// Lazily finds or adds the component on "MainGameLogic". If that object is missing, findObj is
-    /// null and the AddComponent path fails.
+    /// Lazily finds or adds the component on "MainGameLogic". If that object is missing, it is
+    /// created.
     /// </summary>
     static public xdMapInfoBulider inst
     {
@@ -53,6 +53,10 @@ public class xdMapInfoBulider : MonoBehaviour
             if (!Inst)
             {
                 GameObject findObj = GameObject.Find("MainGameLogic");
+                if (!findObj)
+                {
+                    findObj = new GameObject("MainGameLogic");
+                }
                 if (findObj)
                 {
                     Inst = findObj.GetComponent<xdMapInfoBulider>();
