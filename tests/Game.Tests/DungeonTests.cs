@@ -46,4 +46,24 @@ public class DungeonTests : IClassFixture<StartTests.Server>
 		Assert.Contains("changeState:mainScene", o.Substring(o.IndexOf("click roleInfoGui/Panel_GameResult")));
 		Assert.Contains("SmallDuPrefabNormal0/Name label \"1\"", o.Substring(o.IndexOf("click roleInfoGui/Panel_GameResult")));
 	}
+
+	// The dungeon screen's third mode button leads nowhere yet: it says so.
+	[Fact]
+	public void The_dungeon_screens_closed_mode_says_it_is_not_open()
+	{
+		string mail = "d" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+		TestKit.Registered(server.Host, mail, "secret1", p =>
+		{
+			p.Name = "Dunmer";
+			p.Role = 2;
+			p.Skills = GameServer.State.StartSkills[2];
+		});
+		string o = Play("frames 300\ntype \"UI Root (2D)/login_email\" " + mail + "\ntype \"UI Root (2D)/login_password\" secret1\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_Login\" btLoginEvent\nframes 30\n" +
+			"click \"UI Root (2D)/UI_Panle_Login/BT_EnterGame\" btEnterGameEvent\nframes 120\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonList1\"\nframes 10\n" +
+			"click \"UI Root (2D)/UI_Panle_Index/ActiveButtonControlObjList1/obj_DuType2\"\nframes 5\n" +
+			"dump \"UI_Notice (2D)(Clone)\"\n");
+		Assert.Contains("label \"This feature is not open yet. Stay tuned!\"", o);
+	}
 }
