@@ -1318,10 +1318,10 @@ public class lgByUseBattleScene : MonoBehaviour
             if (!b_SendToServerBattleResult)
             {
                 // Explore result sent on quit: 1 if the player had won, else 0.
-                int AwinSakyA = 0;
+                int isVic = 0;
                 if (PlayWin)
                 {
-                    AwinSakyA = 1;
+                    isVic = 1;
                 }
                 b_ResultWin = PlayWin;
                 b_SendToServerBattleResult = true;
@@ -1329,12 +1329,12 @@ public class lgByUseBattleScene : MonoBehaviour
                 {
                     // Explore_Normal reports with id 1; Explore_PK reports with the opponent's
                     // world_uuid.
-                    SoBattleSys.Ins.ask_battle_over(1, AwinSakyA);
+                    SoBattleSys.Ins.ask_battle_over(1, isVic);
                     SoBattleSys.Ins.battleRs = 1;
                 }
                 else if (NowDUType == DUType_.Explore_PK)
                 {
-                    SoBattleSys.Ins.ask_battle_over(thisPKRole.world_uuid, AwinSakyA);
+                    SoBattleSys.Ins.ask_battle_over(thisPKRole.world_uuid, isVic);
                     SoBattleSys.Ins.battleRs = 1;
                 }
             }
@@ -1854,11 +1854,11 @@ public class lgByUseBattleScene : MonoBehaviour
         if (!b_SendToServerBattleResult)
         {
             xdBattleUIMgr.inst.setBigGrayBoardShow(false);
-            int AwinSakyA = 0;
+            int isVic = 0;
 
             if (PlayWin)
             {
-                AwinSakyA = 1;
+                isVic = 1;
             }
             b_ResultWin = PlayWin;
 
@@ -1868,12 +1868,12 @@ public class lgByUseBattleScene : MonoBehaviour
             b_SendToServerBattleResult = true;
             if (NowDUType == DUType_.Explore_Normal)
             {
-                SoBattleSys.Ins.ask_battle_over(1, AwinSakyA);
+                SoBattleSys.Ins.ask_battle_over(1, isVic);
                 SoBattleSys.Ins.battleRs = 1;
             }
             else if (NowDUType == DUType_.Explore_PK)
             {
-                SoBattleSys.Ins.ask_battle_over(thisPKRole.world_uuid, AwinSakyA);
+                SoBattleSys.Ins.ask_battle_over(thisPKRole.world_uuid, isVic);
                 SoBattleSys.Ins.battleRs = 1;
             }
 
@@ -1888,16 +1888,16 @@ public class lgByUseBattleScene : MonoBehaviour
         if (!b_SendToServerBattleResult)
         {
             xdBattleUIMgr.inst.setBigGrayBoardShow(false);
-            int AwinSakyA = 0;
+            int isVic = 0;
 
             if (NowDUType == DUType_.Explore_Normal)
             {
-                SoBattleSys.Ins.ask_battle_over(1, AwinSakyA);
+                SoBattleSys.Ins.ask_battle_over(1, isVic);
                 SoBattleSys.Ins.battleRs = 1;
             }
             else if (NowDUType == DUType_.Explore_PK)
             {
-                SoBattleSys.Ins.ask_battle_over(thisPKRole.world_uuid, AwinSakyA);
+                SoBattleSys.Ins.ask_battle_over(thisPKRole.world_uuid, isVic);
                 SoBattleSys.Ins.battleRs = 1;
             }
             b_TipResult = false;
@@ -1937,11 +1937,11 @@ public class lgByUseBattleScene : MonoBehaviour
         if (!b_SendToServerBattleResult)
         {
             xdBattleUIMgr.inst.setBigGrayBoardShow(false);
-            int AwinSakyA = 0;
+            int isVic = 0;
 
             if (PlayWin)
             {
-                AwinSakyA = 1;
+                isVic = 1;
             }
 
             arenaSys.Ins.QS_PK_OBJ = gameObject;
@@ -1949,7 +1949,7 @@ public class lgByUseBattleScene : MonoBehaviour
             b_TipResult = false;
             b_SendToServerBattleResult = true;
             // EndBattleTime is cut to whole seconds. Example: 45.8 becomes 45.
-            arenaSys.Ins.ask_arena_over(thisPKRole.world_uuid, AwinSakyA, (int)EndBattleTime);
+            arenaSys.Ins.ask_arena_over(thisPKRole.world_uuid, isVic, (int)EndBattleTime);
 
         }
     }
@@ -1962,9 +1962,9 @@ public class lgByUseBattleScene : MonoBehaviour
         if (!b_SendToServerBattleResult)
         {
             xdBattleUIMgr.inst.setBigGrayBoardShow(false);
-            int AwinSakyA = 0;
+            int isVic = 0;
             EndBattleTime = lgTimerMag.inst.GetTimerBaseTime();
-            arenaSys.Ins.ask_arena_over(thisPKRole.world_uuid, AwinSakyA, (int)EndBattleTime);
+            arenaSys.Ins.ask_arena_over(thisPKRole.world_uuid, isVic, (int)EndBattleTime);
             b_TipResult = false;
             b_SendToServerBattleResult = true;
         }
@@ -2005,12 +2005,12 @@ public class lgByUseBattleScene : MonoBehaviour
             lgHeroDefine.inst.IsFriend = 0;
             lgHeroDefine.inst.thisHelper = null;
             xdBattleUIMgr.inst.setBigGrayBoardShow(false);
-            int AwinSakyA = 0;
+            int isVic = 0;
             int Living = 0;
 
             if (PlayWin)
             {
-                AwinSakyA = 1;
+                isVic = 1;
 
                 if (PlayerIsLive)
                 {
@@ -2026,7 +2026,7 @@ public class lgByUseBattleScene : MonoBehaviour
                 }
 
                 xdBattleUIMgr.inst.showBattleLoading(true);
-                gameModule.ask_mission_over(thisMapInfo, AwinSakyA, (int)EndBattleTime, Living, subportInt);
+                gameModule.ask_mission_over(thisMapInfo, isVic, (int)EndBattleTime, Living, subportInt);
 
                 if (xdBattleSceneLeader.inst.IsFriend == -1)
                 {
@@ -2060,17 +2060,17 @@ public class lgByUseBattleScene : MonoBehaviour
         {
             xdBattleUIMgr.inst.setBigGrayBoardShow(false);
             // The wave reached is reported as at least 1; zero becomes 1.
-            int Ataost = BattleSceneNpcMag.inst.getNowInWaveNum();
-            if (Ataost == 0)
+            int batch = BattleSceneNpcMag.inst.getNowInWaveNum();
+            if (batch == 0)
             {
-                Ataost = 1;
+                batch = 1;
             }
-            int awinsakya = 0;
+            int isVic = 0;
             b_ResultWin = false;
             if (PlayWin)
             {
                 b_ResultWin = true;
-                awinsakya = 1;
+                isVic = 1;
             }
             // The reply callback is registered only when hasback is true; a quit sends without
             // one.
@@ -2079,7 +2079,7 @@ public class lgByUseBattleScene : MonoBehaviour
                 shilianSys.Ins.CB_EndObj = gameObject;
                 shilianSys.Ins.CB_EndFun = "CB_ShilianEnd";
             }
-            shilianSys.Ins.ask_shilian_over_SB(xdBattleSceneLeader.inst.ZY_Type, xdBattleSceneLeader.inst.shiliantype, Ataost, awinsakya);
+            shilianSys.Ins.ask_shilian_over_SB(xdBattleSceneLeader.inst.ZY_Type, xdBattleSceneLeader.inst.shiliantype, batch, isVic);
             b_SendToServerBattleResult = true;
         }
     }
@@ -2110,17 +2110,17 @@ public class lgByUseBattleScene : MonoBehaviour
         if (!b_SendToServerBattleResult)
         {
             xdBattleUIMgr.inst.setBigGrayBoardShow(false);
-            int awinsakya = 0;
+            int isVic = 0;
             b_ResultWin = false;
             if (PlayWin)
             {
                 b_ResultWin = true;
-                awinsakya = 1;
+                isVic = 1;
             }
 
             // An empty reward is made because the result is shown at once without waiting for a
             // reply.
-            friendMgr.Ins.ask_qiecuo_over(thisPKRole.world_uuid, awinsakya);
+            friendMgr.Ins.ask_qiecuo_over(thisPKRole.world_uuid, isVic);
             PKReward = new PKReward_();
 
             b_SendToServerBattleResult = true;
@@ -2152,12 +2152,12 @@ public class lgByUseBattleScene : MonoBehaviour
         if (!b_SendToServerBattleResult)
         {
             xdBattleUIMgr.inst.setBigGrayBoardShow(false);
-            int awinsakya = 0;
+            int isVic = 0;
             b_ResultWin = false;
             if (PlayWin)
             {
                 b_ResultWin = true;
-                awinsakya = 1;
+                isVic = 1;
             }
             int i = 0;
             List<PlayerHp_> _playerHp = new List<PlayerHp_>();
@@ -2186,7 +2186,7 @@ public class lgByUseBattleScene : MonoBehaviour
                     ati = 0;
                 }
                 // On a loss the own side is reported at 0 HP; on a win the opposing side is.
-                if (awinsakya == 0)
+                if (isVic == 0)
                 {
                     ati = 0;
                 }
@@ -2220,7 +2220,7 @@ public class lgByUseBattleScene : MonoBehaviour
                 {
                     ati = 0;
                 }
-                if (awinsakya == 1)
+                if (isVic == 1)
                 {
                     ati = 0;
                 }
@@ -2232,7 +2232,7 @@ public class lgByUseBattleScene : MonoBehaviour
 
             }
 
-            YZDataMag.Ins.YzPkOver(_playerHp, _playerHp2, awinsakya, thisPKRole.world_uuid);
+            YZDataMag.Ins.YzPkOver(_playerHp, _playerHp2, isVic, thisPKRole.world_uuid);
 
 
             PKReward = new PKReward_();
@@ -2268,13 +2268,13 @@ public class lgByUseBattleScene : MonoBehaviour
         if (!b_SendToServerBattleResult)
         {
             xdBattleUIMgr.inst.setBigGrayBoardShow(false);
-            int awinsakya = 0;
+            int isVic = 0;
 
             b_ResultWin = false;
             if (PlayWin)
             {
                 b_ResultWin = true;
-                awinsakya = 1;
+                isVic = 1;
             }
 
             int i = 0;
@@ -2300,7 +2300,7 @@ public class lgByUseBattleScene : MonoBehaviour
                     ati = 0;
                 }
 
-                if (awinsakya == 0)
+                if (isVic == 0)
                 {
                     ati = 0;
                 }
