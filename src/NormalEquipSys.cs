@@ -222,7 +222,7 @@ public class NormalEquipSys : gameModulebase
 		}
 		for (int i = 0; i < removeList.Count; i++)
 		{
-			itemPackMgr.Ins.removeNormalEquip((NormalEquipBase)(removeList[i]));
+			itemPackMgr.Ins.removeNormalEquip(removeList[i]);
 		} 
 	}
 

@@ -80,7 +80,7 @@ public class UIFriendMag : MonoBehaviour {
 
     // The original atlas is kept so update_info can restore the expand button after it has been
     // grayed.
-    atlas_old = (UIAtlas)ButtonAddFriendSpace.GetComponentInChildren<UISlicedSprite>().atlas;
+    atlas_old = ButtonAddFriendSpace.GetComponentInChildren<UISlicedSprite>().atlas;
 
     friendMgr.Ins.fnUpdateUI = SetFreindCount;
  
@@ -100,14 +100,14 @@ public class UIFriendMag : MonoBehaviour {
     if(friendMgr.Ins.thisExtendTimes >= friendMgr.Ins.extendTimesMax)
     {
       UIAtlas newAtlas;
-      newAtlas = lgAtlasMag.transGrayAtlas((UIAtlas)ButtonAddFriendSpace.GetComponentInChildren<UISlicedSprite>().atlas);
-      UILabel label = (UILabel)ButtonAddFriendSpace.transform.FindChild("Label").GetComponent<UILabel>();
+      newAtlas = lgAtlasMag.transGrayAtlas(ButtonAddFriendSpace.GetComponentInChildren<UISlicedSprite>().atlas);
+      UILabel label = ButtonAddFriendSpace.transform.FindChild("Label").GetComponent<UILabel>();
       label.text = "[9c9c9c]" +UIStringMag.inst.KuoChong_Friend;
       if (newAtlas != null)
       {
-        ButtonAddFriendSpace.GetComponentInChildren<UISlicedSprite>().atlas = (UIAtlas)newAtlas;
+        ButtonAddFriendSpace.GetComponentInChildren<UISlicedSprite>().atlas = newAtlas;
       }
-      BoxCollider CD = (BoxCollider)ButtonAddFriendSpace.GetComponent<BoxCollider>();
+      BoxCollider CD = ButtonAddFriendSpace.GetComponent<BoxCollider>();
       if(CD != null)
       {
         CD.enabled = false;
@@ -319,14 +319,14 @@ public class UIFriendMag : MonoBehaviour {
     if(friendMgr.Ins.thisExtendTimes >= friendMgr.Ins.extendTimesMax)
     {
       UIAtlas newAtlas;
-      newAtlas = lgAtlasMag.transGrayAtlas((UIAtlas)ButtonAddFriendSpace.GetComponentInChildren<UISlicedSprite>().atlas);
-      UILabel label = (UILabel)ButtonAddFriendSpace.transform.FindChild("Label").GetComponent<UILabel>();
+      newAtlas = lgAtlasMag.transGrayAtlas(ButtonAddFriendSpace.GetComponentInChildren<UISlicedSprite>().atlas);
+      UILabel label = ButtonAddFriendSpace.transform.FindChild("Label").GetComponent<UILabel>();
       label.text = "[9c9c9c]" +UIStringMag.inst.KuoChong_Friend;
       if (newAtlas != null)
       {
-        ButtonAddFriendSpace.GetComponentInChildren<UISlicedSprite>().atlas = (UIAtlas)newAtlas;
+        ButtonAddFriendSpace.GetComponentInChildren<UISlicedSprite>().atlas = newAtlas;
       }
-      BoxCollider CD = (BoxCollider)ButtonAddFriendSpace.GetComponent<BoxCollider>();
+      BoxCollider CD = ButtonAddFriendSpace.GetComponent<BoxCollider>();
       if(CD != null)
       {
         CD.enabled = false;
@@ -334,10 +334,10 @@ public class UIFriendMag : MonoBehaviour {
     }
     else
     {
-      UILabel label = (UILabel)ButtonAddFriendSpace.transform.FindChild("Label").GetComponent<UILabel>();
+      UILabel label = ButtonAddFriendSpace.transform.FindChild("Label").GetComponent<UILabel>();
       label.text = UIStringMag.inst.KuoChong_Friend;
       ButtonAddFriendSpace.GetComponentInChildren<UISlicedSprite>().atlas = atlas_old;
-      BoxCollider CD = (BoxCollider)ButtonAddFriendSpace.GetComponent<BoxCollider>();
+      BoxCollider CD = ButtonAddFriendSpace.GetComponent<BoxCollider>();
       if(CD != null)
       {
         CD.enabled = true;

@@ -26,7 +26,7 @@ public class UI_tempRoleInfoShow : MonoBehaviour {
                 if (!Inst)
                 {
                     //append instance
-                    Inst = (UI_tempRoleInfoShow)mainLogic.gameObject.AddComponent<UI_tempRoleInfoShow>();
+                    Inst = mainLogic.gameObject.AddComponent<UI_tempRoleInfoShow>();
                 }
             }
 

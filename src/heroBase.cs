@@ -343,7 +343,7 @@ public class heroBase : normalRoleBase
     {
         IDictionary d = cfg as IDictionary;
         int time = Convert.ToInt32(d["SendPackTime"]);
-        object tavern = (object)d["tavern"];
+        object tavern = d["tavern"];
         init_tavern_can_sale(tavern);
 
         dailyLog.Ins.init_net_data(cfg);

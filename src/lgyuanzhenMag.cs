@@ -362,7 +362,7 @@ public class lgyuanzhenItem : MonoBehaviour {
 
 			// A cleared stage's model is stopped in place; this relies on ShowRole having just
 			// created hascreateroleobj.
-			GameObject tmp_this = ((Transform)hascreateroleobj.transform.Find("lbi")).gameObject;
+			GameObject tmp_this = hascreateroleobj.transform.Find("lbi").gameObject;
 			if(tmp_this.GetComponent("xdBaseRoleLogic"))
 			{
 				tmp_this.SendMessage("explorerModeSetActiveStop");
@@ -482,7 +482,7 @@ public class lgyuanzhenItem : MonoBehaviour {
 			// the role again creates a new object.
 			if(hascreateroleobj != null)
 			{
-				((Transform)hascreateroleobj.transform.Find("lbi")).SendMessage("DestroySelf");
+				hascreateroleobj.transform.Find("lbi").SendMessage("DestroySelf");
 				hascreateroleobj.SetActive(false);
 				hascreateroleobj.transform.parent  = null;
 				resourceBundleMgr.myInst.removeBundle(showplayer.player.prop.fbxName,hascreateroleobj);

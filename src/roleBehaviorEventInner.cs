@@ -344,7 +344,7 @@ public class roleBehaviorEventInner {
         // Skill effect type picks the formula; set_normal uses a plain physical hit with dodge and
         // crit, and any unlisted type falls back to skill physical damage. Skill paths other than
         // set_normal have no dodge, crit or random spread.
-        switch ((shengXiaoType)skillEffect.effTplIf.effectType) {
+        switch (skillEffect.effTplIf.effectType) {
             case shengXiaoType.set_magicDamage:
                 return getSkillMagicDamage(skillEffect, hitLgObj ,recvProp);
             case shengXiaoType.set_realDamage:

@@ -783,7 +783,7 @@ public class helpFunction
         int qual    = Convert.ToInt32( baby["qlevel"] );
         string uuid = Convert.ToString( baby["uuid"] );
         int bornTime = Convert.ToInt32( baby["create_time"] );
-        object skl  = (object)baby["skill"];
+        object skl  = baby["skill"];
         IList<object> sk = ( skl as IList<object> );
         normalRoleBase r = createRole( id, qual, lvl );
         if ( r == null ) {

@@ -68,7 +68,7 @@ public class terrainBufferMgr : MonoBehaviour
 
         xdTerrainBuffer oneXTB = new xdTerrainBuffer();
         areaBuffBase temdata = helpFunction.create_areabuff_Instance(id, quality, lv);
-        oneXTB.init((areaBuffBase)temdata);
+        oneXTB.init(temdata);
         oneXTB.start(roleLg, pos, rot);
         mBuffList.Add(oneXTB);
 

@@ -45,7 +45,7 @@ public class xdFxManager : MonoBehaviour
                     _inEx = false;  //game mode
 
                 //append instance
-                Inst = (xdFxManager)mapObj.gameObject.AddComponent<xdFxManager>();
+                Inst = mapObj.gameObject.AddComponent<xdFxManager>();
                 Inst.mTerrainObject = mapObj;
                 // OR-ed so a flag already set by other code on the new component stays on.
                 Inst.inExplorerMode |= _inEx;
