@@ -67,7 +67,7 @@ public class Panel_Equipment : BaseItem {
 		{
 			// Every key in the current map must also be in the snapshot or the lookup throws;
 			// equal values add no entry.
-			if((float)item.Value < preBabyProperty.mPropertyMap[item.Key])
+			if(item.Value < preBabyProperty.mPropertyMap[item.Key])
 			{
 				// Differences are truncated toward zero, so a change of 0.7 shows as 0.
 				str.Add(UIStringMag.inst.UI_RedColor + item.Key + " - " + (int)(preBabyProperty.mPropertyMap[item.Key] - item.Value));

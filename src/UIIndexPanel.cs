@@ -994,7 +994,7 @@ public class UIIndexPanelLogic : MonoBehaviour
     void CheckBTOpen()
     {
         int iIndex = 0;
-        int thisMyLv = (int)dotaClient.Ins.theMe.lvl;
+        int thisMyLv = dotaClient.Ins.theMe.lvl;
         for (iIndex = 0; iIndex < LevelLimit.Length; ++iIndex)
         {
             if (ActiveButtonList[iIndex] != null)
@@ -1369,8 +1369,8 @@ public class UIIndexPanelLogic : MonoBehaviour
     /// </summary>
     public bool CheckOpenDuInfo(DungeonType DuType, int bigmapid, int smallmapid)
     {
-        int thisnowareaid = (int)mapLogic.Ins.curAreaID;
-        int thisnowLevelid = (int)mapLogic.Ins.curNormalLevelID;
+        int thisnowareaid = mapLogic.Ins.curAreaID;
+        int thisnowLevelid = mapLogic.Ins.curNormalLevelID;
         areaData thisareadata = mapBaseDB.Ins.getArea(thisnowareaid);
         // getArea result is used without a null check; an area id missing from the table throws
         // NullReferenceException.
@@ -1383,8 +1383,8 @@ public class UIIndexPanelLogic : MonoBehaviour
             thisnowLevelid = 0;
         }
 
-        int thisnowEpicareaid = (int)mapLogic.Ins.curepicAreaID;
-        int thisnowEpiclevelid = (int)mapLogic.Ins.curepicLevelID;
+        int thisnowEpicareaid = mapLogic.Ins.curepicAreaID;
+        int thisnowEpiclevelid = mapLogic.Ins.curepicLevelID;
         thisareadata = mapBaseDB.Ins.getArea(thisnowEpicareaid);
         int thisnowEpicsmallid = thisareadata.list_elite_mission.Count;
         if (thisnowEpiclevelid == thisnowEpicsmallid)
@@ -1498,14 +1498,14 @@ public class UIIndexPanelLogic : MonoBehaviour
         if (thisreward.diamand > 0)
         {
             itemResourcesData item = itemDataDB.Ins.getItemResource((int)itemtype_key.DIMAND);
-            string itemcol = UIStringMag.inst.UI_QualityFrontColor[(int)item.quality - 1];
+            string itemcol = UIStringMag.inst.UI_QualityFrontColor[item.quality - 1];
             ShowMsg = ShowMsg + itemcol + item.name +
                  "[-]x" + thisreward.diamand.ToString() + "\n";
         }
         if (thisreward.coin > 0)
         {
             itemResourcesData item = itemDataDB.Ins.getItemResource((int)itemtype_key.COIN);
-            string itemcol = UIStringMag.inst.UI_QualityFrontColor[(int)item.quality - 1];
+            string itemcol = UIStringMag.inst.UI_QualityFrontColor[item.quality - 1];
             ShowMsg = ShowMsg + itemcol + item.name +
                  "[-]x" + thisreward.coin.ToString() + "\n";
         }
@@ -1553,7 +1553,7 @@ public class UIIndexPanelLogic : MonoBehaviour
             }
             for (index = 0; index < LItem.Count; index++)
             {
-                string itemcol = UIStringMag.inst.UI_QualityFrontColor[(int)LItem[index].quality - 1];
+                string itemcol = UIStringMag.inst.UI_QualityFrontColor[LItem[index].quality - 1];
                 ShowMsg = ShowMsg + itemcol + LItem[index].name +
                      "[-]x" + LItem[index].Num + "\n";
             }
@@ -1562,7 +1562,7 @@ public class UIIndexPanelLogic : MonoBehaviour
         if (thisreward.soul > 0)
         {
             itemResourcesData item = itemDataDB.Ins.getItemResource((int)itemtype_key.SOUL);
-            string itemcol = UIStringMag.inst.UI_QualityFrontColor[(int)item.quality - 1];
+            string itemcol = UIStringMag.inst.UI_QualityFrontColor[item.quality - 1];
             ShowMsg = ShowMsg + itemcol + item.name +
                  "[-]x" + thisreward.soul.ToString() + "\n";
         }
@@ -1595,7 +1595,7 @@ public class UIIndexPanelLogic : MonoBehaviour
             }
             for (index = 0; index < LItem.Count; index++)
             {
-                string itemcol = UIStringMag.inst.UI_QualityFrontColor[(int)LItem[index].quality - 1];
+                string itemcol = UIStringMag.inst.UI_QualityFrontColor[LItem[index].quality - 1];
                 ShowMsg = ShowMsg + itemcol + LItem[index].name +
                      "[-]x" + LItem[index].Num + "\n";
             }
@@ -1645,7 +1645,7 @@ public class UIIndexPanelLogic : MonoBehaviour
             }
             for (index = 0; index < LItem.Count; index++)
             {
-                string itemcol = UIStringMag.inst.UI_QualityFrontColor[(int)LItem[index].quality - 1];
+                string itemcol = UIStringMag.inst.UI_QualityFrontColor[LItem[index].quality - 1];
                 ShowMsg = ShowMsg + itemcol + LItem[index].name +
                      "[-]x" + LItem[index].Num + "\n";
             }
@@ -1655,14 +1655,14 @@ public class UIIndexPanelLogic : MonoBehaviour
         if (thisreward.repute > 0)
         {
             itemResourcesData item = itemDataDB.Ins.getItemResource((int)itemtype_key.REPUTE);
-            string itemcol = UIStringMag.inst.UI_QualityFrontColor[(int)item.quality - 1];
+            string itemcol = UIStringMag.inst.UI_QualityFrontColor[item.quality - 1];
             ShowMsg = ShowMsg + itemcol + item.name +
                  "[-]x" + thisreward.repute.ToString() + "\n";
         }
         if (thisreward.merit > 0)
         {
             itemResourcesData item = itemDataDB.Ins.getItemResource((int)itemtype_key.MERIT);
-            string itemcol = UIStringMag.inst.UI_QualityFrontColor[(int)item.quality - 1];
+            string itemcol = UIStringMag.inst.UI_QualityFrontColor[item.quality - 1];
             ShowMsg = ShowMsg + itemcol + item.name +
                  "[-]x" + thisreward.merit.ToString() + "\n";
         }

@@ -403,7 +403,7 @@ public class UIInventoryMag: MonoBehaviour {
                         {
                             // Each property adds one "name: value" line ending in "\n\r". If there
                             // are no properties, the description stays null.
-                            outtemp.sItem_Desc += equipDefine.prop_descrip_cn[(int)prop[j].prop_id] + ": " + SetValue((int)prop[j].prop_id, (float)prop[j].prop_value, "") + "\n\r";
+                            outtemp.sItem_Desc += equipDefine.prop_descrip_cn[(int)prop[j].prop_id] + ": " + SetValue((int)prop[j].prop_id, prop[j].prop_value, "") + "\n\r";
                         }
                     }
                     else if (itemPackMgr.Ins.list_items[i].item_data.pack_type == item_type.it_normalEquip)
@@ -412,7 +412,7 @@ public class UIInventoryMag: MonoBehaviour {
                         List<NormalEquipProp> prop = equip.list_prop_equip;
                         for (int j = 0; j < prop.Count; j++)
                         {
-                            outtemp.sItem_Desc += equipDefine.prop_descrip_cn[(int)prop[j].prop_id] + ": " + SetValue((int)prop[j].prop_id, (float)prop[j].real_value, "") + "\n\r";
+                            outtemp.sItem_Desc += equipDefine.prop_descrip_cn[(int)prop[j].prop_id] + ": " + SetValue((int)prop[j].prop_id, prop[j].real_value, "") + "\n\r";
                             if (j == prop.Count - 1)
                             {
                                 // The job type is added only after the last property line.
@@ -506,7 +506,7 @@ public class UIInventoryMag: MonoBehaviour {
                     List<roleProp> prop = equip.list_prop;
                     for (int j = 0; j < prop.Count; j++)
                     {
-                        outtemp.sItem_Desc += equipDefine.prop_descrip_cn[(int)prop[j].prop_id] + ": " + SetValue((int)prop[j].prop_id, (float)prop[j].prop_value, "") + "\n\r";
+                        outtemp.sItem_Desc += equipDefine.prop_descrip_cn[(int)prop[j].prop_id] + ": " + SetValue((int)prop[j].prop_id, prop[j].prop_value, "") + "\n\r";
                     }
                 }
                 else if (itemPackMgr.Ins.list_items[i].item_data.pack_type == item_type.it_normalEquip)
@@ -515,7 +515,7 @@ public class UIInventoryMag: MonoBehaviour {
                     List<NormalEquipProp> prop = equip.list_prop_equip;
                     for (int j = 0; j < prop.Count; j++)
                     {
-                        outtemp.sItem_Desc += equipDefine.prop_descrip_cn[(int)prop[j].prop_id] + ": " + SetValue((int)prop[j].prop_id, (float)prop[j].real_value, "") + "\n\r";
+                        outtemp.sItem_Desc += equipDefine.prop_descrip_cn[(int)prop[j].prop_id] + ": " + SetValue((int)prop[j].prop_id, prop[j].real_value, "") + "\n\r";
                         if (j == prop.Count - 1)
                         {
                             outtemp.sItem_Desc += equip.GetJobType();
@@ -600,7 +600,7 @@ public class UIInventoryMag: MonoBehaviour {
                     List<roleProp> prop = equip.list_prop;
                     for (int j = 0; j < prop.Count; j++)
                     {
-                        outtemp.sItem_Desc += equipDefine.prop_descrip_cn[(int)prop[j].prop_id] + ": " + SetValue((int)prop[j].prop_id, (float)prop[j].prop_value, "") + "\n\r";
+                        outtemp.sItem_Desc += equipDefine.prop_descrip_cn[(int)prop[j].prop_id] + ": " + SetValue((int)prop[j].prop_id, prop[j].prop_value, "") + "\n\r";
                     }
                 }
                 else if (itemPackMgr.Ins.list_items[i].item_data.pack_type == item_type.it_normalEquip)
@@ -609,7 +609,7 @@ public class UIInventoryMag: MonoBehaviour {
                     List<NormalEquipProp> prop = equip.list_prop_equip;
                     for (int j = 0; j < prop.Count; j++)
                     {
-                        outtemp.sItem_Desc += equipDefine.prop_descrip_cn[(int)prop[j].prop_id] + ": " + SetValue((int)prop[j].prop_id, (float)prop[j].real_value, "") + "\n\r";
+                        outtemp.sItem_Desc += equipDefine.prop_descrip_cn[(int)prop[j].prop_id] + ": " + SetValue((int)prop[j].prop_id, prop[j].real_value, "") + "\n\r";
                         if (j == prop.Count - 1)
                         {
                             outtemp.sItem_Desc += equip.GetJobType();

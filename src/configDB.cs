@@ -670,8 +670,8 @@ public class buyCfg : baseConfig
         // Pushes the stamina values straight into the shop and skill systems, so those systems
         // only see them after this table loads.
         ShopSys.Ins.onceBuyJndCount = jndCfg.recover_num;
-        skillMgr.Ins.sp_reflash_time = (int)(jndCfg.recover_cd);
-        skillMgr.Ins.ap_max = (int)jndCfg.recover_max;
+        skillMgr.Ins.sp_reflash_time = jndCfg.recover_cd;
+        skillMgr.Ins.ap_max = jndCfg.recover_max;
 
         IDictionary jjcMax_dict = (IDictionary)jsonDict["arenaRefresh"];
         jjcCfg.price.baseValue = Convert.ToInt32(jjcMax_dict["base"]);
@@ -811,11 +811,11 @@ public class shilianDBCfg : baseConfig
                 IDictionary item_son = sonlist[j] as IDictionary;
                 shilianCfg cfg_son = new shilianCfg();
                 cfg_son.name = Convert.ToString(item_son["name"]);
-                cfg_son.type = (int)Convert.ToInt32(item_son["difficulty"]);
-                cfg_son.staNeed = (int)Convert.ToInt32(item_son["staNeed"]);
-                cfg_son.mapID = (int)Convert.ToInt32(item_son["mapID"]);
+                cfg_son.type = Convert.ToInt32(item_son["difficulty"]);
+                cfg_son.staNeed = Convert.ToInt32(item_son["staNeed"]);
+                cfg_son.mapID = Convert.ToInt32(item_son["mapID"]);
                 cfg_son.describe = Convert.ToString(item_son["describe"]);
-                cfg_son.openLvl = (int)Convert.ToInt32(item_son["minLv"]);
+                cfg_son.openLvl = Convert.ToInt32(item_son["minLv"]);
                 cfg_son.icon = Convert.ToString(item_son["icon"]);
                 new_modcfg.add_son(cfg_son);
             }

@@ -93,7 +93,7 @@ public class lgCreateRoleMag : MonoBehaviour {
 						Vector3 thisfangxiangPos = Vector3.zero;
 						if (posAndfangxiang.Length == 2) {
 								setfangxiang = true;
-								Vector4 fangxiangPos = mapStartPosCfg.Ins.get_pos_cfg((int)int.Parse(posAndfangxiang [1]));
+								Vector4 fangxiangPos = mapStartPosCfg.Ins.get_pos_cfg(int.Parse(posAndfangxiang [1]));
 								thisfangxiangPos = new Vector3(fangxiangPos.x, fangxiangPos.y, fangxiangPos.z);
 						}
 						string[] posstr = posAndfangxiang [0].Split(',');
@@ -107,11 +107,11 @@ public class lgCreateRoleMag : MonoBehaviour {
 										int id = Random.Range(0, haskeys.Count);
 										choosecreateposid = haskeys [id];
 								} else {
-										choosecreateposid = (int)int.Parse(posstr [0]);
+										choosecreateposid = int.Parse(posstr [0]);
 								}
 						} else if (posstr.Length >= 1) {
 								int randid = Random.Range(0, posstr.Length);
-								choosecreateposid = (int)int.Parse(posstr [randid]);
+								choosecreateposid = int.Parse(posstr [randid]);
 						} else {
 								System.Collections.Generic.List<int> haskeys = new System.Collections.Generic.List<int>((mapStartPosCfg.Ins.dic_pos.Keys));
 								int id = Random.Range(0, haskeys.Count);
@@ -371,11 +371,11 @@ public class lgCreateRoleMag : MonoBehaviour {
 										int id = Random.Range(0, haskeys.Count);
 										choosecreateposid = haskeys [id];
 								} else {
-										choosecreateposid = (int)int.Parse(posstr [0]);
+										choosecreateposid = int.Parse(posstr [0]);
 								}
 						} else if (posstr.Length >= 1) {
 								int randid = Random.Range(0, posstr.Length);
-								choosecreateposid = (int)int.Parse(posstr [randid]);
+								choosecreateposid = int.Parse(posstr [randid]);
 						} else {
 								System.Collections.Generic.List<int> haskeys = new System.Collections.Generic.List<int>((mapStartPosCfg.Ins.dic_pos.Keys));
 								int id = Random.Range(0, haskeys.Count);

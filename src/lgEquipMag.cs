@@ -479,7 +479,7 @@ public class lgEquipMag : MonoBehaviour
 		equipBase EQ = dotaClient.Ins.theMe.getEquip(choosepos);
 		List<item_up_need> tempinfo = EQ.get_lvl_up_need();
 		for(int i = 0; i<tempinfo.Count;i++){
-			int tempint = (int)tempinfo[i].itemID;
+			int tempint = tempinfo[i].itemID;
 			itemResourcesData tempRes = itemDataDB.Ins.getItemResource(tempint);
 			int idhave =dotaClient.Ins.theMe.ask_item_count_by_id(tempint);
 			Name.Add(tempRes.name);
@@ -806,7 +806,7 @@ public class lgEquipMag : MonoBehaviour
 		equipBase EQ = dotaClient.Ins.theMe.getEquip(Showpos);
 		List<item_up_need> tempinfo = EQ.get_quality_up_need();
 		for(int i = 0; i<tempinfo.Count;i++){
-			int tempint = (int)tempinfo[i].itemID;
+			int tempint = tempinfo[i].itemID;
 			itemResourcesData tempRes = itemDataDB.Ins.getItemResource(tempint);
 			int idhave =dotaClient.Ins.theMe.ask_item_count_by_id(tempint);
 			UpNeedName.Add(idhave);

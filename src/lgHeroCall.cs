@@ -318,9 +318,9 @@ public class lgHeroCall : MonoBehaviour {
     /// </summary>
     public void FormatFreeTime(int time)
     {
-        int hour = (int)(time / 3600);
+        int hour = time / 3600;
         time = time % 3600;
-        int min = (int)(time / 60);
+        int min = time / 60;
         time = time % 60;
         int sec = time;
 

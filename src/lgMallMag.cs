@@ -676,8 +676,8 @@ public class lgMallMag : MonoBehaviour
                 Vector3 newScale = this.ShowItemprab.transform.localPosition;
                 int CScount = i / 2;
                 int HScount = i % 2;
-                newScale.x = (float)this.showitemroot.cellWidth * (float)CScount;
-                newScale.y = (float)(-this.showitemroot.cellHeight) * (float)HScount;
+                newScale.x = this.showitemroot.cellWidth * (float)CScount;
+                newScale.y = -this.showitemroot.cellHeight * (float)HScount;
                 obj.transform.localPosition = newScale;
                 lgInfoItem item = obj.GetComponent<lgInfoItem>();
                 this.showitemlist.Add(item);

@@ -552,9 +552,9 @@ public class lgOneMailInfoMag : MonoBehaviour {
                 // Entry 0 only chooses the atlas, so every entry in one array must come from the
                 // same atlas.
                 item.GetComponent<InventoryItemEvent>().Skin_Quality.atlas = lgAtlasMag.inst.GetThisAtlas(equipDefine.SoulQuality_Head_Edge[0]);
-                item.GetComponent<InventoryItemEvent>().Skin_Quality.spriteName = equipDefine.SoulQuality_Head_Edge[(int)_Reward.list_soul[i].item_data.quality];
+                item.GetComponent<InventoryItemEvent>().Skin_Quality.spriteName = equipDefine.SoulQuality_Head_Edge[_Reward.list_soul[i].item_data.quality];
                 item.GetComponent<InventoryItemEvent>().Skin_QualityBG.atlas = lgAtlasMag.inst.GetThisAtlas(equipDefine.SoulQuality_Head_Bottom[0]);
-                item.GetComponent<InventoryItemEvent>().Skin_QualityBG.spriteName = equipDefine.SoulQuality_Head_Bottom[(int)_Reward.list_soul[i].item_data.quality];
+                item.GetComponent<InventoryItemEvent>().Skin_QualityBG.spriteName = equipDefine.SoulQuality_Head_Bottom[_Reward.list_soul[i].item_data.quality];
                 item.GetComponent<InventoryItemEvent>().EqupItem.GetComponent<UISprite>().atlas = lgAtlasMag.inst.GetThisAtlas(_Reward.list_soul[i].item_data.icon_atlas);
                 item.GetComponent<InventoryItemEvent>().EqupItem.GetComponent<UISprite>().spriteName = _Reward.list_soul[i].item_data.icon_spriteName;
                 item.AddComponent<UIOnPressEvent>().SetItem(item, _Reward.list_soul[i].item_data);
@@ -573,9 +573,9 @@ public class lgOneMailInfoMag : MonoBehaviour {
             for (int i = 0; i < _Reward.list_thisBaby.Count; i++) {
                 GameObject item = GameObject.Instantiate(Item_Inventory_Prefab) as GameObject;
                 item.GetComponent<InventoryItemEvent>().Skin_Quality.atlas = lgAtlasMag.inst.GetThisAtlas(equipDefine.HeroQuality_Head_Edge[0]);
-                item.GetComponent<InventoryItemEvent>().Skin_Quality.spriteName = equipDefine.HeroQuality_Head_Edge[(int)_Reward.list_thisBaby[i].prop.quality];
+                item.GetComponent<InventoryItemEvent>().Skin_Quality.spriteName = equipDefine.HeroQuality_Head_Edge[_Reward.list_thisBaby[i].prop.quality];
                 item.GetComponent<InventoryItemEvent>().Skin_QualityBG.atlas = lgAtlasMag.inst.GetThisAtlas(equipDefine.HeroQuality_Head_Bottom[0]);
-                item.GetComponent<InventoryItemEvent>().Skin_QualityBG.spriteName = equipDefine.HeroQuality_Head_Bottom[(int)_Reward.list_thisBaby[i].prop.quality];
+                item.GetComponent<InventoryItemEvent>().Skin_QualityBG.spriteName = equipDefine.HeroQuality_Head_Bottom[_Reward.list_thisBaby[i].prop.quality];
                 item.GetComponent<InventoryItemEvent>().EqupItem.GetComponent<UISprite>().atlas = lgAtlasMag.inst.GetThisAtlas(_Reward.list_thisBaby[i].prop.icon_atlas);
                 item.GetComponent<InventoryItemEvent>().EqupItem.GetComponent<UISprite>().spriteName = _Reward.list_thisBaby[i].prop.icon_spriteName;
                 item.AddComponent<UIOnPressEvent>().SetItem(item, _Reward.list_thisBaby[i]);
@@ -594,9 +594,9 @@ public class lgOneMailInfoMag : MonoBehaviour {
             for (int i = 0; i < _Reward.list_thisGodEquip.Count; i++) {
                 GameObject item = GameObject.Instantiate(Item_Inventory_Prefab) as GameObject;
                 item.GetComponent<InventoryItemEvent>().Skin_Quality.atlas = lgAtlasMag.inst.GetThisAtlas(equipDefine.InventoryQuality_Head_Edge[0]);
-                item.GetComponent<InventoryItemEvent>().Skin_Quality.spriteName = equipDefine.InventoryQuality_Head_Edge[(int)_Reward.list_thisGodEquip[i].quality];
+                item.GetComponent<InventoryItemEvent>().Skin_Quality.spriteName = equipDefine.InventoryQuality_Head_Edge[_Reward.list_thisGodEquip[i].quality];
                 item.GetComponent<InventoryItemEvent>().Skin_QualityBG.atlas = lgAtlasMag.inst.GetThisAtlas(equipDefine.InventoryQuality_Head_Bottom[0]);
-                item.GetComponent<InventoryItemEvent>().Skin_QualityBG.spriteName = equipDefine.InventoryQuality_Head_Bottom[(int)_Reward.list_thisGodEquip[i].quality];
+                item.GetComponent<InventoryItemEvent>().Skin_QualityBG.spriteName = equipDefine.InventoryQuality_Head_Bottom[_Reward.list_thisGodEquip[i].quality];
                 item.GetComponent<InventoryItemEvent>().EqupItem.GetComponent<UISprite>().atlas = lgAtlasMag.inst.GetThisAtlas(_Reward.list_thisGodEquip[i].icon_atlas);
                 item.GetComponent<InventoryItemEvent>().EqupItem.GetComponent<UISprite>().spriteName = _Reward.list_thisGodEquip[i].icon_spriteName;
                 // Equipment and items open their press popup at the top position. Souls, babies
@@ -618,7 +618,7 @@ public class lgOneMailInfoMag : MonoBehaviour {
             for (int i = 0; i < _Reward.itemResourceList.Count; i++) {
                 GameObject item = GameObject.Instantiate(Item_Inventory_Prefab) as GameObject;
                 InventoryItemEvent Event = item.GetComponent<InventoryItemEvent>();
-                int quality = (int)_Reward.itemResourceList[i].item_data.quality;
+                int quality = _Reward.itemResourceList[i].item_data.quality;
                 // A resource of type 5 gets the soul frame set; every other type gets the
                 // inventory frame set.
                 if (_Reward.itemResourceList[i].item_data.type == 5) {
@@ -674,9 +674,9 @@ public class lgOneMailInfoMag : MonoBehaviour {
             for (int i = 0; i < _Reward.list_thisNormalEquip.Count; i++) {
                 GameObject item = GameObject.Instantiate(Item_Inventory_Prefab) as GameObject;
                 item.GetComponent<InventoryItemEvent>().Skin_Quality.atlas = lgAtlasMag.inst.GetThisAtlas(equipDefine.InventoryQuality_Head_Edge[0]);
-                item.GetComponent<InventoryItemEvent>().Skin_Quality.spriteName = equipDefine.InventoryQuality_Head_Edge[(int)_Reward.list_thisNormalEquip[i].quality];
+                item.GetComponent<InventoryItemEvent>().Skin_Quality.spriteName = equipDefine.InventoryQuality_Head_Edge[_Reward.list_thisNormalEquip[i].quality];
                 item.GetComponent<InventoryItemEvent>().Skin_QualityBG.atlas = lgAtlasMag.inst.GetThisAtlas(equipDefine.InventoryQuality_Head_Bottom[0]);
-                item.GetComponent<InventoryItemEvent>().Skin_QualityBG.spriteName = equipDefine.InventoryQuality_Head_Bottom[(int)_Reward.list_thisNormalEquip[i].quality];
+                item.GetComponent<InventoryItemEvent>().Skin_QualityBG.spriteName = equipDefine.InventoryQuality_Head_Bottom[_Reward.list_thisNormalEquip[i].quality];
                 item.GetComponent<InventoryItemEvent>().EqupItem.GetComponent<UISprite>().atlas = lgAtlasMag.inst.GetThisAtlas(_Reward.list_thisNormalEquip[i].icon_atlas);
                 item.GetComponent<InventoryItemEvent>().EqupItem.GetComponent<UISprite>().spriteName = _Reward.list_thisNormalEquip[i].icon_spriteName;
 

@@ -369,7 +369,7 @@ public class roleBehaviorEventInner {
         float attackOverValue = skillEffect.effTplIf.lvlEffectValue;
         // Skill base value is the prop named by impact_type, then scaled by spellModifyValue and
         // raised by lvlEffectValue. Example: 200*1.5+30 = 330.
-        float attack = (float)(recvProp == null ? mProp.getFinalProp((xdRolePropSpc.enuXdRoleProp)skillEffect.effTplIf.impact_type) : recvProp.propList[(int)(skillEffect.effTplIf.impact_type)]);//原攻击值
+        float attack = (float)(recvProp == null ? mProp.getFinalProp((xdRolePropSpc.enuXdRoleProp)skillEffect.effTplIf.impact_type) : recvProp.propList[skillEffect.effTplIf.impact_type]);//原攻击值
         attack = attack * attackModify + attackOverValue;
 
         float attactLv = mProp.getFinalProp(xdRolePropSpc.enuXdRoleProp.rpLevel);
@@ -391,7 +391,7 @@ public class roleBehaviorEventInner {
         xdRolePropSpc.xdDamageInfo dmg;
         float attackModify = skillEffect.effTplIf.spellModifyValue;
         float attackOverValue = skillEffect.effTplIf.lvlEffectValue;
-        float attack = (float)(recvProp == null ? mProp.getFinalProp((xdRolePropSpc.enuXdRoleProp)skillEffect.effTplIf.impact_type) : recvProp.propList[(int)(skillEffect.effTplIf.impact_type)]);//原攻击值
+        float attack = (float)(recvProp == null ? mProp.getFinalProp((xdRolePropSpc.enuXdRoleProp)skillEffect.effTplIf.impact_type) : recvProp.propList[skillEffect.effTplIf.impact_type]);//原攻击值
         attack = attack * attackModify + attackOverValue;
 
         float attactLv = mProp.getFinalProp(xdRolePropSpc.enuXdRoleProp.rpLevel);
@@ -412,7 +412,7 @@ public class roleBehaviorEventInner {
         xdRolePropSpc.xdDamageInfo dmg;
         float attackModify = skillEffect.effTplIf.spellModifyValue;
         float attackOverValue = skillEffect.effTplIf.lvlEffectValue;
-        float attack = (float)(recvProp == null ? mProp.getFinalProp((xdRolePropSpc.enuXdRoleProp)skillEffect.effTplIf.impact_type) : recvProp.propList[(int)(skillEffect.effTplIf.impact_type)]);//原攻击值
+        float attack = (float)(recvProp == null ? mProp.getFinalProp((xdRolePropSpc.enuXdRoleProp)skillEffect.effTplIf.impact_type) : recvProp.propList[skillEffect.effTplIf.impact_type]);//原攻击值
         attack = attack * attackModify + attackOverValue;
 
         dmg.damage = damageRealFunc(attack ,0);
@@ -427,7 +427,7 @@ public class roleBehaviorEventInner {
         xdRolePropSpc.xdDamageInfo dmg;
         float attackModify = skillEffect.effTplIf.spellModifyValue;
         float attackOverValue = skillEffect.effTplIf.lvlEffectValue;
-        float attack = (float)(recvProp == null ? mProp.getFinalProp((xdRolePropSpc.enuXdRoleProp)skillEffect.effTplIf.impact_type) : recvProp.propList[(int)(skillEffect.effTplIf.impact_type)]);//原攻击值
+        float attack = (float)(recvProp == null ? mProp.getFinalProp((xdRolePropSpc.enuXdRoleProp)skillEffect.effTplIf.impact_type) : recvProp.propList[skillEffect.effTplIf.impact_type]);//原攻击值
         attack = attack * attackModify + attackOverValue;
 
         // Healing uses the skill value directly with no defence or floor, so it can be zero or

@@ -558,7 +558,7 @@ public class xdBaseRoleBuffer {
 		lifeAge += Time.deltaTime;
 		
 		if(dotJumpCount>0){
-			int tmpDotJumpIdx = (int)Mathf.FloorToInt(lifeAge / dotSpAge);
+			int tmpDotJumpIdx = Mathf.FloorToInt(lifeAge / dotSpAge);
 			if(tmpDotJumpIdx>=dotJumpCount)
 				tmpDotJumpIdx = dotJumpCount;
 			xdRolePropSpc.xdDamageInfo pdi;

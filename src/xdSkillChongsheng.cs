@@ -157,7 +157,7 @@ public class xdSkillChongsheng : xdSkillBase
 			{
 				this.mRole.activeSelfDirect();
 				this.mRole.putRoleInMap(this.deadPos);
-				double finalHealth = (double)this.mRole.propIO.getFinalHealthProp();
+				double finalHealth = this.mRole.propIO.getFinalHealthProp();
 				// Health fraction is range[0] + range[1] × quality. For example, 0.2 + 0.1 × 3 =
 				// 0.5 of final health, with a minimum of 1.
 				int reviveHealth = (int)(finalHealth * (double)(this.skillEffectRange[0] + this.skillEffectRange[1] * (float)this.skTpl.quality));

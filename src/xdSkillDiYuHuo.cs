@@ -130,7 +130,7 @@ public class xdSkillDiYuHuo : xdSkillBase
 			if (summoned)
 			{
 				xdBaseRoleLogic summon = this.doPutSummRoleAround(null, this.finalPos, this.zhaohuanchuxianFx, 0, false, 2);
-				double baseHealthProp = (double)this.mRole.propIO.getBaseHealthProp();
+				double baseHealthProp = this.mRole.propIO.getBaseHealthProp();
 				// Health is 2.4× the caster's base. For example, a base of 1000 gives the summon
 				// 2400.
 				summon.propIO.setBaseProp(xdRolePropSpc.enuXdRoleProp.rpHealth, baseHealthProp + baseHealthProp * 1.39999997615814209);
@@ -148,8 +148,8 @@ public class xdSkillDiYuHuo : xdSkillBase
 				summon.propIO.setBaseProp(xdRolePropSpc.enuXdRoleProp.rpAttackCDTime, 1.0);
 				// Current health is set to the new base so the summon spawns at full health, and
 				// the health bar is then refreshed.
-				summon.propIO.setAgeProp(xdRolePropSpc.enuXdRoleProp.rpHealth, (double)summon.propIO.getBaseHealthProp());
-				summon.mHealthLg.setHealthTipValue((float)(summon.propIO.getAgeHealthProp() / (double)summon.propIO.getFinalHealthProp()));
+				summon.propIO.setAgeProp(xdRolePropSpc.enuXdRoleProp.rpHealth, summon.propIO.getBaseHealthProp());
+				summon.mHealthLg.setHealthTipValue((float)(summon.propIO.getAgeHealthProp() / summon.propIO.getFinalHealthProp()));
 			}
 			sceneZoneManager.inst.shakeMainCamera();
 		}

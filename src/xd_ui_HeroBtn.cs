@@ -338,8 +338,8 @@ public class xd_ui_HeroBtn : MonoBehaviour
     {
         if (roleLg && HPLine_PHero0)
         {
-            double dAge = (double)roleLg.propIO.getAgeHealthProp();
-            double dTotal = (double)roleLg.propIO.getFinalHealthProp();
+            double dAge = roleLg.propIO.getAgeHealthProp();
+            double dTotal = roleLg.propIO.getFinalHealthProp();
 
             // The health fraction is current over final health. If final health is 0, the result
             // is NaN or infinite.

@@ -118,8 +118,8 @@ public class xd_ui_chooseTargetInfo : MonoBehaviour
     {
         if (whoChg && HPLine_PHero0 && HPLine_PHero0_green)
         {
-            double dAge = (double)whoChg.propIO.getAgeHealthProp();
-            double dTotal = (double)whoChg.propIO.getFinalHealthProp();
+            double dAge = whoChg.propIO.getAgeHealthProp();
+            double dTotal = whoChg.propIO.getFinalHealthProp();
             if(isGreen)
             {
                 HPLine_PHero0_green.sliderValue = (float)(dAge / dTotal);
