@@ -37,7 +37,7 @@ public class Panel_Team_Init:Multiplex_Control {
 	void UnionGrayLabel()
 	{
 		// Config 19 is expected to be a unionCfg. A null result throws on the next line.
-		unionCfg tempCfg=configDB.Ins.getConfig(19) as unionCfg;
+		unionCfg tempCfg=configDB.Ins.getConfig(ConfigType.UNION_CFG) as unionCfg;
 		if(dotaClient.Ins.theMe.lvl >= tempCfg.join_lvl)
 		{
 			UnionLabel.text=UnionString;

@@ -113,7 +113,7 @@ public class ShopSys : gameModulebase
     {
         // Config 7 is the purchase config. The as-cast gives null if it is another type, and the
         // field read then throws.
-        buyCfg bCfg = configDB.Ins.getConfig(7) as buyCfg;
+        buyCfg bCfg = configDB.Ins.getConfig((int)cfgType.CFG_BUY) as buyCfg;
 
         int max_relife_times = bCfg.max_buy_life_time;
        
@@ -124,7 +124,7 @@ public class ShopSys : gameModulebase
 
     public int get_buy_once_sta_count()
     {
-        buyCfg bCfg = configDB.Ins.getConfig(7) as buyCfg;
+        buyCfg bCfg = configDB.Ins.getConfig((int)cfgType.CFG_BUY) as buyCfg;
 
         return bCfg.diatoSta.amount;
     }

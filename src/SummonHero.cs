@@ -512,7 +512,7 @@ public class SummonHero : MonoBehaviour
 	{
 		// Config id 1 holds the summon list; its order decides which card and click each entry
 		// maps to.
-		callCfg callCfg = configDB.Ins.getConfig(1) as callCfg;
+		callCfg callCfg = configDB.Ins.getConfig((int)cfgType.CFG_CALL) as callCfg;
 		this.cfgListDb = callCfg.list_cfg;
 		this.superCallcfg = babyCallSys.Ins.Supercall;
 		// Sets this panel as the proxy of the free-call objects so their timers can update the

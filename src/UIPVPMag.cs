@@ -230,7 +230,7 @@ public class UIPVPMag : MonoBehaviour {
 
     void reflashJJC()
     {
-        buyCfg cfg = configDB.Ins.getConfig(7) as buyCfg;
+        buyCfg cfg = configDB.Ins.getConfig((int)cfgType.CFG_BUY) as buyCfg;
         NoticeMsg.Ins.CallNoticeMsg(UIStringMag.inst.ReCd, cfg.arenaCDPrice.baseValue.ToString(),
             "UI_Icon_Currency", "UI_Icon_Currency_Gem", FuncReflashJJC);
     }

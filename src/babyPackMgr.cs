@@ -110,7 +110,7 @@ public class babyPackMgr : gameModulebase {
     /// </summary>
     public void init_baby_pack_cfg() {
         // Config 7 must be a buyCfg, or the cast yields null and the next line throws.
-        buyCfg config = configDB.Ins.getConfig(7) as buyCfg;
+        buyCfg config = configDB.Ins.getConfig((int)cfgType.CFG_BUY) as buyCfg;
         max_baby_count = config.heroPackCfg.maxCount;
     }
 
@@ -160,7 +160,7 @@ public class babyPackMgr : gameModulebase {
     }
     //配置中获取下次购买的价格
     public int get_cur_buy_baby_pack_price() {
-        buyCfg config = configDB.Ins.getConfig(7) as buyCfg;
+        buyCfg config = configDB.Ins.getConfig((int)cfgType.CFG_BUY) as buyCfg;
         // The price grows linearly with the number of purchases. The next purchase is number
         // thisBuyTimes + 1, so with base 100, delta 20 and 2 purchases made, the price is 100 + 20
         // * 3 = 160.

@@ -46,7 +46,7 @@ public class friendMgr  {
 	}
 
 	public int getExtendFriendCost(){
-		buyCfg b2_buy =  configDB.Ins.getConfig(7) as buyCfg;
+		buyCfg b2_buy =  configDB.Ins.getConfig((int)cfgType.CFG_BUY) as buyCfg;
 		// Price grows linearly with purchases already made. For example, with baseValue 10, delta
 		// 5 and thisExtendTimes 2, the price is 10 + 5 * 3 = 25.
 		int medicMax = b2_buy.friendCfg.buyPrice.baseValue + b2_buy.friendCfg.buyPrice.delta * (thisExtendTimes+1);

@@ -385,7 +385,7 @@ public class heroBase : normalRoleBase
     /// </summary>
     public void calc_can_leader_baby_count()
     {
-        zhujueBabyOpenCfg cfg = configDB.Ins.getConfig(11) as zhujueBabyOpenCfg;
+        zhujueBabyOpenCfg cfg = configDB.Ins.getConfig(enum_config.cfg_xhb_open_lvl) as zhujueBabyOpenCfg;
 
         if (cfg != null)
         {
@@ -400,7 +400,7 @@ public class heroBase : normalRoleBase
 
     public int get_babyOpen_Me_lvl( int pos )
     {
-        zhujueBabyOpenCfg cfg = configDB.Ins.getConfig(11) as zhujueBabyOpenCfg;
+        zhujueBabyOpenCfg cfg = configDB.Ins.getConfig(enum_config.cfg_xhb_open_lvl) as zhujueBabyOpenCfg;
 
         if (cfg != null)
         {

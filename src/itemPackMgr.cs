@@ -279,7 +279,7 @@ public class itemPackMgr
             return 99999999;                        
         }
 
-        buyCfg cfg = (configDB.Ins.getConfig(7)) as buyCfg;
+        buyCfg cfg = (configDB.Ins.getConfig((int)cfgType.CFG_BUY)) as buyCfg;
 
         int price = 0;
         for (int i = curCellCount; i < (curCellCount + count); ++i)

@@ -253,7 +253,7 @@ public class lgCombatBabyMag : MonoBehaviour {
     /// that config is missing or of another type.
     /// </summary>
     int TheBabyCanCombat() {
-        zhujueBabyOpenCfg _zhongzu_cfg = configDB.Ins.getConfig(11) as zhujueBabyOpenCfg;
+        zhujueBabyOpenCfg _zhongzu_cfg = configDB.Ins.getConfig(enum_config.cfg_xhb_open_lvl) as zhujueBabyOpenCfg;
 
         if (_zhongzu_cfg != null)
         {

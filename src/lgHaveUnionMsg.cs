@@ -219,7 +219,7 @@ public class lgHaveUnionMsg : MonoBehaviour
 
 		// Config id 19 is read as the guild table. The cast yields null if the entry is some other
 		// type.
-		UnionCfg = configDB.Ins.getConfig(19) as unionCfg;	//军团配置表
+		UnionCfg = configDB.Ins.getConfig(ConfigType.UNION_CFG) as unionCfg;	//军团配置表
 
 		this.gameObject.SetActive(true);
 		// The open tween's finish callback is cleared first, so a close callback left over from

@@ -158,7 +158,7 @@ public class mapLogic
     // 从配置表中读取信息
     public void init_cfg()
     {
-        buyCfg cfg = configDB.Ins.getConfig(7) as buyCfg;
+        buyCfg cfg = configDB.Ins.getConfig((int)cfgType.CFG_BUY) as buyCfg;
         epic_reflash_price = cfg.refreshEpic.baseValue;
     }
 

@@ -335,7 +335,7 @@ public class unionSys : gameModulebase
         }
         else if( succ == 6)
         {
-            unionCfg cfg = configDB.Ins.getConfig(19) as unionCfg;
+            unionCfg cfg = configDB.Ins.getConfig(ConfigType.UNION_CFG) as unionCfg;
             string str = "";
             // Codes 6 and 7 are wait-time rejections. Each message gets its wait length from the
             // guild config with id 19.
@@ -345,7 +345,7 @@ public class unionSys : gameModulebase
         }
         else if (succ == 7)
         {
-            unionCfg cfg = configDB.Ins.getConfig(19) as unionCfg;
+            unionCfg cfg = configDB.Ins.getConfig(ConfigType.UNION_CFG) as unionCfg;
             string str = "";
             str = string.Format(UIStringMag.inst.UnionNextLimitTime, cfg.leave_can_join_time);
             NoticeMsg.Ins.CallNoticeMsg1Prefab(str, 0);
