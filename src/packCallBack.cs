@@ -779,7 +779,7 @@ public class packCallBack
 	{
 		// Any failure replaces the payload with "-1", so the receiver can tell failure from board
 		// text.
-		if (returnID != 0)
+		if (returnID != net_msg_id_define.NM_OK)
 		{
 			str = "-1";
 		}

@@ -465,7 +465,7 @@ public class configVerifyMgr : gameModulebase
     public void do_net_config(string str,int returnID,string error)
     {
 
-        if (returnID == 0)
+        if (returnID == net_msg_id_define.NM_OK)
         {
             if (dotaClient.Ins.isTestMod)
             {
@@ -495,7 +495,7 @@ public class configVerifyMgr : gameModulebase
     public void do_bak_net_config(string str, int returnID, string error)
     {
 
-        if (returnID == 0)
+        if (returnID == net_msg_id_define.NM_OK)
         {
             List<ym_ip> l_ym_ip = new List<ym_ip>();
 
