@@ -156,14 +156,14 @@ public class SoSys
 	{
 		if (so.eventType == 1) {
 			heroBase heroData = dotaClient.Ins.theMe;
-			if(so.gettype == 3)
+			if(so.gettype == (int)outputType.OUTPUT_RES_LITTLE_T)
 			{
 				heroData.do_add_resource_by_id(so.item_id,so.qtt);
-			}else if(so.gettype == 2)
+			}else if(so.gettype == (int)outputType.OUTPUT_CARD_T)
 			{
 				itemPackMgr.Ins.addItem(so.item_id,so.qtt);
 				gameEventCenter.Broadcast(gameEventCenter.PACK_UPDATE);
-			}else if(so.gettype == 1)
+			}else if(so.gettype == (int)outputType.OUTPUT_RESOURCE_T)
 			{
 				heroData.do_add_resource_by_id(so.item_id,so.qtt);
 			}
@@ -180,20 +180,20 @@ public class SoSys
 		{
 			comboEvent com = thisComboInfo;
 			heroBase heroData = dotaClient.Ins.theMe;
-			if(com.gettype == 3)
+			if(com.gettype == (int)outputType.OUTPUT_RES_LITTLE_T)
 			{
 				heroData.do_add_resource_by_id(com.id,com.qtt);
-			}else if(com.gettype == 2)
+			}else if(com.gettype == (int)outputType.OUTPUT_CARD_T)
 			{
 				itemPackMgr.Ins.addItem(com.id,com.qtt);
 				gameEventCenter.Broadcast(gameEventCenter.PACK_UPDATE);
-			}else if(com.gettype == 1)
+			}else if(com.gettype == (int)outputType.OUTPUT_RESOURCE_T)
 			{
 				heroData.do_add_resource_by_id(com.id,com.qtt);
 			}
 
 			SoLog log  = new SoLog();
-			log.logtype = 1;
+			log.logtype = (int)outputLogType.OUPUT;
 			log.gain.getType = com.gettype;
 			log.gain.item_id = com.id;
 			log.gain.count = com.qtt;
@@ -268,7 +268,7 @@ public class SoSys
 	private rewardContent builderReward(int type,int id,int qtt)
 	{
 		rewardContent rd = new rewardContent ();
-		if (type == 3) {   // souce
+		if (type == (int)outputType.OUTPUT_RES_LITTLE_T) {   // souce
 			if(id == 1)
 			{
 				rd.coin = qtt;
@@ -283,7 +283,7 @@ public class SoSys
 				rd.repute = qtt;
 				
 			}
-		} else if (type == 2) { // item
+		} else if (type == (int)outputType.OUTPUT_CARD_T) { // item
 			itemPackObj<itemBase> item = new itemPackObj<itemBase>();
 			item.count = qtt;
 			item.uuID = id;
@@ -292,7 +292,7 @@ public class SoSys
 			itd.itemRef = itemDataDB.Ins.getItem(id);
 			item.item_data =itd;
 			rd.itemList.Add(item);
-		} else if (type == 1) {
+		} else if (type == (int)outputType.OUTPUT_RESOURCE_T) {
 			itemPackObj<itemResourcesData> item = new itemPackObj<itemResourcesData>();
 			item.count = qtt;
 			item.uuID = id;
@@ -333,7 +333,7 @@ public class SoSys
 			if(map_id == 0)
 			{
 				SoLog log  = new SoLog();
-				log.logtype = 3;
+				log.logtype = (int)outputLogType.FOUND;
 				log.gain.getType = type;
 				log.gain.item_id = thisId;
 				log.gain.count = qtt;
@@ -356,7 +356,7 @@ public class SoSys
 				soData.initShowMonster();
 
 				SoLog log  = new SoLog();
-				log.logtype = 2;
+				log.logtype = (int)outputLogType.MEET;
 				log.meetInfo.fighttarget = soData.eventType;
 				log.meetInfo.Name = soData.getFightTargetName();
 				log.meetInfo.Level = soData.getLvl();
@@ -415,7 +415,7 @@ public class SoSys
 			soData.theMap = map;
 			soData.player = uiData;
 			SoLog log  = new SoLog();
-			log.logtype = 2;
+			log.logtype = (int)outputLogType.MEET;
 			log.meetInfo.fighttarget = soData.eventType;
 			log.meetInfo.Name = nm;
 			log.meetInfo.Level = lvl;
@@ -425,7 +425,7 @@ public class SoSys
 		if (eventType == 3) { // ("事件");
 			soData.randomOtherEvent();
 			SoLog log  = new SoLog();
-			log.logtype = 5;
+			log.logtype = (int)outputLogType.OTHER;
 			log.other = soData.otherEvent;
 			list_SoLog.Add(log);
 		}
@@ -584,7 +584,7 @@ public class SoSys
 	public void do_fight_over(int fightType,int isVic)
 	{
 		SoLog log  = new SoLog();
-		log.logtype = 4;
+		log.logtype = (int)outputLogType.FIGHT;
 		log.result.fighttarget = fightType;
 		log.result.fightResult = isVic;
 		log.result.Name = thisEvent.getFightTargetName();
@@ -763,7 +763,7 @@ public class SoSys
 		string icon_name = string.Empty;
 		int quality = 1;
 		// gettype 2 reads its icon from items; every other type is looked up as a resource.
-		if (thisComboInfo.gettype == 2) {// item
+		if (thisComboInfo.gettype == (int)outputType.OUTPUT_CARD_T) {// item
 			itemData itd = itemDataDB.Ins.getItem(thisComboInfo.id);
 			atlString = itd.icon_atlas;
 			icon_name = itd.icon_spriteName;
