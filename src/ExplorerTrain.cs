@@ -46,7 +46,7 @@ public class ExplorerTrain : TrainRoot {
             // Sets From2Menu to 2 before opening menu 2, as the other menu-2 tutorials do.
             if (NowStep == ChangeToDungeonStep)
             {
-                dotaClient.Ins.From2Menu = 2;
+                dotaClient.Ins.From2Menu = (int)DungeonType.Normal;
                 UIIndexPanelLogic.Ins.IniOpenFun(2);
             }
 

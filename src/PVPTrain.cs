@@ -46,7 +46,7 @@ public class PVPTrain : TrainRoot {
             // Sets From2Menu to 2 before opening menu 2 at this step.
             if (NowStep == ChangeToDungeonStep)
             {
-                dotaClient.Ins.From2Menu = 2;
+                dotaClient.Ins.From2Menu = (int)DungeonType.Normal;
                 UIIndexPanelLogic.Ins.IniOpenFun(2);
             }
 

@@ -18,7 +18,7 @@ public class SkillUpgradeTrain : TrainRoot {
         TipThisStep(NowStep);
 
         // Runs after the first hint is shown, so it happens even if that step exits.
-        dotaClient.Ins.From2Menu = 2;
+        dotaClient.Ins.From2Menu = (int)DungeonType.Normal;
         UIIndexPanelLogic.Ins.IniOpenFun(2);
     }
 

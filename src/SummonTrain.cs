@@ -17,7 +17,7 @@ public class SummonTrain : TrainRoot
 		NowStep = 0;
 		TipThisStep (NowStep);
 		// Set before IniOpenFun(2), the same value that call opens with.
-		dotaClient.Ins.From2Menu = 2;
+		dotaClient.Ins.From2Menu = (int)DungeonType.Normal;
 		UIIndexPanelLogic.Ins.IniOpenFun (2);
 	}
 	public override void DoMessage (TrainMessage_ msg)

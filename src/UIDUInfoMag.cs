@@ -1067,7 +1067,7 @@ public class UIDUInfoMag : MonoBehaviour
         // type when loading starts.
         if (!ComeInElite)
         {
-            dotaClient.Ins.From2Menu = 2;
+            dotaClient.Ins.From2Menu = (int)DungeonType.Normal;
             if (zoneMgr != null)
             {
                 dotaClient.Ins.mainState.changeState("fightState");
@@ -1093,7 +1093,7 @@ public class UIDUInfoMag : MonoBehaviour
         }
         else if(ComeInElite)
         {
-            dotaClient.Ins.From2Menu = 3;
+            dotaClient.Ins.From2Menu = (int)DungeonType.Execellent;
             if (zoneMgr != null)
             {
                 dotaClient.Ins.mainState.changeState("fightState");

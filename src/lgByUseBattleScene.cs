@@ -2690,7 +2690,7 @@ public class lgByUseBattleScene : MonoBehaviour
     public void SetReturnFunId()
     {
         dotaClient.Ins.ComeFrom = 2;
-        dotaClient.Ins.From2Menu = 5;
+        dotaClient.Ins.From2Menu = (int)DungeonType.PVP;
     }
 
     public void SetLineup(int LineupId)

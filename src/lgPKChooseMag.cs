@@ -110,7 +110,7 @@ public class lgPKChooseMag : MonoBehaviour
         if (result == 0)
         {
             dotaClient.Ins.ComeFrom = 2;
-            dotaClient.Ins.From2Menu = 5;
+            dotaClient.Ins.From2Menu = (int)DungeonType.PVP;
 
             dotaClient.Ins.mainState.changeState("fightState");
 

@@ -858,7 +858,7 @@ public class lgUIExamMag : MonoBehaviour {
 		// Nothing starts unless a map id has been set since ShowThisBattle reset it to -1.
 		if(mapId != -1){
 			dotaClient.Ins.ComeFrom = 2;
-			dotaClient.Ins.From2Menu = 7;
+			dotaClient.Ins.From2Menu = (int)DungeonType.Exam;
 			dotaClient.Ins.mainState.changeState("fightState");
 			mapBaseInfo thismapBaseInfo = mapBaseDB.Ins.getMapBaseInfo(mapId);
 			

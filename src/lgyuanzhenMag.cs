@@ -158,7 +158,7 @@ public class YZDataMag
 		if (returnCode == 0)
 		{
 			dotaClient.Ins.ComeFrom = 2;
-			dotaClient.Ins.From2Menu = 8;
+			dotaClient.Ins.From2Menu = (int)DungeonType.Yuanzheng;
 			dotaClient.Ins.mainState.changeState("fightState");
 			mapBaseInfo theNextStateParameter = mapBaseDB.Ins.getMapBaseInfo(arenaSys.Ins.YzmapID);
 			GameObject tmp = GameObject.Find("MainGameLogic");

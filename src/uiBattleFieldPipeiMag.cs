@@ -453,7 +453,7 @@ public class uiBattleFieldPipeiMag : MonoBehaviour {
                 // ComeFrom and From2Menu are set before the state change, so the fight state can
                 // read where it came from.
                 dotaClient.Ins.ComeFrom = 2;
-                dotaClient.Ins.From2Menu = 1;
+                dotaClient.Ins.From2Menu = (int)DungeonType.BattleField;
                 dotaClient.Ins.mainState.changeState("fightState");
                 GameObject tempMgo = GameObject.Find("MainGameLogic");
                 mapBaseInfo tempMbi = SoBattleSys.Ins.get_cur_battle_map();
