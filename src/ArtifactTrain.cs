@@ -53,7 +53,7 @@ public class ArtifactTrain : TrainRoot {
         {
             if (NowStep == ChangeToMainTeamStep)
             {
-                UIIndexPanelLogic.Ins.IniOpenFun(1);
+                UIIndexPanelLogic.Ins.IniOpenFun((int)ButtonFuncList_.Dungeon);
             }
 
             // With PauseStep 6, the hold starts on reaching step 5. The counts are taken here as

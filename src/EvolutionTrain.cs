@@ -18,7 +18,7 @@ public class EvolutionTrain : TrainRoot {
         TipThisStep(NowStep);
 
         // Runs after the first hint is shown, so a failed first step still opens the menu.
-        UIIndexPanelLogic.Ins.IniOpenFun(1);
+        UIIndexPanelLogic.Ins.IniOpenFun((int)ButtonFuncList_.Dungeon);
     }
 
     //外部信息接收

@@ -53,7 +53,7 @@ public class handleNatMsg_game
 					m = new js_game_user_login_data ();       
 					helpFunction.initPlyerInfo (ref m, info);
 					dotaClient.Ins.init_me_net_data (m);
-					UIMgr.Ins.cur_mainScene_index = 1;	
+					UIMgr.Ins.cur_mainScene_index = (int)ButtonFuncList_.Dungeon;	
 					gameModule.ask_me_info ();
                     yj_sdk.Instance.SetData("enterServer");
 				}
@@ -240,7 +240,7 @@ public class handleNatMsg_game
 			int cc = map.Count;
 			// Loading is finished before the state change, so newLeaderState sees a complete hero.
 			the_me.do_over_loadInfo (d);
-			UIMgr.Ins.cur_mainScene_index = 1;
+			UIMgr.Ins.cur_mainScene_index = (int)ButtonFuncList_.Dungeon;
 			dotaClient.Ins.mainState.changeState ("newLeaderState");
 			teamr _teamr = teamMgr.Ins.get_fight_teamr ();
 			if (_teamr != null) {

@@ -52,7 +52,7 @@ public class lgTrain2 : TrainRoot
 			// index is shown.
 			if (NowStep == ChangeToMainTeamStep)
 			{
-				UIIndexPanelLogic.Ins.IniOpenFun(1);
+				UIIndexPanelLogic.Ins.IniOpenFun((int)ButtonFuncList_.Dungeon);
 			}
 			TipThisStep(NowStep);
 		}

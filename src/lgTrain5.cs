@@ -51,7 +51,7 @@ public class lgTrain5 : TrainRoot
 			// it.
 			if (NowStep == ChangeToMainTeamStep)
 			{
-				UIIndexPanelLogic.Ins.IniOpenFun(1);
+				UIIndexPanelLogic.Ins.IniOpenFun((int)ButtonFuncList_.Dungeon);
 			}
 			TipThisStep(NowStep);
 		}

@@ -51,7 +51,7 @@ public class lgTrain7 : TrainRoot
 			// same.
 			if (NowStep == ChangeToMainTeamStep)
 			{
-				UIIndexPanelLogic.Ins.IniOpenFun(1);
+				UIIndexPanelLogic.Ins.IniOpenFun((int)ButtonFuncList_.Dungeon);
 			}
 
 			if(NowStep != PauseStep)
