@@ -22,7 +22,7 @@ public class AchievementTrain : TrainRoot {
 
 
         // Opens menu 2 right after showing the first hint.
-        dotaClient.Ins.From2Menu = 2;
+        dotaClient.Ins.From2Menu = (int)DungeonType.Normal;
         UIIndexPanelLogic.Ins.IniOpenFun(2);
 
     }

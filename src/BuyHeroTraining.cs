@@ -49,7 +49,7 @@ public class BuyHeroTraining : TrainRoot {
         {
             if (NowStep == ChangeToMainTeamStep)
             {
-                UIIndexPanelLogic.Ins.IniOpenFun(1);
+                UIIndexPanelLogic.Ins.IniOpenFun((int)ButtonFuncList_.Dungeon);
             }
 
             TipThisStep(NowStep);

@@ -46,7 +46,7 @@ public class lgTrain13 : TrainRoot
 			// before that step's tip loads.
 			if(NowStep == ChangeToMainTeamStep)
 			{
-				UIIndexPanelLogic.Ins.IniOpenFun(1);
+				UIIndexPanelLogic.Ins.IniOpenFun((int)ButtonFuncList_.Dungeon);
 			}
 			TipThisStep (NowStep);
 		}
