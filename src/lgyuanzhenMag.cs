@@ -1,534 +1,747 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using System;
-
 
 /// <summary>
-/// Holds expedition state shared across screens: the summary, the per-stage opponents and the chest
-/// table, and a single pending UI callback.
+/// Expedition screen controller. Stage items are keyed by Progress_id, stages run from 1 to
+/// MySYZInfo.Progress, and inRefresh blocks new server requests until Update applies fresh data.
 /// </summary>
-public class YZDataMag
+public class lgyuanzhenMag : MonoBehaviour
 {
-	public SYZInfo_ MySYZInfo = new SYZInfo_();
-	public bool b_UpdataMySYZInfo;
-	public bool b_UpdataJindu;
-	public Dictionary<int,int> yuanzhenbaoxiang = new Dictionary<int, int>();
-	GameObject cb_obj;
-	string   CB_fun;
-	public Vector3 uirolelistplanpos;
-	public bool HasIniYz;
+	public UIButtonMessage guize;
+	public UIButtonMessage duihuan;
+	public UIButtonMessage shuaxin;
+	public UILabel jindu;
+	public UILabel shaxincishu;
+	
+	public GameObject jinduRoot;
+	public GameObject jinduprfb;
+	//车位Item列表<进度,item>
+	private Dictionary <int,lgyuanzhenItem> RoleList = new Dictionary<int, lgyuanzhenItem>();
+	//车位间隔宽度
+	private float RolePosaddx = 100.0f;
+	
+	
+	//位置调整
+	public float RolePosY;
+	public float RolePosZ;
 
-	private static YZDataMag _ins = null;
+
+	#region PK头像
+	public GameObject TzRoleRoot;
+	public GameObject TzRoleItemprab;
+	public UIGrid TzRoleRootGridCS;
+	private List<lgHeroCardMag> pkRolelist = new List<lgHeroCardMag>();
+	//头像part
+	
+	private float RoleHeadAddx = 100.0f;
+	//位置调整
+	public float RoleHeadInix;
+	public float RoleHeadIniy;
+	public float RoleHeadIniz;
+	#endregion
+
+	public UITweener guizescale;
+	public UITweener Tzscale;
+	#region 攻略
+	public UIButtonMessage GuizeClose1;
+	public UIButtonMessage GuizeClose2;
+	public GameObject Obj_Guize;
+	public UILabel guizelabel;
+	private bool ShowGuize = false;
+	#endregion
+	#region 挑战
+	public GameObject Tzobj;
+	private int showtiaozhanjindu;
+	public GameObject TzClearobj;
+	public GameObject TiaozhanBTobj;
+	public UIButtonMessage TiaozhanBT;
+	public UILabel TzName;
+	
+	public UILabel Tzzhandouli;
+	public UILabel gonghuiname;
+	public UIButtonMessage TzClose1;
+	public UIButtonMessage TzClose2;
+	public bool ShowTz = false;
+	#endregion
+
+	private bool hasIni = false;
+	private SYZInfo_ MySYZInfo;
+
+	private bool tuichubaocun =false;
+	public GameObject RoleListPlan;//列表滑动Obj
+	public UIGrid YzItemGrid;
+
+	private bool inRefresh = false;//是否在刷新云中幻境的数据
+
+
 	/// <summary>
-	/// Lazily created single shared instance.
+	/// Runs once per instance. Buttons are routed to this object's methods by name, so renaming a
+	/// CB_ method silently breaks its button.
 	/// </summary>
-	public static YZDataMag Ins
+	void IniSome()
 	{
-		get{
-			if (_ins == null)
-			{
-				_ins = new YZDataMag();
+		hasIni = true;
+
+		if (guize != null)
+		{
+			guize.target = this.gameObject;
+			guize.functionName = "CB_Guize"; 
+			guize.trigger = UIButtonMessage.Trigger.OnClick; 
+		}
+		if (duihuan != null)
+		{
+			duihuan.target = this.gameObject;
+			duihuan.functionName = "CB_Duihuan"; 
+			duihuan.trigger = UIButtonMessage.Trigger.OnClick; 
+		}
+		if (shuaxin != null)
+		{
+			shuaxin.target = this.gameObject;
+			shuaxin.functionName = "CB_Shuaxin"; 
+			shuaxin.trigger = UIButtonMessage.Trigger.OnClick; 
+		}
+		if (GuizeClose1 != null)
+		{
+			GuizeClose1.target = this.gameObject;
+			GuizeClose1.functionName = "CB_EndShowGuize"; 
+			GuizeClose1.trigger = UIButtonMessage.Trigger.OnClick; 
+		}
+		if (GuizeClose2 != null)
+		{
+			GuizeClose2.target = this.gameObject;
+			GuizeClose2.functionName = "CB_EndShowGuize"; 
+			GuizeClose2.trigger = UIButtonMessage.Trigger.OnClick; 
+		}
+		if (guizelabel != null) {
+			guizelabel.text = UIStringMag.inst.yz_tip;
+		}
+
+		if (TzClose1 != null)
+		{
+			TzClose1.target = this.gameObject;
+			TzClose1.functionName = "CB_EndShowTiaozhanUI"; 
+			TzClose1.trigger = UIButtonMessage.Trigger.OnClick; 
+		}
+		if (TzClose2 != null)
+		{
+			TzClose2.target = this.gameObject;
+			TzClose2.functionName = "CB_EndShowTiaozhanUI"; 
+			TzClose2.trigger = UIButtonMessage.Trigger.OnClick; 
+		}
+		if (TiaozhanBT != null)
+		{
+			TiaozhanBT.target = this.gameObject;
+			TiaozhanBT.functionName = "CB_TzTiaozhan"; 
+			TiaozhanBT.trigger = UIButtonMessage.Trigger.OnClick; 
+		}
+		if (TzRoleRootGridCS != null) {
+			// The grid stays disabled so it never repositions the heads laid out by hand. It only
+			// supplies the spacing.
+			TzRoleRootGridCS.enabled = false;
+			RoleHeadAddx = TzRoleRootGridCS.cellWidth;
+		}
+		if (YzItemGrid != null) {
+			// Items are placed manually at cellWidth steps, so the grid must not rearrange them.
+			YzItemGrid.enabled = false;
+			RolePosaddx = YzItemGrid.cellWidth;
+		}
+	}
+    /// <summary>
+    /// Opens the UI.
+    /// </summary>
+	public void OpenUI()
+	{
+		inRefresh = false;
+		b_WaitData = false;
+		// -1 matches no arrow state, so Update sets the arrows again on the next frame.
+		showjiantoutype = -1;
+		if (hasIni == false)
+		{
+			IniSome();
+		}
+		if (RoleListPlan != null) {
+			RoleListPlan.transform.localPosition = YZDataMag.Ins.uirolelistplanpos;
+		}
+		// Lets CloseUI save the scroll position only once per opening.
+		tuichubaocun = true;
+		// Passing false hides both panels at once, with no closing tween and no finish callback.
+		CB_EndShowGuize(false);
+		CB_EndShowTiaozhanUI(false);
+		MySYZInfo = YZDataMag.Ins.MySYZInfo;
+		UpdataUI(true);
+	}
+
+    /// <summary>
+    /// Closes the UI.
+    /// </summary>
+	public void CloseUI()
+	{
+		if(RoleListPlan != null && tuichubaocun)
+		{
+			YZDataMag.Ins.uirolelistplanpos = RoleListPlan.transform.localPosition;
+			tuichubaocun = false;
+		}
+	}
+
+    /// <summary>
+    /// Updatas the U.
+    /// </summary>
+	public void UpdataUI()
+	{
+		UpdataUI (false);
+	}
+
+    /// <summary>
+    /// Updatas the U.
+    /// </summary>
+    /// <param name="CreateNow">If set to <c>true</c> create now.</param>
+    public void UpdataUI(bool CreateNow)
+    {
+        UpdataLabelS();
+        UpdataRoleList(CreateNow);
+    }
+
+    /// <summary>
+    /// Updatas the label s.
+    /// </summary>
+	public void UpdataLabelS()
+	{
+		if (MySYZInfo != null) {
+			if (jindu != null) {
+				// A NowProgress above Progress means every stage is cleared. For example, 11
+				// against 10 shows the cleared text instead of "11/10".
+				if (MySYZInfo.NowProgress > MySYZInfo.Progress)
+						jindu.text = UIStringMag.inst.Ui_yitongguan;
+				else
+						jindu.text = MySYZInfo.NowProgress.ToString () + "/" + MySYZInfo.Progress.ToString ();
 			}
-			return _ins;
+			if (shaxincishu != null)
+					shaxincishu.text = MySYZInfo.CanRefresh.ToString ();
 		}
 	}
-	public void Addyuanzhenbaoxiang(int jindu,int baoxiangid)
-	{
-		// Each progress value maps to exactly one chest id; a second add for the same progress is
-		// logged and ignored.
-		if(!yuanzhenbaoxiang.ContainsKey(jindu))
-		{
-			yuanzhenbaoxiang.Add (jindu,baoxiangid);
-		}
-		else
-		{
-			Debug.LogError("Addyuanzhenbaoxiang  has jindu = "+jindu.ToString());
-		}
-	}
-	/// <summary>
-	/// Returns -1 when no chest is registered for the progress value.
-	/// </summary>
-	public int GetThisBoxId(int jindu)
-	{
-		int id = 0;
-		if(yuanzhenbaoxiang.TryGetValue(jindu,out id))
-		{
-			return id;
-		}
-		return -1;
-	}
-	/// <summary>
-	/// Replaces the summary fields from the server reply and raises b_UpdataMySYZInfo for anything
-	/// polling it.
-	/// </summary>
-	public void UpdataMySYZInfo(System.Object data)
-	{
-		IDictionary d = data as IDictionary;
 
-		MySYZInfo.Progress = Convert.ToInt32(d["total_prog"]);
-		MySYZInfo.NowProgress = Convert.ToInt32(d["cur_prog"]);
-		MySYZInfo.CanRefresh = Convert.ToInt32(d["can_refresh_times"]);
-		MySYZInfo.PkJiacheng = Convert.ToDouble(d["opp_blood_add"]);
-		
-		b_UpdataMySYZInfo = true;
-	}
-	public void UpdataJindu(System.Object data)
+    /// <summary>
+    /// Updatas the role list.
+    /// </summary>
+    /// <param name="CreateNow">If set to <c>true</c> create now.</param>
+	public void UpdataRoleList(bool CreateNow)
 	{
-		IDictionary d = data as IDictionary;
-		List<System.Object> list = d["list"] as List<System.Object>;
-		for(int i = 0;i<list.Count;i++)
+		// Old items must be released first. Otherwise RoleList.Add would throw on the repeated
+		// Progress_id keys.
+		ClearRoleList();
+		StartCoroutine(CreateRoleList(CreateNow));
+	}
+
+    /// <summary>
+    /// Creates the role list.
+    /// </summary>
+    /// <returns>The role list.</returns>
+    /// <param name="CreateNow">If set to <c>true</c> create now.</param>
+	private IEnumerator  CreateRoleList(bool CreateNow)
+	{
+		if (CreateNow) {
+			Loading.Ins.StartLoading ();
+		}
+		int i = 0;
+		List<GameObject> gameobjlist = new List<GameObject>();
+		for(i = 0;i<MySYZInfo.Progress;i++)
 		{
-			IDictionary info = list[i] as IDictionary;
-			int progressid = Convert.ToInt32(info["progressid"]);
-			// A repeated progressid replaces the earlier entry, so a refresh overwrites stages
-			// instead of adding duplicate keys.
-			if(MySYZInfo.pkPlayerInfoList.ContainsKey(progressid))
+			// Expects an entry for every stage from 1 to Progress. A missing one returns null and
+			// the next line throws.
+			YZOneInfo_ showyz = GetOneInfo(i+1);
+
+			GameObject newyz = Instantiate(jinduprfb)as GameObject;
+			int jindu = showyz.PassReward.Progress_id;
+			newyz.transform.parent = jinduRoot.transform;
+			// The x position comes from Progress_id, not from the loop index. For example, id 3
+			// with a width of 100 gives x = 200.
+			newyz.transform.localPosition = new Vector3(RolePosaddx*(jindu-1),RolePosY,RolePosZ);
+			newyz.transform.localScale = jinduprfb.transform.localScale;
+			newyz.transform.rotation = Quaternion.identity;
+			
+			lgyuanzhenItem newyzCS = newyz.GetComponent<lgyuanzhenItem>();
+			if (newyzCS != null)
 			{
-				MySYZInfo.pkPlayerInfoList.Remove(progressid);
+				RoleList.Add(jindu, newyzCS);
+				newyzCS.IniSome(this, showyz.thispkPlayer,showyz.PassReward,MySYZInfo.NowProgress);
 			}
-			YZOneInfo_ one_info = new YZOneInfo_();
-			one_info.addition = Convert.ToInt32(info["addition"]);
-			one_info.thispkPlayer = helpFunction.create_world_player_form_msg(info["worldinfo"]);
-			// Life is scaled twice: by this stage's addition percent and by the global PkJiacheng
-			// percent, e.g. addition 120 and PkJiacheng 150 give life × 1.2 × 1.5 = 1.8. Attack
-			// and defence below use only the addition percent.
-			one_info.thispkPlayer.player.prop.life*=(one_info.addition/100f)*((float)MySYZInfo.PkJiacheng/100f);
-			one_info.thispkPlayer.player.prop.normalAttack*=(one_info.addition/100f);
-            one_info.thispkPlayer.player.prop.skillAttack*=(one_info.addition / 100f);
-            one_info.thispkPlayer.player.prop.phyDefense*=(one_info.addition / 100f);
-            one_info.thispkPlayer.player.prop.magicDefense*=(one_info.addition / 100f);
 
-            // The opponent's companions get the same scaling as the opponent; null slots in the
-            // list are skipped.
-            for (int j = 0; j < one_info.thispkPlayer.list_baby.Count; j++)
-            {
-                if (one_info.thispkPlayer.list_baby[j] != null)
-                {
-                    one_info.thispkPlayer.list_baby[j].prop.life *= (one_info.addition / 100f) * ((float)MySYZInfo.PkJiacheng / 100f);
-                    one_info.thispkPlayer.list_baby[j].prop.normalAttack *= (one_info.addition / 100f);
-                    one_info.thispkPlayer.list_baby[j].prop.skillAttack *= (one_info.addition / 100f);
-                    one_info.thispkPlayer.list_baby[j].prop.phyDefense *= (one_info.addition / 100f);
-                    one_info.thispkPlayer.list_baby[j].prop.magicDefense *= (one_info.addition / 100f);
-                }
-            }
-			one_info.PassReward= new PassYZReward_();
-			IDictionary reward = info["reward"] as IDictionary;
-			one_info.PassReward.Progress_id = progressid;
-			one_info.PassReward.HasReceive = Convert.ToInt32(reward["has_receive"]);
-
-			// The chest id comes from the table built by Addyuanzhenbaoxiang from the stages' "box".
-			if (GetThisBoxId(progressid) < 0)
-				Addyuanzhenbaoxiang(progressid, Convert.ToInt32(reward["box"]));
-			one_info.PassReward.baoxiangid = GetThisBoxId(progressid);
-			 string reward_str = Convert.ToString(reward["str"]);
-			one_info.PassReward.ThisReward = new rewardContent();
-			one_info.PassReward.ThisReward.init(reward_str);
-			List<System.Object> troop_list = info["troop"] as List<System.Object>;
-			// The HP list is rebuilt from the reply's "troop" entries every time, so the stored HP
-			// always matches the latest server state.
-			one_info.pkPlayerHpList.Clear();
-			for(int j = 0;j<troop_list.Count;j++)
-			{
-				IDictionary hp_info = troop_list[j] as IDictionary;
-				PlayerHp_ hp_obj = new PlayerHp_();
-				hp_obj.Realid = Convert.ToInt32(hp_info["realid"]);
-				hp_obj.Hp = Convert.ToInt32(hp_info["hp"]);
-				one_info.pkPlayerHpList.Add(hp_obj);
-			}
-			MySYZInfo.pkPlayerInfoList.Add(progressid,one_info);
-		}
-		// The flag is raised only after every entry is stored, so anything polling it sees a
-		// complete list.
-		b_UpdataJindu = true;
-	}
-	public void tiaozhan()
-	{
-		tiaozhan(MySYZInfo.NowProgress);
-	}
-	public void tiaozhan(int id)
-	{
-		YZOneInfo_ thispkinfo = GetOneInfo(id);
-		arenaSys.Ins.ask_Yzpk_with_player(id,thispkinfo.thispkPlayer.world_uuid);
-	}
-	public void CB_tiaozhan(int returnCode, IDictionary d, packItem pack)
-	{
-		
-
-		if (returnCode == 0)
-		{
-			dotaClient.Ins.ComeFrom = 2;
-			dotaClient.Ins.From2Menu = (int)DungeonType.Yuanzheng;
-			dotaClient.Ins.mainState.changeState("fightState");
-			mapBaseInfo theNextStateParameter = mapBaseDB.Ins.getMapBaseInfo(arenaSys.Ins.YzmapID);
-			GameObject tmp = GameObject.Find("MainGameLogic");
-			if (tmp)
-			{
-				// The fight is always against the stage at NowProgress, whatever id tiaozhan was
-				// given.
-				YZOneInfo_ myinfo = GetOneInfo(MySYZInfo.NowProgress);
-				tmp.SendMessage("SetDuType", (int)eDungeonType.COF, SendMessageOptions.DontRequireReceiver);
-				tmp.SendMessage("SetPKRole", myinfo.thispkPlayer, SendMessageOptions.DontRequireReceiver);
-				
-				tmp.SendMessage("loadBattleScene", theNextStateParameter, SendMessageOptions.DontRequireReceiver);
+			if (CreateNow) {
+				gameobjlist.Add (newyz);
+				// While the loading screen is shown, one item is built per frame. Without
+				// CreateNow, every item is built in the same frame.
+				yield return 1;
 			}
 		}
-		else
-		{
-			// A non-zero return code only shows a notice; the state does not change.
-			NoticeMsg.Ins.CallNoticeMsg1Prefab("DT177", 0);
-		}
-		
-	}
-
-	public void YzPkOver(List<PlayerHp_> myteamHplist,List<PlayerHp_> PkHplist,int isWin, int world_uuid)
-	{
-		
-		arenaSys.Ins.ask_YzpkEnd_with_player(MySYZInfo.NowProgress, myteamHplist, PkHplist, isWin,world_uuid);
-	}
-	public void CB_S_YzPkOver(int returnCode, IDictionary d, packItem pack)
-	{
-	}
-	public void GetReward(int id,GameObject this_obj,string this_fun)
-	{
-		this.cb_obj = this_obj;
-		this.CB_fun = this_fun;
-		// The flag is cleared before the request so that waiting code can tell when the new stage
-		// data has arrived.
-		b_UpdataJindu = false;
-		arenaSys.Ins.ask_Yz_GetReward(id);
-
-		
-	}
-	public void CB_GetReward (int returnCode, IDictionary d, packItem pack)
-	{
-		// The callback fires only while the main scene is active and a target is registered. The
-		// target is cleared after one use, so each request answers at most once.
-		if(dotaClient.Ins.mainState.GetCurState().stateName == "mainScene" && cb_obj!=null && CB_fun != string.Empty )
-		{
-			cb_obj.SendMessage(CB_fun,returnCode,SendMessageOptions.DontRequireReceiver);
-			cb_obj = null;
-			CB_fun = string.Empty;
+		if (CreateNow) {
+			Loading.Ins.StopLoading ();
 		}
 	}
 
-	public void shuaxin(GameObject this_obj,string this_fun)
-	{
-		this.cb_obj = this_obj;
-		this.CB_fun = this_fun;
-
-		// Both flags are cleared before the refresh so that readers wait for the new summary and
-		// the new stage list.
-		b_UpdataMySYZInfo = false;
-		b_UpdataJindu = false;
-		gameModule.ask_yz_refresh();
-	}
-	public void CB_s_shuaxin(int returnCode, IDictionary d, packItem pack)
-	{
-		if(dotaClient.Ins.mainState.GetCurState().stateName == "mainScene" && cb_obj!=null && CB_fun != string.Empty )
-		{
-			cb_obj.SendMessage(CB_fun,returnCode,SendMessageOptions.DontRequireReceiver);
-			cb_obj = null;
-			CB_fun = string.Empty;
-		}
-	}
-	/// <summary>
-	/// Returns null for a progress value with no stored stage, so callers must check the result.
-	/// </summary>
+    /// <summary>
+    /// Gets the one info.
+    /// </summary>
+    /// <returns>The one info.</returns>
+    /// <param name="jindu">Jindu.</param>
 	public YZOneInfo_ GetOneInfo(int jindu)
 	{
-		
-		YZOneInfo_ obj = new YZOneInfo_();
-		if(MySYZInfo.pkPlayerInfoList.TryGetValue(jindu,out obj))
+		YZOneInfo_ newone = new YZOneInfo_();
+		// TryGetValue overwrites newone, and the method returns null when the stage is absent.
+		if(MySYZInfo.pkPlayerInfoList.TryGetValue(jindu, out newone))
 		{
-			return obj;
+			return newone;
 		}
 		return null;
 	}
-	public void IniYz()
+	
+    /// <summary>
+    /// Clears the role list.
+    /// </summary>
+	private void ClearRoleList()
 	{
-		HasIniYz = true;
-		gameModule.ask_baby_yz_init();
+		foreach (KeyValuePair <int,lgyuanzhenItem> kvp in RoleList)
+		{
+			kvp.Value.Quit();
+		}
+		RoleList.Clear();
 	}
-}
-public class SYZInfo_
-{
-	public int Progress;
-	public int NowProgress;
-	public Dictionary<int,YZOneInfo_> pkPlayerInfoList;//具体的玩家信息
-	public int CanRefresh;//刷新次数
-	public double PkJiacheng;//boss加成
 	
 
-	public SYZInfo_()
-	{
-		pkPlayerInfoList = new Dictionary<int, YZOneInfo_>();
-	}
-}
+		private bool b_WaitData = false;
 
-public class YZOneInfo_
-{
-	public pkPlayer thispkPlayer;
-	public List<PlayerHp_> pkPlayerHpList;
-	public PassYZReward_ PassReward;
-	public int addition;
-	public YZOneInfo_()
-	{
-		thispkPlayer = new pkPlayer();
-		pkPlayerHpList = new List<PlayerHp_>();
-		PassReward = new PassYZReward_();
-	}
-}
-public class PassYZReward_
-{
-	public int Progress_id;//本关目标进度奖励id
-	public int HasReceive;//是否已领取
-	public rewardContent ThisReward;//本关奖励
-	public int baoxiangid;//宝箱id
-
-	public PassYZReward_()
-	{
-	}
-}
-public class PlayerHp_
-{
-	public int Realid;
-	public double Hp;
-
-
-}
-public class lgyuanzhenItem : MonoBehaviour {
-
-	public int posid;
-	public UILabel Name;
-	public GameObject RoleRoot;
-	public GameObject RoleBg;
-	public UISprite Baoxiang;
-	public UILabel jingbi;
-	public GameObject ClearObj;
-	public GameObject BaoxiangObj;
-	public GameObject RoleObj;
-	public GameObject QRoleObj;
-	public UISprite MidBaoxiang;
-	int myProgress;
-	pkPlayer showplayer;
-	PassYZReward_ showreward;
-	int showProgress;
-	GameObject hascreateroleobj;
-	public UIButtonMessage dianjiBT;
-	lgyuanzhenMag MyMag;
-	public GameObject lingjiangpupian;
-    public GameObject Tzyilingqiobj;
-    public GameObject Tzjiangliobj;
-    int BTtype;
- 	/// <summary>
- 	/// Stages below NowProgress are cleared, the stage equal to it is the current challenge, and
- 	/// later stages are locked with the opponent hidden.
- 	/// </summary>
- 	public void IniSome(lgyuanzhenMag thisMag,pkPlayer thisplayer,PassYZReward_ thisreward,int NowProgress)
-	{
-        Tzyilingqiobj.GetComponent<UILabel>().text = UIStringMag.inst.HaveGet;
-        Tzjiangliobj.transform.FindChild("Label").GetComponent<UILabel>().text = UIStringMag.inst.ShenmiReward;
-		myProgress = thisreward.Progress_id;
-		showplayer = thisplayer;
-		showreward = thisreward;
-		showProgress = NowProgress;
-		MyMag = thisMag;
-		if(Name!= null)
+    /// <summary>
+    /// Cbs the shuaxin.
+    /// </summary>
+		public void CB_Shuaxin()
 		{
-			Name.text = UIStringMag.inst.UI_di+UIStringMag.inst.xiaoshuzizhuanda(myProgress)+UIStringMag.inst.UI_zhan;
+		// Zero refreshes only shows a notice. A negative count does nothing.
+		if (MySYZInfo.CanRefresh == 0) {
+			NoticeMsg.Ins.CallNoticeMsg1Prefab("DT175",0);
+				return;
+			}
+		// inRefresh stops a second refresh request while one is pending.
+		if (MySYZInfo.CanRefresh > 0 &&inRefresh==false)
+			{
+				NoticeMsg.Ins.CallNoticeMsg(UIStringMag.inst.UI_Shuaxinjindu,new MsgCallback(CB_Shuaxin_queding));
+			}
 		}
-		// The chest sprite index is the stage's chest id, so it must be a valid index into the
-		// sprite name arrays.
-		jingbi.text = thisreward.ThisReward.coin.ToString();
-		if(showreward.HasReceive == 0)
+
+    /// <summary>
+    /// Cbs the shuaxin_queding.
+    /// </summary>
+    /// <param name="bIsConfrim">If set to <c>true</c> b is confrim.</param>
+		public void CB_Shuaxin_queding(bool bIsConfrim)
 		{
-			string atlas_name = UIStringMag.inst.str_baoxiang[0];
-			Baoxiang.atlas = lgAtlasMag.inst.GetThisAtlas(atlas_name);
-			Baoxiang.spriteName = UIStringMag.inst.str_baoxiang[thisreward.baoxiangid];
+			if(bIsConfrim)
+			{
+				Loading.Ins.StartLoading();
+				YZDataMag.Ins.shuaxin(this.gameObject,"CB_s_shuaxin");
+				inRefresh = true;
+			}
 		}
-		else
+		public void CB_s_shuaxin(int result)
 		{
-			string atlas_name = UIStringMag.inst.str_baoxiang_open[0];
-			Baoxiang.atlas = lgAtlasMag.inst.GetThisAtlas(atlas_name);
-			Baoxiang.spriteName = UIStringMag.inst.str_baoxiang_open[thisreward.baoxiangid];
+		// Success only marks the data as awaited. Update applies it once YZDataMag reports both
+		// parts updated.
+		if(result == 0)
+		{
+			b_WaitData = true;
 
 		}
+		else if (result == 1)
+		{
+			NoticeMsg.Ins.CallNoticeMsg1Prefab("DT175",0);
+			Loading.Ins.StopLoading();
+			inRefresh = false;
+		} 
+    }
+
+    /// <summary>
+    /// Update this instance.
+    /// </summary>
+	void Update()
+	{
+		if (PlayGetRewardAnim) {
+			usePlayGetRewardAnimTime-=Time.deltaTime;
+			if(usePlayGetRewardAnimTime<=0.0f)
+			{
+				PlayGetRewardAnim=false;
+			}
+		}
+		// The reward animation timer also delays applying the data, so the loading screen stays up
+		// for at least PlayGetRewardAnimTime.
+		if (inRefresh && b_WaitData == true && YZDataMag.Ins.b_UpdataMySYZInfo  && YZDataMag.Ins.b_UpdataJindu && !PlayGetRewardAnim)
+		{
+			Loading.Ins.StopLoading();
+			inRefresh = false;
+
+			MySYZInfo = YZDataMag.Ins.MySYZInfo;
+			UpdataUI();
+			if(showRewardNoticeUI)
+			{
+				showRewardNoticeUI = false;
+				ShowRewardNotice();
+			}
+		}
+		// The scroll offset is positive when the list is moved left. The later checks win. With
+		// Progress 10 and cellWidth 100, an offset of 500 passes check 2 and then check 3, so it
+		// ends at 3, with the right arrow hidden.
+		float thisMpos = -RoleListPlan.transform.localPosition.x;
+		if (thisMpos < YzItemGrid.cellWidth) {
+			if(showjiantoutype!=1)
+			{
+				showjiantoutype = 1;
+				LeftJiantou.SetActive(false);
+				RightJiantou.SetActive(true);
+			}
+		}
+		if (thisMpos>YzItemGrid.cellWidth
+		         && thisMpos < (MySYZInfo.Progress-1)*YzItemGrid.cellWidth) {
+			if(showjiantoutype!=2)
+			{
+				showjiantoutype = 2;
+				LeftJiantou.SetActive(true);
+				RightJiantou.SetActive(true);
+			}
 			
-		if(myProgress<showProgress)
-		{
-			ShowReward(true);
-			ShowRole(true);
-
-			// A cleared stage's model is stopped in place; this relies on ShowRole having just
-			// created hascreateroleobj.
-			GameObject tmp_this = hascreateroleobj.transform.Find("lbi").gameObject;
-			if(tmp_this.GetComponent("xdBaseRoleLogic"))
+		} 
+		if (thisMpos > (MySYZInfo.Progress-7)*YzItemGrid.cellWidth) { 
+			if(showjiantoutype!=3)
 			{
-				tmp_this.SendMessage("explorerModeSetActiveStop");
+				showjiantoutype = 3;
+				LeftJiantou.SetActive(true);
+				RightJiantou.SetActive(false);
 			}
-		}
-		else if(myProgress == showProgress)
-		{
-			ShowReward(false);
-			ShowRole(true);
-		}
-		else
-		{
-			ShowReward(false);
-			ShowRole(false);
-		}
-		SetBT();
+		} 
+
 	}
-	/// <summary>
-	/// BTtype: 0 means locked with no action; 1 means cleared and the reward is taken; 2 means
-	/// cleared with the reward unclaimed; 3 means current stage. Types 1 and 3 open the challenge
-	/// UI, and 2 claims the chest.
-	/// </summary>
-	void SetBT()
-	{
-		BTtype = 0;
-		if(myProgress<showProgress)
-		{
-			BTtype = 1;
-			if(showreward.HasReceive == 0)
-			{
-				BTtype = 2;
-			}
-		}
-		else if(myProgress == showProgress)
-		{
-			BTtype = 3;
-		}
 
-		if(dianjiBT!=null)
-		{
-			if(BTtype == 0)
+    /// <summary>
+    /// Cbs the duihuan.
+    /// </summary>
+	public void CB_Duihuan()
+	{
+		UIIndexPanelLogic.Ins.OpenSomeShop(MallType_.YuanzhengMall);
+	}
+	
+	public void CB_Guize()
+	{
+		//显示攻略面板
+		if (Obj_Guize != null) {
+			Obj_Guize.SetActive(true);
+			ShowGuize = true;
+			if(guizescale!=null)
 			{
-				dianjiBT.target = null;
-				dianjiBT.functionName = string.Empty;
-			}
-			if (BTtype == 2)
-			{
-				dianjiBT.target = this.gameObject;
-				dianjiBT.functionName = "ShowRewardUI";
-			}
-			if(BTtype == 1 || BTtype == 3)
-			{
-				dianjiBT.target = this.gameObject;
-				dianjiBT.functionName = "ShowPkUI";
+				// The tween replays from its start, and its finish callback is cleared so that
+				// opening never runs the hide handler.
+				guizescale.Play (true);
+				guizescale.Reset ();
+				guizescale.eventReceiver = null;
+				guizescale.callWhenFinished = string.Empty;
 			}
 		}
 	}
-
-
-
-    void ShowReward(bool isshow)
+	public void CB_EndShowGuize()
 	{
-		ClearObj.SetActive(false);
-		BaoxiangObj.SetActive(false);
-        if (Tzyilingqiobj != null)
-        {
-           Tzyilingqiobj.SetActive(false);
-        }
-        if (Tzjiangliobj != null)
-        {
-            Tzjiangliobj.SetActive(false);
-        }
-        if (showreward.HasReceive == 0)
-        {
-            if (Tzjiangliobj != null)
-            {
-                Tzjiangliobj.SetActive(true);
-            }
-        }
-        else
-        {
-            if (Tzyilingqiobj != null)
-            {
-              Tzyilingqiobj.SetActive(true);
-            }
-        }
-		if(isshow)
-		{
-			if(showreward.HasReceive== 0)
+		CB_EndShowGuize(true);
+	}
+	public void CB_EndShowGuize(bool showsale)
+	{
+		//隐藏攻略面板
+		if (Obj_Guize != null) {
+			ShowGuize = false;
+			if(showsale&&guizescale!=null)
 			{
-				BaoxiangObj.SetActive(true);
-				if(lingjiangpupian!=null)
-					lingjiangpupian.SetActive(false);
-				MidBaoxiang.atlas = lgAtlasMag.inst.GetThisAtlas(UIStringMag.inst.str_baoxiang[0]);
-				
-				MidBaoxiang.spriteName =  UIStringMag.inst.str_baoxiang[showreward.baoxiangid];
+				// The reverse tween deactivates the panel through GuizeuiCloseFinish only when it
+				// finishes.
+				guizescale.Play (false);
+				guizescale.Reset ();
+				guizescale.eventReceiver = this.gameObject;
+				guizescale.callWhenFinished = "GuizeuiCloseFinish";
 			}
 			else
-				ClearObj.SetActive(true);
-		}
-		
-	}
-	void ShowRole(bool isshow)
-	{
-		if(isshow)
-		{
-			RoleObj.SetActive(isshow);
-			if(hascreateroleobj == null)
 			{
-				hascreateroleobj = lgAtlasMag.inst.creatrole(showplayer.player,RoleRoot,false,6);
+				Obj_Guize.SetActive(false);
 			}
-
 		}
-		else
-		{
-			// The model is detached, its bundle released and the reference cleared, so showing
-			// the role again creates a new object.
-			if(hascreateroleobj != null)
+	}
+    /// <summary>
+    /// Guizeuis the close finish.
+    /// </summary>
+	public void GuizeuiCloseFinish()
+	{
+		Obj_Guize.SetActive(false);
+	}
+
+    #region 挑战面板
+
+    /// <summary>
+    /// Shows the tiaozhan UI.
+    /// </summary>
+    /// <param name="jindu">Jindu.</param>
+    /// <param name="type">Type.</param>
+	public void showTiaozhanUI(int jindu,int type)
+	{
+		//显示挑战面板
+		Tzobj.SetActive (true);
+		ShowTz = true;
+		showtiaozhanjindu = jindu;
+		// Type 1 means the stage is cleared. The clear marker replaces the challenge button.
+		if (type == 1) {
+			TiaozhanBTobj.SetActive(false);
+			
+			if (TzClearobj != null)
 			{
-				hascreateroleobj.transform.Find("lbi").SendMessage("DestroySelf");
-				hascreateroleobj.SetActive(false);
-				hascreateroleobj.transform.parent  = null;
-				resourceBundleMgr.myInst.removeBundle(showplayer.player.prop.fbxName,hascreateroleobj);
-				hascreateroleobj = null;
+				TzClearobj.SetActive(true);
 			}
-			RoleObj.SetActive(isshow);
+		} else {
+			TiaozhanBTobj.SetActive(true);
 			
+			if (TzClearobj != null)
+			{
+				TzClearobj.SetActive(false);
+			}
 		}
-		// The placeholder role is visible exactly when the real model is hidden.
-		QRoleObj.SetActive(!isshow);
-	}
 
-	public void ShowRewardUI()
-	{   if (lingjiangpupian != null)
-        {
-            lingjiangpupian.SetActive(true);
-        }
-		MidBaoxiang.atlas = lgAtlasMag.inst.GetThisAtlas(UIStringMag.inst.str_baoxiang_open[0]);
-		
-		MidBaoxiang.spriteName = UIStringMag.inst.str_baoxiang_open[showreward.baoxiangid];
-		if(MyMag!=null)
-			MyMag.GetReward(myProgress);
+		if(Tzscale!=null)
+		{
+			Tzscale.Play (true);
+			Tzscale.Reset ();
+			Tzscale.eventReceiver = null;
+			Tzscale.callWhenFinished = string.Empty;
+		}
 
+		// Requires an entry for jindu. A null result throws on the next access.
+		YZOneInfo_ newone = GetOneInfo(showtiaozhanjindu);
+		if (TzName != null) {
+			TzName.text =UIStringMag.inst.UI_DU_NeedLv+ newone.thispkPlayer.player.lvl.ToString()
+					+" "+ newone.thispkPlayer.player.NickName;
+		}
+		if (gonghuiname != null) {
+			gonghuiname.text = newone.thispkPlayer.union_name;
+		}
+		ClearPkRole();
+		CreatePkRole();
 	}
-	/// <summary>
-	/// The BTtype check guards against a stale button target after the state changes.
-	/// </summary>
-	public void ShowPkUI()
+	public void CB_EndShowTiaozhanUI()
 	{
-        if (BTtype == 1 || BTtype == 3)
-        {
-			
-
-            if (MyMag != null)
-                MyMag.showTiaozhanUI(myProgress, BTtype);
-        }
+		CB_EndShowTiaozhanUI(true);
 	}
-	/// <summary>
-	/// Releases the model through ShowRole(false) before the item is destroyed.
-	/// </summary>
-	public void Quit()
+	public void CB_EndShowTiaozhanUI(bool showsale)
 	{
-		ShowRole(false);
-		gameObject.SetActive(false);
-		gameObject.transform.parent = null;
-		
-		GameObject.Destroy(gameObject);
+		if(Tzobj!=null)
+		{
+			ShowTz = false;
+			if(showsale&&Tzscale!=null)
+			{
+				Tzscale.Play (false);
+				Tzscale.Reset ();
+				Tzscale.eventReceiver = this.gameObject;
+				Tzscale.callWhenFinished = "TiaozhanuiCloseFinish";
+			}
+			else
+			{
+				Tzobj.SetActive(false);
+			}
+		}
 	}
+    /// <summary>
+    /// Tiaozhanuis the close finish.
+    /// </summary>
+	public void TiaozhanuiCloseFinish()
+	{
+		Tzobj.SetActive(false);
+	}
+	public void CB_TzTiaozhan()
+	{
+		// The scroll position is saved before battle so that reopening restores it. The battle
+		// uses NowProgress, not the stage shown in the panel.
+		CB_EndShowTiaozhanUI (false);
+		if (RoleListPlan != null) {
+			YZDataMag.Ins.uirolelistplanpos = RoleListPlan.transform.localPosition;
+		}
+		//进入战斗 (the team window's grid, reached through the window: CampGrid.Ins is set only once it was first shown)
+		PopInformationWindow.ins.Panel_TeamSetting.GetComponent<CampGrid>().OpenYZCamp(MySYZInfo.NowProgress);
+	}
+	private void ClearPkRole()
+	{
+		int i = 0;
+		for(i = 0;i<pkRolelist.Count;i++)
+		{
+			pkRolelist[i].gameObject.SetActive(false);
+			// Destroy takes effect only at the end of the frame, so the object is first detached
+			// and hidden so the root no longer holds it.
+			pkRolelist[i].gameObject.transform.parent = null;
+			Destroy(pkRolelist[i].gameObject);
+		}
+		pkRolelist.Clear();
+	}
+
+	/// <summary>
+	/// Creates the pk role.
+	/// </summary>
+	private void CreatePkRole(){
+		YZOneInfo_ newone = GetOneInfo(showtiaozhanjindu);
+		int i = 0;
+		for(i = 0;i<newone.thispkPlayer.list_baby.Count;i++)
+		{
+			if(newone.thispkPlayer.list_baby[i]!=null)
+			{
+				GameObject newyz = Instantiate(TzRoleItemprab)as GameObject;
+				newyz.transform.parent = TzRoleRoot.transform;
+				newyz.transform.localScale = TzRoleItemprab.transform.localScale;
+
+				// Uses the slot index, so null slots leave gaps. For example, i = 2 with a spacing
+				// of 100 lands at RoleHeadInix + 200.
+				newyz.transform.localPosition = new Vector3(RoleHeadInix+i*RoleHeadAddx,RoleHeadIniy,RoleHeadIniz);
+
+				lgHeroCardMag newyzCS = newyz.GetComponent<lgHeroCardMag>();
+				if(newyzCS)
+				{
+					newyzCS.InitTouxiang(newone.thispkPlayer.list_baby[i],false,true);
+					pkRolelist.Add(newyzCS);
+					int newbabyRealId = newone.thispkPlayer.list_baby[i].prop.real_id;
+					// Ids 1, 2 and 3 share the health entry stored under id 0.
+					if (newbabyRealId == 1 || newbabyRealId == 2 || newbabyRealId == 3)
+					{
+						newbabyRealId = 0;
+					}
+					// Health is on a 0–10000 scale. -1 counts as full, and a missing entry returns
+					// 0, which shows the unit as dead. For example, 2500 gives a slider value of
+					// 0.25.
+					float nowhp = GetYzPkHp(newone,newbabyRealId);
+					if (nowhp == -1)
+					{
+						nowhp = 10000;
+					}
+					if (nowhp != 0)
+					{
+						//生存
+						newyzCS.HpLine.gameObject.SetActive(true);
+						newyzCS.HpLine.sliderValue = nowhp/10000;
+					}
+					else
+					{
+						newyzCS.SetDead(true);
+					}
+				}
+			}
+		}
+		    
+	}
+	public float GetYzPkHp(YZOneInfo_ nowyz,int thisRealid)
+	{
+		int i = 0;
+		for(i = 0;i<nowyz.pkPlayerHpList.Count;i++)
+		{
+			if(nowyz.pkPlayerHpList[i].Realid == thisRealid)
+			{
+				return (float)nowyz.pkPlayerHpList[i].Hp;
+			}
+		}
+		return 0;
+	}
+	#endregion
+	#region 领取奖励
+	private bool PlayGetRewardAnim = false;
+	public float PlayGetRewardAnimTime = 3.0f;
+	private float usePlayGetRewardAnimTime = 0.0f;
+    /// <summary>
+    /// Gets the reward.
+    /// </summary>
+    /// <param name="id">Identifier.</param>
+	public void GetReward(int id)
+	{
+		Loading.Ins.StartLoading();
+		// inRefresh makes Update apply the returned data, and showRewardNoticeUI shows the notice
+		// only after that.
+		PlayGetRewardAnim = true;
+		inRefresh = true;
+		showRewardNoticeUI = true;
+		nowGetRewardId = id;
+		usePlayGetRewardAnimTime = PlayGetRewardAnimTime;
+		YZDataMag.Ins.GetReward(id,this.gameObject,"CB_s_GetReward");
+	}
+	private int nowGetRewardId = -1;
+	public void CB_s_GetReward(int result)
+	{
+		if(result == 0)
+		{
+			b_WaitData = true;
+		}
+		else if (result == 1)
+		{
+			Loading.Ins.StopLoading();
+			inRefresh = false;
+			showRewardNoticeUI = false;
+		}
+	}
+	private bool showRewardNoticeUI = false;
+    /// <summary>
+    /// Shows the reward notice.
+    /// </summary>
+	public void ShowRewardNotice()
+	{
+		// Only the first non-empty reward category is shown, checked in this order. Babies and god
+		// equipment always count as 1. With none, the icon is empty, the count is 0, and only the
+		// coins are passed.
+		YZOneInfo_ newone = GetOneInfo(nowGetRewardId);
+		rewardContent ThisReward = newone.PassReward.ThisReward;
+		string iconName = string.Empty;
+		string iconatlas = string.Empty;
+		string iconsprit = string.Empty;
+		int iconQua = 0;
+		int count = 0;
+
+		if (ThisReward.itemList.Count>0 && ThisReward.itemList[0]!=null)
+		{
+			iconName = ThisReward.itemList[0].item_data.itemRef.name;
+			iconatlas = ThisReward.itemList[0].item_data.itemRef.icon_atlas;
+			iconsprit = ThisReward.itemList[0].item_data.itemRef.icon_spriteName;
+			iconQua = ThisReward.itemList[0].item_data.itemRef.quality;
+			count = ThisReward.itemList[0].count;
+		}
+		else if (ThisReward.itemResourceList.Count>0 && ThisReward.itemResourceList[0]!=null)
+		{
+			iconName = ThisReward.itemResourceList[0].item_data.name;
+			iconatlas = ThisReward.itemResourceList[0].item_data.icon_atlas;
+			iconsprit = ThisReward.itemResourceList[0].item_data.icon_spriteName;
+			iconQua = ThisReward.itemResourceList[0].item_data.quality;
+			count = ThisReward.itemResourceList[0].count;
+		}
+		else if (ThisReward.list_soul.Count > 0 && ThisReward.list_soul[0] != null)
+		{
+			iconName = ThisReward.list_soul[0].item_data.name;
+			iconatlas = ThisReward.list_soul[0].item_data.icon_atlas;
+			iconsprit = ThisReward.list_soul[0].item_data.icon_spriteName;
+			iconQua = ThisReward.list_soul[0].item_data.quality;
+			count = ThisReward.list_soul[0].count;
+		}
+		else if (ThisReward.list_thisBaby.Count > 0 && ThisReward.list_thisBaby[0] != null)
+		{
+			iconName = ThisReward.list_thisBaby[0].prop.Name;
+			iconatlas = ThisReward.list_thisBaby[0].prop.icon_atlas;
+			iconsprit = ThisReward.list_thisBaby[0].prop.icon_spriteName;
+			iconQua = ThisReward.list_thisBaby[0].prop.quality;
+			count = 1;
+		}
+		else if (ThisReward.list_thisGodEquip.Count > 0 && ThisReward.list_thisGodEquip[0] != null)
+		{
+			iconName = ThisReward.list_thisGodEquip[0].name;
+			iconatlas = ThisReward.list_thisGodEquip[0].icon_atlas;
+			iconsprit = ThisReward.list_thisGodEquip[0].icon_spriteName;
+			iconQua = ThisReward.list_thisGodEquip[0].quality;
+			count = 1;
+		}
+		NoticeMsg.Ins.CallYZReward(UIStringMag.inst.UI_huodejiangli,string.Empty,
+		                           ThisReward.coin,ThisReward.yzCoin,iconName,iconatlas,iconsprit,
+		                           iconQua,count);
+	}
+    #endregion
+
+	//左右箭头部分
+	public GameObject LeftJiantou;
+	public GameObject RightJiantou;
+	private int showjiantoutype = -1;
 }
