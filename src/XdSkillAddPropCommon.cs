@@ -25,13 +25,11 @@ public class xdSkillAddPropCommon : xdSkillBase
 
     public override void startSkill()
     {
-        // The flag stops the property bonus from being added more than once per instance.
+        // The flag stops the property bonus from being added again before cancelSkill takes it off.
         if (!b_HasChange)
         {
             b_HasChange = true;
-            // The final value, not the base value, is read and then written back as the new base,
-            // so other modifiers on the final value get folded into the base.
-            float _baseValue = mRole.propIO.getFinalProp((xdRolePropSpc.enuXdRoleProp)AddType);
+            float _baseValue = mRole.propIO.getBaseProp((xdRolePropSpc.enuXdRoleProp)AddType);
             float _addValue = skillEffectRange[0];
             mRole.propIO.setBaseProp((xdRolePropSpc.enuXdRoleProp)AddType, _baseValue + _addValue);
             if (baofadianFx)
@@ -44,11 +42,11 @@ public class xdSkillAddPropCommon : xdSkillBase
 
     public override void cancelSkill()
     {
-        // The bonus is taken off again as the base, but the flag stays set, so startSkill will not
-        // add it again after a cancel.
+        // The bonus is taken off the base again and the flag cleared, so a later startSkill adds it again.
         if (b_HasChange)
         {
-            float _baseValue = mRole.propIO.getFinalProp((xdRolePropSpc.enuXdRoleProp)AddType);
+            b_HasChange = false;
+            float _baseValue = mRole.propIO.getBaseProp((xdRolePropSpc.enuXdRoleProp)AddType);
             float _addValue = skillEffectRange[0];
             mRole.propIO.setBaseProp((xdRolePropSpc.enuXdRoleProp)AddType, _baseValue - _addValue);;
         }

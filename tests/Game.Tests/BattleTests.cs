@@ -357,4 +357,43 @@ public class BattleTests
 
 		Assert.True(Vector3.Distance(walker.footMan.transform.position, from) > 1f);
 	}
+
+	// A passive that adds to a property of its role (xdSkillAddPropCommon), loaded onto the player of a
+	// battle as the battle loads a role's skills (xdBattleSceneLeader.createRole: loadSkill, then
+	// initSkillInner) from the config DB's skill 1101, whose range 2 is the bonus; it is switched with the
+	// role's aura skills.
+	[Fact]
+	public void A_property_passive_adds_to_the_base_alone_and_gives_it_back_on_each_cancel()
+	{
+		OpenBattleScene();
+		try
+		{
+			SetTeam(3, 10);
+			xdMapInfoBulider.inst.openSceneLogic(true, KillMap("5,0,5", Monster(2, 1, 0.3, 2), 300, "35,0,35", "35,0,30"), DUType_.Normal);
+			xdBaseRoleLogic role = BattleSceneNpcMag.inst.GetPlayerAi().MyLogic;
+			xdSkillAddPropCommon passive = (xdSkillAddPropCommon)role.loadSkill("xdSkillAddPropCommon", false, spellType.st_passive);
+			passive.AddType = (int)xdRolePropSpc.enuXdRoleProp.rpAttack;
+			passive.initSkillInner(skillsDB.Ins.getSkill(1101));
+			float attack = role.propIO.getBaseProp(xdRolePropSpc.enuXdRoleProp.rpAttack);
+			float final = role.propIO.getFinalProp(xdRolePropSpc.enuXdRoleProp.rpAttack);
+			// Buff 101 adds 13 attack on top of the base.
+			xdBaseRoleBufferMgr.inst.applyBuffer(role, role, 10f, 0f, xdRolePropSpc.xdDamageInfo.def, false, helpFunction.createBuff(101, 1, 1), 0);
+
+			role.openAuraSkill(true);
+			Assert.Equal(attack + 2f, role.propIO.getBaseProp(xdRolePropSpc.enuXdRoleProp.rpAttack), 2);
+			Assert.Equal(final + 15f, role.propIO.getFinalProp(xdRolePropSpc.enuXdRoleProp.rpAttack), 2);
+			// Off twice (as two controls that bar aura skills), on again, off again (as a death after a revive).
+			role.openAuraSkill(false);
+			role.openAuraSkill(false);
+			Assert.Equal(attack, role.propIO.getBaseProp(xdRolePropSpc.enuXdRoleProp.rpAttack), 2);
+			role.openAuraSkill(true);
+			Assert.Equal(attack + 2f, role.propIO.getBaseProp(xdRolePropSpc.enuXdRoleProp.rpAttack), 2);
+			role.openAuraSkill(false);
+			Assert.Equal(attack, role.propIO.getBaseProp(xdRolePropSpc.enuXdRoleProp.rpAttack), 2);
+		}
+		finally
+		{
+			lgByUseBattleScene.inst.ClearBattleSceneLogic();
+		}
+	}
 }
