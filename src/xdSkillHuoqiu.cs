@@ -87,9 +87,7 @@ public class xdSkillHuoqiu : xdSkillBase
         }
         // 火焰血咒
         xdSkillBase sktmp = mRole.getModuleNameInAllSkill("xdSkillbdXuezhou");
-        // The class name and the passive name must both be xdSkillbdXuezhou for this branch to
-        // run.
-        if ( sktmp != null && this.skTpl.className == "xdSkillbdXuezhou" && sktmp.skTpl.quality > 1)
+        if ( sktmp != null && this.skTpl.className == "xdSkillHuoqiu" && sktmp.skTpl.quality > 1)
         {
             // This changes the shared effect entry and stays set for later casts; it needs at
             // least two effects.

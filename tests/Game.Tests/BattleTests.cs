@@ -396,4 +396,35 @@ public class BattleTests
 			lgByUseBattleScene.inst.ClearBattleSceneLogic();
 		}
 	}
+
+	// A fire ball (xdSkillHuoqiu) whose second effect puts buff 101 on the foe, cast by a wizard that owns
+	// the blood curse passive (xdSkillbdXuezhou) at quality 2: the buff lasts a second longer.
+	[Fact]
+	public void A_fire_balls_buff_lasts_a_second_longer_with_the_blood_curse_above_quality_1()
+	{
+		OpenBattleScene();
+		xdBaseRoleLogic[] two = AttackerAndTarget(2, 1);
+		xdBaseRoleLogic wizard = two[0], foe = two[1];
+		skillData curseTpl = skillsDB.Ins.getSkill(1203);
+		curseTpl.className = "xdSkillbdXuezhou";
+		curseTpl.initSkillLvlAndQuality(2, 1);
+		wizard.loadSkill("xdSkillBase", false, spellType.st_passive).initSkillInner(curseTpl);
+		skillData ballTpl = skillsDB.Ins.getSkill(1201);
+		ballTpl.className = "xdSkillHuoqiu";
+		skillEffectData burn = skillEffectDB.Ins.findEffect(2);
+		burn.sf_Type = skillEffect_functionType.sft_buff;
+		ballTpl.list_effect_begin.Add(burn);
+		ballTpl.list_effect_total.Add(burn);
+		ballTpl.initSkillLvlAndQuality(1, 1);
+		xdSkillHuoqiu ball = (xdSkillHuoqiu)wizard.loadSkill("xdSkillHuoqiu", false, spellType.st_target);
+		ball.initSkillInner(ballTpl);
+		ball.shootAmmo = new GameObject("fireBall");
+
+		ball.mSkillTargetLg = foe;
+		ball.skillShoot();
+		TestKit.RunUntil(() => foe.mBufferList.Count > 0, 300, false);
+
+		Assert.Single(foe.mBufferList);
+		Assert.Equal(burn.sustainTime + 1f, foe.mBufferList[0].lifeTime, 2);
+	}
 }
