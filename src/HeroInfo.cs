@@ -460,12 +460,12 @@ public class HeroInfo : MonoBehaviour {
 		Job_Describe.text = Role.prop.describe;
 		// Height of the job text after layout, in parent units, measured after the text is
 		// assigned. For example relativeSize.y 3 with localScale.y 20 gives 60, so the background
-		// text is placed 60 + MidDistence below the job text.
+		// text is placed 60 + MidDistance below the job text.
 		float jobPanelLen = Job_Describe.relativeSize.y*Job_Describe.transform.localScale.y;
 		BG_Describe.text = Role.prop.BGdescribe;
 		
 		BG_Describe.transform.localPosition = 
-			new Vector3(BG_Describe.transform.localPosition.x, Job_Describe.transform.localPosition.y - MidDistence - jobPanelLen, BG_Describe.transform.localPosition.z);
+			new Vector3(BG_Describe.transform.localPosition.x, Job_Describe.transform.localPosition.y - MidDistance - jobPanelLen, BG_Describe.transform.localPosition.z);
 		
 		
 		// Locked skills count too, so nOpenCount is the number of skill slots that are shown, not
@@ -497,10 +497,11 @@ public class HeroInfo : MonoBehaviour {
 		}
 		else
 		{
-			// Slots with no skill data are hidden, but SkillData1..4 keep the skill of the
-			// previously shown hero, since they are only ever assigned, not cleared.
+			// Slots with no skill data are hidden; slot 1's data is cleared too, since
+			// CallSkillFunc(1) below would otherwise show the previously shown hero's skill.
 			SkillButton1.gameObject.SetActive(false);
 			SkillButton1.GetComponent<BoxCollider>().enabled = false;
+			SkillData1 = null;
 		}
 		
 		if(Role.list_skill.Count > 1 && Role.list_skill[1] != null && Role.list_skill[1].isOpen)
