@@ -624,8 +624,8 @@ public class lgHeroMag : BaseItem
 			CloseButton.trigger = UIButtonMessage.Trigger.OnClick;
 		}
 		
-		// Slots 0 to 3 are read below, but the guard only checks Count > 2, so a list of exactly 3
-		// entries reaches HeroCombatList[3].
+		// Slots 0 to 2 are read below once the list holds 3 entries; slot 3 only when it holds a
+		// fourth.
 		if (HeroCombatList != null && HeroCombatList.Count > 2)
 		{
 			if (Pos0Icon)
@@ -711,7 +711,7 @@ public class lgHeroMag : BaseItem
 				}
 			}
 			
-			if (Pos3Icon)
+			if (Pos3Icon && HeroCombatList.Count > 3)
 			{
 				if (HeroCombatList[3] != null)
 				{
