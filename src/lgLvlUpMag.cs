@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Feeding screen that spends experience items on the main hero (useitemtype 1) or a pet (0) and
+/// Feeding screen that spends experience items on the main hero (useitemtype 0) or a pet (1) and
 /// shows its level progress.
 /// </summary>
 public class lgLvlUpMag : MonoBehaviour
@@ -49,7 +49,7 @@ public class lgLvlUpMag : MonoBehaviour
     string callfun;
     bool hasIni;
     /// <summary>
-    /// //1=英雄，0=宝宝。
+    /// //0=英雄，1=宝宝。
     /// </summary>
     int useitemtype = 1;
 	
@@ -66,11 +66,11 @@ public class lgLvlUpMag : MonoBehaviour
 
         if (ShowRoledata.prop.real_id == dotaClient.Ins.theMe.prop.real_id)
         {
-            OpenTrainUI(1, ShowRoledata, lgHeroMag.Ins.gameObject, "SetShowInfo");
+            OpenTrainUI(0, ShowRoledata, lgHeroMag.Ins.gameObject, "SetShowInfo");
         }
         else if (ShowRoledata.prop.real_id != dotaClient.Ins.theMe.prop.real_id)
         {
-            OpenTrainUI(0, ShowRoledata, lgHeroMag.Ins.gameObject, "SetShowInfo");
+            OpenTrainUI(1, ShowRoledata, lgHeroMag.Ins.gameObject, "SetShowInfo");
         }
 		TweenPosition.Play(true);
 		
@@ -94,9 +94,8 @@ public class lgLvlUpMag : MonoBehaviour
     /// </summary>
     public void SetUpGradBaby()
     {
-        // This takes the pack's own list, so adding theMe modifies babyPackMgr's list, and each
-        // call adds theMe again.
-        allbabylist = babyPackMgr.Ins.list_baby_SB;
+        // A copy of the pack's list with theMe added; babyPackMgr's own list is left as it is.
+        allbabylist = new List<normalRoleBase>(babyPackMgr.Ins.list_baby_SB);
         allbabylist.Add(dotaClient.Ins.theMe);
 
         // No break: if several entries match, the last one wins; if none matches, ShowRoledata
@@ -381,8 +380,8 @@ public class lgLvlUpMag : MonoBehaviour
             itemPackObj<itemBase> Temp = PackIvtList[i];
             if (ItemId[0] == Temp.item_data.itemRef.id)
             {
-                // Heroes are checked with ask_Can_use_for_baby and pets with jugde_item_user; 0
-                // means allowed.
+                // Pets are checked with ask_Can_use_for_baby and the main hero with jugde_item_user;
+                // 0 means allowed.
                 if (((useitemtype == 1) && (itemUseHandle.Ins.ask_Can_use_for_baby(ShowRoledata, Temp.item_data, 1) == 0))
                     || ((useitemtype == 0) && (itemUseHandle.Ins.jugde_item_user(Temp.item_data, ShowRoledata.uuid) == 0)))
 
