@@ -115,6 +115,18 @@ public class HeroTests : IDisposable
 		Assert.Equal(new[] { 3, 1, 20 }, Server(() => new[] { me.SkillLvl[0], me.SkillQlt[1], me.Coin }));
 	}
 
+	// The stamina timer, once its 300 s have passed (the server's time since the last point, sent at login):
+	// the frame's update gives the player one point.
+	[Fact]
+	public void Stamina_comes_back_when_its_time_has_passed()
+	{
+		heroBase hero = dotaClient.Ins.theMe;
+		hero.sta = 10;
+		hero.lastStaUpdateTime = hero.staUpdateTime;
+		hero.update();
+		Assert.Equal(11, hero.sta);
+	}
+
 	// A hero of the player (the wizard's role), synced to the client as the login sends its troops and
 	// the teams (none set yet: the player alone).
 	GameServer.Hero Hero(int realId, int star, int soul)
