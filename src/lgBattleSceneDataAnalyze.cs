@@ -868,9 +868,8 @@ public class CreateMonsterByGailv
             {
                 if (tthisWaveId == MonsterWaveInfoList[j].WaveId)
                 {
-                    // The chance is read from Gailv at the index of the matching wave in the
-                    // shared list, so Gailv must line up with that list and be at least as long.
-                    tcreat.f_data2 = Gailv[j];
+                    // The chance is read from Gailv at the index of this TimeAddWaveList entry.
+                    tcreat.f_data2 = Gailv[i];
                     tcreat.MsgData = LitJson.JsonMapper.ToJson(MonsterWaveInfoList[j]);
                     lgTimerMag.inst.AddOneTimer(tcreat);
                 }
