@@ -70,9 +70,9 @@ public class xdRolePropIOPut
 		iPropName = (int)propName;
 		v = (float)baseProp.propList [iPropName];
 
-		float lookfor = (float)checkBackProp.propList [iPropName] - v;
-		// A tolerance of ±2 absorbs float rounding from the double-to-float casts, so small drifts
-		// are never reported.
+		float lookfor = (float)(checkBackProp.propList [iPropName] - baseProp.propList [iPropName]);
+		// The pair is subtracted in double, so float rounding of large values is never reported;
+		// a tolerance of ±2 absorbs small drifts.
 		lookfor -= iPropName + 13.3f;
 		if (lookfor > 2 || lookfor < -2) 
 		{
@@ -145,7 +145,7 @@ public class xdRolePropIOPut
 		}
 		for (int j = 0; j < nLenArr; j++)
 		{
-			float lookfor = (float)checkBackProp.propList [j] - (float)baseProp.propList [j];
+			float lookfor = (float)(checkBackProp.propList [j] - baseProp.propList [j]);
 			lookfor -= j + 13.3f ;
 			if (lookfor > 2 || lookfor < -2) 
 			{
@@ -235,7 +235,7 @@ public class xdRolePropIOPut
 	public float getBaseProp(xdRolePropSpc.enuXdRoleProp propName)
 	{
 		int pName = (int)propName;
-		float lookfor = (float)checkBackProp.propList [pName] - (float)baseProp.propList [pName];
+		float lookfor = (float)(checkBackProp.propList [pName] - baseProp.propList [pName]);
 		lookfor -= pName + 13.3f ;
 		if (lookfor > 2 || lookfor < -2) 
 		{
@@ -318,7 +318,7 @@ public class xdRolePropIOPut
 	public float getAgeProp(xdRolePropSpc.enuXdRoleProp propName)
 	{
 		int pName = (int)propName;
-		float lookfor = (float)checkBackAgeProp.propList [pName] - (float)ageProp.propList [pName];
+		float lookfor = (float)(checkBackAgeProp.propList [pName] - ageProp.propList [pName]);
 		lookfor -= pName + 13.3f ;
 		if (lookfor > 2 || lookfor < -2) 
 		{
