@@ -578,7 +578,10 @@ public class lgRoleAIMag : MonoBehaviour
 		switch(thisOrder)
 		{
 			case AIOrder_.Order_null:
-				break;
+				// No order action to enter: the order is cleared and the layer below gets Enter.
+				NowDoOrder = thisOrder;
+				b_ACEnter = false;
+				return;
 			
 			case AIOrder_.FuckIt:
 				AddOneCHAction(ref CH_OrderActionModeList, CH_Action_.CH_FuckIt);
@@ -607,8 +610,6 @@ public class lgRoleAIMag : MonoBehaviour
 		}
 		
 		NowDoOrder = thisOrder;
-		// For Order_null no action was added, so OrderActionS is empty at this index. Callers pass
-		// a real order here.
 		OrderActionS[OrderActionS.Count - 1].Enter();
 		// The order is entered at once and thinks immediately instead of waiting for the next
 		// think cooldown.
