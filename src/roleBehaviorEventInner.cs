@@ -205,9 +205,7 @@ public class roleBehaviorEventInner {
             float def = hitLgObj.propIO.getFinalProp(xdRolePropSpc.enuXdRoleProp.rpDefense);//原防御值
             float defcPre = (float)(recvProp == null ? mProp.getFinalProp(xdRolePropSpc.enuXdRoleProp.rpDefenseSpPre):recvProp.propList[9]);//防御指定百分比
             dmg.damage = damageFunc(attack, def, defcPre, attactLv);
-            // Crit chance on the recvProp path reads propList[9], the same slot used for defence
-            // penetration above.
-            float AttackDblHitPre = (float)( recvProp == null ? mProp.getFinalProp(xdRolePropSpc.enuXdRoleProp.rpAttackDblHitPre) : recvProp.propList[9]);//暴击几率
+            float AttackDblHitPre = (float)( recvProp == null ? mProp.getFinalProp(xdRolePropSpc.enuXdRoleProp.rpAttackDblHitPre) : recvProp.propList[15]);//暴击几率
             // A crit happens when the roll is at or below the chance; the multiplier replaces, not
             // adds to, the damage, so 2 means double.
             if (UnityEngine.Random.Range(0f, 1f) > (AttackDblHitPre))
@@ -260,7 +258,7 @@ public class roleBehaviorEventInner {
             float def = hitLgObj.propIO.getFinalProp(xdRolePropSpc.enuXdRoleProp.rpMagicDefense);//原防御值
             float defcPre = (float)(recvProp == null ? mProp.getFinalProp(xdRolePropSpc.enuXdRoleProp.rpMagicDefenseSpPre):recvProp.propList[10]);//防御指定百分比
             dmg.damage = damageFunc(attack, def, defcPre, attactLv);
-            float AttackDblHitPre = (float)(recvProp == null ? mProp.getFinalProp(xdRolePropSpc.enuXdRoleProp.rpAttackDblHitPre):recvProp.propList[10]);//暴击几率
+            float AttackDblHitPre = (float)(recvProp == null ? mProp.getFinalProp(xdRolePropSpc.enuXdRoleProp.rpAttackDblHitPre):recvProp.propList[15]);//暴击几率
             if (UnityEngine.Random.Range(0f, 1f) > (AttackDblHitPre))
             {
                 dmg.type = xdRolePropSpc.xdDamageTyp.magic;
@@ -315,7 +313,7 @@ public class roleBehaviorEventInner {
             // True damage ignores the target's defence; passing 0 skips the reduction so only the
             // floor of 1 applies.
             dmg.damage = damageRealFunc(attack ,0);
-            float AttackDblHitPre = (float)(recvProp == null ? mProp.getFinalProp(xdRolePropSpc.enuXdRoleProp.rpAttackDblHitPre) : recvProp.propList[10]);//暴击几率
+            float AttackDblHitPre = (float)(recvProp == null ? mProp.getFinalProp(xdRolePropSpc.enuXdRoleProp.rpAttackDblHitPre) : recvProp.propList[15]);//暴击几率
             if (UnityEngine.Random.Range(0f, 1f) > (AttackDblHitPre))
             {
                 dmg.type = xdRolePropSpc.xdDamageTyp.real;
