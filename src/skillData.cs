@@ -576,7 +576,7 @@ public class skillData
             }
             else
             {
-                info.type = lockConditionType.lct_lvl;
+                info.type = lockConditionType.lct_quality;
                 info.qtt = cfg._get_openQuality_by_skillPos(skill_pos);
                 // info.qtt must be a valid index into UI_Quality_to_des.
                 string qua_name = UIStringMag.inst.UI_Quality_to_des[info.qtt];
