@@ -127,9 +127,8 @@ public class xdFxLineStripMgr : MonoBehaviour {
         for (int i = 0; i < flsList.Count; i++)
         {
             xdFxLineStrip pFls = flsList[i];
-            // Only effects with a trail component are advanced; the lifetime check is in
-            // lateUpdate, so an effect with no trail never closes by itself.
-            if (pFls.used&&pFls.stripLg!=null)
+            // Every used effect is advanced, so one with no trail also closes when its lifetime ends.
+            if (pFls.used)
             {
                 pFls.lateUpdate(Time.time, Time.deltaTime);
             }
