@@ -427,4 +427,104 @@ public class BattleTests
 		Assert.Single(foe.mBufferList);
 		Assert.Equal(burn.sustainTime + 1f, foe.mBufferList[0].lifeTime, 2);
 	}
+
+	// A chance creator (trigger event 5) whose one entry picks wave 2, the second wave of the map's
+	// list: its chance is the entry's Gailv, 100, so the monster comes.
+	[Fact]
+	public void A_chance_creator_takes_the_chance_of_its_own_entry()
+	{
+		OpenBattleScene();
+		try
+		{
+			SetTeam(3, 10);
+			mapBaseInfo map = KillMap("5,0,5", Monster(2, 1, 0.3, 2), 300, "35,0,35", "35,0,30");
+			map.monsterInfo = map.monsterInfo.Replace("\"TriggerEvent\":1,", "\"TriggerEvent\":5,\"Gailv\":[100],")
+				.Replace("\"WaveId\":\"1\"", "\"WaveId\":\"2\"")
+				.Replace("\"MonsterWaveInfoList\":[{\"WaveId\":1,", "\"MonsterWaveInfoList\":[{\"WaveId\":1,\"CampId\":1,\"CampState\":2,\"InBSId\":0,\"TipId\":0,\"AttackId\":1,\"MonsterList\":[]},{\"WaveId\":2,");
+			xdMapInfoBulider.inst.openSceneLogic(true, map, DUType_.Normal);
+			TestKit.RunUntil(() => BattleSceneNpcMag.inst.RoleListInBattleScene.LiveRoleLogicList.Count == 2, 300, false);
+
+			Assert.Equal(2, BattleSceneNpcMag.inst.RoleListInBattleScene.LiveRoleLogicList.Count);
+		}
+		finally
+		{
+			lgByUseBattleScene.inst.ClearBattleSceneLogic();
+		}
+	}
+
+	// A role whose health runs to tens of millions: its base and current values read back as set, and
+	// nothing is reported as tampering (the report quits the app).
+	[Fact]
+	public void A_health_of_tens_of_millions_reads_back_without_a_tampering_report()
+	{
+		OpenBattleScene();
+		xdBaseRoleLogic role = AttackerAndTarget(3, 1)[1];
+		role.propIO.setBaseProp(xdRolePropSpc.enuXdRoleProp.rpHealth, 50000003);
+		role.propIO.setAgeProp(xdRolePropSpc.enuXdRoleProp.rpHealth, 50000003);
+
+		Assert.Equal(50000003f, role.propIO.getFinalProp(xdRolePropSpc.enuXdRoleProp.rpHealth));
+		Assert.Equal(50000003f, role.propIO.getBaseProp(xdRolePropSpc.enuXdRoleProp.rpHealth));
+		Assert.Equal(50000003f, role.propIO.getAgeProp(xdRolePropSpc.enuXdRoleProp.rpHealth));
+		Assert.Equal(50000003f, (float)role.propIO.getFinalProp().propList[(int)xdRolePropSpc.enuXdRoleProp.rpHealth]);
+		Assert.False(UnityHost.QuitRequested);
+	}
+
+	// The player's AI told Order_null, which clears its order, fights on by itself.
+	[Fact]
+	public void An_order_cleared_with_Order_null_leaves_the_role_fighting()
+	{
+		OpenBattleScene();
+		try
+		{
+			SetTeam(3, 10);
+			xdMapInfoBulider.inst.openSceneLogic(true, KillMap("12,0,20", Monster(2, 1, 0.3, 2), 300, "15,0,20", "19,0,20"), DUType_.Normal);
+			lgRoleAIMag player = BattleSceneNpcMag.inst.GetPlayerAi();
+			TestKit.RunUntil(() => BattleSceneNpcMag.inst.RoleListInBattleScene.LiveRoleLogicList.Count == 2, 600, false);
+
+			player.DoOrder(AIOrder_.Order_null);
+			BattleSceneNpcMag.inst.SetAllFightNull();
+			TestKit.RunUntil(() => player.MyLogic.attackTarget != null, 600, false);
+
+			Assert.NotNull(player.MyLogic.attackTarget);
+		}
+		finally
+		{
+			lgByUseBattleScene.inst.ClearBattleSceneLogic();
+		}
+	}
+
+	// Hits computed from a snapshot of the attacker's stats whose crit chance is 0 and whose defence
+	// penetrations are 1: none is a crit.
+	[Fact]
+	public void A_hit_from_a_stat_snapshot_crits_by_the_snapshots_crit_chance()
+	{
+		OpenBattleScene();
+		xdBaseRoleLogic[] two = AttackerAndTarget(3, 1);
+		xdRolePropSpc.xdRoleProp snap = two[0].propIO.getFinalProp();
+		snap.propList[(int)xdRolePropSpc.enuXdRoleProp.rpAttackDblHitPre] = 0;
+		snap.propList[(int)xdRolePropSpc.enuXdRoleProp.rpDefenseSpPre] = 1;
+		snap.propList[(int)xdRolePropSpc.enuXdRoleProp.rpMagicDefenseSpPre] = 1;
+		roleBehaviorEventInner inner = two[0].mRoleBehaviorLg.inner;
+
+		for (int i = 0; i < 50; i++)
+		{
+			Assert.NotEqual(xdRolePropSpc.xdDamageTyp.critical, inner.getPhysiclDamage(two[1], snap).type);
+			Assert.NotEqual(xdRolePropSpc.xdDamageTyp.critical, inner.getMagicDamage(two[1], snap).type);
+			Assert.NotEqual(xdRolePropSpc.xdDamageTyp.critical, inner.getRealDamage(two[1], snap).type);
+		}
+	}
+
+	// A line effect with no trail (the empty name's bare object) closes when its time is over, and the
+	// next request takes it again from the pool.
+	[Fact]
+	public void A_line_effect_without_a_trail_closes_and_is_reused()
+	{
+		OpenBattleScene();
+		xdFxLineStrip fx = xdFxLineStripMgr.inst.applyFxLineStrip("", null, null, Vector3.zero, Vector3.one, 0.5f);
+		TestKit.RunUntil(() => !fx.used, 300, false);
+
+		Assert.False(fx.used);
+		Assert.False(fx.geroy.activeSelf);
+		Assert.Same(fx, xdFxLineStripMgr.inst.applyFxLineStrip("", null, null, Vector3.zero, Vector3.one, 0.5f));
+	}
 }
