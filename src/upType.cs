@@ -1,8 +1,8 @@
 /// <summary>
-/// Who the level-up screen feeds (useitemtype): 0 a pet, 1 the main hero.
+/// Who the level-up screen feeds (useitemtype): 0 the main hero, 1 a pet.
 /// </summary>
 public enum upType
 {
-	BABY = 0,
-	MASTER = 1,
+	MASTER = 0,
+	BABY = 1,
 }
