@@ -113,9 +113,8 @@ public class xdSkillSiwanmaichong : xdSkillBase
             {
                 continue;
             }
-            // Excludes the caster itself. Allies are not filtered here, so any non-building unit
-            // in range qualifies.
-            if (zt == mRole.selfInZone)
+            // Excludes the caster itself and its allies.
+            if (zt == mRole.selfInZone || mRole.checkTargetRelative(zhLg) == xdRolePropSpc.enuXdCampState.alliance)
             {
                 continue;
             }

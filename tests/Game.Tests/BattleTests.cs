@@ -527,4 +527,51 @@ public class BattleTests
 		Assert.False(fx.geroy.activeSelf);
 		Assert.Same(fx, xdFxLineStripMgr.inst.applyFxLineStrip("", null, null, Vector3.zero, Vector3.one, 0.5f));
 	}
+
+	// A battle under way whose team and monsters stand far off (its music and logic set up as skills
+	// use them), for roles made by AttackerAndTarget to cast in.
+	static void OpenQuietBattle()
+	{
+		OpenBattleScene();
+		SetTeam(3, 10);
+		xdMapInfoBulider.inst.openSceneLogic(true, KillMap("35,0,5", Monster(2, 1, 0.3, 2), 300, "35,0,35", "35,0,30"), DUType_.Normal);
+	}
+
+	// A skill of the config DB's template given to a role as the battle's roles get theirs
+	// (xdBattleSceneLeader.createRole: loadSkill, then initSkillInner), cast by hand at the target: the
+	// skill button (startSkillInner), then the target (setSkillTargetPoint).
+	static T CastSkill<T>(xdBaseRoleLogic role, skillData tpl, xdBaseRoleLogic target, Action<T> set) where T : xdSkill.xdSkillBase
+	{
+		tpl.autoSpell = false;
+		T skill = (T)role.loadSkill(typeof(T).Name, tpl.autoSpell, tpl.spType);
+		set(skill);
+		skill.initSkillInner(tpl);
+		skill.coolDownOver(0f);
+		skill.startSkillInner();
+		skill.setSkillTargetPoint(target.selfInZone.obj, target.footMan.transform.position, target);
+		return skill;
+	}
+
+	[Fact]
+	public void A_volley_shoots_only_at_foes()
+	{
+		OpenQuietBattle();
+		try
+		{
+			xdBaseRoleLogic[] two = AttackerAndTarget(3, 1), more = AttackerAndTarget(2, 1);
+			xdBaseRoleLogic caster = two[0], foe = two[1], ally = more[0];
+			ally.putRoleInMap(new Vector3(10f, 0f, 11f));
+			more[1].putRoleInMap(new Vector3(12f, 0f, 12f));
+
+			// The volley (the config DB's skill 1302: range 10, 4 shots) has an ally and two foes in range.
+			CastSkill<xdSkillSiwanmaichong>(caster, helpFunction.createSkill(1302, 1, 1), foe, s => s.shootAmmo = (GameObject)Resources.Load("Ammo/arrow"));
+			int shots = 0;
+			foreach (Transform ammo in xdAmmoMgr.AmmoDir.transform) if (ammo.gameObject.activeSelf) shots++;
+			Assert.Equal(2, shots);
+		}
+		finally
+		{
+			lgByUseBattleScene.inst.ClearBattleSceneLogic();
+		}
+	}
 }
