@@ -90,10 +90,10 @@ public class xdSkillYuanshipaoxiao : xdSkillBase
 				
 				bposB.y = 0.0f;bposB.Normalize();
 				
-				// Push direction is the unit vector toward the unit minus the forward vector:
-				// units off to the side are pushed mostly sideways, and units straight ahead get
-				// close to zero push.
-				Vector3 vDir = bposB - bForward;
+				// Push direction is the unit vector toward the unit plus the forward vector:
+				// units straight ahead are pushed straight on, units off to the side forward and
+				// outward.
+				Vector3 vDir = bposB + bForward;
 				
 				roleByPushBackVec(null,hitPlayer,vDir,HitBackLen);
 				

@@ -574,4 +574,34 @@ public class BattleTests
 			lgByUseBattleScene.inst.ClearBattleSceneLogic();
 		}
 	}
+
+	[Fact]
+	public void A_roar_pushes_the_foe_straight_ahead_away()
+	{
+		OpenBattleScene();
+		try
+		{
+			SetTeam(3, 10);
+			xdMapInfoBulider.inst.openSceneLogic(true, KillMap("12,0,20", Monster(2, 1, 0.3, 2) + "," + Monster(2, 1, 0.3, 3), 300, "14,0,20", "16,0,20"), DUType_.Normal);
+			TestKit.RunUntil(() => BattleSceneNpcMag.inst.RoleListInBattleScene.LiveRoleLogicList.Count == 3, 600, false);
+			xdBaseRoleLogic player = BattleSceneNpcMag.inst.GetPlayerAi().MyLogic, target = null, ahead = null;
+			foreach (lgRoleAIMag ai in BattleSceneNpcMag.inst.RoleListInBattleScene.LiveRoleLogicList)
+				if (ai.MyLogic != player) { if (ai.MyLogic.footMan.transform.position.x < 15f) target = ai.MyLogic; else ahead = ai.MyLogic; }
+			float from = ahead.footMan.transform.position.x;
+
+			// The roar (skill 1102's template set as a roar's: a rectangle 6 long and 1 wide ahead of the
+			// caster, pushing 3 back, its effect also on those it hits) at the near monster hits the one
+			// straight ahead beyond it.
+			skillData roar = helpFunction.createSkill(1102, 1, 1);
+			roar.list_rangeParam.Clear(); roar.list_rangeParam.AddRange(new[] { 6f, 1f, 3f });
+			roar.list_effect_end.Add(roar.list_effect_begin[0]);
+			CastSkill<xdSkillYuanshipaoxiao>(player, roar, target, s => { });
+			TestKit.RunUntil(() => ahead.footMan.transform.position.x > from + 2f, 100, false);
+			Assert.True(ahead.footMan.transform.position.x > from + 2f);
+		}
+		finally
+		{
+			lgByUseBattleScene.inst.ClearBattleSceneLogic();
+		}
+	}
 }
